@@ -1,0 +1,13 @@
+namespace TORRILOR.Game.Audio
+{
+	/// <summary>
+	/// Normal is 0, which is the value of an unset level.
+	/// </summary>
+	public enum SoundLevel
+	{
+		Normal,
+		Alert,
+		Always,
+		IgnoreMute
+	}
+}

@@ -1,0 +1,16 @@
+namespace TORRILOR.Game.Poker
+{
+	/// <summary>
+	/// Explicit codes run from 0 to 6, with Unknown at 0.
+	/// </summary>
+	public enum EntryType : byte
+	{
+		Unknown = 0, 
+		FREEROLL = 1, 
+		CAKESLICES = 2, 
+		GOLDCARDS = 3, 
+		TICKET = 4, 
+		TICKETCASH = 5, 
+		CASH = 6, 
+	}
+}

@@ -1,0 +1,19 @@
+namespace TORRILOR.Game.Poker.Headers {
+    /// <summary>
+    /// Backed by int; Random is 0 and so is the default value.
+    /// </summary>
+    public enum FakeCommunityCards:int {
+        Random,
+        Aces,
+        Royals,
+    }
+
+    /// <summary>
+    /// Single is 0 and so is the default value.
+    /// </summary>
+    public enum RebuyType {
+        Single,
+        Double,
+        Multiple,
+    }
+}

@@ -1,0 +1,17 @@
+namespace TORRILOR.Game.Poker
+{
+	/// <summary>
+	/// Values are explicit from 0 to 7, and Empty is 0, the state of a zeroed seat.
+	/// </summary>
+	public enum PokerSeatState : byte
+	{
+		Empty=0,
+		Unavailable=1,
+		Reserved=2,
+		SitOut=3,
+		WaitBB=4,
+		ReadyForNextHand=5,
+		Playing=6,
+		Sat=7
+	}
+}

@@ -1,0 +1,12 @@
+using TORRILOR.Game.Common;
+
+namespace TORRILOR.Model
+{
+    /// <summary>
+    /// Header for a game replay, exposing the script to play back.
+    /// </summary>
+    public interface ReplayGameHeader
+    {
+        ReplayScript Script { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORRILOR.Net
+{
+  /// <summary>
+  /// Callback for a single message.
+  /// </summary>
+  public delegate void MsgEvent( IMsg msg );
+}

@@ -1,0 +1,10 @@
+namespace TORRILOR.Skinning
+{
+  /// <summary>
+  /// A skin value computed when it is read, not stored.
+  /// </summary>
+  public interface IResolvableSkinValue
+  {
+    object Resolve();
+  }
+}

@@ -1,0 +1,11 @@
+namespace TORRILOR.Util.Collections
+{
+    public enum SortDirection
+    {
+        /// <summary>
+        /// Sort order.
+        /// </summary>
+        Ascending,
+        Descending
+    }
+}

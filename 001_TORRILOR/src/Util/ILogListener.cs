@@ -1,0 +1,10 @@
+namespace TORRILOR.Util
+{
+  /// <summary>
+  /// Receives every log entry.
+  /// </summary>
+  public interface ILogListener
+  {
+    void Logged( LogEntry entry );
+  }
+}

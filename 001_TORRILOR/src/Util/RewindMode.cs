@@ -1,0 +1,12 @@
+namespace TORRILOR.Util
+{
+  public enum RewindMode
+  {
+    /// <summary>
+    /// Rewind never, only when possible, or always.
+    /// </summary>
+    None,
+    Try,
+    Always
+  }
+}

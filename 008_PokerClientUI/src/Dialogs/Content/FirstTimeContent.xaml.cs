@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using TORRILOR.Localization;
+using TORRILOR.Lobby;
+using TORRILOR.Service;
+using TORRILOR.Skinning;
+using CommonUI.Dialogs.Content;
+using CommonUI.Util;
+using TORRILOR.UI;
+using System.Security.Cryptography;
+using TORRILOR.Util;
+using TORRILOR.Lobby.CashBank;
+using PokerClient.UI.Dialogs.Content;
+
+namespace PokerClient.UI.Dialogs.Content {
+  public partial class FirstTimeContent : DialogContentBase {
+    /// <summary>
+    /// No setup beyond loading the XAML; the dialog content is defined entirely in markup.
+    /// </summary>
+    public FirstTimeContent() {
+
+
+
+      InitializeComponent();
+    }
+
+  }
+}

@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace PokerClient.Util
+{
+  public static class DebugHelper
+  {
+	public static Visibility IsDebug => Visibility.Hidden;
+  }
+}

@@ -1,0 +1,39 @@
+using System;
+using PokerNotifier.Model;
+using TORRILOR.Localization;
+
+namespace PokerNotifier.Filters
+{
+    [Serializable]
+    class BountyTournamentsFilter : Filter
+    {
+        public override string GetHumanReadableName(Notification notification)
+        {
+            return ToString();
+        }
+
+        public override void Activate(Notification notification)
+        {
+        }
+
+        public override bool IsNotificationCapturedByFilter(Notification notification)
+        {
+            return (notification != null && notification is TournamentPopupNotification && ((TournamentPopupNotification)notification).IsBounty);
+        }
+
+        public override Filter Clone()
+        {
+            return new BountyTournamentsFilter();
+        }
+
+        public override bool IsApplicableToNotification(Notification notification)
+        {
+            return (notification != null && notification is TournamentPopupNotification && ((TournamentPopupNotification)notification).IsBounty);
+        }
+
+        public override string ToString()
+        {
+            return new TranslatedText(TranslationId.FF_FilterBountyTournaments).ToString();
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using PokerNotifier.Model;
+using TORRILOR.Localization;
+
+namespace PokerNotifier.Filters
+{
+    [Serializable]
+    class FreerollTournamentsFilter : Filter
+    {
+        public override string GetHumanReadableName(Notification notification)
+        {
+            return ToString();
+        }
+
+        public override void Activate(Notification notification)
+        {
+        }
+
+        public override bool IsNotificationCapturedByFilter(Notification notification)
+        {
+            return (notification != null && notification is TournamentPopupNotification &&
+                    ((TournamentPopupNotification)notification).IsFreeroll);
+        }
+
+        public override bool IsApplicableToNotification(Notification notification)
+        {
+            return IsNotificationCapturedByFilter(notification);
+        }
+
+        public override Filter Clone()
+        {
+            return new FreerollTournamentsFilter();
+        }
+
+        public override string ToString()
+        {
+            return new TranslatedText(TranslationId.FF_FilterFreerollTournaments).ToString();
+        }
+    }
+}
