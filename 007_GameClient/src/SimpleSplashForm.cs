@@ -291,7 +291,7 @@ namespace GameClient
         private List<string> GetVersionFromRegistry()
         {
             List<string> frameworkVersions = new List<string>();
-            using (RegistryKey installedVersions = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\"))
+            using (RegistryKey installedVersions = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\"))
             {
                 foreach (string versionKeyName in installedVersions.GetSubKeyNames())
                 {
@@ -326,7 +326,7 @@ namespace GameClient
         /// <returns></returns>
         string Get45or451FromRegistry()
         {
-            using (RegistryKey ndpKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full\\"))
+            using (RegistryKey ndpKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full\\"))
             {
                 if (ndpKey == null)
                 {
