@@ -8,7 +8,7 @@ namespace TORRILOR.Localization
     /// A static class for thread-safe localized access to string resources.
     /// To change properties in bindable XAML properties for global translations, use TranslateExtension.
     /// </summary>
-    public static class Translations
+    public static partial class Translations
     {
         /// <summary>
         /// Every property below reads through Translate on each get, so nothing is cached here and
