@@ -5,7 +5,6 @@ using System.Collections;
 using TORRILOR.Model;
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
-using TORRILOR.Modding;
 
 namespace TORRILOR.Lobby
 {

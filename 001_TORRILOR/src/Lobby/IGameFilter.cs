@@ -108,7 +108,7 @@ namespace TORRILOR.Lobby
         /// <summary>
         /// Must be set before Include is called; if it is still null, Include throws.
         /// </summary>
-        public Func<GameHeader, bool> Predicate;
+        public System.Func<GameHeader, bool> Predicate;
 
         public override bool Include( GameHeader header )
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using TORRILOR.Partner;
 using TORRILOR.Util;
 using TORRILOR.Service;
 

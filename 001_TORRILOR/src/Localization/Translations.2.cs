@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using DALROTIX.Core;
 
 namespace TORRILOR.Localization
 {

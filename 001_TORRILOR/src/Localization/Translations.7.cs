@@ -1,7 +1,6 @@
 using System.Windows.Resources;
 using System.Windows;
 
-using Common;
 
 namespace TORRILOR.Localization
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Reflection;
 
-using TORRILOR.Core.Interfaces;
 using TORRILOR.IO;
 using TORRILOR.Lobby;
 using TORRILOR.Service;

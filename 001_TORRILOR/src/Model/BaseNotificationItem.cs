@@ -3,7 +3,6 @@ namespace TORRILOR.Model
     using System;
     using System.Linq;
 
-    using TORRILOR.Util.Xaml;
     using TORRILOR.Util;
     using TORRILOR.Model.ORM;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 
-using TORRILOR.Util.Profiling;
 using TORRILOR.Util.Patterns;
 using TORRILOR.Service;
 using TORRILOR.Model.ORM;

@@ -28,7 +28,7 @@ namespace TORRILOR.Model
         {
             this.Quantity = 0;
             this.Deck = 0;
-            this.Card = new Card(Rank.UNKNOWN, Suit.Unknown);
+            this.Card = new Card(Rank.Unknown, Suit.Unknown);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ namespace TORRILOR.Model
     using System;
 
     using TORRILOR.Util;
-    using TORRILOR.Util.Xaml;
     using TORRILOR.Model.ORM;
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace TORRILOR.Model
     using System;
 
     using TORRILOR.Game.Common;
-    using TORRILOR.Game.Common.ObjectModel;
     using TORRILOR.Service;
     using TORRILOR.Util;
 

@@ -2,14 +2,10 @@ namespace TORRILOR.Model
 {
     using TORRILOR.Game;
     using TORRILOR.Game.Common;
-    using TORRILOR.Game.Common.ObjectModel;
     using TORRILOR.Model.ORM;
     using TORRILOR.Service;
-    using TORRILOR.Timing;
-    using TORRILOR.Timing.Events;
     using TORRILOR.Util;
     using TORRILOR.Util.Collections;
-    using TORRILOR.Game.Common.Ports;
 
     /// <summary>
     /// A special Zone used for registration purposes

@@ -2,7 +2,6 @@ namespace TORRILOR.Model
 {
     using TORRILOR.Util;
     using TORRILOR.Util.Collections;
-    using TORRILOR.Util.Xaml;
     using TORRILOR.Model.ORM;
 
     /// <summary>

@@ -1,10 +1,7 @@
 using System;
 using TORRILOR.Game.Common;
 using TORRILOR.Service;
-using TORRILOR.Game.Common.FlashEventHandlers;
 using TORRILOR.Util;
-using TORRILOR.Game.Common.ObjectModel;
-using TORRILOR.Game.Common.Ports;
 
 namespace TORRILOR.Model
 {

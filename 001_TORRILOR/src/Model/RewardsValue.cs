@@ -5,10 +5,7 @@ namespace TORRILOR.Model
     using TORRILOR.Game.Common;
     using TORRILOR.Localization;
     using TORRILOR.Util;
-    using TORRILOR.Game.Ports.Common;
     using TORRILOR.Service;
-    using TORRILOR.Game.Common.Ports;
-    using TORRILOR.Game.Common.ObjectModel;
 
     /// <summary>
     /// Describes the details of a specific loyalty level

@@ -6,7 +6,6 @@ using System.Threading;
 
 using TORRILOR.Util.Patterns;
 using TORRILOR.Util;
-using TORRILOR.Util.Profiling;
 using TORRILOR.Game;
 using TORRILOR.Game.Audio;
 using TORRILOR.Net;
@@ -14,6 +13,7 @@ using TORRILOR.Threading;
 using TORRILOR.Service;
 using TORRILOR.Localization;
 using TORRILOR.Game.Common;
+using TORRILOR.View;
 
 namespace TORRILOR.Model
 {

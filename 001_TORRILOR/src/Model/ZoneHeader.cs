@@ -10,13 +10,9 @@ using TORRILOR.Net;
 using TORRILOR.View;
 using TORRILOR.Game;
 using TORRILOR.Model.ORM;
-using TORRILOR.Game.Chat;
 using TORRILOR.Game.Audio;
 using TORRILOR.Lobby;
-using TORRILOR.Util.LibraryMethods;
-using TORRILOR.Model.Bot;
 using TORRILOR.Localization;
-using TORRILOR.CasinoManager.Bot.StateMachine;
 
 using System.Diagnostics.CodeAnalysis;
 

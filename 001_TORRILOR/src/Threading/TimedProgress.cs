@@ -26,7 +26,7 @@ namespace TORRILOR.Threading
             base.CanCancel = false;
             base.CloseUIOnComplete = true;
 
-            Action action = delegate
+            System.Action action = delegate
                                 {
                                     IsComplete = true;
                                 };

@@ -347,7 +347,7 @@ namespace TORRILOR.Util
                 }
 
                 //Check the sync mode
-                if (m_SyncMode == BindingSyncMode.Synchronous)
+                if (m_SyncMode == BindingSyncMode.Sync)
                 {
                     foreach (PropertyChangedEventArgs args in cache.PropertyNames)
                     {
@@ -462,7 +462,7 @@ namespace TORRILOR.Util
             else
             {
                 //Check the sync mode
-                if (m_SyncMode == BindingSyncMode.Synchronous)
+                if (m_SyncMode == BindingSyncMode.Sync)
                 {
                     //Raise the event on the object.
                     m_PropertyChangedEvent.Raise(m_SyncPriority, this, args);
@@ -506,7 +506,7 @@ namespace TORRILOR.Util
             else
             {
                 //Check the sync mode
-                if (m_SyncMode == BindingSyncMode.Synchronous)
+                if (m_SyncMode == BindingSyncMode.Sync)
                 {
                     foreach (PropertyChangedEventArgs arg in args)
                     {

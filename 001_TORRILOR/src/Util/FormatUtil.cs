@@ -13,7 +13,6 @@ using TORRILOR.Lobby;
 using TORRILOR.Localization;
 using TORRILOR.Model;
 using TORRILOR.Service;
-using TORRILOR.ViewModel;
 
 namespace TORRILOR.Util
 {
@@ -508,7 +507,7 @@ namespace TORRILOR.Util
         {
             // The twelve-hour form puts AM/PM first for Chinese cultures, e.g. "tt hh:mm" against
             // "hh:mm tt" elsewhere.
-            return BaseTORRILORService<GameOptionsManager>.FromService.Default.General.TimeFormat == Format.TwelveHour
+            return BaseTORRILORService<GameOptionsManager>.FromService.Default.General.TimeFormat == TimeFormat.Format_12Hours
                 ? CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "zh" ? "tt hh:mm" : "hh:mm tt"
                 : "HH:mm";
         }

@@ -241,7 +241,7 @@ namespace TORRILOR.Util
 
             CurrencyConversionService exchange = ServiceLocator.Get<CurrencyConversionService>();
 
-            if (exchange.DisplayCurrency == CurrencyCode.UKNOWN)
+            if (exchange.DisplayCurrency == CurrencyCode.Unknown)
             {
                 historyLink.AddParameter("Currency", baseCurrency.ToString());
             }
@@ -250,7 +250,7 @@ namespace TORRILOR.Util
                 historyLink.AddParameter("Currency", exchange.DisplayCurrency.ToString());
             }
             
-            if (exchange.DisplayCurrency != CurrencyCode.UKNOWN && exchange.DisplayCurrency != exchange.BaseCurrency)
+            if (exchange.DisplayCurrency != CurrencyCode.Unknown && exchange.DisplayCurrency != exchange.BaseCurrency)
             {
                 historyLink.AddParameter("ExchangeRate", exchange.GetRate(exchange.BaseCurrency, exchange.DisplayCurrency).ToString());
             }

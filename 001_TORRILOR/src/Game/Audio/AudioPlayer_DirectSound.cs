@@ -8,7 +8,6 @@ using TORRILOR.Util;
 using System.Runtime.Remoting;
 using System.Collections;
 using System.Collections.Generic;
-using TORRILOR.Game.Audio.Strategies;
 namespace TORRILOR.Game.Audio {
     /// <summary>
     /// This is a playback for .wav files using DirectSound. The player maintains

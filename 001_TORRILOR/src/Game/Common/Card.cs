@@ -2,7 +2,6 @@ namespace TORRILOR.Game.Common
 {
     using System;
     using System.Windows;
-    using TORRILOR.CheckAndDebit;
     using TORRILOR.Localization;
     using TORRILOR.Util;
     using TORRILOR.Util.Collections;

@@ -1,6 +1,5 @@
 namespace TORRILOR.Game.Common
 {
-    using TORRILOR.CheckAndDebit;
     using TORRILOR.Localization;
 
     /// <summary>

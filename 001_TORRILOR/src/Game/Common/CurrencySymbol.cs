@@ -1,7 +1,6 @@
 namespace TORRILOR.Game.Common
 {
     using System.Collections.Generic;
-    using TORRILOR.CheckAndDebit;
     using TORRILOR.Localization;
 
     public static class CurrencySymbol

@@ -1,4 +1,3 @@
-using TORRILOR.Template.Model.Settings;
 
 namespace TORRILOR.Game.Common
 {

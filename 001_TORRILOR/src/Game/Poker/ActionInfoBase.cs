@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using TORRILOR.Game.Common;
-using TORRILOR.Game.Configuration;
 using TORRILOR.Threading;
 using TORRILOR.Util;
 

@@ -2,7 +2,6 @@ namespace TORRILOR.Lobby.Controllers {
     using System;
     using TORRILOR.Net;
     using TORRILOR.Util;
-    using TORRILOR.Lobby.Model;
     using TORRILOR.Model;
     using TORRILOR.Util.Collections;
     using TORRILOR.Localization;
@@ -13,12 +12,9 @@ namespace TORRILOR.Lobby.Controllers {
     using System.Linq;
     using System.Net.Sockets;
     using System.ServiceModel;
-    using TORRILOR.Lobby.Model.Filters;
-    using TORRILOR.Game.Poker.Payout;
     using TORRILOR.IO;
     using TORRILOR.Model.ORM;
     using TORRILOR.Util.Patterns;
-    using TORRILOR.Util.WCF;
 
 
     /// <summary>

@@ -4,7 +4,6 @@ using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Model;
 using TORRILOR.Service;
-using TORRILOR.Utility.PropertyChanged;
 
 namespace TORRILOR.Lobby.Filters
 {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using TORRILOR.Localization;
 using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Headers;
-using TORRILOR.Game.Poker.Commands;
 using TORRILOR.Service;
 using TORRILOR.Game.Common;
 

@@ -3,7 +3,6 @@ using TORRILOR.Localization;
 using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Service;
-using TORRILOR.Game.Poker.Commands;
 
 namespace TORRILOR.Lobby.Filters
 {	

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 
 using TORRILOR.Game.Common;
-using TORRILOR.Game.ServiceModel;
 using TORRILOR.Util;
 
 #endregion

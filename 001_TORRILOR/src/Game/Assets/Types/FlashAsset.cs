@@ -1,7 +1,5 @@
 using System;
 
-using TORRILOR.Game.Assets.Types.PlatformImage;
-using TORRILOR.IO.SWF;
 using TORRILOR.IO;
 using TORRILOR.Util;
 using System.IO;

@@ -5,7 +5,6 @@ using System.Windows;
 
 using System.IO.Packaging;
 
-using TORRILOR.Game.Assets.Types.PlatformImage;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

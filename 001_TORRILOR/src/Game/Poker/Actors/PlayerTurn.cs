@@ -1,9 +1,7 @@
 using System;
 using TORRILOR.Util;
-using TORRILOR.Util.Timers;
 using TORRILOR.Model;
 using TORRILOR.Service;
-using TORRILOR.Audio;
 using TORRILOR.Lobby;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker.Controllers;

@@ -4,14 +4,9 @@ using TORRILOR.Service;
 using TORRILOR.Util;
 using TORRILOR.Util.Patterns;
 using TORRILOR.Lobby;
-using TORRILOR.ModalDialogs;
-using TORRILOR.Audio;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker.Actors;
 using TORRILOR.Game.Poker.Zones;
-using TORRILOR.Game.Poker.ModalDialogs;
-using TORRILOR.Game.Poker.FamilyDialogs;
-using TORRILOR.Cashier;
 namespace TORRILOR.Game.Poker.Controllers
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using TORRILOR.Api.Client;
 using TORRILOR.Game.Common;
 using TORRILOR.Model;
 using TORRILOR.Model.ORM;

@@ -2,7 +2,6 @@ using System;
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
 using TORRILOR.Model.ORM;
-using TORRILOR.Api.Client;
 using TORRILOR.Game.Common;
 using TORRILOR.Localization;
 using TORRILOR.Service;

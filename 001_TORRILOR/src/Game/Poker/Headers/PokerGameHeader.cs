@@ -1,4 +1,3 @@
-using TORRILOR.Api.Client;
 using TORRILOR.Game.Common;
 using TORRILOR.Util;
 using TORRILOR.Model;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
 using TORRILOR.Model.ORM;
-using TORRILOR.Api.Client;
 using TORRILOR.Game.Common;
 using TORRILOR.Localization;
 using TORRILOR.Service;

@@ -1,7 +1,5 @@
 using TORRILOR.Model;
 using TORRILOR.Util;
-using TORRILOR.Util.Messaging;
-using TORRILOR.Util.Communication;
 using TORRILOR.Util.Collections;
 using TORRILOR.Threading;
 using TORRILOR.Game.Common;

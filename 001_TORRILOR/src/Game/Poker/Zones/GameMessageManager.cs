@@ -1,8 +1,6 @@
 using System;
 using TORRILOR.Model;
 using TORRILOR.Util;
-using TORRILOR.Util.Communication;
-using TORRILOR.Util.Messaging;
 using TORRILOR.Util.Collections;
 using TORRILOR.Threading;
 using TORRILOR.Game.Common;

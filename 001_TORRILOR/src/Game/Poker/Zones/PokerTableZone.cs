@@ -5,7 +5,6 @@ namespace TORRILOR.Game.Poker.Zones
     using System.Xml;
 
     using TORRILOR;
-    using TORRILOR.Audio;
     using TORRILOR.Game;
     using TORRILOR.Game.Audio;
     using TORRILOR.Game.Common;
@@ -19,7 +18,6 @@ namespace TORRILOR.Game.Poker.Zones
     using TORRILOR.Net;
     using TORRILOR.Service;
     using TORRILOR.Util;
-    using TORRILOR.Net.Util;
     using TORRILOR.Util.Collections;
     using TORRILOR.Lobby;
 

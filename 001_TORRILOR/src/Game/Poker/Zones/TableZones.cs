@@ -1,9 +1,7 @@
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
 using TORRILOR.Model;
-using TORRILOR.Api.Client;
 using TORRILOR.Game.Common;
-using TORRILOR.Util.Log;
 
 namespace TORRILOR.Game.Poker.Zones
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
 using TORRILOR.Model;
-using TORRILOR.Api.Client;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Service;
