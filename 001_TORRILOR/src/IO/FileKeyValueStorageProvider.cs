@@ -5,6 +5,7 @@ namespace TORRILOR.IO
     using System.IO;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Threading;
+    using TORRILOR.Util.Patterns;
 
     /// <summary>
     /// A key-value store held in memory and, when it has a file, loaded from it at creation and
@@ -15,13 +16,12 @@ namespace TORRILOR.IO
     /// The store is reference counted: AddRef hands out one more reference, and each Dispose gives
     /// one back; the last one flushes it.
     /// </remarks>
-    internal sealed class FileKeyValueStorageProvider : IKeyValueStorageProvider
+    internal sealed class FileKeyValueStorageProvider : RefCountedDisposableBase, IKeyValueStorageProvider
     {
         private readonly object m_Sync = new object();
         private readonly Dictionary<string, object> m_Values;
         private readonly string m_FilePath;
         private bool m_bDirty;
-        private int m_RefCount = 1;
 
         /// <summary>
         /// Creates the store.
@@ -159,23 +159,10 @@ namespace TORRILOR.IO
         }
 
         /// <summary>
-        /// Hands out one more reference to the store.
+        /// Writes the store to its file when the last reference is given back.
         /// </summary>
-        public void AddRef()
+        protected override void Dispose(bool disposing)
         {
-            Interlocked.Increment(ref m_RefCount);
-        }
-
-        /// <summary>
-        /// Gives back one reference; the last one writes the store to its file.
-        /// </summary>
-        public void Dispose()
-        {
-            if (Interlocked.Decrement(ref m_RefCount) != 0)
-            {
-                return;
-            }
-
             try
             {
                 Flush();

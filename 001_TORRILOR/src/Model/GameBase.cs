@@ -7,6 +7,7 @@ using TORRILOR.Util.Patterns;
 using TORRILOR.Util;
 using TORRILOR.Localization;
 using TORRILOR.Service;
+using TORRILOR.Threading;
 using TORRILOR.Model.ORM;
 using TORRILOR.Game;
 

@@ -10,6 +10,7 @@ using TORRILOR.Game;
 using TORRILOR.Game.Audio;
 using TORRILOR.Net;
 using TORRILOR.Threading;
+using SpinLock = System.Threading.SpinLock;
 using TORRILOR.Service;
 using TORRILOR.Localization;
 using TORRILOR.Game.Common;
