@@ -16,6 +16,10 @@ namespace DevComponents.WpfEditors
         /// <summary>
         /// Indicates the Office 2007 Silver visual style.
         /// </summary>
-        Office2007Silver
+        Office2007Silver,
+        /// <summary>
+        /// Indicates the Office 2007 visual style in its default (blue) colors.
+        /// </summary>
+        Office2007
     }
 }
