@@ -178,7 +178,7 @@ namespace TORRILOR.Game.Audio
                     }
                 }
             }
-            else if (system == AudioPlaybackSystem.PlaySound)
+            else if (system == AudioPlaybackSystem.Standard)
             {
                 if (m_Player == null || !(m_Player is AudioPlayer_PlaySound))
                 {

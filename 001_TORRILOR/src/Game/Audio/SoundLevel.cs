@@ -8,6 +8,10 @@ namespace TORRILOR.Game.Audio
 		Normal,
 		Alert,
 		Always,
-		IgnoreMute
+		IgnoreMute,
+		GlobalOverride,
+		AllOverride,
+		SourceOverride,
+		UserInterface
 	}
 }

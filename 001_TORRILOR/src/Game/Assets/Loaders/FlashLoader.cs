@@ -37,7 +37,7 @@ namespace TORRILOR.Game.Assets.Loaders {
 		/// <see cref="IAssetLoader.ReLoad"/>
 		public void ReLoad(Asset asset, Stream source) {
 			asset.LoaderContext.UpdateSource(source);
-			asset.SetLastLoadResult(AssetRecordLoadResultCode.OK);
+			asset.SetLastLoadResult(AssetRecordLoadResultCode.OK, string.Empty);
 		}
 
 		/// <see cref="IAssetLoader.DetermineAssetType"/>

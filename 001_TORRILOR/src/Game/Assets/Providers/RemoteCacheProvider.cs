@@ -50,7 +50,7 @@ namespace TORRILOR.Game.Assets.Providers {
 			var uri = assetRec.Uri;
 			try {
 				// Only http, https and ftp URIs reach this, per SupportsAssetPath.
-				var stream = DownloadUtil.DownloadToStream(uri);
+				var stream = DownloadUtil.DownloadToStream(uri, null);
 				return AssetFactory.Create(assetRec, StreamUtil.EnsureAtStart(stream), m_Manager);
 			} catch (Exception ex) {
 				// The failure is recorded on the asset record before rethrowing so callers can
