@@ -122,6 +122,16 @@ namespace TORRILOR.Warden
             {
                 using (process)
                 {
+                    string name;
+                    try
+                    {
+                        name = process.ProcessName;
+                    }
+                    catch (Exception)
+                    {
+                        // The process ended while the list was read.
+                        continue;
+                    }
                     string path = null;
                     try
                     {
@@ -131,7 +141,7 @@ namespace TORRILOR.Warden
                     {
                         // Another user's or a system process: listed by name only.
                     }
-                    list.Add(new ProcessInfo(process.ProcessName, HashFile(path)));
+                    list.Add(new ProcessInfo(name, HashFile(path)));
                 }
             }
             return list;

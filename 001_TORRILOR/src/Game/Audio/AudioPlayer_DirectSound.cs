@@ -53,7 +53,13 @@ namespace TORRILOR.Game.Audio {
             IDirectSound directSound = null;
 
             // Passing IntPtr.Zero as the device GUID selects the default playback device.
-            long hResult = DirectSoundCreate(IntPtr.Zero, out directSound, IntPtr.Zero);
+            long hResult;
+            try {
+                hResult = DirectSoundCreate(IntPtr.Zero, out directSound, IntPtr.Zero);
+            } catch (DllNotFoundException) {
+                // No dsound.dll (not Windows): AudioManager falls back to the SoundPlayer.
+                hResult = -1;
+            }
 
             if (hResult != 0) {
                 Log.Warning("Failed to initialize direct sound error: " + hResult, "AudioPlayer_DirectSound");
