@@ -314,7 +314,7 @@ namespace CommonUI
 			OnAddThemeLocators();
 
 			string skinAssetUri = OnGetSkinAssetID();
-			BinaryAsset skinAsset = assetMgr.GetAsset(skinAssetUri, CacheOptions.CacheAlways, CacheTimeToLive.Forever) as BinaryAsset;
+			BinaryAsset skinAsset = assetMgr.GetAsset(skinAssetUri, CacheOptions.Always, CacheTimeToLive.Forever) as BinaryAsset;
 			// Only a message is shown; Skin.Load still runs with a null asset.
 			if (skinAsset == null)
 			{
@@ -347,7 +347,7 @@ namespace CommonUI
 			{
 				try
 				{
-					XamlAsset xamlDictAsset = assetMgr.GetAsset(di.AssetID, CacheOptions.CacheAlways, CacheTimeToLive.Forever) as XamlAsset;
+					XamlAsset xamlDictAsset = assetMgr.GetAsset(di.AssetID, CacheOptions.Always, CacheTimeToLive.Forever) as XamlAsset;
 					if (xamlDictAsset == null)
 						continue;
 
@@ -369,7 +369,7 @@ namespace CommonUI
 
             foreach (DictionaryInclude di in Skin.Current.DictionaryIncludes)
             {
-                XamlAsset xamlDictAsset = assetMgr.GetAsset(di.AssetID, CacheOptions.CacheAlways, CacheTimeToLive.Forever) as XamlAsset;
+                XamlAsset xamlDictAsset = assetMgr.GetAsset(di.AssetID, CacheOptions.Always, CacheTimeToLive.Forever) as XamlAsset;
                 if (xamlDictAsset == null)
                     continue;
                 ResourceDictionary rd = xamlDictAsset.GetInstance<ResourceDictionary>(false);

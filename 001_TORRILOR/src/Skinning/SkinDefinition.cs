@@ -298,9 +298,9 @@ namespace TORRILOR.Skinning
         }
 
         // note: for convenience as many call are in default order
-        public object GetValue(string propertyName, object defVal)
+        public object GetValue(string propertyName, object explicitDefault)
         {
-            return this.GetValue(propertyName, TORRILORApplication.Current.Environment, defVal);
+            return this.GetValue(propertyName, TORRILORApplication.Current.Environment, explicitDefault);
         }
         // note: for convenience as many call are in default order
         public object GetValue(string propertyName, TORRILOREnvironment env, object defVal)
@@ -334,9 +334,9 @@ namespace TORRILOR.Skinning
         }
 
 		// note: for convenience as many call are in default order
-		public T GetValue<T>(String propertyName, T defVal)
+		public T GetValue<T>(String propertyName, T defaultValue)
 		{
-            return GetValue<T>(propertyName, CurrentLanguage, TORRILORApplication.Current.Environment, TORRILORApplication.Current.Platform, defVal);
+            return GetValue<T>(propertyName, CurrentLanguage, TORRILORApplication.Current.Environment, TORRILORApplication.Current.Platform, defaultValue);
 		}
 		
 		// note: for convenience as many call are in default order
@@ -404,6 +404,14 @@ namespace TORRILOR.Skinning
         /// <param name="value">string to use for input</param>
         /// <param name="overrideTable">key/value table to override any values</param>
         /// <returns>string with changed values based on resolved properties</returns>
+        /// <summary>
+        /// Resolves the "[$name]" references in the string, with no override table.
+        /// </summary>
+        public string ResolvePropertyValue(string value)
+        {
+            return ResolvePropertyValue(value, null);
+        }
+
         public string ResolvePropertyValue(string value, IDictionary<string, string> overrideTable)
         {
             return ResolvePropertyValue(value, CurrentLanguage, TORRILORApplication.Current.Environment, TORRILORApplication.Current.Platform, overrideTable);

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 
 namespace TORRILOR.Threading
@@ -27,6 +28,30 @@ namespace TORRILOR.Threading
             SpinWait spinner = new SpinWait();
             while (Interlocked.CompareExchange(ref m_Owner, self, FREE) != FREE)
             {
+                spinner.SpinOnce();
+            }
+        }
+
+        /// <summary>
+        /// Spins for at most the timeout (milliseconds) to take the lock; lockTaken tells whether
+        /// it was taken. Entering again on the owning thread throws LockRecursionException.
+        /// </summary>
+        public void TryEnter(int millisecondsTimeout, ref bool lockTaken)
+        {
+            int self = Thread.CurrentThread.ManagedThreadId;
+            if (Volatile.Read(ref m_Owner) == self)
+            {
+                throw new LockRecursionException("SpinLock is already held by this thread");
+            }
+
+            int start = Environment.TickCount;
+            SpinWait spinner = new SpinWait();
+            while (!(lockTaken = Interlocked.CompareExchange(ref m_Owner, self, FREE) == FREE))
+            {
+                if (unchecked(Environment.TickCount - start) >= millisecondsTimeout)
+                {
+                    return;
+                }
                 spinner.SpinOnce();
             }
         }

@@ -185,7 +185,7 @@ namespace TORRILOR.Util
         /// <summary>
         /// Replaces the five XML special characters with their entities.
         /// </summary>
-        public static string EscapeXml(string text)
+        public static string EscapeXml(this string text)
         {
             if (string.IsNullOrEmpty(text))
                 return text ?? string.Empty;

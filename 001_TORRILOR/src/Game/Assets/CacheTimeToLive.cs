@@ -16,6 +16,7 @@ namespace TORRILOR.Game.Assets
 		SixHours,
 		OneDay,
 		OneWeek,
-		OneMonth
+		OneMonth,
+		Forever
 	}
 }

@@ -196,6 +196,8 @@ namespace TORRILOR.Game.Assets.Providers {
 					return TimeSpan.FromDays(30);
 				case CacheTimeToLive.Unspecified:
 					return TimeSpan.FromMinutes(5);
+				case CacheTimeToLive.Forever:
+					return DateTime.MaxValue - DateTime.Now;
 				default:
 					return TimeSpan.FromDays(0);
 			}
