@@ -10,7 +10,6 @@ using TORRILOR.Util;
 
 namespace TORRILOR.Skinning.Theme
 {
-    public delegate void ThemePropertyEvent(ThemeDefinition theme, string propertyName);
     /// <summary>
     /// Defines meta information in the form of (theme) properties used to control the look and feel of a theme.
     /// </summary>

@@ -6,14 +6,6 @@ using TORRILOR.Service;
 
 namespace TORRILOR.Game.Poker.Headers
 {
-    public enum FakeCommunityCards
-    {
-        Random,
-        Flop,
-        Turn,
-        River,
-    }
-
     /// <summary>
     /// A PokerGameHeader to compose a fake game.
     /// </summary>

@@ -6,6 +6,10 @@ namespace TORRILOR.Game.Poker.Headers {
         Random,
         Aces,
         Royals,
+        Flop,
+        Turn,
+        River,
+        Ten,
     }
 
     /// <summary>
