@@ -1,0 +1,35 @@
+namespace Tests
+{
+    using TORRILOR.Game.Common;
+    using Xunit;
+
+    /// <summary>
+    /// Money as the table code uses it: added and compared like a decimal, ordered by amount.
+    /// </summary>
+    public class MoneyTests
+    {
+        [Fact]
+        public void StackPlusBetComparesWithTheRaiseAmount()
+        {
+            Money stack = new Money(CurrencyCode.USD, 30m);
+            Money bet = new Money(CurrencyCode.USD, 10m);
+
+            // As in PokerTableZone: "turn.RaiseBetAmount >= me.Money + me.CurrentBet" means all-in.
+            Assert.True(40m >= stack + bet);
+            Assert.Equal(20m, 30m - bet);
+        }
+
+        [Fact]
+        public void CompareToOrdersByAmountThenCurrency()
+        {
+            Money small = new Money(CurrencyCode.USD, 5m);
+            Money large = new Money(CurrencyCode.USD, 50m);
+
+            Assert.True(small.CompareTo(large) < 0);
+            Assert.True(large.CompareTo(small) > 0);
+            Assert.Equal(0, new Money(CurrencyCode.USD, 2.50m).CompareTo(new Money(CurrencyCode.USD, 2.5m)));
+            Assert.NotEqual(0, new Money(CurrencyCode.USD, 5m).CompareTo(new Money(CurrencyCode.EUR, 5m)));
+            Assert.True(default(Money).IsZero);
+        }
+    }
+}
