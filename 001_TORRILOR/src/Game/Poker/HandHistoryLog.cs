@@ -349,7 +349,7 @@ namespace TORRILOR.Game.Poker
                             Add(Localization.Translator.Translate(Localization.TranslationId.Game_HandHistory_DealerShowCardsNoCardInfo,
                                 MaskedName(p[0])));
                         }
-                        RecordStatisics(zone, PokerActionType.ShowDown);
+                        RecordStatisics(zone, PokerActionType.Showdown);
                         break;
                     }
                 case DealerChatType.TablePlayerMoved:
@@ -383,7 +383,7 @@ namespace TORRILOR.Game.Poker
                                 mcRequired ? FormatPotAmountAsLocalCurrency(p[2]) : string.Empty));
                         }
 
-                        RecordStatisics(zone, p[0], PokerActionType.Winner);
+                        RecordStatisics(zone, p[0], PokerActionType.Win);
                         break;
                     }
                 case DealerChatType.WinLoPot:
@@ -401,7 +401,7 @@ namespace TORRILOR.Game.Poker
                                 mcRequired ? FormatPotAmountAsLocalCurrency(p[2]) : string.Empty));
                         }
 
-                        RecordStatisics(zone, p[0], PokerActionType.Winner);
+                        RecordStatisics(zone, p[0], PokerActionType.Win);
 
                         // Counted even when the amount is zero, so a single WinLoPot line
                         // suppresses the no-low-hand line.
@@ -423,7 +423,7 @@ namespace TORRILOR.Game.Poker
                                 mcRequired ? FormatPotAmountAsLocalCurrency(p[2]) : string.Empty));
                         }
 
-                        RecordStatisics(zone, p[0], PokerActionType.Winner);
+                        RecordStatisics(zone, p[0], PokerActionType.Win);
                         break;
                     }
                 case DealerChatType.WinTournament:

@@ -12,6 +12,7 @@ namespace TORRILOR.Game.Poker
 		WaitBB=4,
 		ReadyForNextHand=5,
 		Playing=6,
-		Sat=7
+		Sat=7,
+		EmptyWaiting=8
 	}
 }

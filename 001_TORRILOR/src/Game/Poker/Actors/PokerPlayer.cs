@@ -94,14 +94,14 @@ namespace TORRILOR.Game.Poker.Actors
             get
             {
                 // An opponent is any occupied seat that is not the local user.
-                return !m_State.IsMe && m_State.State != PokerSeatState.EmptyOpen && m_State.State != PokerSeatState.Unavailable;
+                return !m_State.IsMe && m_State.State != PokerSeatState.Empty && m_State.State != PokerSeatState.Unavailable;
             }
         }
         public bool IsOccupied
         {
             get
             {
-                return m_State.State != PokerSeatState.EmptyOpen && m_State.State != PokerSeatState.Unavailable;
+                return m_State.State != PokerSeatState.Empty && m_State.State != PokerSeatState.Unavailable;
             }
         }
         public bool IsVisible
@@ -321,7 +321,7 @@ namespace TORRILOR.Game.Poker.Actors
                 }
                 else
                 {
-                    return this.IsMe && SeatNo != -1 && m_State.State != PokerSeatState.EmptyOpen && m_State.State != PokerSeatState.EmptyWaiting && m_State.State != PokerSeatState.Unavailable;
+                    return this.IsMe && SeatNo != -1 && m_State.State != PokerSeatState.Empty && m_State.State != PokerSeatState.EmptyWaiting && m_State.State != PokerSeatState.Unavailable;
                 }
             }
         }
@@ -380,7 +380,7 @@ namespace TORRILOR.Game.Poker.Actors
             m_CurrentBet = new Money(m_CurrentBet.Currency, m_State.CurrentBet);
             m_Money = new Money(m_Money.Currency, m_State.Money);
 
-            if (oldState.State == PokerSeatState.EmptyOpen)
+            if (oldState.State == PokerSeatState.Empty)
             {
                 m_Cards.Set(m_State.Cards, true);
             }

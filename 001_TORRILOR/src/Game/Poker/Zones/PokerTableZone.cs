@@ -3370,7 +3370,7 @@ namespace TORRILOR.Game.Poker.Zones
             // The first Unset seat counts as empty; null means the table is full.
             for (int i = 0, c = m_Players.Count; i < c; i++)
             {
-                if (m_Players[i].State == PokerSeatState.Unset)
+                if (m_Players[i].State == PokerSeatState.Empty)
                 {
                     return m_Players[i];
                 }
