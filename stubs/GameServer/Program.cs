@@ -1,4 +1,5 @@
-// Stand-in for the game's servers, run on its own: GameServer.exe [port] [updateInfoFile]
+// Stand-in for the game's servers, run on its own:
+// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile]
 using System;
 using System.IO;
 
@@ -10,14 +11,21 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// Listens at the port given (8080 by default) and answers GET with the update file's text.
+        /// Listens at the port given (8080 by default) and answers GET with the update file's text;
+        /// the lobby stand-in listens at lobbyPort (8081 by default) with the accounts of
+        /// accountsFile (accounts.txt beside the program by default).
         /// </summary>
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
             string updateText = args.Length > 1 ? File.ReadAllText(args[1]) : string.Empty;
+            int lobbyPort = args.Length > 2 ? int.Parse(args[2]) : 8081;
+            string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
             using (var http = new HttpStandIn(port, updateText))
+            using (var lobby = new LobbyStandIn(lobbyPort, accounts))
             {
+                lobby.Served += line => Console.WriteLine("Lobby: {0}", line);
+                Console.WriteLine("Lobby stand-in on 127.0.0.1:{0}", lobby.Port);
                 http.Posted += body => Console.WriteLine("POST received, {0} characters", body.Length);
                 Console.WriteLine("Web stand-in on http://127.0.0.1:{0}/ (http_proxy=http://127.0.0.1:{0}/)", http.Port);
                 System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);

@@ -32,6 +32,30 @@ namespace TORRILOR.Threading
         }
 
         /// <summary>
+        /// Spins for at most <paramref name="millisecondsTimeout"/> ms; <paramref name="lockTaken"/>
+        /// tells whether the lock is now held (and must be released with Exit).
+        /// </summary>
+        public void TryEnter(int millisecondsTimeout, ref bool lockTaken)
+        {
+            int self = Thread.CurrentThread.ManagedThreadId;
+            if (Volatile.Read(ref m_Owner) == self)
+            {
+                throw new LockRecursionException("SpinLock is already held by this thread");
+            }
+
+            int start = System.Environment.TickCount;
+            SpinWait spinner = new SpinWait();
+            while (!(lockTaken = Interlocked.CompareExchange(ref m_Owner, self, FREE) == FREE))
+            {
+                if (unchecked(System.Environment.TickCount - start) >= millisecondsTimeout)
+                {
+                    return;
+                }
+                spinner.SpinOnce();
+            }
+        }
+
+        /// <summary>
         /// Releases the lock.
         /// </summary>
         public void Exit()
