@@ -18,7 +18,7 @@ namespace GameServer
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
-            string updateText = args.Length > 1 ? File.ReadAllText(args[1]) : string.Empty;
+            string updateText = args.Length > 1 && args[1].Length > 0 ? File.ReadAllText(args[1]) : string.Empty;
             int lobbyPort = args.Length > 2 ? int.Parse(args[2]) : 8081;
             string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
             using (var http = new HttpStandIn(port, updateText))
