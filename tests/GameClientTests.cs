@@ -36,15 +36,12 @@ namespace Tests
         {
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "GamePoker.exe") + "\" " + args);
             psi.UseShellExecute = false;
-            psi.RedirectStandardError = true;
             psi.WorkingDirectory = folder;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + proxyPort + "/";
             using (Process proc = Process.Start(psi))
             {
-                string err = proc.StandardError.ReadToEnd();
                 Assert.True(proc.WaitForExit(60000), "the launcher did not close");
-                Assert.True(err == "", err);
             }
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Threading;
 
 namespace TORRILOR.Threading
@@ -33,8 +32,8 @@ namespace TORRILOR.Threading
         }
 
         /// <summary>
-        /// Spins for at most the timeout (milliseconds) to take the lock; lockTaken tells whether
-        /// it was taken. Entering again on the owning thread throws LockRecursionException.
+        /// Spins for at most <paramref name="millisecondsTimeout"/> ms; <paramref name="lockTaken"/>
+        /// tells whether the lock is now held (and must be released with Exit).
         /// </summary>
         public void TryEnter(int millisecondsTimeout, ref bool lockTaken)
         {
@@ -44,11 +43,11 @@ namespace TORRILOR.Threading
                 throw new LockRecursionException("SpinLock is already held by this thread");
             }
 
-            int start = Environment.TickCount;
+            int start = System.Environment.TickCount;
             SpinWait spinner = new SpinWait();
             while (!(lockTaken = Interlocked.CompareExchange(ref m_Owner, self, FREE) == FREE))
             {
-                if (unchecked(Environment.TickCount - start) >= millisecondsTimeout)
+                if (unchecked(System.Environment.TickCount - start) >= millisecondsTimeout)
                 {
                     return;
                 }
