@@ -35,7 +35,6 @@ using CommonUI;
 using CommonUI.Controls;
 using CommonUI.Debug;
 using CommonUI.Service;
-using CommonUI.Views;
 using CommonUI.Windows;
 
 using PokerClient.UI;
@@ -1711,7 +1710,7 @@ namespace PokerClient.UI
             {
                 // Non-tournament zones just bring the main lobby forward, restoring it from
                 // minimised first so Activate makes it visible.
-                BaseWindow win = ServiceLocator.Get<WindowLayoutService>().FindFirstWindowByType(WindowType.MainLobby);
+                BaseWindow win = ServiceLocator.Get<WindowLayoutService>().FindFirstWindowByType(WindowType.LobbyWindow);
                 if (win != null)
                 {
                     if (win.WindowState == WindowState.Minimized)

@@ -34,6 +34,7 @@ namespace TORRILOR.View
     /// </summary>
     IDialogContent ShowProgress( IProgress progress, PDialogModalMode mode, bool embedded );
 
+    T ShowDialog<T>() where T : class, IDialogContent;
     T ShowDialog<T>( PDialogModalMode mode ) where T : class,IDialogContent;
     IDialogContent ShowDialog( IDialogContent content, PDialogModalMode mode );
     T ShowDialog<T>( PDialogModalMode mode, TimeSpan timeOut ) where T : class, IDialogContent;

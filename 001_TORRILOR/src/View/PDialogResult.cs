@@ -11,6 +11,8 @@ namespace TORRILOR.View
     Cancel,
     OK,
     Yes,
-    No
+    No,
+    None,
+    Retry
   }
 }

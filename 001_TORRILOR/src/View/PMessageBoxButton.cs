@@ -12,6 +12,7 @@ namespace TORRILOR.View
     OKCancel,
     YesNoCancel = 3,
     YesNo = 4,
-    YesOnly = 5
+    YesOnly = 5,
+    OkCancelRetry = 6
   }
 }

@@ -22,7 +22,14 @@ namespace CommonUI.Layouts
         public static readonly WindowLayoutIdentifier Empty = new WindowLayoutIdentifier(string.Empty, false);
         #endregion Fields
 
-        #region Constructors (1)
+        #region Constructors (2)
+        /// <summary>
+        /// An identifier of a slot that is not shared.
+        /// </summary>
+        public WindowLayoutIdentifier(string id) : this(id, false)
+        {
+        }
+
         public WindowLayoutIdentifier(string id, bool shared)
         {
             Id = id;

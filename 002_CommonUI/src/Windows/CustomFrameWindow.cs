@@ -13,7 +13,7 @@ using System.Windows.Shapes;
 
 using CommonUI.Util;
 using CommonUI.Controls;
-using Microsoft.Windows.Shell;
+using System.Windows.Shell;
 using CommonUI.Layouts;
 
 #endregion // Using Directives

@@ -6,7 +6,6 @@ namespace PokerClient.UI.Converters {
     using TORRILOR.Game.Common;
     using TORRILOR.Util;
 
-    using CommonUI.UI;
 
     /// <summary>
     /// Maps a NoteFlag to an asset path under Icons/Notes. For example, Red with parameter "Small"

@@ -15,7 +15,6 @@ using TORRILOR.Model;
 using TORRILOR.Protocol.Contracts;
 using TORRILOR.Service;
 using TORRILOR.Util.Patterns;
-using CommonUI.Managers;
 using PokerClient.Business;
 using PokerClient.UI.GameTabs.Common;
 using PokerClient.UI.TournamentRankings;

@@ -925,7 +925,7 @@ namespace PokerClient.UI.GameViews
                 // later drop opens a fresh one.
                 if (m_ConnectView != null)
                 {
-                    m_ConnectView.Close(PDialogResult.Okay);
+                    m_ConnectView.Close(PDialogResult.OK);
                     m_ConnectView = null;
                 }
             }
@@ -936,7 +936,7 @@ namespace PokerClient.UI.GameViews
             //Close any existing connection wait dialogs
             if (m_ConnectView != null)
             {
-                m_ConnectView.Close(PDialogResult.Okay);
+                m_ConnectView.Close(PDialogResult.OK);
                 m_ConnectView = null;
             }
 
@@ -947,7 +947,7 @@ namespace PokerClient.UI.GameViews
             }
             IDialogContent dlg = dialogServices.ShowMessage(TranslationId.ReauthDlgReconnectFailed,
                 TranslationId.Title_Reconnecting,
-                PMessageBoxButton.OkCancel);
+                PMessageBoxButton.OKCancel);
             // The reference is kept so CloseConnectionDialogs can dismiss this dialog.
             m_ReconnectionInterruptedDialog = dlg;
             dlg.AddCloseAction(delegate
@@ -966,7 +966,7 @@ namespace PokerClient.UI.GameViews
                                        // Okay closes the zone. Any other result only drops the
                                        // references, so closing with Cancel from
                                        // CloseConnectionDialogs leaves the zone open.
-                                       if ((result == PDialogResult.Okay) && (Zone != null))
+                                       if ((result == PDialogResult.OK) && (Zone != null))
                                        {
                                            Zone.Close("User cancel retry connection");
                                        }
@@ -978,7 +978,7 @@ namespace PokerClient.UI.GameViews
             //Close any existing connection wait dialogs
             if (m_ConnectView != null)
             {
-                m_ConnectView.Close(PDialogResult.Okay);
+                m_ConnectView.Close(PDialogResult.OK);
                 m_ConnectView = null;
             }
 

@@ -15,8 +15,6 @@ using TORRILOR.Util.Collections;
 using TORRILOR.View;
 using CommonUI;
 using CommonUI.Controls;
-using CommonUI.Controls.Adorners;
-using CommonUI.Themes;
 using CommonUI.Util;
 using CommonUI.Windows;
 using PokerClient.Rewards;

@@ -5,7 +5,6 @@ using TORRILOR.Common;
 using TORRILOR.Skinning;
 
 using CommonUI.Util;
-using CommonUI.Warnings;
 
 using PokerClient.EventsPokerCore;
 using PokerClient.Models;

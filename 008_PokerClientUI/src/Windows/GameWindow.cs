@@ -37,7 +37,6 @@ using TORRILOR.View;
 using TORRILOR.Web;
 using CommonUI.Controls;
 using CommonUI.Dialogs;
-using CommonUI.Images;
 using CommonUI.Layouts;
 using CommonUI.Markup;
 using CommonUI.Util;
@@ -155,7 +154,7 @@ namespace PokerClient.UI.Windows
         /// Initializes a new instance of the <see cref="GameWindow"/> class.
         /// </summary>
         public GameWindow()
-            : this(WindowType.Game)
+            : this(WindowType.GameWindow)
         {
         }
 

@@ -1,7 +1,6 @@
 using TORRILOR;
 using TORRILOR.Model;
 using TORRILOR.Rewards;
-using CommonUI.Collections;
 using CommonUI.Controls;
 using CommonUI.Util;
 using CommonUI.Windows;
@@ -15,8 +14,6 @@ namespace PokerClient.UI.Windows
 {
     using TORRILOR.Skinning;
     using TORRILOR.Web;
-    using CommonUI.Converters;
-    using CommonUI.Args;
 
     public partial class InfoWindow : UserControl
     {

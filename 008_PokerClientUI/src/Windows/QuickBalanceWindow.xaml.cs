@@ -3,7 +3,6 @@ using TORRILOR.Lobby;
 using TORRILOR.Service;
 using TORRILOR.Skinning;
 using TORRILOR.Util;
-using CommonUI.Collections;
 using CommonUI.Controls;
 using CommonUI.Windows;
 using System;
@@ -18,7 +17,6 @@ namespace PokerClient.UI.Windows
     using TORRILOR.Threading;
     using TORRILOR.Web;
     using CommonUI.Util;
-    using CommonUI.Args;
     using TORRILOR.Lobby.Controllers;
     using System.Threading;
 

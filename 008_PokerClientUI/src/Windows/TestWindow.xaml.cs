@@ -16,7 +16,7 @@ namespace PokerClient.UI.Windows
 		/// </summary>
 		public TestWindow()
 			: base(
-				WindowType.None)
+				WindowType.Unknown)
 		{
 			InitializeComponent();
 		}

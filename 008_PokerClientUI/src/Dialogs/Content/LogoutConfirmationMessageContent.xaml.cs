@@ -55,7 +55,7 @@ namespace PokerClient.UI.Dialogs.Content
 
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
-            Close(PDialogResult.Ok);
+            Close(PDialogResult.OK);
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)

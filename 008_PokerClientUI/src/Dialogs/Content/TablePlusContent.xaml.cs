@@ -77,7 +77,7 @@ namespace PokerClient.UI.Dialogs.Content
         private void yesButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             SearchAvailableTables();
-            Close(PDialogResult.Ok);
+            Close(PDialogResult.OK);
         }
 
         private void CloseButton_Click(object sender, System.Windows.RoutedEventArgs e)

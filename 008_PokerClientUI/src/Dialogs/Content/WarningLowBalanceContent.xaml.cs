@@ -87,7 +87,7 @@ namespace PokerClient.UI.Dialogs.Content
         private void ButtonBase_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
             PokerClient.PokerApplicationCommands.DisplayCashierDeposit.Execute(null);
-            Close(PDialogResult.Ok);
+            Close(PDialogResult.OK);
         }
 
         #endregion

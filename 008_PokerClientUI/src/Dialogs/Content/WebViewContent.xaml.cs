@@ -62,7 +62,7 @@ namespace PokerClient.UI.Dialogs.Content
         private void WebView_Closed(object sender, EventArgs e)
         {
             // When the page closes its WebView, the dialog closes with an Ok result.
-            this.Close(PDialogResult.Ok);
+            this.Close(PDialogResult.OK);
         }
     }
 }

@@ -91,6 +91,10 @@ namespace PokerClient.Services
             return m_ProxyServices.ShowError(message, modal);
         }
 
+		public T ShowDialog<T>() where T : class, IDialogContent
+		{
+			return m_ProxyServices.ShowDialog<T>();
+		}
 		public T ShowDialog<T>(PDialogModalMode mode) where T : class, IDialogContent
 		{
 			return m_ProxyServices.ShowDialog<T>(mode);

@@ -26,7 +26,6 @@ namespace PokerClient.Services
 	using TORRILOR.View;
 	using TORRILOR.Web;
 
-	using CommonUI.Windows.Menu;
 	using CommonUI.Util;
 	using CommonUI.Windows;
 

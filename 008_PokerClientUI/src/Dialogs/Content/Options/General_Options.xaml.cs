@@ -188,7 +188,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
         }
         private void btnRestFilters_Click(object sender, RoutedEventArgs e)
         {
-            ((System.Windows.Input.RoutedUICommand)PokerApplicationCommands.ResetFiltersToDefault).Execute(this, ServiceLocator.Get<CommonUI.Service.WindowLayoutService>().FindFirstWindowByType(CommonUI.Windows.WindowType.Lobby));
+            ((System.Windows.Input.RoutedUICommand)PokerApplicationCommands.ResetFiltersToDefault).Execute(this, ServiceLocator.Get<CommonUI.Service.WindowLayoutService>().FindFirstWindowByType(CommonUI.Windows.WindowType.LobbyWindow));
         }
 
         private void chkDisplayConversion_Click(object sender, RoutedEventArgs e)

@@ -682,7 +682,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
                 WindowLayoutService layout = ServiceLocator.Get<WindowLayoutService>();
                 // The windows are copied into a private list because the queued callbacks shrink
                 // it as they go.
-                List<BaseWindow> windowList = new List<BaseWindow>(layout.FindAllWindowsByType(WindowType.Table));
+                List<BaseWindow> windowList = new List<BaseWindow>(layout.FindAllWindowsByType(WindowType.GameWindow));
 
                 DebugUtil.AssertNotNull(windowList);
                 if (windowList.Count > 0)
