@@ -10,6 +10,12 @@ namespace TORRILOR
 		/// <summary> Represents the medium level of graphics quality </summary>
 		Medium, 
 		/// <summary> Represents the High level of graphics quality, or optimum level recommend for a system. </summary>
-		High
+		High,
+		/// <summary> A quality chosen automatically above High: medium-sized assets, every image at full resolution. </summary>
+		Auto1,
+		/// <summary> The highest quality: every option honoured. </summary>
+		Ultimate,
+		/// <summary> The fallback for systems whose rendering fails; below every other quality. </summary>
+		CompatibilityMode = -1
 	};
 }

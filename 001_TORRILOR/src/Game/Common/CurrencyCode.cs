@@ -34,5 +34,9 @@ namespace TORRILOR.Game.Common
 		VEF		= 22,	//Venezuela (Bolivar Fuerte)
 		MXN		= 23,	//Mexico (Mexican Peso)
 		PRL		= 24,
+		THB		= 25,	//Thailand (Baht)
+		PHP		= 26,	//Philippines (Peso)
+		BOV		= 27,	//Bolivia (Mvdol)
+		NZD		= 28,	//New Zealand (Dollar)
 	}
 }

@@ -21,7 +21,7 @@ namespace TORRILOR.Game.Common
             Symbols = new Dictionary<CurrencyCode, string>();
 
             // Default maps to an empty symbol, so amounts in it show without a prefix.
-            Symbols.Add(CurrencyCode.Default, "");
+            Symbols.Add(CurrencyCode.Unknown, "");
             Symbols.Add(CurrencyCode.USD, "$");
             Symbols.Add(CurrencyCode.EUR, "€");
             Symbols.Add(CurrencyCode.GBP, "£");
@@ -46,7 +46,7 @@ namespace TORRILOR.Game.Common
             Symbols.Add(CurrencyCode.NGN, "₦");
             Symbols.Add(CurrencyCode.BOV, "Bs");
             Symbols.Add(CurrencyCode.NZD, "$");
-            Symbols.Add(CurrencyCode.Pearl, "珍珠");
+            Symbols.Add(CurrencyCode.PRL, "珍珠");
         }
     }
 }

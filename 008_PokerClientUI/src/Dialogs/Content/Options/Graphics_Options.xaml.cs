@@ -29,7 +29,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             GraphicsQuality gQuality = TORRILORApplication.Current.GraphicsQuality;
             // None means the user never chose a quality, so the application's current quality is
             // shown. A value outside the three cases leaves every radio unchecked.
-            if(Graphics.UserGraphicsQuality != GraphicsQuality.None)
+            if(Graphics.UserGraphicsQuality != GraphicsQuality.Unknown)
                 gQuality = Graphics.UserGraphicsQuality;
 
             switch (gQuality)
