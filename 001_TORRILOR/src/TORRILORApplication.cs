@@ -1,7 +1,13 @@
 using System;
 using System.Reflection;
 using System.Threading;
+using TORRILOR.Game.Assets;
+using TORRILOR.Game.Assets.Loaders;
+using TORRILOR.Game.Audio;
+using TORRILOR.Game.Common;
+using TORRILOR.Localization;
 using TORRILOR.Service;
+using TORRILOR.Threading;
 using TORRILOR.Util;
 using TORRILOR.Util.Logging;
 using TORRILOR.Util.Patterns;
@@ -210,6 +216,7 @@ namespace TORRILOR
 			}
 
 			InitLog();
+			InitServices();
 			InitUISynchronizationContext();
 			InitGraphics();
 			InitWPFApp();
@@ -227,13 +234,28 @@ namespace TORRILOR
 		}
 
 		/// <summary>
-		/// Opens the log file: the "LogFile" argument, else the application's name in the temporary folder.
+		/// Opens the log file: the "LogFile" argument, else the next numbered file of the application's
+		/// name in the log folder (Name_Log0001.log, Name_Log0002.log...).
 		/// </summary>
 		protected virtual void InitLog()
 		{
-			m_LogFilePath = m_Arguments.Get("LogFile", System.IO.Path.Combine(System.IO.Path.GetTempPath(), m_Name + ".log"));
+			m_LogFilePath = (string)m_Arguments.Get("LogFile", null) ?? FileFolderUtil.GetNextUniqueFileName(FileFolderUtil.GetLogFileDirectory(), m_Name, "_Log", ".log");
 			m_FileLog = new FileLogger(m_LogFilePath);
 			Log.Info(m_Name + " " + VersionDetails + " started, environment " + Environment);
+		}
+
+		/// <summary>
+		/// Starts the core services that are created on demand but wait for their owner to
+		/// initialize them: game options, tasks, assets, localization, currency conversion and audio.
+		/// </summary>
+		protected virtual void InitServices()
+		{
+			ServiceLocator.Get<GameOptionsManager>().Initialize();
+			ServiceLocator.Get<TaskManager>().Initialize();
+			ServiceLocator.Get<AssetManager>().Initialize();
+			ServiceLocator.Get<LocalizationManager>().Initialize();
+			ServiceLocator.Get<CurrencyConversionService>().Initialize();
+			ServiceLocator.Get<AudioManager>().Initialize();
 		}
 
 		/// <summary>
@@ -252,10 +274,15 @@ namespace TORRILOR
 		}
 
 		/// <summary>
-		/// Sets up the WPF side of the application.
+		/// Sets up the WPF side of the application. Here: the asset loaders that need no WPF
+		/// (binary, sound, Flash, packed images); WPF applications add their XAML and image loaders.
 		/// </summary>
 		protected virtual void InitWPFApp()
 		{
+			AssetFactory.Register(new BinaryLoader());
+			AssetFactory.Register(new SoundLoader());
+			AssetFactory.Register(new FlashLoader());
+			AssetFactory.Register(new PackedImageLoader());
 		}
 
 		/// <summary>
