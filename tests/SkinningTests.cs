@@ -69,8 +69,36 @@ namespace Tests
             return Skin.Current;
         }
 
+        /// <summary>
+        /// Runs <paramref name="body"/> in a new application domain: Mono's System.Xaml fails on every
+        /// XAML load once its WindowsBase (loaded by other tests) is in the domain.
+        /// </summary>
+        private static void InFreshDomain(System.CrossAppDomainDelegate body)
+        {
+            System.AppDomain domain = System.AppDomain.CreateDomain("skin", null, System.AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(body);
+            }
+            finally
+            {
+                System.AppDomain.Unload(domain);
+            }
+        }
+
         [Fact]
         public void SkinFileGivesPerLanguageAndPerEnvironmentValuesAndSubstitutes()
+        {
+            InFreshDomain(ReadSkinValues);
+        }
+
+        [Fact]
+        public void ThemesAreFoundByIdentifierAndByNameInTheSkinAndTheLocators()
+        {
+            InFreshDomain(FindThemes);
+        }
+
+        private static void ReadSkinValues()
         {
             SkinDefinition skin = LoadSkin("Environment=QA");
 
@@ -83,8 +111,7 @@ namespace Tests
             Assert.Equal("Hello from Test Poker (42) [?Nothing]", skin.GetValue("Welcome", new SkinLanguage("de"), TORRILOREnvironment.QA, TORRILORPlatform.Desktop, null));
         }
 
-        [Fact]
-        public void ThemesAreFoundByIdentifierAndByNameInTheSkinAndTheLocators()
+        private static void FindThemes()
         {
             LoadSkin();
             ThemeManager.AddLocator(new Locator());
