@@ -4,23 +4,6 @@ using TORRILOR.Model;
 
 namespace TORRILOR.Lobby
 {
-    public interface IGameFilter
-    {
-        /// <summary>
-        /// Raised when the filter's criteria change.
-        /// </summary>
-        event GameFilterEvent OnChanged;
-
-        bool Include           ( GameHeader header );
-        /// <summary>
-        /// Supplies a query and clause for the lobby server; the base class returns empty strings
-        /// for both.
-        /// </summary>
-        void GetLobbyQuery     ( out string query, out string clause );
-
-        bool AutoRefresh { get; }
-    }
-
     /// <summary>
     /// Provides a set of common game filters. Also, serves as a game filter handler as well as a preset.
     /// </summary>
