@@ -2,7 +2,7 @@ namespace TORRILOR.IO
 {
     using System;
     using System.IO;
-    using System.Reflection;
+    using TORRILOR.Util;
 
     /// <summary>
     /// Hands out storage by key: single items (IStorageProvider) and key-value stores
@@ -87,9 +87,7 @@ namespace TORRILOR.IO
         }
 
         /// <summary>
-        /// The folder of the kind of storage, created if missing: the FileFolderUtil folder once
-        /// that class is part of the assembly, otherwise the same layout under the per-user local
-        /// application data folder.
+        /// The folder of the kind of storage (FileFolderUtil's), created if missing.
         /// </summary>
         /// <param name="type">The kind of storage.</param>
         internal static string GetFolder(StorageType type)
@@ -98,13 +96,13 @@ namespace TORRILOR.IO
             switch (type)
             {
                 case StorageType.Temp:
-                    folder = FileFolderPath("GetTemporyFileDirectory", "Temp");
+                    folder = FileFolderUtil.GetTemporyFileDirectory();
                     break;
                 case StorageType.HandHistory:
-                    folder = FileFolderPath("GetDefaultHandHistoryDirectory", "Hand History");
+                    folder = FileFolderUtil.GetDefaultHandHistoryDirectory();
                     break;
                 default:
-                    folder = FileFolderPath("GetApplicationDataDirectory", null);
+                    folder = FileFolderUtil.GetApplicationDataDirectory();
                     break;
             }
             Directory.CreateDirectory(folder);
@@ -122,20 +120,6 @@ namespace TORRILOR.IO
                 text = text.Replace(c, '_');
             }
             return text;
-        }
-
-        private static string FileFolderPath(string method, string subFolder)
-        {
-            // FileFolderUtil is looked up by name so that this class does not need it to build.
-            Type util = typeof(StorageProviderFactory).Assembly.GetType("TORRILOR.Util.FileFolderUtil", false);
-            MethodInfo getter = util != null ? util.GetMethod(method, BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null) : null;
-            if (getter != null)
-            {
-                return (string)getter.Invoke(null, null);
-            }
-
-            string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SOLVENIX");
-            return subFolder == null ? root : Path.Combine(root, subFolder);
         }
 
         private static void CheckKey(string key)

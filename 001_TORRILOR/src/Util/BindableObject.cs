@@ -599,6 +599,7 @@ namespace TORRILOR.Util
                 Log.Error(e, null, null);
                 // One failing handler stops the rest of the batch; the exception is logged and not
                 // rethrown.
+                ExceptionUtil.Swallow(e);
             }
         }
     }

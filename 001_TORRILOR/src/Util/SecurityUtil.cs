@@ -171,7 +171,7 @@ namespace TORRILOR.Util
             {
                 if (s_MachineID == null)
                 {
-                    string folder = GetInstallationDirectory();
+                    string folder = FileFolderUtil.GetInstallationDirectory();
                     string id = ReadMachineID(Path.Combine(folder, MACHINE_ID_FILE_NAME));
                     if (id == null)
                     {
@@ -282,11 +282,6 @@ namespace TORRILOR.Util
             }
         }
 
-        private static string GetInstallationDirectory()
-        {
-            string assemblyPath = Uri.UnescapeDataString(new UriBuilder(Assembly.GetExecutingAssembly().CodeBase).Path);
-            return Path.GetDirectoryName(assemblyPath);
-        }
 
         private static IEnumerable<string> GetPhysicalAddresses()
         {
