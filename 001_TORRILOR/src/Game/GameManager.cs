@@ -138,7 +138,7 @@ namespace TORRILOR.Game
             return game;
         }
         //*****************************************************************************
-        public Zone OpenZoneOnly(ZoneHeader zoneHdr, NamedArgumentList args)
+        public Zone OpenZoneOnly(ZoneHeader zoneHdr, NamedArgumentList args = null)
         //*****************************************************************************
         {
             DebugUtil.AssertNotNull(zoneHdr); DebugUtil.AssertNotNull(args);

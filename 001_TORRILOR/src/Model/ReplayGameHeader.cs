@@ -1,4 +1,4 @@
-using TORRILOR.Game.Common;
+using TORRILOR.Game;
 
 namespace TORRILOR.Model
 {

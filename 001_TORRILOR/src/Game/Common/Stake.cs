@@ -127,7 +127,7 @@ namespace TORRILOR.Game.Common
             }
             finally
             {
-                EnableChangeNotifies(true);
+                EnableChangeNotifies(true, false);
             }
         }
 

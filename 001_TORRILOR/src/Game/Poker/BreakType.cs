@@ -5,6 +5,7 @@ namespace TORRILOR.Game.Poker
 	/// </summary>
 	public enum BreakType : sbyte
 	{
+		Unknown   = -2 , // Not given or not understood
 		None      = -1 , // Play Now (RNA)
 		Rebuy     = 0  , // Waiting for rebuy
 		Addon     = 1  , // Waiting for addon

@@ -39,7 +39,7 @@ namespace TORRILOR.Game.Poker
 				playerSession.GameType = pokerGameHeader.GameType;
 				playerSession.LimitType = pokerGameHeader.Limit;
 				playerSession.MaxPlayersPerTable = pokerGameHeader.MaxSeats;
-				playerSession.StartTime = new System.DateTime?(System.DateTime.Now);
+				playerSession.StartTime = System.DateTime.Now;
 				if (playerSession.EventType == PokerEventType.Ring)
 				{
 					// The header is assumed to be a RingGameHeader for ring events; if it is

@@ -234,7 +234,7 @@ namespace TORRILOR.Game.Poker
                         if (m_PlayerStats != null && !m_PlayerStats.SimulatorMode)
                         {
                             var me = zone.GetMe();
-                            if ((me != null) && (me.State >= Actors.PokerState.SeatedPlaying))
+                            if ((me != null) && (me.State >= PokerSeatState.Playing))
                                 if (ValidateCards(me.Cards))
                                 {
                                     // If a new session cannot start, the hand is not started
@@ -466,9 +466,9 @@ namespace TORRILOR.Game.Poker
 
             // Ring games list players from Ready upward. Tournaments list only SeatedPlaying and
             // above, so sitting-out entrants are left out.
-            if (!isTournament && player.State < Actors.PokerState.Ready)
+            if (!isTournament && player.State < PokerSeatState.ReadyForNextHand)
                 return;
-            if (isTournament && player.State < Actors.PokerState.SeatedPlaying)
+            if (isTournament && player.State < PokerSeatState.Playing)
                 return;
 
             // SeatNo indexes a 10-slot list, so seats must be 0 to 9.
@@ -676,7 +676,7 @@ namespace TORRILOR.Game.Poker
         private string FormatPotAmount(decimal value, bool appendLocalCurrency)
         {
             return FormatUtil.FormatCurrency(m_Currency, value,
-                appendLocalCurrency ? CurrencyFormat.NeverHideNative : CurrencyFormat.AlwaysHideNative);
+                appendLocalCurrency ? CurrencyFormat.ForceNativeWithCode : CurrencyFormat.ForceNative);
         }
 
         private string FormatPotAmountAsLocalCurrency(string value)
@@ -786,7 +786,7 @@ namespace TORRILOR.Game.Poker
                 playerHand.Suited = (me.Cards[0].Suit == me.Cards[1].Suit) ? (byte)1 : (byte)0;
                 playerHand.PlayerPosition = m_PlayerStats.GetPlayerPositionType(zone);
 
-                if (playerHand.PlayerPosition == PokerPositionType.NoPosition)
+                if (playerHand.PlayerPosition == PlayerPositionType.Unknown)
                     return false;
 
                 m_PlayerStats.StartHand(playerHand);

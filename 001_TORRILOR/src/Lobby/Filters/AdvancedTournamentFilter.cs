@@ -7,6 +7,7 @@ using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Service;
 using TORRILOR.Game.Common;
+using TORRILOR.Model;
 
 namespace TORRILOR.Lobby.Filters
 {

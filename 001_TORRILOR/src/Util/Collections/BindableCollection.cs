@@ -256,6 +256,14 @@ namespace TORRILOR.Util.Collections
         /// Raises PropertyChanged for the named property.
         /// </summary>
         /// <param name="propertyName">The property name.</param>
+        /// <summary>
+        /// Tells bound views that the given property of the collection changed.
+        /// </summary>
+        public void InvalidateProperty(PropertyChangedEventArgs args)
+        {
+            RaisePropertyChanged(args);
+        }
+
         protected void RaisePropertyChanged(string propertyName)
         {
             RaisePropertyChanged(new PropertyChangedEventArgs(propertyName));

@@ -905,8 +905,8 @@ namespace TORRILOR.Game.Poker.Controllers
                     // slot 2 after two card backs, and whatever was originally in slots 1 and 2 is
                     // discarded.
                     Card jk = board[0];
-                    board[0] = new Card(Rank.Back, Suit.None);
-                    board[1] = new Card(Rank.Back, Suit.None);
+                    board[0] = new Card(Rank.Unknown, Suit.Unknown);
+                    board[1] = new Card(Rank.Unknown, Suit.Unknown);
                     board[2] = jk;
                 }
 
@@ -990,7 +990,7 @@ namespace TORRILOR.Game.Poker.Controllers
                         for (int j = 0; j < cards.Count && j < PokerGameRules.GetNumberOfHoleCards(SessionData.GameType); ++j)
                         {
                             if (cards[j].IsValid == false)
-                                cards[j].SetValue(Rank.Back, Suit.None);
+                                cards[j].SetValue(Rank.Unknown, Suit.Unknown);
                         }
                     }
 
