@@ -6,7 +6,10 @@ using TORRILOR.Game.Assets.Loaders;
 using TORRILOR.Game.Audio;
 using TORRILOR.Game.Common;
 using TORRILOR.Localization;
+using TORRILOR.Lobby;
+using TORRILOR.Net;
 using TORRILOR.Service;
+using TORRILOR.Skinning;
 using TORRILOR.Threading;
 using TORRILOR.Util;
 using TORRILOR.Util.Logging;
@@ -130,6 +133,30 @@ namespace TORRILOR
 		/// The quality the application runs with: the "GraphicsQuality" argument, else the recommended one.
 		/// </summary>
 		public GraphicsQuality GraphicsQuality { get; protected set; }
+
+		/// <summary>
+		/// The update information the client read at its start (<see cref="LoadClientInfoUpdates"/>).
+		/// </summary>
+		public ClientUpdateInfo UpdateInformation { get; protected set; }
+
+		/// <summary>
+		/// The lobby servers to connect to: the update information's ClientServiceURLS, or a choice made since.
+		/// </summary>
+		public HostAndPort[] LobbyHostList { get; set; }
+
+		/// <summary>
+		/// Reads the update information from its address (the "URL_Update" argument, else the skin's
+		/// URL_Update) into <see cref="UpdateInformation"/> and <see cref="LobbyHostList"/>.
+		/// </summary>
+		public static void LoadClientInfoUpdates()
+		{
+			TORRILORApplication app = Current;
+			string property = "URL_" + SkinUrlPropertyNames.Update;
+			string address = app.Arguments.Get(property, Convert.ToString(Skin.Current.GetValue(property, null)));
+			ClientUpdateInfo info = new ClientUpdateInfo(DownloadUtil.DownloadToString(new Uri(address), true));
+			app.UpdateInformation = info;
+			app.LobbyHostList = info.ClientServiceHostAndPorts;
+		}
 
 		/// <summary>
 		/// True when the application updates itself.

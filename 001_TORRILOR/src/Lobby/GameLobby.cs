@@ -165,7 +165,7 @@ namespace TORRILOR.Lobby
 
         private static SiteIdentification CurrentSite()
         {
-            Skin skin = Skin.Current;
+            SkinDefinition skin = Skin.Current;
             return skin == null ? SiteIdentification.Empty : new SiteIdentification(skin.SiteID, skin.SkinID);
         }
 

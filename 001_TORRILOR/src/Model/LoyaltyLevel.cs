@@ -97,7 +97,7 @@ namespace TORRILOR.Model
             set
             {
                 _history.Clear();
-                foreach (var item in value)
+                foreach (LoyaltyLevelPrize item in value)
                 {
                     _history.Add(item);
                 }

@@ -116,7 +116,7 @@ namespace TORRILOR.Model
                 // The list instance is kept and refilled, so existing bindings still see updates;
                 // a null value throws after the clear has already run.
                 _expiredDetails.Clear();
-                foreach(var item in value) 
+                foreach(PendingBonusDetails item in value) 
                 {
                     _expiredDetails.Add(item); 
                 }
@@ -137,7 +137,7 @@ namespace TORRILOR.Model
                 // This uses the same refill approach as ExpiredDetails, keeping the bound
                 // instance.
                 _availableDetails.Clear();
-                foreach (var item in value)
+                foreach (PendingBonusDetails item in value)
                 {
                     _availableDetails.Add(item);
                 }

@@ -20,6 +20,22 @@ namespace TORRILOR.Service
         private static readonly HashSet<Type> s_Creating = new HashSet<Type>();
 
         /// <summary>
+        /// The lobby service.
+        /// </summary>
+        public static TORRILOR.Lobby.GameLobby GameLobby
+        {
+            get { return Get<TORRILOR.Lobby.GameLobby>(); }
+        }
+
+        /// <summary>
+        /// The game mode service.
+        /// </summary>
+        public static TORRILOR.Game.Common.GameModeManager GameModeManager
+        {
+            get { return Get<TORRILOR.Game.Common.GameModeManager>(); }
+        }
+
+        /// <summary>
         /// Registers a service under T, replacing any service registered under T before. An
         /// <see cref="ICCFService"/> whose InitializeOnRegister is true is initialized here.
         /// </summary>

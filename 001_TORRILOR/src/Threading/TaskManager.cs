@@ -144,7 +144,7 @@ namespace TORRILOR.Threading
         /// A null context means the default context. The task is registered with its context before
         /// it is queued, so the completion callback can always find it to remove.
         /// </summary>
-        public Task CreateTask(object owner, string name, TaskCallback callback, object state, TaskContext context)
+        public Task CreateTask(object owner, string name, TaskCallback callback, object state, TaskContext context = null)
         {
             CheckNotDisposed();
             DebugUtil.AssertNotNull(callback);

@@ -248,7 +248,7 @@ namespace TORRILOR.Util
         /// <param name="enable">If true this object will send change notifications, if false it will turn off notifications.</param>
         /// <param name="cacheForLater">If true then we will cache all of the property change events and raise them when the property notifications are turned back on.
         /// If it's false then we will simply discard any suppressed notifications.</param>
-        public virtual void EnableChangeNotifies (bool enable, bool cacheForLater)
+        public virtual void EnableChangeNotifies (bool enable, bool cacheForLater = false)
         {
             //Lock on update, purge the change list.
             if (enable)

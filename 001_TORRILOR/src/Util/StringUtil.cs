@@ -165,7 +165,7 @@ namespace TORRILOR.Util
         /// <summary>
         /// Writes the items as "[a, b, c]"; null items show as "null", a null list as "null".
         /// </summary>
-        public static string PrintArray(IEnumerable items)
+        public static string PrintArray(this IEnumerable items)
         {
             if (items == null)
                 return "null";

@@ -38,5 +38,6 @@ namespace TORRILOR.Game.Common
 		PHP		= 26,	//Philippines (Peso)
 		BOV		= 27,	//Bolivia (Mvdol)
 		NZD		= 28,	//New Zealand (Dollar)
+		Crd		= 29,
 	}
 }

@@ -15,6 +15,7 @@ namespace TORRILOR.Game.Poker
 		Razz = 7,
 		HORSE = 8, //The Flex
 		Telesina = 9,
-		All = 10
+		All = 10,
+		NoLimit = 11
 	}
 }

@@ -28,5 +28,6 @@ namespace TORRILOR.Game.Poker
 		Event = 1 << 4, //16
 		Private = 1 << 5, //32
 		SitnGo = 1 << 6, //64
+		NoCashOrCash = 1 << 7, //128
 	}
 }

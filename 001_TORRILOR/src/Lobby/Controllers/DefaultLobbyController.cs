@@ -1480,7 +1480,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 
 	public bool IsFeatureSupportedForSite(FeatureCode featureCode)
 	{
-		if (featureCode == FeatureCode.NONE)
+		if (featureCode == FeatureCode.None)
 			return true;
 
 		bool refresh = true;

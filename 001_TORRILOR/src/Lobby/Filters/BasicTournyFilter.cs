@@ -157,12 +157,12 @@ namespace TORRILOR.Lobby.Filters
 						break;
 					case SitnGoTournyFilterFlags.Gold:
 						// special case for gold filter
-						if ((TournamentFilterFlag.GoldSitNGo & tHeader.DisplayFlags) == default(TournamentFilterFlag))
+						if ((TournamentFilterFlag.GoldCards & tHeader.DisplayFlags) == default(TournamentFilterFlag))
 							return false;
 						break;
 					case SitnGoTournyFilterFlags.All:
 						// special case for filter "ALL" - we want to exclude gold tournaments
-						if ((TournamentFilterFlag.GoldSitNGo & tHeader.DisplayFlags) != default(TournamentFilterFlag))
+						if ((TournamentFilterFlag.GoldCards & tHeader.DisplayFlags) != default(TournamentFilterFlag))
 							return false;
 						break;
 				}

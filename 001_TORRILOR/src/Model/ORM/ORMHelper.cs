@@ -48,6 +48,14 @@ namespace TORRILOR.Model.ORM
         }
 
         /// <summary>
+        /// Assigns a value from the ORM value table onto the specified target, notifying under the given property name.
+        /// </summary>
+        public static bool AssignValue<T>(BindableObject obj, string name, ORMValueTable values, ref T target, string targetPropertyName)
+        {
+            return AssignValue<T>(obj, name, values, ref target, targetPropertyName, false, true);
+        }
+
+        /// <summary>
         /// Assigns a value from the ORM value table onto the specified target.
         /// </summary>
         /// <typeparam name="T">the type of the target object</typeparam>

@@ -18,7 +18,7 @@ namespace TORRILOR.Util.Collections
     /// thread is posted to the UI thread as a Reset, because by the time it is handled the indices
     /// of a detailed change may no longer be right.
     /// </remarks>
-    public abstract class BindableCollection : IBindableCollection
+    public abstract class BindableCollection : BindableObject, IBindableCollection
     {
         #region Fields
 
@@ -34,8 +34,6 @@ namespace TORRILOR.Util.Collections
         /// </summary>
         protected readonly ISafeLock m_Lock;
 
-        private BindingSyncMode m_SyncMode;
-        private SynchronizationPriority m_SyncPriority;
         private int m_UpdateCount;
         private bool m_bSuppressNotify;
         private bool m_bCacheNotify;
@@ -51,8 +49,8 @@ namespace TORRILOR.Util.Collections
         protected BindableCollection()
         {
             m_Lock = new MonitorLock(m_SyncRoot);
-            m_SyncMode = BindingSyncMode.Async;
-            m_SyncPriority = SynchronizationPriority.Normal;
+            BindingSyncMode = BindingSyncMode.Async;
+            BindingSyncPriority = SynchronizationPriority.Normal;
         }
 
         #region Events
@@ -63,11 +61,6 @@ namespace TORRILOR.Util.Collections
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 
         /// <summary>
-        /// Raised when Count or the items change.
-        /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        /// <summary>
         /// Raised when the outermost EndUpdate closes a batch of changes.
         /// </summary>
         public event EventHandler UpdateEnded;
@@ -75,24 +68,6 @@ namespace TORRILOR.Util.Collections
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// Whether the events are raised synchronously (Sync) or posted to the UI thread (Async).
-        /// </summary>
-        public BindingSyncMode BindingSyncMode
-        {
-            get { return m_SyncMode; }
-            set { m_SyncMode = value; }
-        }
-
-        /// <summary>
-        /// The priority at which the events are dispatched to the UI thread.
-        /// </summary>
-        public SynchronizationPriority BindingSyncPriority
-        {
-            get { return m_SyncPriority; }
-            set { m_SyncPriority = value; }
-        }
 
         /// <summary>
         /// True between BeginUpdate and the matching EndUpdate.
@@ -167,11 +142,12 @@ namespace TORRILOR.Util.Collections
         /// Turns change notifications on or off.
         /// </summary>
         /// <param name="enable">True to send notifications, false to hold them back.</param>
-        /// <param name="cacheForLater">When turning off: true to remember that changes happened
+        /// <param name="suspendCollectionChanged">When turning off: true to remember that changes happened
         /// and announce them (as one Reset) when notifications are turned back on, false to drop
         /// them.</param>
-        public virtual void EnableChangeNotifies(bool enable, bool cacheForLater)
+        public new virtual void EnableChangeNotifies(bool enable, bool suspendCollectionChanged)
         {
+            base.EnableChangeNotifies(enable, suspendCollectionChanged);
             if (enable)
             {
                 m_bSuppressNotify = false;
@@ -180,7 +156,7 @@ namespace TORRILOR.Util.Collections
             }
             else if (!m_bSuppressNotify)
             {
-                m_bCacheNotify = cacheForLater;
+                m_bCacheNotify = suspendCollectionChanged;
                 m_bSuppressNotify = true;
             }
         }
@@ -190,8 +166,9 @@ namespace TORRILOR.Util.Collections
         /// announces them as one Reset.
         /// </summary>
         /// <param name="raise">True to notify listeners of the held back changes.</param>
-        public virtual void FlushSuppressedChangeNotifies(bool raise)
+        public override void FlushSuppressedChangeNotifies(bool raise)
         {
+            base.FlushSuppressedChangeNotifies(raise);
             if (!m_bPendingChange)
             {
                 return;
@@ -233,13 +210,13 @@ namespace TORRILOR.Util.Collections
             NotifyCollectionChangedEventHandler handler = CollectionChanged;
             if (handler != null)
             {
-                if (m_SyncMode == BindingSyncMode.Async && NeedsMarshal())
+                if (BindingSyncMode == BindingSyncMode.Async && NeedsMarshal())
                 {
                     // Post one Reset at a time; later changes before it is handled are covered
                     // by it.
                     if (Interlocked.Exchange(ref m_PostedReset, 1) == 0)
                     {
-                        UISynchronizationContext.RaiseAsync(m_SyncPriority, new UIAction(RaisePostedReset));
+                        UISynchronizationContext.RaiseAsync(BindingSyncPriority, new UIAction(RaisePostedReset));
                     }
                 }
                 else
@@ -250,36 +227,6 @@ namespace TORRILOR.Util.Collections
 
             RaisePropertyChanged(s_CountChanged);
             RaisePropertyChanged(s_ItemsChanged);
-        }
-
-        /// <summary>
-        /// Raises PropertyChanged for the named property.
-        /// </summary>
-        /// <param name="propertyName">The property name.</param>
-        /// <summary>
-        /// Tells bound views that the given property of the collection changed.
-        /// </summary>
-        public void InvalidateProperty(PropertyChangedEventArgs args)
-        {
-            RaisePropertyChanged(args);
-        }
-
-        protected void RaisePropertyChanged(string propertyName)
-        {
-            RaisePropertyChanged(new PropertyChangedEventArgs(propertyName));
-        }
-
-        /// <summary>
-        /// Raises PropertyChanged with the given arguments.
-        /// </summary>
-        /// <param name="args">The property change.</param>
-        protected void RaisePropertyChanged(PropertyChangedEventArgs args)
-        {
-            PropertyChangedEventHandler handler = PropertyChanged;
-            if (handler != null)
-            {
-                Dispatch(handler, args);
-            }
         }
 
         private void RaisePostedReset()
@@ -303,13 +250,13 @@ namespace TORRILOR.Util.Collections
             {
                 InvokeDirect(handler, args);
             }
-            else if (m_SyncMode == BindingSyncMode.Sync)
+            else if (BindingSyncMode == BindingSyncMode.Sync)
             {
-                UISynchronizationContext.Raise(m_SyncPriority, handler, this, args);
+                UISynchronizationContext.Raise(BindingSyncPriority, handler, this, args);
             }
             else
             {
-                UISynchronizationContext.RaiseAsync(m_SyncPriority, handler, this, args);
+                UISynchronizationContext.RaiseAsync(BindingSyncPriority, handler, this, args);
             }
         }
 

@@ -144,6 +144,23 @@ namespace TORRILOR.Util.Collections
         /// <param name="item">The item.</param>
         public void Add(T item)
         {
+            AddItem(item);
+        }
+
+        /// <summary>
+        /// Adds the items at the end, in order.
+        /// </summary>
+        /// <param name="items">The items.</param>
+        public void Add(IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                AddItem(item);
+            }
+        }
+
+        private void AddItem(T item)
+        {
             int index;
             lock (SyncRoot)
             {

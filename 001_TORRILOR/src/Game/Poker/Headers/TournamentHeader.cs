@@ -1202,11 +1202,11 @@ namespace TORRILOR.Game.Poker.Headers {
 			get {
 				return (
 					(TournamentFilterFlag)(byte)(
-						(IsSitnGo ? TournamentFilterFlag.SnG : TournamentFilterFlag.None) |
+						(IsSitnGo ? TournamentFilterFlag.SitnGo : TournamentFilterFlag.None) |
 						(IsSitnGo && !m_bDisplayFilterScheduled ? TournamentFilterFlag.None : TournamentFilterFlag.Scheduled) |
 						(m_bDisplayFilterSatellite ? TournamentFilterFlag.Satellite : TournamentFilterFlag.None) |
 						(m_bDisplayFilterFreeroll || (Entry.EntryType == EntryType.FREEROLL && !IsPrivate) ? TournamentFilterFlag.Freeroll : TournamentFilterFlag.None) |
-						(m_bDisplayFilterGold || (!IsPrivate && (Entry.EntryType == EntryType.CAKESLICES || Entry.EntryType == EntryType.GOLDCARDS)) ? TournamentFilterFlag.FreerollGold : TournamentFilterFlag.None) |
+						(m_bDisplayFilterGold || (!IsPrivate && (Entry.EntryType == EntryType.CAKESLICES || Entry.EntryType == EntryType.GOLDCARDS)) ? TournamentFilterFlag.GoldCards : TournamentFilterFlag.None) |
 						(m_bDisplayFilterEvent ? TournamentFilterFlag.Event : TournamentFilterFlag.None) |
 						((m_bDisplayFilterPrivate || IsPrivate) ? TournamentFilterFlag.Private : TournamentFilterFlag.None)
 					)

@@ -54,7 +54,7 @@ namespace TORRILOR.Game.Poker.Headers
 
             // Subscribes to the lobby service for the watcher's lifetime; the service must be
             // registered before the first PlayerInformation is built.
-            ServiceLocator.Get<GameLobby>().LoggedInChanged += new EventHandler<EventArgs>(GameLobby_LoggedInChanged);
+            ServiceLocator.Get<GameLobby>().LoggedInChanged += new EventHandler(GameLobby_LoggedInChanged);
         }
 
         public void Add(PlayerInformation player)
