@@ -8,6 +8,8 @@ namespace TORRILOR.Util
     /// <summary>Synchronized UI event dispatch</summary>
       Sync,
     /// <summary>Asynchronized UI event dispatch</summary>
-    Async
+    Async,
+    /// <summary>Events raised directly on the calling thread, no dispatch</summary>
+    None
   }
 }

@@ -18,7 +18,7 @@ namespace CommonUI.AssetExtensions
     {
       AssetImageType type = this.VerifyData(source);
       ImageAsset asset;
-      if (type == AssetImageType.Gif)
+      if (type == AssetImageType.GIF)
       {
         asset = new GifAsset(owner, new WPFAnimatedImageLoaderContext(this, rec, source));
       }
@@ -135,7 +135,7 @@ namespace CommonUI.AssetExtensions
           return;
         }
 
-        asset.SetLastLoadResult(AssetRecordLoadResultCode.Success, string.Empty);
+        asset.SetLastLoadResult(AssetRecordLoadResultCode.OK, string.Empty);
       }
       catch (Exception ex)
       {

@@ -6,7 +6,6 @@ namespace CommonUI.AssetExtensions
 
   using TORRILOR.Game.Assets;
   using TORRILOR.Util;
-  using TORRILOR.Util.Extensions;
   using System.Windows.Baml2006;
   using System.Xaml;
   using System.Reflection;
@@ -74,13 +73,13 @@ namespace CommonUI.AssetExtensions
       try
       {
         DebugUtil.Assert(this.Asset.LoaderContext as WPFXamlLoaderContext == this, "unexpected different instances");
-        if (Asset.Record.AssetType == AssetType.Xaml)
+        if (Asset.Record.AssetType == AssetType.XAML)
         {
           result = System.Windows.Markup.XamlReader.Load(Source.Copy()); // always a copy because we may want to re-use the stream
           this.SetInstance(result);
-          this.Asset.SetLastLoadResult(AssetRecordLoadResultCode.Success, string.Empty);
+          this.Asset.SetLastLoadResult(AssetRecordLoadResultCode.OK, string.Empty);
         }
-        else if (Asset.Record.AssetType == AssetType.Baml)
+        else if (Asset.Record.AssetType == AssetType.BAML)
         {
           if (m_LoadBamlMethod != null)
           {
@@ -93,7 +92,7 @@ namespace CommonUI.AssetExtensions
             }
             result = writer.Result;
             this.SetInstance(writer.Result);
-            this.Asset.SetLastLoadResult(AssetRecordLoadResultCode.Success, string.Empty);
+            this.Asset.SetLastLoadResult(AssetRecordLoadResultCode.OK, string.Empty);
           }
           else
           {

@@ -3,11 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using TORRILOR.CustomerData;
 using TORRILOR.Game.Assets;
-using TORRILOR.Services;
 using TORRILOR.Util;
-using CommonUI.Game;
 using CommonUI.Util;
 
 namespace CommonUI.Controls

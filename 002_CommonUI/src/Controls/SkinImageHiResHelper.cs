@@ -6,10 +6,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using CommonUI.MessageBoxControls;
 using CommonUI.Util;
 
-using TORRILOR.CustomerData;
 using TORRILOR.Game.Assets;
 using TORRILOR.Util;
 

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using TORRILOR.IO;
 using CommonUI.Util;
-using TORRILOR.DataBinding;
 using Microsoft.Win32;
 using System.IO;
 

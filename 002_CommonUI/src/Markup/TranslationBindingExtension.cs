@@ -140,7 +140,7 @@ namespace CommonUI.Markup
 				{
 					// Find the (first) visual to display the tooltip over.
 					if ( !(target is UIElement) )
-						target = Util.LogicalTreeSearch.SearchForParentType( target, typeof( UIElement ), true );
+						target = Util.LogicalTreeSearch.SearchForParentType( target, typeof( UIElement ), true ) as DependencyObject;
 
 					// Found an element we can attach to, show a tooltip over it
 					if ( target is UIElement )

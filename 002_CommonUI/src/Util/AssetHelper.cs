@@ -17,7 +17,7 @@ namespace CommonUI.Util
     /// with the specified cache option.
     /// </summary>
     public static readonly DependencyProperty CacheOptionProperty =
-        DependencyProperty.RegisterAttached("CacheOption", typeof(CacheOptions), typeof(AssetHelper), new PropertyMetadata(CacheOptions.PersistentCache));
+        DependencyProperty.RegisterAttached("CacheOption", typeof(CacheOptions), typeof(AssetHelper), new PropertyMetadata(CacheOptions.Always));
 
     /// <summary>
     /// A null object yields the registered default rather than throwing, so callers may pass an
@@ -45,7 +45,7 @@ namespace CommonUI.Util
     /// only if the cache is younger than the time to live.
     /// </summary>
     public static readonly DependencyProperty CacheTimeToLiveProperty =
-        DependencyProperty.RegisterAttached("CacheTimeToLive", typeof(CacheTimeToLive), typeof(AssetHelper), new PropertyMetadata(CacheTimeToLive.Persistent));
+        DependencyProperty.RegisterAttached("CacheTimeToLive", typeof(CacheTimeToLive), typeof(AssetHelper), new PropertyMetadata(CacheTimeToLive.Forever));
 
     /// <summary>
     /// Same null rule as GetCacheOption; the fallback is the registered default, Persistent.

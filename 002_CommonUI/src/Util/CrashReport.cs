@@ -2,7 +2,6 @@ namespace CommonUI.Util
 {
   using System;
   using System.Windows;
-  using TORRILOR.Forms;
   using TORRILOR.Skinning;
   using System.Diagnostics;
   using System.IO;
@@ -71,7 +70,7 @@ namespace CommonUI.Util
         string bodyText = (string)new TranslatedText(TranslationId.EndOfSessionReportMessageBody);
 
         // AUTO REPORT if the site supports it
-        bool bAutoReport = ServiceLocator.Get<GameLobby>().IsFeatureSupportedForSite(FeatureCode.CrashReportAutoSubmit);
+        bool bAutoReport = ServiceLocator.Get<GameLobby>().IsFeatureSupportedForSite(FeatureCode.AUTOSENDCRASHLOGS);
 
         // With auto submit the user is never asked; otherwise nothing is sent unless they answer
         // Yes.

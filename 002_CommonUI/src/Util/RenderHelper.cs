@@ -14,7 +14,7 @@ namespace CommonUI.Util
         /// </summary>
         /// <param name="target">A visual or a freezable such as a bitmap.</param>
         /// <param name="highQuality">True for smooth scaling, false for speed.</param>
-        public static void PrepareForRender(DependencyObject target, bool highQuality)
+        public static void PrepareForRender(this DependencyObject target, bool highQuality)
         {
             if (target == null)
             {

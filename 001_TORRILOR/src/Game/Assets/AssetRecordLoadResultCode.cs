@@ -8,6 +8,8 @@ namespace TORRILOR.Game.Assets
 		None,
 		OK,
 		Missing,
-		Error
+		Error,
+		InvalidPath,
+		ResourceLoadException
 	}
 }
