@@ -24,6 +24,11 @@ namespace CommonUI.Controls.WebBrowsers
       /// The eo web browser
       /// </summary>
       EOWebBrowser = 2,
+
+      /// <summary>
+      /// No choice made: the control picks its default browser.
+      /// </summary>
+      Default = 3,
     }
 
     /// <summary>
