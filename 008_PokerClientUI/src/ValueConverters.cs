@@ -3,17 +3,14 @@ using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows;
 
-using TORRILOR.Common;
 using TORRILOR.Game.Common;
 using TORRILOR.Skinning;
 
 using CommonUI.Util;
-using PokerClient.Properties;
 using PokerClient.UI.Converters;
 using PokerClient.UI.Controls;
 using Microsoft.Win32;
 using System.Resources;
-using PokerGameLibrary;
 using TORRILOR;
 
 namespace PokerClient.UI

@@ -27,10 +27,10 @@ namespace PokerClient.UI.Converters
         {
         }
 
-        public MultiBoolToVisibilityConverter(BooleanOperator op, bool negate, Visibility falseValue)
+        public MultiBoolToVisibilityConverter(BooleanOperator op, bool invertResult = false, Visibility falseVisibility = Visibility.Hidden)
         {
-            FalseValue = falseValue;
-            Negate = negate;
+            FalseValue = falseVisibility;
+            Negate = invertResult;
             Operator = op;
         }
 

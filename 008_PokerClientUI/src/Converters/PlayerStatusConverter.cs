@@ -2,7 +2,6 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 using TORRILOR.Game.Poker;
-using ValueConverters;
 using System.Windows;
 using TORRILOR.Localization;
 
@@ -53,9 +52,9 @@ namespace PokerClient.UI.Converters
                 // Any FalseVisibility other than Hidden selects the collapsing converter; the
                 // actual value set is not otherwise used.
                 if(FalseVisibility != Visibility.Hidden)
-                    return EnumToCollapsedVisibilityConverter.Convert(convertValue, targetType, parameter, culture);
+                    return ValueConverters.EnumToCollapsedVisibilityConverter.Convert(convertValue, targetType, parameter, culture);
                 else
-                    return EnumToVisibilityConverter.Convert(convertValue, targetType, parameter, culture);
+                    return ValueConverters.EnumToVisibilityConverter.Convert(convertValue, targetType, parameter, culture);
             }
 
             return value;

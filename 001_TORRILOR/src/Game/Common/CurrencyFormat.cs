@@ -22,6 +22,9 @@ namespace TORRILOR.Game.Common
 		/// <summary> Formats according the current culture settings, doesnt show the currency code, decimals are not 
 		/// floored, example: 1234,50 for a Benelux client
 		/// </summary>
-		ForceNative			
+		ForceNative,
+		/// <summary> The default display: the user's chosen currency display (UserSettings).
+		/// </summary>
+		Default = UserSettings
 	};
 }

@@ -1,0 +1,32 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+using TORRILOR.Game.Common;
+using TORRILOR.Game.Poker;
+using TORRILOR.Game.Poker.Headers;
+using TORRILOR.Util;
+
+namespace PokerClient.UI.Converters
+{
+    /// <summary>
+    /// Shows a TournamentRuleGroup as text (FormatUtil.FormatTournamentRuleGroup).
+    /// </summary>
+    public class TournamentRuleGroupToStringConverter : IValueConverter
+    {
+        /// <summary>
+        /// The value's text.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is TournamentRuleGroup ? FormatUtil.FormatTournamentRuleGroup((TournamentRuleGroup)value) : string.Empty;
+        }
+        /// <summary>
+        /// Not supported: the converter only shows values.
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
