@@ -347,7 +347,7 @@ namespace TORRILOR.Util
                 }
 
                 //Check the sync mode
-                if (m_SyncMode != BindingSyncMode.Async)
+                if (m_SyncMode == BindingSyncMode.Sync)
                 {
                     foreach (PropertyChangedEventArgs args in cache.PropertyNames)
                     {

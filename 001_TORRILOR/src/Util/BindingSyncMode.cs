@@ -9,7 +9,7 @@ namespace TORRILOR.Util
       Sync,
     /// <summary>Asynchronized UI event dispatch</summary>
     Async,
-    /// <summary>Events raised directly on the calling thread, no dispatch</summary>
+    /// <summary>No dispatch mode chosen</summary>
     None
   }
 }
