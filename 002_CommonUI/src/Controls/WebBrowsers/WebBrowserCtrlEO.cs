@@ -201,7 +201,7 @@ namespace CommonUI.Controls.WebBrowsers
     /// </summary>
     /// <param name="sender">The sender.</param>
     /// <param name="e">The <see cref="NewWindowEventArgs"/> instance containing the event data.</param>
-    private void WebView_NewWindow(object sender, NewWindowEventArgs e)
+    private void WebView_NewWindow(object sender, EO.WebBrowser.NewWindowEventArgs e)
     {
       if (e.WebView == null)
       {
