@@ -161,7 +161,7 @@ namespace TORRILOR
 		/// <summary>
 		/// True when the application updates itself.
 		/// </summary>
-		public bool IsAutoUpdateEnabled { get; protected set; }
+		public bool IsAutoUpdateEnabled { get; set; }
 
 		/// <summary>
 		/// The key the application's persistent storage is kept under: its name and skin.

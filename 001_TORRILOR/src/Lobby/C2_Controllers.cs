@@ -234,7 +234,9 @@ namespace TORRILOR.Lobby {
         //6.0.3.102 -- SESSION_INVALID_OR_EXPIRED -- only as the response for Get Lobby Server Time
         ErrInvalidSession=100010005,
         //6.0.3.100 -- TOP_UP_PLAY_MONEY_VERIFY_EMAIL -- only as the responce to Top up play money
-        ErrTopUpPlayMoneyVerifyEmail=100010006
+        ErrTopUpPlayMoneyVerifyEmail=100010006,
+        // client side: the chosen user name is taken (a partner login that needs an account first)
+        PROFILE_CREDENTIAL_USERNAME_UNAVAILABLE=100010007
     }
 
     /// <summary>

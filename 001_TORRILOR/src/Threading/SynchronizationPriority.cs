@@ -7,6 +7,10 @@ namespace TORRILOR.Threading
     {
         Normal = 0,  
         Background,
-        High
+        High,
+        /// <summary>
+        /// Queued behind the work already posted, like Normal (used when a worker's completion is handed back).
+        /// </summary>
+        ThreadPool
     }
 }

@@ -9,14 +9,8 @@ namespace PokerClient
     using System.Windows;
 
     using TORRILOR;
-    using TORRILOR.Analytics.Entities;
     using TORRILOR.Api;
-    using TORRILOR.Caching;
-    using TORRILOR.Data;
-    using TORRILOR.Diagnostics;
     using TORRILOR.Game.Common;
-    using TORRILOR.Game.Common.Model;
-    using TORRILOR.Game.Common.Notifications;
     using TORRILOR.Lobby;
     using TORRILOR.Localization;
     using TORRILOR.Model;
@@ -250,7 +244,7 @@ namespace PokerClient
 
             // The time format is filled from the skin only while it is unset. This is independent
             // of the language choice.
-            if (goManager.Default.General.TimeFormat == TimeFormat.None)
+            if (goManager.Default.General.TimeFormat == TimeFormat.none)
             {
                 goManager.Default.General.TimeFormat = Skin.Current.DefaultTimeFormat;
             }

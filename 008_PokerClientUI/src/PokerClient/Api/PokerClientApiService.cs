@@ -1,28 +1,20 @@
 namespace PokerClient.Api
 {
     using TORRILOR;
-    using TORRILOR.Analytics.Entities;
     using TORRILOR.Api;
-    using TORRILOR.Caching;
-    using TORRILOR.Data;
     using TORRILOR.Game.Common;
-    using TORRILOR.Game.Common.Lib;
     using TORRILOR.Game.Poker.Headers;
-    using TORRILOR.Game.Poker.Model.PokerMessagesLib.Messages;
     using TORRILOR.Lobby;
     using TORRILOR.Localization;
     using TORRILOR.Metrics;
     using TORRILOR.Model;
-    using TORRILOR.PortalClient.Entities;
     using TORRILOR.Service;
-    using TORRILOR.SessionSupervisor.Entities;
     using TORRILOR.Skinning;
     using TORRILOR.Util;
 
     using CommonUI.Controls.WebBrowsers;
 
     using PokerClient.UI;
-    using PokerClient.UI.Common;
     using PokerClient.WarService;
 
     using System;

@@ -1,4 +1,4 @@
-namespace PokerClient.Services
+namespace TORRILOR.View
 {
 	#region Using Directives
 

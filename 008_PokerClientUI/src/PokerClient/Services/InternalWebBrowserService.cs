@@ -6,7 +6,6 @@ using TORRILOR.Service;
 using TORRILOR.Web;
 using TORRILOR.Skinning;
 using TORRILOR.Localization;
-using TORRILOR.Common;
 using TORRILOR.Util;
 
 using CommonUI.Service;

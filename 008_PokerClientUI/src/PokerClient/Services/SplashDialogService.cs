@@ -1,10 +1,7 @@
 using TORRILOR.View;
 using TORRILOR.Service;
-using PokerClient.UI.Views.Dialogs;
 using TORRILOR.Localization;
-using TORRILOR.Resources;
 using System.Windows;
-using TORRILOR.UI.Controls;
 
 namespace PokerClient.Services
 {

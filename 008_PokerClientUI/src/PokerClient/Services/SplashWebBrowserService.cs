@@ -4,7 +4,6 @@ namespace PokerClient.Services
 
 	using System.Windows;
 
-	using TORRILOR.Network;
 	using TORRILOR.Service;
 	using TORRILOR.Web;
 

@@ -9,7 +9,6 @@ namespace PokerClient.Services
 	using System.Timers;
 	using System.Windows;
 
-	using TORRILOR.Game.ClientServer;
 	using TORRILOR.Game.Common;
 	using TORRILOR.Game.Poker;
 	using TORRILOR.Game.Poker.Headers;
@@ -19,7 +18,6 @@ namespace PokerClient.Services
 	using TORRILOR.Model;
 	using TORRILOR.Service;
 	using TORRILOR.Skinning;
-	using TORRILOR.Security.RevolutionIntegration;
 	using TORRILOR.Threading;
 	using TORRILOR.Util;
 	using TORRILOR.Util.Collections;

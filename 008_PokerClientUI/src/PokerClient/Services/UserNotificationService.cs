@@ -1,12 +1,8 @@
 using TORRILOR.Notifications;
-using TORRILOR.Common;
 using TORRILOR.Lobby;
 using TORRILOR.Lobby.Controllers;
-using TORRILOR.Lobby.Messages.Controllers;
-using TORRILOR.Lobby.Messages.Actions;
 using TORRILOR.Skinning;
 using TORRILOR.Service;
-using TORRILOR.View.ViewStates;
 using TORRILOR.Util;
 
 namespace PokerClient.Services {

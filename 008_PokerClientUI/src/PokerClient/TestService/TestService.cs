@@ -6,23 +6,6 @@ namespace PokerClient.TestService {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://TestPartnerService_1.org/")]
-    public partial class IsUserActiveRequestBody {
-        
-        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=0)]
-        public string Partner;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=1)]
-        public string SessionId;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=2)]
-        public string timeInMinutes;
-    }
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.0.30319.17929")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://TestPartnerService_1.org/")]
     public partial class IsUserActiveResponseBody {
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=0)]
@@ -56,10 +39,7 @@ namespace PokerClient.TestService {
         }
         
         public IsUserActiveRequest(string Partner, string SessionId, string timeInMinutes) {
-            this.Body = new PokerClient.TestService.IsUserActiveRequestBody();
-            this.Body.Partner = Partner;
-            this.Body.SessionId = SessionId;
-            this.Body.timeInMinutes = timeInMinutes;
+            this.Body = new PokerClient.TestService.IsUserActiveRequestBody(Partner, SessionId, timeInMinutes);
         }
     }
     
