@@ -46,8 +46,8 @@ namespace PokerClient.UI.Controls
         {
             switch (rank)
             {
-                case Rank.Joker:
-                case Rank.JokerBig:
+                case Rank.Unknown:
+                case Rank.Invalid:
                     return false;
 
                 default:
@@ -79,7 +79,7 @@ namespace PokerClient.UI.Controls
                     // A null deck falls back to the current skin's "DeckRegular" deck.
                     if (deck == null)
                     {
-                        deck = TORRILOR.Skinning.Skin.Current.GetValue<Deck>("DeckRegular");
+                        deck = TORRILOR.Skinning.Skin.Current.GetValue<Deck>("DeckRegular", null);
                     }
                     
                     // This sets Size on the deck object itself, not on a copy. Every later
@@ -100,7 +100,7 @@ namespace PokerClient.UI.Controls
 
                     if (deck == null)
                     {
-                        deck = TORRILOR.Skinning.Skin.Current.GetValue<Deck>("DeckRegular");
+                        deck = TORRILOR.Skinning.Skin.Current.GetValue<Deck>("DeckRegular", null);
                     }
 
                     if (deck.Size == DeckSize.None && card.IsValid)
@@ -120,10 +120,10 @@ namespace PokerClient.UI.Controls
 
                     if (deck == null)
                     {
-                        deck = TORRILOR.Skinning.Skin.Current.GetValue<Deck>("DeckRegular");
+                        deck = TORRILOR.Skinning.Skin.Current.GetValue<Deck>("DeckRegular", null);
                     }
 
-                    return deck.GetImageAssetID(Suit.Joker, Rank.Joker);
+                    return deck.GetImageAssetID(Suit.Unknown, Rank.Unknown);
                 }
             }
             return null;

@@ -48,7 +48,7 @@ namespace PokerClient.UI.Converters
             if ( !( values[ 0 ] is Decimal ) )
             {
                 // Non-decimal input is parsed from its text, not cast through double.
-                amount = values[ 0 ].ToString().ToDecimal();
+                amount = ConvertUtil.ToDecimal(values[ 0 ].ToString());
             }
             else 
             {
@@ -79,7 +79,7 @@ namespace PokerClient.UI.Converters
             // Tournament amounts are chips and are never converted.
             if (table.Game.Header is TournamentHeader == false)
             {
-                CurrencyConversionService currency = TORRILORService<CurrencyConversionService>.FromService;
+                CurrencyConversionService currency = (CurrencyConversionService)CurrencyConversionService.FromService;
                 // if we have players and spectators from 2 different currencies the player currency takes over
                 if( currency.ConversionRequired( table.DisplayCurrency ) )
                     amount = currency.Convert(
@@ -140,9 +140,9 @@ namespace PokerClient.UI.Converters
             bool isTournament = false;
             var context = (parameter as BetConverterContext)?.Context ?? null;
             // NOTE: we have to first convert the number to a decimal if the value is the string
-            if( value != null && RemoveSecondDecimalSubstring( value.ToString() ).TryToDecimalCurrent(out amount) )            
+            if( value != null && decimal.TryParse(RemoveSecondDecimalSubstring( value.ToString() ), NumberStyles.Number, CultureInfo.CurrentCulture, out amount) )            
             {
-                CurrencyConversionService currency = TORRILORService<CurrencyConversionService>.FromService;
+                CurrencyConversionService currency = (CurrencyConversionService)CurrencyConversionService.FromService;
                 if( currency != null )
                 {
                     // Without a table context the base currency is the conversion target.

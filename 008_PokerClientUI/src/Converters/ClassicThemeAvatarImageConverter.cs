@@ -57,7 +57,7 @@ namespace PokerClient.UI.Converters
             String inout = seatState == PokerSeatState.MTT_AwayEliminated || seatState == PokerSeatState.MTT_PlayoutEliminated ? "out" : "in";
 
             // Empty or left seats show no avatar image.
-            if ( seatState == PokerSeatState.NoPlayer_NA || seatState == PokerSeatState.Leave_WaitEliminated || seatState == PokerSeatState.Leave_LeftEliminated)
+            if ( seatState == PokerSeatState.Empty || seatState == PokerSeatState.Leave_WaitEliminated || seatState == PokerSeatState.Leave_LeftEliminated)
             {
                 return null;
             }

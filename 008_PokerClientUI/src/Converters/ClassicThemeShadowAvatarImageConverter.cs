@@ -39,7 +39,7 @@ namespace PokerClient.UI.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // A missing or mistyped value counts as an empty seat, which yields no image.
-            PokerSeatState seatState = PokerSeatState.NoPlayer_NA;
+            PokerSeatState seatState = PokerSeatState.Empty;
 
             if ( value is PokerSeatState )
             {
@@ -58,7 +58,7 @@ namespace PokerClient.UI.Converters
             // what part of the file path depends on current state, hence if someone forgets to set the state on an image we don't show any picture at all.
             String inout = seatState == PokerSeatState.MTT_AwayEliminated || seatState == PokerSeatState.MTT_PlayoutEliminated ? "out" : "in";
 
-            if ( seatState == PokerSeatState.NoPlayer_NA || seatState == PokerSeatState.Leave_WaitEliminated || seatState == PokerSeatState.Leave_LeftEliminated )
+            if ( seatState == PokerSeatState.Empty || seatState == PokerSeatState.Leave_WaitEliminated || seatState == PokerSeatState.Leave_LeftEliminated )
             {
                 // null results in no image showing in xaml because we're not using binding fallback value,if something changes there, we need to update this too
                 return null;

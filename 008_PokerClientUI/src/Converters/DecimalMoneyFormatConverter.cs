@@ -53,7 +53,7 @@ namespace PokerClient.UI.Converters
             }
             else if (parameter is string)
             {
-                currency = ((string)parameter).ToEnum(currency);
+                currency = ConvertUtil.ToEnum((string)parameter, currency);
             }
             return FormatUtil.FormatCurrency(currency, System.Convert.ToDecimal(value, CultureInfo.InvariantCulture), m_Format);
         }

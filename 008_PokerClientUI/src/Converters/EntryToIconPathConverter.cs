@@ -41,13 +41,13 @@ namespace PokerClient.UI.Converters
                     // Entry types without an icon return an empty string instead of null.
                     return string.Empty;
 
-                case EntryType.None:
+                case EntryType.Unknown:
                     return string.Empty;
 
-                case EntryType.GoldTicket:
+                case EntryType.TICKET:
                     return "Icons/TicketCurrencyIcon";
 
-                case EntryType.GoldCards:
+                case EntryType.GOLDCARDS:
                     return "Icons/GoldCardCurrencyIcon";
 
                 case EntryType.Event:

@@ -32,7 +32,7 @@ namespace PokerClient.UI.Converters
             String strCurrency = System.Convert.ToString(tournamentEntry, culture);
 
             // now, if tournament entry fee is payed with gold cards, append the card description hint   
-            if (tournamentEntry.EntryType == EntryType.GoldCards)
+            if (tournamentEntry.EntryType == EntryType.GOLDCARDS)
             {
                 // the card description string may be null   
                 if (tournamentEntry.EntryGoldCards != null && tournamentEntry.EntryGoldCards.Contains("a"))

@@ -36,7 +36,7 @@ namespace PokerClient.UI.Converters
                 }
             }
             string text;
-            CurrencyFormat format = settings.TryGetValue("Flags", out text) ? text.ToEnum(CurrencyFormat.UserSettings) : CurrencyFormat.UserSettings;
+            CurrencyFormat format = settings.TryGetValue("Flags", out text) ? ConvertUtil.ToEnum(text, CurrencyFormat.UserSettings) : CurrencyFormat.UserSettings;
             var svc = CurrencyConversionService.FromService;
             Money money = value is Money ? (Money)value : new Money(svc != null ? svc.BaseCurrency : CurrencyCode.Unknown, System.Convert.ToDecimal(value, CultureInfo.InvariantCulture));
             string result = FormatUtil.FormatCurrency(money, format);

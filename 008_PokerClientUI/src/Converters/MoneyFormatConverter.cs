@@ -53,13 +53,13 @@ namespace PokerClient.UI.Converters
                     // A string parameter naming a currency overrides the base currency. The ToEnum
                     // argument is the fallback if the name does not parse.
                     if (parameter is string)
-                        currency = ((string)parameter).ToEnum(currency);
+                        currency = ConvertUtil.ToEnum((string)parameter, currency);
                     amount = (decimal)value;
                 }
 
                 // Values that are neither Money nor decimal are formatted as amount 0 in the
                 // default currency.
-                return currency.FormatCurrency(amount, format);
+                return FormatUtil.FormatCurrency(currency, amount, format);
             }
             else
             {
@@ -98,13 +98,13 @@ namespace PokerClient.UI.Converters
                         if (values[1] is CurrencyCode)
                             currency = (CurrencyCode)values[1];
                         else if (values[1] is string)
-                            currency = ((string)values[1]).ToEnum(currency);
+                            currency = ConvertUtil.ToEnum((string)values[1], currency);
                     }
                     amount = (decimal)values[0];
                 }
 
                 // A first value of any other type is formatted as zero in the default currency.
-                return currency.FormatCurrency(amount, format);
+                return FormatUtil.FormatCurrency(currency, amount, format);
             }
             else
             {

@@ -18,17 +18,17 @@ namespace PokerClient.UI.Converters
             {
                 switch ((NoteFlag)value)
                 {
-                    case NoteFlag.HOT:
+                    case NoteFlag.HotPlayer:
                         return _general.NoteTabLabelHot;
                     case NoteFlag.VeryGood:
                         return _general.NoteTabLabelVeryGood;
-                    case NoteFlag.GOOD:
+                    case NoteFlag.Good:
                         return _general.NoteTabLabelGood;
-                    case NoteFlag.FAIR:
+                    case NoteFlag.Fair:
                         return _general.NoteTabLabelFair;
                     case NoteFlag.Tight:
                         return _general.NoteTabLabelTight;
-                    case NoteFlag.ManiAc:
+                    case NoteFlag.EasyMoney:
                         // ManiAc flags are shown with the easy-money label.
                         return _general.NoteTabLabelEasyMoney;
                     case NoteFlag.Unknown:

@@ -23,7 +23,7 @@ namespace PokerClient.UI.Converters
         {
             bool fixedLimit = limit == PokerLimitType.FixedLimit && !isTournament;
             CurrencyFormat format = isTournament ? CurrencyFormat.WithoutConversion : CurrencyFormat.UserSettings;
-            Func<decimal, string> money = amount => FormatUtil.FormatCurrency(stake.Currency, amount, format);
+            System.Func<decimal, string> money = amount => FormatUtil.FormatCurrency(stake.Currency, amount, format);
             string text = money(fixedLimit ? stake.Low : stake.SmallBlind) + "/" + money(fixedLimit ? stake.High : stake.Low);
             if (stake.Ante > 0)
             {

@@ -7,5 +7,7 @@ namespace TORRILOR.Game.Common
 	{
 		Small,		// 2 - A
 		Regular,	// 8 - A
+		None,
+		Full,
 	}
 }

@@ -12,6 +12,13 @@ namespace TORRILOR.Game.Common
 		HotPlayer,
 		VeryGood,
 		Good,
-		Fair
+		Fair,
+		Green,
+		Purple,
+		Red,
+		Orange,
+		Yellow,
+		Brown,
+		Custom
 	};
 }

@@ -12,5 +12,8 @@ namespace TORRILOR.Game.Poker
 		TICKET = 4, 
 		TICKETCASH = 5, 
 		CASH = 6, 
+		Donation = 7,
+		Event = 8,
+		GoldChips = 9,
 	}
 }

@@ -7,6 +7,8 @@ namespace TORRILOR.Game.Poker
 	{
 		Unknown,
 		Playing,
-		Waiting
+		Waiting,
+		Roundopen,
+		Foldonbb
 	}
 }

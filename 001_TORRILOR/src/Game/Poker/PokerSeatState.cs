@@ -13,6 +13,11 @@ namespace TORRILOR.Game.Poker
 		ReadyForNextHand=5,
 		Playing=6,
 		Sat=7,
-		EmptyWaiting=8
+		EmptyWaiting=8,
+		Away=9,
+		MTT_AwayEliminated=10,
+		MTT_PlayoutEliminated=11,
+		Leave_WaitEliminated=12,
+		Leave_LeftEliminated=13
 	}
 }
