@@ -447,7 +447,7 @@ namespace PokerClient.UI.GameViews
                         dlg.AddCloseAction(() =>
                         {
                             if (dlg.DialogContentResult == PDialogResult.Yes)
-                                PokerApplicationCommands.DisplayCashier.Execute(null);
+                                PokerApplicationCommands.DisplayCashier.Execute(null, null);
                         });
                         return;
                     }
@@ -512,7 +512,7 @@ namespace PokerClient.UI.GameViews
                                                   {
                                                       if (dialog.DialogContentResult == PDialogResult.Yes)
                                                       {
-                                                          PokerApplicationCommands.DisplayCashier.Execute(null);
+                                                          PokerApplicationCommands.DisplayCashier.Execute(null, null);
                                                       }
                                                           
                                                   }
@@ -527,7 +527,7 @@ namespace PokerClient.UI.GameViews
                                                        {
                                                            if (dlg.DialogContentResult == PDialogResult.Yes)
                                                            {
-                                                               PokerApplicationCommands.DisplayCashier.Execute(null);
+                                                               PokerApplicationCommands.DisplayCashier.Execute(null, null);
                                                            }
                                                    
                                                        }
@@ -584,7 +584,7 @@ namespace PokerClient.UI.GameViews
                             System.Windows.Data.BindingOperations.ClearBinding(button, System.Windows.Controls.Primitives.ButtonBase.CommandProperty);
                             // The added Click handler runs together with the button's normal OK
                             // behaviour, so clicking opens the cashier and also closes the box.
-                            button.Click += (sender2,e) => PokerApplicationCommands.DisplayCashier.Execute(null);
+                            button.Click += (sender2,e) => PokerApplicationCommands.DisplayCashier.Execute(null, null);
                             button.Content = Resx.Settings_Cashier_Sidebar_label.ToString();
                             button.SkinElementName = "MainLobby/CashierButton";
                             button.AutoSize = true;

@@ -1030,7 +1030,7 @@ namespace PokerClient.UI.GameViews
                                                    m_ReconnectionPausedDialog = null;
                                                    // Since the zone has been restarted, close out of other game views
                                                    // and load the new one
-                                                   PokerApplicationCommands.ReconnectAllGameWindows.Execute(this);
+                                                   PokerApplicationCommands.ReconnectAllGameWindows.Execute(this, null);
                                                }
                                            }
                                            else if (result == PDialogResult.Cancel)

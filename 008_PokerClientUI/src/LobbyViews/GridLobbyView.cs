@@ -148,7 +148,7 @@ namespace PokerClient.UI.LobbyViews
             // No command is sent when nothing usable was selected.
             if (ar.Count > 0)
             {
-                PokerApplicationCommands.OpenZone.Execute(ar);
+                PokerApplicationCommands.OpenZone.Execute(ar, null);
             }
         }
 

@@ -80,7 +80,7 @@ namespace PokerClient.UI.Windows
             {
                 return;
             }
-            PokerApplicationCommands.OpenZone.Execute(header);
+            PokerApplicationCommands.OpenZone.Execute(header, null);
         }
     }
 }

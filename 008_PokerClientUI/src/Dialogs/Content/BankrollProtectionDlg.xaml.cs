@@ -58,7 +58,7 @@ namespace PokerClient.UI.Dialogs.Content
         /// </summary>
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
         {
-            PokerApplicationCommands.DisplayBankrollProtection.Execute(null);
+            PokerApplicationCommands.DisplayBankrollProtection.Execute(null, null);
             Close(PDialogResult.OK);
         }
 
@@ -71,7 +71,7 @@ namespace PokerClient.UI.Dialogs.Content
         {
             // The dialog still closes with OK after disabling, so callers cannot tell a disable
             // from a plain close by the result.
-            PokerApplicationCommands.DisableBankrollProtection.Execute(null);
+            PokerApplicationCommands.DisableBankrollProtection.Execute(null, null);
             Close(PDialogResult.OK);
         }
     }

@@ -473,7 +473,7 @@ namespace PokerClient.UI.Dialogs.Content
             // outside of a dialog to avoid the DialogService to warn us that
             // a dialog is open.
             //
-            PokerApplicationCommands.DisplayCashierDeposit.Execute(null);
+            PokerApplicationCommands.DisplayCashierDeposit.Execute(null, null);
             // The deposit command is executed before this dialog closes.
             this.Close(PDialogResult.Cancel);
         }

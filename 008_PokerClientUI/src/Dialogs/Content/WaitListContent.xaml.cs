@@ -80,7 +80,7 @@ namespace PokerClient.UI.Dialogs.Content {
 		#endregion
 
 		private void BankrollProtectionHyperlink_Click(object sender, RoutedEventArgs e) {
-			PokerApplicationCommands.DisplayBankrollProtection.Execute(null);
+			PokerApplicationCommands.DisplayBankrollProtection.Execute(null, null);
 		}
 		private void FillMinPlayersCollection(Int32 max) {
 			MinPlayers = new ObservableCollection<Int32>();

@@ -86,7 +86,7 @@ namespace PokerClient.UI.Dialogs.Content
         /// </summary>
         private void ButtonBase_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            PokerApplicationCommands.DisplayCashierDeposit.Execute(null);
+            PokerApplicationCommands.DisplayCashierDeposit.Execute(null, null);
             Close(PDialogResult.OK);
         }
 

@@ -124,7 +124,7 @@ namespace PokerClient.UI.GameViews.TournamentLobbyTabs
 					if (temp is ListViewItem) {
 						TournamentTableHeader newSelTable = (temp as ListViewItem).DataContext as TournamentTableHeader;
 						if (newSelTable != null) {
-							PokerApplicationCommands.OpenZone.Execute(newSelTable);
+							PokerApplicationCommands.OpenZone.Execute(newSelTable, null);
 						}
 						// Stops at the first enclosing row, even when its data context is not a
 						// table header.
