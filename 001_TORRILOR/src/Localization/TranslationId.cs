@@ -2625,5 +2625,89 @@ namespace TORRILOR.Localization
         options_general_restoreTitle = 2413,
         ATTENTIONTAG = 2414,
         ADOBE_INSTALL_FINAL = 2415,
+        [TranslationInfo("PokerTable", "Leave Tournament Table", "")]
+        PokerTable_TournamentLeaveTitle = 2416,
+        [TranslationInfo("PokerTable", "You are still in this tournament. If you leave the table your blinds will be posted and your hands folded. Do you want to leave?", "")]
+        PokerTable_TournamentLeaveMessage = 2417,
+        [TranslationInfo("PokerTable", "Leave Table", "")]
+        PokerTable_PokerTablePlayerActionLeaveTitle = 2418,
+        [TranslationInfo("PokerTable", "You are playing a hand. Leaving now folds your hand. Do you want to leave the table?", "")]
+        PokerTable_PokerTablePlayerActionLeaveWarning = 2419,
+        [TranslationInfo("PokerTable", "Leave Table", "")]
+        PokerTable_PokerTablePlayerLeaveTitle = 2420,
+        [TranslationInfo("PokerTable", "Are you sure you want to leave the table?", "")]
+        PokerTable_PokerTablePlayerLeaveMessage = 2421,
+        [TranslationInfo("PokerTable", "The connection to the table timed out. Do you want to try again?", "")]
+        PokerTable_SeatDeniedErrorReconnectionTimedOut = 2422,
+        [TranslationInfo("PokerTable", "Unable to Take a Seat", "")]
+        PokerTable_BuyInErrorTitle = 2423,
+        [TranslationInfo("PokerTable", "You are not logged in.", "")]
+        PokerTable_PokerErrorNotLoggedIn = 2424,
+        [TranslationInfo("PokerTable", "This game is not open.", "")]
+        PokerTable_PokerErrorGameNotOpen = 2425,
+        [TranslationInfo("PokerTable", "This game is full.", "")]
+        PokerTable_PokerErrorGameFull = 2426,
+        [TranslationInfo("PokerTable", "It is not your turn to act.", "")]
+        PokerTable_PokerErrorActionOutOfTurn = 2427,
+        [TranslationInfo("PokerTable", "The server is about to go down for maintenance; the action cannot be made now.", "")]
+        PokerTable_PokerErrorActionMaintenance = 2428,
+        [TranslationInfo("PokerTable", "The requested action is not valid.", "")]
+        PokerTable_PokerErrorActionInvalid = 2429,
+        [TranslationInfo("PokerTable", "Message from the server: {0}", "")]
+        PokerTable_ServerErrorMessage = 2430,
+        [TranslationInfo("PokerTable", "This game has been closed.", "")]
+        PokerTable_PokerErrorGameClosed = 2431,
+        [TranslationInfo("PokerTable", "The table is busy. Please try again later.", "")]
+        PokerTable_SeatDeniedErrorTableBusyTryAgainLater = 2432,
+        [TranslationInfo("PokerTable", "The connection timed out while taking the seat.", "")]
+        PokerTable_SeatDeniedErrorConnectionTimedOut = 2433,
+        [TranslationInfo("PokerTable", "You do not have enough funds to sit at this table. Do you want to make a deposit?", "")]
+        PokerTable_SeatDeniedErrorLowBalance = 2434,
+        [TranslationInfo("PokerTable", "You do not have enough funds to sit at this table.", "")]
+        PokerTable_SeatDeniedErrorLowBalanceWithoutCashier = 2435,
+        [TranslationInfo("PokerTable", "All {0} seats at this table are taken.", "")]
+        PokerTable_SeatDeniedErrorGameFull = 2436,
+        [TranslationInfo("PokerTable", "You are already seated at this table.", "")]
+        PokerTable_SeatDeniedErrorAlreadySeated = 2437,
+        [TranslationInfo("PokerTable", "The card room is closed.", "")]
+        PokerTable_SeatDeniedErrorCardRoomClosed1 = 2438,
+        [TranslationInfo("PokerTable", "You are logged in from another location.", "")]
+        PokerTable_SeatDeniedErrorLoginMultipleLocations = 2439,
+        [TranslationInfo("PokerTable", "Please choose a seat at this table.", "")]
+        PokerTable_SeatDeniedForcedManualSeatingNoPreferedSeat = 2440,
+        [TranslationInfo("PokerTable", "Your account may not play at this table.", "")]
+        PokerTable_SeatDeniedErrorAccountRestricted = 2441,
+        [TranslationInfo("PokerTable", "Players from your country may not play at this table.", "")]
+        PokerTable_SeatDeniedErrorCountryRestricted = 2442,
+        [TranslationInfo("PokerTable", "This buy-in is over your risk limit.", "")]
+        PokerTable_SeatDeniedErrorOverRiskLimit = 2443,
+        [TranslationInfo("PokerTable", "Cashier", "")]
+        PokerTable_Settings_Cashier_Sidebar_label = 2444,
+        [TranslationInfo("PokerTable", "The seat you chose is not available.", "")]
+        PokerTable_SeatDeniedErrorInvalidPreferredSeat = 2445,
+        [TranslationInfo("PokerTable", "A seat at this table can only be taken from the lobby.", "")]
+        PokerTable_SeatDeniedErrorSeatingOutsideLobbyNotAllowed = 2446,
+        [TranslationInfo("PokerTable", "A seat at this table can only be taken from the tournament lobby.", "")]
+        PokerTable_SeatDeniedErrorSeatingOutsidePreLobbyNotAllowed = 2447,
+        [TranslationInfo("PokerTable", "The buy-in amount is not valid.", "")]
+        PokerTable_SeatDeniedInvalidBuyin = 2448,
+        [TranslationInfo("PokerTable", "Table Error ({0})", "")]
+        PokerTable_PokerTableActionGenericErrorTitle = 2449,
+        [TranslationInfo("PokerTable", "Limit Reached", "")]
+        PokerTable_LimitErrorTitle = 2450,
+        [TranslationInfo("PokerTable", "You have reached your buy-in limit.", "")]
+        PokerTable_SeatDeniedErrorBuyInLimit = 2451,
+        [TranslationInfo("PokerTable", "You have reached your session time limit.", "")]
+        PokerTable_SeatDeniedErrorTimeSessionLimit = 2452,
+        [TranslationInfo("PokerTable", "You are on a break set by your time limits.", "")]
+        PokerTable_SeatDeniedErrorTimeBreakLimit = 2453,
+        [TranslationInfo("PokerTable", "You have excluded yourself from play.", "")]
+        PokerTable_SeatDeniedErrorSelfExcluded = 2454,
+        [TranslationInfo("PokerTable", "Custom Background", "")]
+        PokerTable_Settings_CustomBackground_label = 2455,
+        [TranslationInfo("PokerTable", "Loading textures...", "")]
+        PokerTable_Texrures_Loading = 2456,
+        [TranslationInfo("PokerTable", "The texture could not be loaded.", "")]
+        PokerTable_Settings_Error_Texture = 2457,
     }
 }
