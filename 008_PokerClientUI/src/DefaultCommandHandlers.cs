@@ -38,14 +38,10 @@ using CommonUI.Service;
 using CommonUI.Windows;
 
 using PokerClient.UI;
-using PokerClient.UI.Views;
-using PokerClient.UI.Services;
 using PokerClient.UI.Dialogs;
 using PokerClient.UI.Filters;
 using PokerClient.UI.Windows;
-using PokerClient.UI.Helpers.Lobby;
 using PokerClient.UI.GameViews;
-using PokerClient.UI.InfoViews;
 using PokerClient.UI.LobbyViews;
 using PokerClient.UI.Dialogs.Content;
 using PokerClient.UI.CommandHandlers;
@@ -53,7 +49,6 @@ using PokerClient.UI.CommandHandlers;
 using TORRILOR.Notifications;
 using PokerClient.Services;
 using TORRILOR.Rewards;
-using TORRILOR.Model.WebDatastore;
 
 namespace PokerClient.UI
 {

@@ -17,7 +17,6 @@ using TORRILOR.Game.Poker.Zones;
 using TORRILOR.Game.Poker.Actors;
 using TORRILOR.Game.Poker.Headers;
 
-using TORRILOR.Model.Resources;
 using CommonUI;
 
 using PokerClient.UI.Dialogs.Content;

@@ -16,9 +16,6 @@ using CommonUI.Controls;
 using CommonUI.Docking;
 using CommonUI.Windows;
 using PokerClient.UI.GameTabs;
-using PokerClient.UI.Skins;
-using PokerClient.UI.Tournament;
-using PokerClient.UI.WindowManagement;
 using PokerClient.UI.Windows;
 
 namespace PokerClient.UI.Controls

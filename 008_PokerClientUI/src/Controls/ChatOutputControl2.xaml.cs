@@ -16,8 +16,6 @@ using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Zones;
 using TORRILOR.Localization;
 using TORRILOR.Service;
-using TORRILOR.UI;
-using TORRILOR.UI.Controls;
 using TORRILOR.Util;
 using TORRILOR.View;
 using CommonUI.Controls;

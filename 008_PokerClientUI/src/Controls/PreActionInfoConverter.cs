@@ -10,7 +10,6 @@ using TORRILOR.Localization;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker;
 
-using TORRILOR.Model.Resources;
 
 using PokerClient.UI.GameTabs;
 

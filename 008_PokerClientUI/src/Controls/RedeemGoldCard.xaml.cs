@@ -5,7 +5,6 @@ using System.Windows.Controls;
 
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
-using TORRILOR.Util.Extensions;
 
 using TORRILOR.Model;
 using TORRILOR.Game.Common;

@@ -10,13 +10,11 @@ using TORRILOR;
 using TORRILOR.Service;
 using TORRILOR.Game;
 using TORRILOR.Game.Poker;
-using TORRILOR.Object;
 using TORRILOR.View;
 using TORRILOR.Lobby;
 using TORRILOR.Lobby.Filters;
 using TORRILOR.IO;
 using TORRILOR.Util;
-using TORRILOR.Transport;
 using TORRILOR.Game.Common;
 
 using PokerClient.UI.LobbyViews;

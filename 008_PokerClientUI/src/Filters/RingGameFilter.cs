@@ -6,7 +6,6 @@ using TORRILOR.Util;
 using TORRILOR.Game;
 using TORRILOR.Game.Common;
 using TORRILOR.Model;
-using TORRILOR.Transport;
 using TORRILOR.Lobby;
 using TORRILOR.Lobby.Filters;
 using TORRILOR.Localization;

@@ -5,12 +5,10 @@ using TORRILOR;
 using TORRILOR.Util;
 using TORRILOR.Game;
 using TORRILOR.Game.Common;
-using TORRILOR.Object;
 using TORRILOR.Lobby;
 using TORRILOR.Lobby.Filters;
 using TORRILOR.Localization;
 using TORRILOR.Model;
-using TORRILOR.Transport;
 using TORRILOR.Service;
 
 using TORRILOR.Game.Poker;

@@ -4,21 +4,13 @@ using System.Windows.Input;
 using System.Media;
 using System.Windows.Media;
 using TORRILOR;
-using TORRILOR.CashGame;
-using TORRILOR.DomainModelInformation;
 using TORRILOR.Game;
-using TORRILOR.Game.COG420;
 using TORRILOR.Game.Poker;
 using TORRILOR.Lobby;
 using TORRILOR.Localization;
 using TORRILOR.Model;
-using TORRILOR.Protocol.Contracts;
 using TORRILOR.Service;
 using TORRILOR.Util.Patterns;
-using PokerClient.Business;
-using PokerClient.UI.GameTabs.Common;
-using PokerClient.UI.TournamentRankings;
-using PokerClient.Utility;
 
 namespace PokerClient.UI.GameTabs
 {

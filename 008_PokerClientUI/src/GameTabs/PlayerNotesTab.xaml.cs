@@ -14,7 +14,6 @@ using TORRILOR.Util.Collections;
 using TORRILOR.View;
 using CommonUI.Controls;
 using CommonUI.Util;
-using PokerClient.UI.Styles;
 
 namespace PokerClient.UI.GameTabs
 {

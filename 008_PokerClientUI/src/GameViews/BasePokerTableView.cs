@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using Microsoft.Win32;
-using PokerClient.Common;
 using PokerClient.UI.Dialogs.Content;
 using TORRILOR;
 using TORRILOR.Game;

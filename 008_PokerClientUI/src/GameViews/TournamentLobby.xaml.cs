@@ -1,15 +1,10 @@
 using TORRILOR;
-using TORRILOR.Chart;
-using TORRILOR.Configuration;
-using TORRILOR.Controller;
 using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Lobby;
 using TORRILOR.Localization;
 using TORRILOR.Model.ORM;
-using TORRILOR.Resource;
 using TORRILOR.Service;
-using TORRILOR.Session;
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
 using TORRILOR.View;
@@ -17,7 +12,6 @@ using CommonUI;
 using CommonUI.Controls;
 using CommonUI.Util;
 using CommonUI.Windows;
-using PokerClient.Rewards;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,7 +23,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
-using TORRILOR.Ticket;
 
 namespace PokerClient.UI.GameViews
 {

@@ -1,7 +1,6 @@
 using System;
 
 using TORRILOR.Skinning;
-using TORRILOR.Util.Downloader;
 
 using PokerClient.UI.LobbyViews;
 

@@ -20,7 +20,6 @@ using TORRILOR.View;
 using TORRILOR.Game.Poker;
 using TORRILOR.Model;
 using System.Windows;
-using TORRILOR.Threading.Utility;
 using Action = TORRILOR.Util.Action;
 
 #endregion

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using TORRILOR.Common;
 using TORRILOR.Skinning;
 
 using CommonUI.Util;
 
-using PokerClient.EventsPokerCore;
-using PokerClient.Models;
-using PokerClient.Models.Lobby;
-using PokerClient.PokerCoreServices;
-using PokerClient.UI.Warnings;
 
 namespace PokerClient.UI.LobbyViews
 {

@@ -4,8 +4,6 @@ using TORRILOR.Rewards;
 using CommonUI.Controls;
 using CommonUI.Util;
 using CommonUI.Windows;
-using PokerCommon.Controls;
-using PokerCommon.Skinning;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

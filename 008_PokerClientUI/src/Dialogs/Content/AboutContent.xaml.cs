@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows;
-using TORRILOR.Common;
 using TORRILOR.Localization;
 using TORRILOR.Skinning;
 using TORRILOR.Util;

@@ -5,7 +5,6 @@ using TORRILOR.Service;
 using TORRILOR.Skinning;
 using CommonUI.Dialogs.Content;
 using CommonUI.Util;
-using TORRILOR.UI;
 using PokerClient.UI.Dialogs.Content;
 
 

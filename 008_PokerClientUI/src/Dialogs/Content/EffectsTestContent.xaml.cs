@@ -4,7 +4,6 @@ using TORRILOR;
 using TORRILOR.View;
 using CommonUI.Dialogs.Content;
 using System.Windows;
-using TORRILOR.ApplicationFramework.Views;
 using System.Windows.Controls;
 
 namespace PokerClient.UI.Dialogs.Content

@@ -6,10 +6,8 @@ using TORRILOR.Service;
 using TORRILOR.Skinning;
 using CommonUI.Dialogs.Content;
 using CommonUI.Util;
-using TORRILOR.UI;
 using System.Security.Cryptography;
 using TORRILOR.Util;
-using TORRILOR.Lobby.CashBank;
 using PokerClient.UI.Dialogs.Content;
 
 namespace PokerClient.UI.Dialogs.Content {

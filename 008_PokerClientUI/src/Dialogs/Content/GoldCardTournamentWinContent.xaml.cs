@@ -3,7 +3,6 @@ namespace PokerClient.UI.Dialogs.Content
     using System.Windows;
     using System.Windows.Markup;
 
-    using TORRILOR.Client;
     using TORRILOR.Game.Poker.Headers;
     using TORRILOR.Localization;
     using TORRILOR.Util;

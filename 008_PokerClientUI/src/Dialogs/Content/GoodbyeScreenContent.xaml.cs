@@ -6,7 +6,6 @@ using TORRILOR.Skinning;
 using CommonUI.Dialogs.Content;
 using CommonUI.Util;
 using TORRILOR.Lobby;
-using TORRILOR.UI;
 using TORRILOR.View;
 
 namespace PokerClient.UI.Dialogs.Content {

@@ -4,7 +4,6 @@ using TORRILOR.Localization;
 using TORRILOR.Util;
 using TORRILOR.View;
 using CommonUI.Dialogs.Content;
-using PokerClient.UI.Manager;
 
 namespace PokerClient.UI.Dialogs.Content
 {

@@ -6,11 +6,8 @@ using TORRILOR.Service;
 using TORRILOR.Skinning;
 using TORRILOR.Threading;
 using TORRILOR.Util;
-using PokerClient.Ini;
 using System;
 using TORRILOR.Util.Patterns;
-using TORRILOR.CoreNet.Controllers;
-using TORRILOR.Service.Ini;
 using System.Collections.Generic;
 
 namespace PokerClient.UI.Dialogs.Content {

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using TORRILOR.TORRILORCore.Logging.Implementation;
 using TORRILOR.Game;
 using TORRILOR.Threading;
 using TORRILOR.Util;

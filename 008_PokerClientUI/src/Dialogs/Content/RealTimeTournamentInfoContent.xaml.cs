@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TORRILOR.Game.Poker.Zones;
 using CommonUI.Dialogs.Content;
-using PokerClient.UI.Containers.Lobby;
-using TORRILOR.Game.Poker.Rules;
 
 namespace PokerClient.UI.Dialogs.Content
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TORRILOR;
-using TORRILOR.Core.Game;
 using TORRILOR.Game;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using TORRILOR.View.Components;
 using TORRILOR.Util;
 using CommonUI.Dialogs.Content;
 

@@ -11,7 +11,6 @@ using TORRILOR.Lobby;
 using TORRILOR.Localization;
 using TORRILOR.Service;
 using TORRILOR.Util;
-using TORRILOR.View.Theming;
 using TORRILOR.Model.ORM;
 using System.Diagnostics.Contracts;
 

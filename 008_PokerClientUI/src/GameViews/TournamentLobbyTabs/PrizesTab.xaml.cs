@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using TORRILOR.Lobby;
-using TORRILOR.Export.Crypto2;
 using TORRILOR.Game.Poker.Zones;
 using TORRILOR.Service;
 using TORRILOR.Util;

@@ -9,22 +9,11 @@ using TORRILOR;
 using TORRILOR.Service;
 using TORRILOR.Skinning;
 using TORRILOR.Localization;
-using TORRILOR.Authentication;
-using TORRILOR.Security;
 using TORRILOR.Util;
 using TORRILOR.View;
-using TORRILOR.Tournament;
-using TORRILOR.Network;
-using TORRILOR.Platforms;
 using TORRILOR.Game.Common;
 using CommonUI.Controls;
 using CommonUI.Util;
-using Pro.ServiceDataModel;
-using Pro.Common;
-using Pro.Client;
-using Pro.Common.User;
-using Pro.Common.Card;
-using Pro.Common.Chips;
 
 namespace PokerClient.UI.Dialogs.Content.Options
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using TORRILOR;
 using TORRILOR.Service;
 using TORRILOR.Skinning;
-using TORRILOR.Security;
 using TORRILOR.Util;
 using TORRILOR.View;
 using TORRILOR.Game.Common;

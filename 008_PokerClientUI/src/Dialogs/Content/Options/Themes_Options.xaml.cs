@@ -17,8 +17,6 @@ using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Game.Poker.Zones;
-using TORRILOR.Game.Common.Views;
-using TORRILOR.Game.Poker.Views;
 using TORRILOR.Skinning;
 using TORRILOR.Skinning.Theme;
 using TORRILOR.Threading;

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TORRILOR.Util;
 using CommonUI;
-using PokerClient.UI.Dialogs.Windows.Controls;
-using PokerClient.UI.Dialogs.Windows;
 
 namespace PokerClient.UI.Dialogs.Content.Options
 {
