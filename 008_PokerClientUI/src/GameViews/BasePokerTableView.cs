@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using Microsoft.Win32;
-using PokerClient.Common;
 using PokerClient.UI.Dialogs.Content;
 using TORRILOR;
 using TORRILOR.Game;
@@ -447,7 +446,7 @@ namespace PokerClient.UI.GameViews
                         dlg.AddCloseAction(() =>
                         {
                             if (dlg.DialogContentResult == PDialogResult.Yes)
-                                PokerApplicationCommands.DisplayCashier.Execute(null);
+                                PokerApplicationCommands.DisplayCashier.Execute(null, null);
                         });
                         return;
                     }
@@ -512,7 +511,7 @@ namespace PokerClient.UI.GameViews
                                                   {
                                                       if (dialog.DialogContentResult == PDialogResult.Yes)
                                                       {
-                                                          PokerApplicationCommands.DisplayCashier.Execute(null);
+                                                          PokerApplicationCommands.DisplayCashier.Execute(null, null);
                                                       }
                                                           
                                                   }
@@ -527,7 +526,7 @@ namespace PokerClient.UI.GameViews
                                                        {
                                                            if (dlg.DialogContentResult == PDialogResult.Yes)
                                                            {
-                                                               PokerApplicationCommands.DisplayCashier.Execute(null);
+                                                               PokerApplicationCommands.DisplayCashier.Execute(null, null);
                                                            }
                                                    
                                                        }
@@ -584,7 +583,7 @@ namespace PokerClient.UI.GameViews
                             System.Windows.Data.BindingOperations.ClearBinding(button, System.Windows.Controls.Primitives.ButtonBase.CommandProperty);
                             // The added Click handler runs together with the button's normal OK
                             // behaviour, so clicking opens the cashier and also closes the box.
-                            button.Click += (sender2,e) => PokerApplicationCommands.DisplayCashier.Execute(null);
+                            button.Click += (sender2,e) => PokerApplicationCommands.DisplayCashier.Execute(null, null);
                             button.Content = Resx.Settings_Cashier_Sidebar_label.ToString();
                             button.SkinElementName = "MainLobby/CashierButton";
                             button.AutoSize = true;

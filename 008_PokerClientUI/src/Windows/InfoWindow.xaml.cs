@@ -4,8 +4,6 @@ using TORRILOR.Rewards;
 using CommonUI.Controls;
 using CommonUI.Util;
 using CommonUI.Windows;
-using PokerCommon.Controls;
-using PokerCommon.Skinning;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -80,7 +78,7 @@ namespace PokerClient.UI.Windows
             {
                 return;
             }
-            PokerApplicationCommands.OpenZone.Execute(header);
+            PokerApplicationCommands.OpenZone.Execute(header, null);
         }
     }
 }
