@@ -4,9 +4,16 @@ using System.Threading;
 using TORRILOR.Game.Assets;
 using TORRILOR.Game.Assets.Loaders;
 using TORRILOR.Game.Audio;
+using TORRILOR.Game;
 using TORRILOR.Game.Common;
+using TORRILOR.Game.Poker;
+using TORRILOR.Game.Poker.Controllers;
+using TORRILOR.Game.Poker.Controllers.Fake;
+using TORRILOR.Game.Poker.Headers;
+using TORRILOR.Game.Poker.Zones;
 using TORRILOR.Localization;
 using TORRILOR.Lobby;
+using TORRILOR.Model;
 using TORRILOR.Net;
 using TORRILOR.Service;
 using TORRILOR.Skinning;
@@ -40,6 +47,7 @@ namespace TORRILOR
 		private NamedArgumentList m_Arguments = NamedArgumentList.Empty;
 		private Mutex m_InstanceMutex;
 		private int m_ShutdownDone;
+		private static int s_GamesRegistered;
 
 		/// <summary>
 		/// Creates the application and makes it <see cref="Current"/>.
@@ -283,6 +291,34 @@ namespace TORRILOR
 			ServiceLocator.Get<LocalizationManager>().Initialize();
 			ServiceLocator.Get<CurrencyConversionService>().Initialize();
 			ServiceLocator.Get<AudioManager>().Initialize();
+			RegisterGames();
+		}
+
+		/// <summary>
+		/// Registers each game the code has with the game factory, with its zones and their
+		/// controllers (the first controller of a zone is its default). Once per process: the
+		/// factory is a service that outlives an application instance.
+		/// </summary>
+		private static void RegisterGames()
+		{
+			if (Interlocked.Exchange(ref s_GamesRegistered, 1) != 0)
+			{
+				return;
+			}
+
+			GameFactory factory = ServiceLocator.Get<GameFactory>();
+			GameRecord ring = factory.Register(typeof(RingGameHeader), typeof(RingGamePokerGame));
+			ring.RegisterController(ServerController.CONTROLLER_NAME, typeof(RingGameTableHeader), typeof(RingGameTableZone), typeof(ServerController));
+			ring.RegisterController(ServerController.CONTROLLER_NAME, typeof(WaitListZoneHeader), typeof(RingGameTableZone), typeof(ServerController));
+
+			GameRecord tournament = factory.Register(typeof(TournamentHeader), typeof(TournamentPokerGame));
+			tournament.RegisterController(ServerController.CONTROLLER_NAME, typeof(TournamentTableHeader), typeof(TournamentTableZone), typeof(ServerController));
+			tournament.RegisterController(TournamentLobbyController.CONTROLLER_NAME, typeof(TournamentLobbyHeader), typeof(TournamentLobbyZone), typeof(TournamentLobbyController));
+
+			factory.Register(typeof(ReplayPokerGameHeader), typeof(PokerGame))
+				.RegisterController(ReplayController.CONTROLLER_NAME, typeof(ReplayTableHeader), typeof(ReplayPokerTableZone), typeof(ReplayController));
+			factory.Register(typeof(FakePokerGameHeader), typeof(PokerGame))
+				.RegisterController(FakePokerGameController.CONTROLLER_NAME, typeof(FakeTableHeader), typeof(FakePokerTableZone), typeof(FakePokerGameController));
 		}
 
 		/// <summary>

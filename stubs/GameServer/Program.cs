@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, run on its own:
-// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile]
+// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile] [tablePort]
 using System;
 using System.IO;
 
@@ -23,7 +23,9 @@ namespace GameServer
             string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
             using (var http = new HttpStandIn(port, updateText))
             using (var lobby = new LobbyStandIn(lobbyPort, accounts))
+            using (var table = new TableStandIn(args.Length > 4 ? int.Parse(args[4]) : 8082, 1, 0.5m, 1m, 6))
             {
+                Console.WriteLine("Table stand-in (table 1) on 127.0.0.1:{0}", table.Port);
                 lobby.Served += line => Console.WriteLine("Lobby: {0}", line);
                 Console.WriteLine("Lobby stand-in on 127.0.0.1:{0}", lobby.Port);
                 http.Posted += body => Console.WriteLine("POST received, {0} characters", body.Length);
