@@ -183,7 +183,7 @@ namespace PokerNotifier.Api
 			popup.IsSatellite = notification.IsSatellite;
 			popup.IsRebuyAddonsAllowed = notification.IsRebuyAvailable;
 			// Only the UseFreeroll entry type marks a tournament as a freeroll.
-			popup.IsFreeroll = notification.EntryType == EntryType.UseFreeroll;
+			popup.IsFreeroll = notification.EntryType == EntryType.FREEROLL;
 		}
 
 		private static void Post(Notification notification)

@@ -2,7 +2,6 @@ using System;
 
 using TORRILOR;
 using TORRILOR.Util;
-using TORRILOR.Instance;
 using PokerNotifier.Windows;
 using System.Windows;
 using TORRILOR.Api;

@@ -2,8 +2,6 @@ namespace PokerNotifier.Views {
     #region Using Directives
 
     using PokerNotifier.Model;
-    using PokerNotifier.Audio;
-    using PokerNotifier.Rules;
     using PokerNotifier.Filters;
     using PokerNotifier.IO;
 

@@ -3,8 +3,6 @@ namespace PokerNotifier.Views {
 
     using PokerNotifier.Model;
     using PokerNotifier.IO;
-    using PokerNotifier.Audio;
-    using PokerNotifier.Rules;
 
     using TORRILOR.Localization;
 

@@ -5,7 +5,7 @@ using TORRILOR.Localization;
 using TORRILOR.Skinning;
 using CommonUI;
 using CommonUI.Windows;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using PokerNotifier.Model;
 using TORRILOR;
 
