@@ -13,7 +13,7 @@ using PokerNotifier.Views;
 using PokerNotifier.Windows;
 using TORRILOR.Api;
 using TORRILOR.Game.Common;
-using TORRILOR.Service;
+using TORRILOR.IO;
 using TORRILOR.Util;
 using TORRILOR.Util.Collections;
 
@@ -72,11 +72,16 @@ namespace PokerNotifier
 		#region Properties
 
 		/// <summary>
-		/// True when the notifier closes with the client (the user's ShutdownNotifierOnClientClose option).
+		/// True when the notifier closes with the client (the user's ShutdownNotifierOnClientClose option, as the client stored it).
 		/// </summary>
 		public bool IsCloseOnClientClose
 		{
-			get { return ServiceLocator.Get<GameOptionsManager>().Default.User.ShutdownNotifierOnClientClose; }
+			get
+			{
+				// The client owns this option: read what it stored last, not the copy loaded at the notifier's start.
+				IKeyValueStorageProvider stored = StorageProviderFactory.Instance.CreateKeyValue(GameOptionsManager.STORAGE_KEY, StorageProviderFactory.StorageType.Persistent);
+				return new GameOptionsProfile(stored).User.ShutdownNotifierOnClientClose;
+			}
 		}
 
 		/// <summary>

@@ -12,13 +12,22 @@ namespace PokerNotifier.Util
 		/// <summary>
 		/// Moves the window so its bottom-right corner meets the work area's.
 		/// </summary>
-		/// <param name="window">The window; its Width and Height (or, when not set, its design size) are used.</param>
+		/// <param name="window">The window; its Width and Height (or, when not set, its laid-out size) are used.</param>
 		public static void MoveWindowToCorner(Window window)
 		{
 			Rect area = SystemParameters.WorkArea;
 			window.WindowStartupLocation = WindowStartupLocation.Manual;
 			window.Left = area.Right - Size(window.Width, window.ActualWidth);
 			window.Top = area.Bottom - Size(window.Height, window.ActualHeight);
+			// A window sized by its content knows its size only at its first layout: place it again then.
+			window.SizeChanged += (sender, e) =>
+			{
+				if (e.PreviousSize.Width == 0 && e.PreviousSize.Height == 0)
+				{
+					window.Left = area.Right - e.NewSize.Width;
+					window.Top = area.Bottom - e.NewSize.Height;
+				}
+			};
 		}
 
 		/// <summary>
