@@ -273,10 +273,13 @@ namespace TORRILOR
 
 		/// <summary>
 		/// Starts the core services that are created on demand but wait for their owner to
-		/// initialize them: game options, tasks, assets, localization, currency conversion and audio.
+		/// initialize them: game options, tasks, assets, localization, currency conversion, audio and
+		/// the sessions (with their keep-alive pings).
 		/// </summary>
 		protected virtual void InitServices()
 		{
+			ServiceLocator.Get<SessionManager>().Initialize();
+			ServiceLocator.Get<SessionManager>().SetupKeepAlives(true);
 			ServiceLocator.Get<GameOptionsManager>().Initialize();
 			ServiceLocator.Get<TaskManager>().Initialize();
 			ServiceLocator.Get<AssetManager>().Initialize();

@@ -1,7 +1,10 @@
 // Stand-in for the game's lobby server: a TCP server on 127.0.0.1 only that speaks the client's
 // message format through TORRILOR's own PokerNetConnection (hand-shake, cipher, framing, Ping/Pong).
 // It answers one LobbyRequest at a time per connection: the start-up requests the lobby controller
-// sends after connecting, and LoginUser against the accounts file ("login;password;nickname" lines).
+// sends after connecting, LoginUser against the accounts file ("login;password;nickname" lines), the
+// account requests that follow a login, the lobby tree queries (LobbyQuery/LobbyQueryDelta) from its
+// data file (lobby.txt: balances and the ring tables and tournaments), tournament registration and
+// joining a table.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,11 +26,24 @@ namespace GameServer
         private readonly Dictionary<string, string[]> m_Accounts = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
         private readonly List<PokerNetConnection> m_Clients = new List<PokerNetConnection>();
         private readonly HashSet<PokerNetConnection> m_LoggedIn = new HashSet<PokerNetConnection>();
+        private readonly Dictionary<string, string[]> m_Balances = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<string[]> m_Nodes = new List<string[]>();
+        private readonly HashSet<string> m_Registrations = new HashSet<string>();
+        private int m_SeqNo;
 
         /// <summary>
         /// Reads the accounts and starts listening on 127.0.0.1 at <paramref name="port"/> (0 picks a free port).
         /// </summary>
         public LobbyStandIn(int port, string accountsFile)
+            : this(port, accountsFile, null)
+        {
+        }
+
+        /// <summary>
+        /// As above, with the lobby's data (balances, ring tables, tournaments) read from
+        /// <paramref name="dataFile"/> (none when null).
+        /// </summary>
+        public LobbyStandIn(int port, string accountsFile, string dataFile)
         {
             foreach (string line in File.ReadAllLines(accountsFile))
             {
@@ -40,6 +56,24 @@ namespace GameServer
 
             m_Listener = new TcpListener(IPAddress.Loopback, port);
             m_Listener.Start();
+            foreach (string line in dataFile == null ? new string[0] : File.ReadAllLines(dataFile))
+            {
+                string[] fields = line.Trim().Split(';');
+                if (fields[0] == "balance" && fields.Length >= 4)
+                {
+                    m_Balances[fields[1]] = new[] { fields[2], fields[3] };
+                }
+                else if (fields[0] == "node" && fields.Length >= 3)
+                {
+                    for (int i = 3; i < fields.Length; i++)
+                    {
+                        fields[i] = fields[i] == "HostName=@" ? "HostName=127.0.0.1" : fields[i] == "PortNo=@" ? "PortNo=" + Port : fields[i];
+                    }
+
+                    m_Nodes.Add(fields);
+                }
+            }
+
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
@@ -133,6 +167,10 @@ namespace GameServer
                     case PokerMsg.LobbyRequest:
                         Answer(client, msg);
                         break;
+                    case PokerMsg.LobbyQuery:
+                    case PokerMsg.LobbyQueryDelta:
+                        AnswerQuery(client, msg);
+                        break;
                     case PokerMsg.LobbyDisconnect:
                         client.Close("client left");
                         break;
@@ -213,10 +251,151 @@ namespace GameServer
                         account.Length > 3 ? account[3] : Guid.NewGuid().ToString(),
                         DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
                     break;
+                case "GetUserBalance":
+                    // Available and in play, in the currency asked for (args: currency, 0).
+                    string[] balance;
+                    if (!LoggedIn(client, reqId))
+                    {
+                        break;
+                    }
+
+                    if (!m_Balances.TryGetValue(args.Length > 0 ? args[0] : string.Empty, out balance))
+                    {
+                        balance = new[] { "0", "0" };
+                    }
+
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, balance[0], balance[1]);
+                    break;
+                case "GetConnectedTables":
+                case "GetTournamentTokens":
+                case "GetUserTickets":
+                    // The account's lists: empty.
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId);
+                    break;
+                case "GetUserCakePoints":
+                case "GetUserGoldChips":
+                case "GetUserDrariRoLevel":
+                case "GetUserShareDrariRoStatus":
+                case "SetUserShareDrariRoStatus":
+                case "GetUserIsRakeBack":
+                case "GetUserBankrollProtectionStatus":
+                case "TopUpUserPlayMoney":
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, type == "SetUserShareDrariRoStatus" && args.Length > 0 ? args[0] : "0");
+                    break;
+                case "GetUserGCCollection":
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, string.Empty);
+                    break;
+                case "GetAvatarID":
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, "1", "-1");
+                    break;
+                case "GetExternalUserSessionID":
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, Guid.NewGuid().ToString("N"));
+                    break;
+                case "RegisterTournamentUser":
+                case "UnregisterTournamentUser":
+                    // args: tournament id, entry (or the registration's session id), ...
+                    if (!LoggedIn(client, reqId))
+                    {
+                        break;
+                    }
+
+                    if (args.Length < 2 || Find("/TN/Tournaments", args[0]) == null)
+                    {
+                        Reply(client, PokerMsg.LobbyError, reqId, "ErrInvalidRequest", "No such tournament");
+                        break;
+                    }
+
+                    bool registering = type == "RegisterTournamentUser";
+                    bool changed;
+                    lock (m_Registrations)
+                    {
+                        changed = registering ? m_Registrations.Add(args[0]) : m_Registrations.Remove(args[0]);
+                    }
+
+                    if (!changed)
+                    {
+                        Reply(client, PokerMsg.LobbyError, reqId, registering ? "ErrUserAlreadyRegisteredForTournament" : "ErrNotRegistered", "Registration unchanged");
+                        break;
+                    }
+
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, registering ? Guid.NewGuid().ToString("N") : "OK");
+                    break;
+                case "JoinRingTable":
+                case "JoinTournamentTable":
+                    // args: table id (ring game) or tournament id, ...; the answer is the table session's id.
+                    if (args.Length < 1 || Find(type == "JoinRingTable" ? "/RG/" : "/TN/Tournaments", args[0]) == null)
+                    {
+                        Reply(client, PokerMsg.LobbyError, reqId, "ErrInvalidRequest", "No such table");
+                        break;
+                    }
+
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, Guid.NewGuid().ToString("N"));
+                    break;
                 default:
                     Reply(client, PokerMsg.LobbyError, reqId, "ErrInvalidRequest", type + " is not served by the stand-in");
                     break;
             }
+        }
+
+        private bool LoggedIn(PokerNetConnection client, string reqId)
+        {
+            lock (m_Clients)
+            {
+                if (m_LoggedIn.Contains(client))
+                {
+                    return true;
+                }
+            }
+
+            Reply(client, PokerMsg.LobbyError, reqId, "ErrLoginRequired", "Log in first");
+            return false;
+        }
+
+        /// <summary>The node of that id under a path starting with parentPrefix, or null.</summary>
+        private string[] Find(string parentPrefix, string id)
+        {
+            return m_Nodes.Find(n => n[1].StartsWith(parentPrefix, StringComparison.OrdinalIgnoreCase) && n[2] == id);
+        }
+
+        /// <summary>
+        /// A query is (request id, path, [sequence number,] where clause). A path ending in "/*"
+        /// lists the nodes under it: the node ids (LobbyResultNodeList), one LobbyResults with each
+        /// node's fields, then a LobbyResults with the request id alone, which ends the answer.
+        /// </summary>
+        private void AnswerQuery(PokerNetConnection client, IMsgReadable query)
+        {
+            if (query.ParamCount < 2)
+            {
+                return;
+            }
+
+            string reqId = query[0].ToString(string.Empty);
+            string path = query[1].ToString(string.Empty);
+            Served?.Invoke("query " + path);
+            List<string[]> nodes = path.EndsWith("/*", StringComparison.Ordinal)
+                ? m_Nodes.FindAll(n => string.Equals(n[1], path.Substring(0, path.Length - 2), StringComparison.OrdinalIgnoreCase))
+                : new List<string[]>();
+            string seqNo = Interlocked.Increment(ref m_SeqNo).ToString(CultureInfo.InvariantCulture);
+            if (nodes.Count > 0)
+            {
+                var ids = new List<string> { reqId, string.Empty, seqNo };
+                ids.AddRange(nodes.ConvertAll(n => n[2]));
+                Reply(client, PokerMsg.LobbyResultNodeList, ids.ToArray());
+                foreach (string[] node in nodes)
+                {
+                    IMsgWriteable msg = client.CreateMsg(PokerMsg.LobbyResults, SessionID.Empty);
+                    msg.AddParams(new[] { reqId, node[2], seqNo });
+                    for (int i = 3; i < node.Length; i++)
+                    {
+                        int sep = node[i].IndexOf('=');
+                        msg.AddKeyValueParam(node[i].Substring(0, sep), node[i].Substring(sep + 1));
+                    }
+
+                    client.Send(msg);
+                }
+            }
+
+            Reply(client, PokerMsg.LobbyResults, reqId);
         }
 
         private static void Reply(PokerNetConnection client, PokerMsg id, params string[] parameters)

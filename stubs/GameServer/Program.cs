@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, run on its own:
-// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile]
+// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile] [lobbyDataFile]
 using System;
 using System.IO;
 
@@ -13,7 +13,8 @@ namespace GameServer
         /// <summary>
         /// Listens at the port given (8080 by default) and answers GET with the update file's text;
         /// the lobby stand-in listens at lobbyPort (8081 by default) with the accounts of
-        /// accountsFile (accounts.txt beside the program by default).
+        /// accountsFile (accounts.txt beside the program by default) and the tables, tournaments and
+        /// balances of lobbyDataFile (lobby.txt beside the program by default).
         /// </summary>
         public static void Main(string[] args)
         {
@@ -21,8 +22,9 @@ namespace GameServer
             string updateText = args.Length > 1 && args[1].Length > 0 ? File.ReadAllText(args[1]) : string.Empty;
             int lobbyPort = args.Length > 2 ? int.Parse(args[2]) : 8081;
             string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
+            string data = args.Length > 4 ? args[4] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lobby.txt");
             using (var http = new HttpStandIn(port, updateText))
-            using (var lobby = new LobbyStandIn(lobbyPort, accounts))
+            using (var lobby = new LobbyStandIn(lobbyPort, accounts, data))
             {
                 lobby.Served += line => Console.WriteLine("Lobby: {0}", line);
                 Console.WriteLine("Lobby stand-in on 127.0.0.1:{0}", lobby.Port);
