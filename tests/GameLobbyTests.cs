@@ -1,7 +1,10 @@
 namespace Tests
 {
     using System;
+    using System.Collections.Concurrent;
+    using System.Collections.Generic;
     using System.IO;
+    using System.Xml.Linq;
     using System.Linq;
     using System.Threading;
     using GameServer;
@@ -9,7 +12,9 @@ namespace Tests
     using TORRILOR.Game.Common;
     using TORRILOR.Game.Poker.Headers;
     using TORRILOR.Lobby;
+    using TORRILOR.Game.Poker;
     using TORRILOR.Lobby.Filters;
+    using TORRILOR.Model.ORM;
     using TORRILOR.Net;
     using TORRILOR.Service;
     using TORRILOR.Skinning;
@@ -59,6 +64,11 @@ namespace Tests
             Assert.True(condition(), what);
         }
 
+        private string DebugLog()
+        {
+            return string.Join("\n", File.ReadAllLines(m_App.LogFilePath).Where(l => l.Contains("rror") || l.Contains("arn")).Take(30));
+        }
+
         private static void Complete(LobbyRequestHandle handle)
         {
             Assert.True(handle.Completed.WaitOne(20000), "no answer");
@@ -68,7 +78,7 @@ namespace Tests
         private void ConnectAndLogin(string user, string password)
         {
             Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready");
+            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready" + DebugLog());
             Complete(m_Lobby.Login(new LoginCredential(user, password)));
             WaitFor(() => m_Lobby.IsLoggedIn, "not logged in");
         }
@@ -96,6 +106,104 @@ namespace Tests
             Assert.True(login.IsError);
             Assert.Equal(LobbyErrorCode.ErrLoginFailed, login.LastErrorCode);
             Assert.False(m_Lobby.IsLoggedIn);
+        }
+   
+        [Fact]
+        public void RingGameFilterListsTheStandInsTablesItIncludes()
+        {
+            ConnectAndLogin("bob", "bob-pass");
+            var filter = new BasicRinggameFilter();
+            filter.AddChild(new FullTableFilter()).FindChild("Full").IsEnabled = true;
+
+            Assert.True(m_Lobby.RefreshGamesAndWait(filter), "no games");
+
+            // Bravo is full (6 of 6), Delta is an Omaha table the Hold'em query does not list.
+            string[] names = m_Lobby.ReadOnlyGames(filter).Cast<RingGameHeader>().Select(h => h.TableName).OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "Alpha", "Charlie" }, names);
+            RingGameHeader alpha = (RingGameHeader)m_Lobby.Find("101", typeof(RingGameHeader));
+            Assert.Equal(1m, alpha.Stakes.Low);
+            Assert.Equal(m_LobbyServer.Port, alpha.Port);
+        }
+
+        [Fact]
+        public void RegisteringForATournamentMakesTheUserRegistered()
+        {
+            ConnectAndLogin("alice", "alice-pass");
+            Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
+            TournamentHeader tournament = (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
+            Assert.Equal(TournamentState.Registering, tournament.State);
+            Assert.False(m_Lobby.IsRegistered(tournament));
+
+            Complete(m_Lobby.Register(tournament, string.Empty, false));
+
+            Assert.True(m_Lobby.IsRegistered(tournament));
+        }
+
+        [Fact]
+        public void LobbyRelaysAWardenCommandToTheAgentAndSendsItsResults()
+        {
+            var answers = new BlockingCollection<IMsgReadable>();
+            m_LobbyServer.Received += msg => answers.Add(msg);
+            Complete(m_Lobby.Connect(m_App.LobbyHostList));
+
+            m_LobbyServer.Broadcast(PokerMsg.WardenCommand, "w-1", "Kill");
+
+            IMsgReadable answer;
+            Assert.True(answers.TryTake(out answer, 60000), "no Warden answer");
+            Assert.Equal(PokerMsg.WardenResponseLast, answer.MsgID);
+            Assert.Equal("w-1", answer[0].ToString(string.Empty));
+            XElement xml = XElement.Parse(answer[1].ToString(string.Empty));
+            Assert.Equal("w-1", (string)xml.Attribute("id"));
+            Assert.Equal("Kill", (string)xml.Element("UNS").Attribute("val"));
+        }
+
+        private static RingGameHeader Ring(string gameType, string limit, decimal low, decimal high, int seats, int playing)
+        {
+            var values = new Dictionary<string, object>
+            {
+                { "GameTypeID", gameType }, { "LimitType", limit }, { "Currency", "USD" }, { "LoStake", low.ToString(System.Globalization.CultureInfo.InvariantCulture) },
+                { "HiStake", high.ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "MaxSeats", seats.ToString() }, { "PlayersPlaying", playing.ToString() },
+            };
+            var header = new RingGameHeader();
+            header.UpdateValues(new DictionaryBasedORMValueTable(values), null);
+            return header;
+        }
+
+        [Fact]
+        public void GameListFiltersApplyTheirRules()
+        {
+            RingGameHeader cheap = Ring("TexasHoldem", "NoLimit", 0.25m, 0.5m, 9, 4);
+            RingGameHeader middle = Ring("Omaha", "PotLimit", 2m, 4m, 6, 6);
+            RingGameHeader fixedHigh = Ring("TexasHoldem", "FixedLimit", 5m, 10m, 9, 0);
+
+            // Stakes: no-limit games compare the low stake, fixed-limit games the high one.
+            var stakes = new StakeRangeFilter();
+            stakes.FindChild(PokerStakeRange.High).IsEnabled = false;
+            stakes.FindChild(PokerStakeRange.Medium).IsEnabled = false;
+            Assert.True(stakes.Include(cheap));
+            Assert.False(stakes.Include(middle));
+            stakes.FindChild(PokerStakeRange.Medium).IsEnabled = true;
+            stakes.FindChild(PokerStakeRange.Low).IsEnabled = false;
+            Assert.True(stakes.Include(middle));
+            Assert.False(stakes.Include(fixedHigh));
+
+            // Game type: All lets every known type through; one type only that type.
+            var types = new GameTypeFilter();
+            Assert.True(types.Include(cheap) && types.Include(middle));
+            Assert.False(types.Include(Ring("Unknown", "NoLimit", 1m, 2m, 9, 1)));
+            types.FindChild(PokerGameType.All).IsEnabled = false;
+            types.FindChild(PokerGameType.Omaha).IsEnabled = true;
+            Assert.False(types.Include(cheap));
+            Assert.True(types.Include(middle));
+
+            // Full and empty tables.
+            var seats = new FullTableFilter();
+            Assert.True(seats.Include(middle) && seats.Include(fixedHigh));
+            seats.FindChild("Full").IsEnabled = true;
+            Assert.False(seats.Include(middle));
+            seats.FindChild("Empty").IsEnabled = true;
+            Assert.False(seats.Include(fixedHigh));
+            Assert.True(seats.Include(cheap));
         }
     }
 }

@@ -4,7 +4,7 @@
 // sends after connecting, LoginUser against the accounts file ("login;password;nickname" lines), the
 // account requests that follow a login, the lobby tree queries (LobbyQuery/LobbyQueryDelta) from its
 // data file (lobby.txt: balances and the ring tables and tournaments), tournament registration and
-// joining a table.
+// joining a table. Other messages from clients are handed to Received; Broadcast sends to clients.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,7 +28,8 @@ namespace GameServer
         private readonly HashSet<PokerNetConnection> m_LoggedIn = new HashSet<PokerNetConnection>();
         private readonly Dictionary<string, string[]> m_Balances = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
         private readonly List<string[]> m_Nodes = new List<string[]>();
-        private readonly HashSet<string> m_Registrations = new HashSet<string>();
+        private readonly Dictionary<string, string> m_Registrations = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<PokerNetConnection, string> m_Logins = new Dictionary<PokerNetConnection, string>();
         private int m_SeqNo;
 
         /// <summary>
@@ -82,6 +83,18 @@ namespace GameServer
 
         /// <summary>Raised with a line about each request served.</summary>
         public event Action<string> Served;
+
+        /// <summary>Raised with each message from a client that is neither a request nor a query (Warden answers...).</summary>
+        public event Action<IMsgReadable> Received;
+
+        /// <summary>Sends a message (a WardenCommand...) to every connected client.</summary>
+        public void Broadcast(PokerMsg id, params string[] parameters)
+        {
+            foreach (PokerNetConnection client in Clients())
+            {
+                Reply(client, id, parameters);
+            }
+        }
 
         /// <summary>Closes every client connection, as a server going down does.</summary>
         public void DropClients()
@@ -154,6 +167,7 @@ namespace GameServer
             {
                 m_Clients.Remove(client);
                 m_LoggedIn.Remove(client);
+                m_Logins.Remove(client);
             }
         }
 
@@ -173,6 +187,9 @@ namespace GameServer
                         break;
                     case PokerMsg.LobbyDisconnect:
                         client.Close("client left");
+                        break;
+                    default:
+                        Received?.Invoke(msg);
                         break;
                 }
             }
@@ -239,6 +256,7 @@ namespace GameServer
                     lock (m_Clients)
                     {
                         m_LoggedIn.Add(client);
+                        m_Logins[client] = account[0];
                     }
 
                     Reply(
@@ -267,6 +285,21 @@ namespace GameServer
                     Reply(client, PokerMsg.LobbyResponseLast, reqId, balance[0], balance[1]);
                     break;
                 case "GetConnectedTables":
+                    // One row (More) per tournament the user is registered for, then the end.
+                    string prefix = Login(client) + "|";
+                    lock (m_Registrations)
+                    {
+                        foreach (KeyValuePair<string, string> reg in m_Registrations)
+                        {
+                            if (reg.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                            {
+                                Reply(client, PokerMsg.LobbyResponseMore, reqId, "TournamentID=" + reg.Key.Substring(prefix.Length), "TableID=-1", "TableSessionID=" + reg.Value, "HostName=127.0.0.1", "PortNo=" + Port);
+                            }
+                        }
+                    }
+
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId);
+                    break;
                 case "GetTournamentTokens":
                 case "GetUserTickets":
                     // The account's lists: empty.
@@ -306,10 +339,16 @@ namespace GameServer
                     }
 
                     bool registering = type == "RegisterTournamentUser";
+                    string key = Login(client) + "|" + args[0];
+                    string sessionId = Guid.NewGuid().ToString("N");
                     bool changed;
                     lock (m_Registrations)
                     {
-                        changed = registering ? m_Registrations.Add(args[0]) : m_Registrations.Remove(args[0]);
+                        changed = registering ? !m_Registrations.ContainsKey(key) : m_Registrations.Remove(key);
+                        if (changed && registering)
+                        {
+                            m_Registrations.Add(key, sessionId);
+                        }
                     }
 
                     if (!changed)
@@ -318,7 +357,7 @@ namespace GameServer
                         break;
                     }
 
-                    Reply(client, PokerMsg.LobbyResponseLast, reqId, registering ? Guid.NewGuid().ToString("N") : "OK");
+                    Reply(client, PokerMsg.LobbyResponseLast, reqId, registering ? sessionId : "OK");
                     break;
                 case "JoinRingTable":
                 case "JoinTournamentTable":
@@ -334,6 +373,15 @@ namespace GameServer
                 default:
                     Reply(client, PokerMsg.LobbyError, reqId, "ErrInvalidRequest", type + " is not served by the stand-in");
                     break;
+            }
+        }
+
+        private string Login(PokerNetConnection client)
+        {
+            string login;
+            lock (m_Clients)
+            {
+                return m_Logins.TryGetValue(client, out login) ? login : string.Empty;
             }
         }
 
