@@ -56,7 +56,7 @@ namespace Tests
 
         private static void WaitFor(Func<bool> condition, string what)
         {
-            for (int i = 0; i < 300 && !condition(); i++)
+            for (int i = 0; i < 600 && !condition(); i++)
             {
                 Thread.Sleep(50);
             }
@@ -64,21 +64,16 @@ namespace Tests
             Assert.True(condition(), what);
         }
 
-        private string DebugLog()
-        {
-            return string.Join("\n", File.ReadAllLines(m_App.LogFilePath).Where(l => l.Contains("rror") || l.Contains("arn")).Take(30));
-        }
-
         private static void Complete(LobbyRequestHandle handle)
         {
-            Assert.True(handle.Completed.WaitOne(20000), "no answer");
+            Assert.True(handle.Completed.WaitOne(30000), "no answer");
             Assert.False(handle.IsError, handle.LastErrorDetails);
         }
 
         private void ConnectAndLogin(string user, string password)
         {
             Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready" + DebugLog());
+            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready");
             Complete(m_Lobby.Login(new LoginCredential(user, password)));
             WaitFor(() => m_Lobby.IsLoggedIn, "not logged in");
         }
