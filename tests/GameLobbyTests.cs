@@ -18,6 +18,7 @@ namespace Tests
     using TORRILOR.Net;
     using TORRILOR.Service;
     using TORRILOR.Skinning;
+    using TORRILOR.Threading;
     using Xunit;
 
     /// <summary>
@@ -124,6 +125,10 @@ namespace Tests
         public void RegisteringForATournamentMakesTheUserRegistered()
         {
             ConnectAndLogin("alice", "alice-pass");
+            // The login's list of the user's games is handled first: handling it drops the
+            // registrations it does not name.
+            Complete(m_Lobby.RefreshConnectedGames());
+            WaitFor(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end");
             Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
             TournamentHeader tournament = (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
             Assert.Equal(TournamentState.Registering, tournament.State);
