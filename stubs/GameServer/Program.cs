@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, run on its own:
-// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile] [tablePort]
+// GameServer.exe [port] [updateInfoFile] [lobbyPort] [accountsFile] [lobbyDataFile] [tablePort]
 using System;
 using System.IO;
 
@@ -13,7 +13,8 @@ namespace GameServer
         /// <summary>
         /// Listens at the port given (8080 by default) and answers GET with the update file's text;
         /// the lobby stand-in listens at lobbyPort (8081 by default) with the accounts of
-        /// accountsFile (accounts.txt beside the program by default).
+        /// accountsFile (accounts.txt beside the program by default) and the tables, tournaments and
+        /// balances of lobbyDataFile (lobby.txt beside the program by default).
         /// </summary>
         public static void Main(string[] args)
         {
@@ -21,9 +22,10 @@ namespace GameServer
             string updateText = args.Length > 1 && args[1].Length > 0 ? File.ReadAllText(args[1]) : string.Empty;
             int lobbyPort = args.Length > 2 ? int.Parse(args[2]) : 8081;
             string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
+            string data = args.Length > 4 ? args[4] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lobby.txt");
             using (var http = new HttpStandIn(port, updateText))
-            using (var lobby = new LobbyStandIn(lobbyPort, accounts))
-            using (var table = new TableStandIn(args.Length > 4 ? int.Parse(args[4]) : 8082, 1, 0.5m, 1m, 6))
+            using (var lobby = new LobbyStandIn(lobbyPort, accounts, data))
+            using (var table = new TableStandIn(args.Length > 5 ? int.Parse(args[5]) : 8082, 1, 0.5m, 1m, 6))
             {
                 Console.WriteLine("Table stand-in (table 1) on 127.0.0.1:{0}", table.Port);
                 lobby.Served += line => Console.WriteLine("Lobby: {0}", line);
