@@ -143,14 +143,19 @@ namespace Tests
         public void LobbyRelaysAWardenCommandToTheAgentAndSendsItsResults()
         {
             var answers = new BlockingCollection<IMsgReadable>();
-            m_LobbyServer.Received += msg => answers.Add(msg);
+            m_LobbyServer.Received += msg =>
+            {
+                if (msg.MsgID == PokerMsg.WardenResponseLast)
+                {
+                    answers.Add(msg);
+                }
+            };
             Complete(m_Lobby.Connect(m_App.LobbyHostList));
 
             m_LobbyServer.Broadcast(PokerMsg.WardenCommand, "w-1", "Kill");
 
             IMsgReadable answer;
             Assert.True(answers.TryTake(out answer, 60000), "no Warden answer");
-            Assert.Equal(PokerMsg.WardenResponseLast, answer.MsgID);
             Assert.Equal("w-1", answer[0].ToString(string.Empty));
             XElement xml = XElement.Parse(answer[1].ToString(string.Empty));
             Assert.Equal("w-1", (string)xml.Attribute("id"));

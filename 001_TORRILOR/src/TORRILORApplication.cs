@@ -325,10 +325,12 @@ namespace TORRILOR
 		}
 
 		/// <summary>
-		/// Sets up the synchronization context of the UI thread.
+		/// Sets up the synchronization context of the UI thread: here, with no UI, the starting
+		/// thread's context (WPF applications give their dispatcher's).
 		/// </summary>
 		protected virtual void InitUISynchronizationContext()
 		{
+			UISynchronizationContext.Init(null, null);
 		}
 
 		/// <summary>

@@ -417,7 +417,9 @@ namespace GameServer
         /// </summary>
         private string[] TableRecord()
         {
-            string pot = m_Hand != null && m_Hand.Pot > 0 ? Text(m_Hand.Pot) : string.Empty;
+            // The pots hold what was collected; the bets still in front of the players are not in them.
+            decimal collected = m_Hand != null ? m_Hand.Pot - m_Seats.Where(seat => seat != null).Sum(seat => seat.Bet) : 0;
+            string pot = collected > 0 ? Text(collected) : string.Empty;
             string player = m_Hand != null ? m_Hand.Player.ToString(CultureInfo.InvariantCulture) : "-1";
             return new[]
             {
