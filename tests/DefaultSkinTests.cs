@@ -45,6 +45,15 @@ namespace Tests
                 games.Games[0].Views.ConvertAll(v => ((SkinGridLobbyView)v).Type).ToArray());
             Assert.IsType<SkinWebLobbyView>(games.Games[1].Views[0]);
 
+            Assert.Equal("http://127.0.0.1:8080/cashier", skin.GetValue<string>("URL_" + SkinUrlPropertyNames.CashierSummary, null));
+
+            // The skin's asset list becomes the asset manager's table: the translations resolve to the skin's own resource.
+            AssetRecord translations;
+            Assert.True(skin.Assets.Find(TORRILOR.Localization.DefaultTranslator.POKER_CLIENT_DICTIONARY, out translations));
+            Assert.Equal(TORRILOR.Localization.DefaultTranslator.POKER_CLIENT_DICTIONARY, translations.AssetID);
+            Assert.Equal(AssetType.Binary, translations.AssetType);
+            Assert.Equal("pack://application:,,,/Skin.Default;component/translations.xml", translations.Path);
+
             SkinMenu menu = skin.GetValue("MainLobbyMenu", null) as SkinMenu;
             Assert.Equal("http://127.0.0.1:8080/help", menu.Items[0].Link.ToString());
         }

@@ -321,6 +321,8 @@ namespace CommonUI
 				MessageBox.Show("Failed to locate skin file: " + skinAssetUri);
 			}
             Skin.Current = Skin.Load(skinAsset);
+            // The skin's asset list (the translations among them) is the table asset ids resolve in.
+            assetMgr.AssignAssetIDTable(Skin.Current.Assets);
 
 			// Register the language translator
             LocalizationManager translationManager = ServiceLocator.Get<LocalizationManager>();

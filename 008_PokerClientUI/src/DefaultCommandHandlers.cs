@@ -298,40 +298,40 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayCashier(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier);
+            DisplayUrl(SkinUrlPropertyNames.CashierSummary);
             e.Handled = true;
         }
 
         private void ExecuteDisplayMyAccount(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount);
+            DisplayUrl(SkinUrlPropertyNames.AccountSummary);
             e.Handled = true;
         }
 
         private void ExecuteDisplayBankrollProtection(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_BankrollProtectionPage);
+            DisplayUrl(SkinUrlPropertyNames.DisplayBankrollProtection);
             e.Handled = true;
         }
 
         private void ExecuteDisableBankrollProtection(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_BankrollProtectionDisablePage);
+            DisplayUrl(SkinUrlPropertyNames.DisableBankrollProtection);
             e.Handled = true;
         }
 
         private void ExecuteDisplayRewards(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Rewards);
+            DisplayUrl(SkinUrlPropertyNames.RewardsSummary);
         }
 
         private void ExecuteDisplayHelp(object sender, ExecutedRoutedEventArgs e)
         {
             // Uses the skin's help URL when one exists; otherwise it shows the built-in help
             // content in an info window.
-            if (WebViewUtil.DoesUrlExist(SkinUrlPropertyNames.URL_HelpAndRules))
+            if (WebViewUtil.DoesUrlExist(SkinUrlPropertyNames.Help))
             {
-                DisplayUrl(SkinUrlPropertyNames.URL_HelpAndRules);
+                DisplayUrl(SkinUrlPropertyNames.Help);
                 e.Handled = true;
             }
             else
@@ -362,7 +362,7 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayAccountValidateEmail(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount_MyProfile);
+            DisplayUrl(SkinUrlPropertyNames.AccountValidateEmail);
             e.Handled = true;
         }
 
@@ -373,7 +373,7 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayAccountVIPStatus(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount_MyVipStatus);
+            DisplayUrl(SkinUrlPropertyNames.AccountVIPStatus);
             e.Handled = true;
         }
 
@@ -396,25 +396,25 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayAccountChangeNickname(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount_Nickname);
+            DisplayUrl(SkinUrlPropertyNames.AccountChangeNickname);
             e.Handled = true;
         }
 
         private void ExecuteDisplayAccountChangeEmail(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount_Email);
+            DisplayUrl(SkinUrlPropertyNames.AccountChangeEmail);
             e.Handled = true;
         }
 
         private void ExecuteDisplayAccountChangePersonalDetails(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount_PersonalDetails);
+            DisplayUrl(SkinUrlPropertyNames.AccountChangePersonalDetails);
             e.Handled = true;
         }
 
         private void ExecuteDisplayAccountChangePassword(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_MyAccount_Password);
+            DisplayUrl(SkinUrlPropertyNames.AccountChangePassword);
             e.Handled = true;
         }
         #region Recover Notes
@@ -437,43 +437,43 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayCashierSummary(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier);
+            DisplayUrl(SkinUrlPropertyNames.CashierSummary);
             e.Handled = true;
         }
 
         private void ExecuteDisplayCashierDeposit(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier_DepositChooser);
+            DisplayUrl(SkinUrlPropertyNames.CashierDeposit);
             e.Handled = true;
         }
 
         private void ExecuteDisplayCashierCashOut(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier_Cashout);
+            DisplayUrl(SkinUrlPropertyNames.CashierCashOut);
             e.Handled = true;
         }
 
         private void ExecuteDisplayCashierHistory(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier_History);
+            DisplayUrl(SkinUrlPropertyNames.CashierHistory);
             e.Handled = true;
         }
 
         private void ExecuteDisplayCashierDepositLimits(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier_DepositLimits);
+            DisplayUrl(SkinUrlPropertyNames.CashierDepositLimits);
             e.Handled = true;
         }
 
         private void ExecuteDisplayCashierTransfer(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier_MobileDepositing);
+            DisplayUrl(SkinUrlPropertyNames.CashierMobileDepositing);
             e.Handled = true;
         }
 
         private void ExecuteDisplayCashierResponsibleGaming(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_Cashier_ResponsibleGaming);
+            DisplayUrl(SkinUrlPropertyNames.CashierResponsibleGaming);
             e.Handled = true;
         }
 
@@ -487,7 +487,7 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsPendingBonus(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsPendingBonus);
+            DisplayUrl(SkinUrlPropertyNames.RewardsPendingBonus);
             e.Handled = true;
         }
 
@@ -499,7 +499,7 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsHome(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_Rewards);
+            DisplayUrl(SkinUrlPropertyNames.RewardsSummary);
             e.Handled = true;
         }
 
@@ -511,7 +511,7 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsSummary(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_Rewards);
+            DisplayUrl(SkinUrlPropertyNames.RewardsSummary);
             e.Handled = true;
         }
 
@@ -523,13 +523,13 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsFpp(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsFpps);
+            DisplayUrl(SkinUrlPropertyNames.RewardsFpp);
             e.Handled = true;
         }
 
         private void ExecuteDisplayRewardsDailyLottery(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsDailyLottery);
+            DisplayUrl(SkinUrlPropertyNames.RewardsDailyLottery);
             e.Handled = true;
         }
 
@@ -541,7 +541,7 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsGoldCards(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsGoldCards);
+            DisplayUrl(SkinUrlPropertyNames.RewardsGoldCards);
             e.Handled = true;
         }
 
@@ -554,13 +554,13 @@ namespace PokerClient.UI
             }))
                 return;
 
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsMatchAndWin);
+            DisplayUrl(SkinUrlPropertyNames.RewardsMatchAndWin);
             e.Handled = true;
         }
 
         private void ExecuteDisplayRewardsGoldCardRace(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_GoldCardRace);
+            DisplayUrl(SkinUrlPropertyNames.RewardsGoldCardRace);
             e.Handled = true;
         }
 
@@ -572,7 +572,7 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsGoldChips(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsGoldChips);
+            DisplayUrl(SkinUrlPropertyNames.RewardsGoldChips);
             e.Handled = true;
         }
 
@@ -584,7 +584,7 @@ namespace PokerClient.UI
                     ExecuteDisplayRewardsDrariRos(sender, e);
             }))
                 return;
-            DisplayUrl(SkinUrlPropertyNames.URL_RewardsDrariRos);
+            DisplayUrl(SkinUrlPropertyNames.RewardsDrariRos);
             e.Handled = true;
         }
 
@@ -624,7 +624,7 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayReferFriend(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_ReferAFriend);
+            DisplayUrl(SkinUrlPropertyNames.ReferAFriend);
             e.Handled = true;
         }
 
@@ -677,7 +677,7 @@ namespace PokerClient.UI
             win = Application.Current.MainWindow as MainLobbyWindow;
             // Compares Uri against the skin's balance history URL, so the extra balance fetch only
             // fires for that exact address.
-            if ((link.Uri == WebViewUtil.GetUrl(SkinUrlPropertyNames.URL_BalanceHistory).Uri) && win != null)
+            if ((link.Uri == WebViewUtil.GetUrl(SkinUrlPropertyNames.MyBalance).Uri) && win != null)
             {
                 win.GetPlayersBalance();//get the balance before displayin the balance history window
             }
@@ -740,7 +740,7 @@ namespace PokerClient.UI
 
             // Expects [provider, game]. They fill the link parameters named "provider" and "game".
             // Other parameters and their values stay as the skin set them.
-            WebLink link = WebViewUtil.GetUrl(SkinUrlPropertyNames.URL_HeistCasino);
+            WebLink link = WebViewUtil.GetUrl(SkinUrlPropertyNames.CasinoGameLauncher);
             if (link == null || link.Parameters == null) return;
 
             foreach (WebLinkParameter p in link.Parameters)
@@ -785,7 +785,7 @@ namespace PokerClient.UI
                 uri = UriUtil.TryParse(val);
             }
 
-            if (uri != null && !string.IsNullOrEmpty(uri.OriginalString) && ServiceLocator.Get<IUriInterceptor>().ProcessUri(uri, Window) == UriInterceptorCommand.Continue)
+            if (uri != null && !string.IsNullOrEmpty(uri.OriginalString) && ServiceLocator.Get<IUriInterceptor>().ProcessUri(uri, Window) == UriInterceptorCommand.None)
             {
                 WebLink link = new WebLink(uri);
                 link.AddDefaultParameters = false;
@@ -860,7 +860,7 @@ namespace PokerClient.UI
 
         private void ExecuteDisplaySubmitBug(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_SubmitABug);
+            DisplayUrl(SkinUrlPropertyNames.HelpSubmitBug);
             e.Handled = true;
         }
 
@@ -959,7 +959,7 @@ namespace PokerClient.UI
             if (Application.Current.MainWindow == null) return;
             if (!(Application.Current.MainWindow is MainLobbyWindow)) return;
 
-            ((MainLobbyWindow)Application.Current.MainWindow).SetNewView(TORRILOR.Skinning.SkinGridLobbyView.SkinGridLobbyViewType.Tournament);
+            ((MainLobbyWindow)Application.Current.MainWindow).SetNewView(TORRILOR.Skinning.SkinGridLobbyView.SkinGridLobbyViewType.PokerTournament);
         }
 
         private void ExecuteDisplayRinggamesLobby(object sender, ExecutedRoutedEventArgs e)
@@ -969,7 +969,7 @@ namespace PokerClient.UI
             if (Application.Current.MainWindow == null) return;
             if (!(Application.Current.MainWindow is MainLobbyWindow)) return;
 
-            ((MainLobbyWindow)Application.Current.MainWindow).SetNewView(TORRILOR.Skinning.SkinGridLobbyView.SkinGridLobbyViewType.RingGame);
+            ((MainLobbyWindow)Application.Current.MainWindow).SetNewView(TORRILOR.Skinning.SkinGridLobbyView.SkinGridLobbyViewType.PokerRingGame);
         }
 
         private void ExecuteDisplaySitnGoLobby(object sender, ExecutedRoutedEventArgs e)
@@ -979,7 +979,7 @@ namespace PokerClient.UI
             if (Application.Current.MainWindow == null) return;
             if (!(Application.Current.MainWindow is MainLobbyWindow)) return;
 
-            ((MainLobbyWindow)Application.Current.MainWindow).SetNewView(TORRILOR.Skinning.SkinGridLobbyView.SkinGridLobbyViewType.SitnGo);
+            ((MainLobbyWindow)Application.Current.MainWindow).SetNewView(TORRILOR.Skinning.SkinGridLobbyView.SkinGridLobbyViewType.PokerSitAndGo);
         }
         private void ExecuteDisplayCeeloLobby(object sender, ExecutedRoutedEventArgs e)
         {
@@ -1108,7 +1108,7 @@ namespace PokerClient.UI
             GameLobby lobby = ServiceLocator.Get<GameLobby>();
             DebugUtil.AssertNotNull(lobby);
 
-            TournamentFilter filter = new TournamentFilter("PokerTournament", new TranslatedText(TranslationId.all));
+            TournamentFilter filter = new TournamentFilter("PokerTournament", new TranslatedText(TranslationId.all), null);
 
             PredicateGameFilter predicateFilter = new PredicateGameFilter();
             predicateFilter.Persistent = false;
@@ -1168,7 +1168,7 @@ namespace PokerClient.UI
                     if (hdr is TournamentHeader)
                     {
                         TournamentHeader t = hdr as TournamentHeader;
-                        if (t.State == TournamentState.Registration || t.State == TournamentState.PlayersReady)
+                        if (t.State == TournamentState.Registering || t.State == TournamentState.Seating)
                         {
                             // Copies the loop variable so the posted delegate opens this header
                             // and not a later value.
@@ -1324,7 +1324,7 @@ namespace PokerClient.UI
 
         private void ExecuteCreateAccount(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_CreateAccount);
+            DisplayUrl(SkinUrlPropertyNames.CreateAccount);
             e.Handled = true;
         }
 
@@ -1371,7 +1371,7 @@ namespace PokerClient.UI
             if (Window == null) return;
             BasicTable sender_BasicTable = e.Parameter as BasicTable;
             if (sender_BasicTable == null) return;
-            if (sender_BasicTable.Type != BasicTableType.RingGame) return;
+            if (sender_BasicTable.Type != BasicTableType.CashGame) return;
             QuickSeatRingGamesConfigurationContent content = new QuickSeatRingGamesConfigurationContent(sender_BasicTable);
             Window.ShowDialog(content, PDialogModalMode.ModelessChild);
             e.Handled = true;
@@ -1379,13 +1379,13 @@ namespace PokerClient.UI
 
         private void ExecuteDisplayForgotPassword(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_ForgotPassword);
+            DisplayUrl(SkinUrlPropertyNames.ForgotPassword);
             e.Handled = true;
         }
 
         private void ExecuteDisplayTermsAndConditions(object sender, ExecutedRoutedEventArgs e)
         {
-            DisplayUrl(SkinUrlPropertyNames.URL_TermsAndConditions);
+            DisplayUrl(SkinUrlPropertyNames.TermsConditions);
             e.Handled = true;
         }
 
@@ -1589,7 +1589,7 @@ namespace PokerClient.UI
             lst.RemoveAt(lst.Count - 1);
             if (ProcessOpenZone(zone, argList))
             {
-                EventHelper.RaiseAsync(SynchronizationPriority.Lowest, new UIAction(delegate
+                EventHelper.RaiseAsync(SynchronizationPriority.Background, new UIAction(delegate
                 {
                     OpenNextZoneInList(lst, argList);
                 }));
@@ -2068,7 +2068,7 @@ namespace PokerClient.UI
                     // A random seat from 0 to MaxSeats - 1.
                     int seat = RandomUtil.Next(((PokerTableZone)table).MaxSeats);
                     DebugUtil.WriteLine(string.Format("Fake gold card sent to seat {0}", seat));
-                    method.Invoke(table, new object[] { DealerChatType.AwardedGoldRewardsCard, new string[] { seat.ToString(), "Player1", "2d" } });
+                    method.Invoke(table, new object[] { DealerChatType.GetGC, new string[] { seat.ToString(), "Player1", "2d" } });
                     return;
                 }
             }
@@ -2152,7 +2152,7 @@ namespace PokerClient.UI
             var players = ConvertUtil.ToInt(e.Parameter.ToString(), 2);
 
             for (var i = 0; i < 1; i++)
-                OpenFakeTable(players, players, i, PokerGameType.Normal);
+                OpenFakeTable(players, players, i, PokerGameType.TexasHoldem);
         }
 
         private void ExecuteOpenTestWindowOmaha(object sender, ExecutedRoutedEventArgs e)

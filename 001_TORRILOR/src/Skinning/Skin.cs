@@ -58,6 +58,8 @@ namespace TORRILOR.Skinning
                 throw new InvalidDataException("Skin asset [" + asset.ID + "] holds no SkinDefinition");
             }
             skin.FixProperties();
+            // The records are keyed in the markup; each record takes its key as its id.
+            skin.Assets.FixAssetIds();
 
             if (!string.IsNullOrEmpty(skin.BasedOn))
             {

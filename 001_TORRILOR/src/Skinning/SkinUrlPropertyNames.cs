@@ -125,6 +125,7 @@ namespace TORRILOR.Skinning
     /// <summary>
     /// Used for the login page shown inside the web view.
     /// </summary>
-    WebViewLogin
+    WebViewLogin,
+    CashierMobileDepositing
   }
 }

@@ -7,7 +7,7 @@ namespace TORRILOR.Util
     /// </summary>
     public static class CurrencyUtil
     {
-        public static bool IsRealMoney(CurrencyCode code)
+        public static bool IsRealMoney(this CurrencyCode code)
         {
             return code != CurrencyCode.XXX;
         }

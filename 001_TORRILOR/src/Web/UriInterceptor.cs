@@ -27,7 +27,9 @@ namespace TORRILOR.Web
 
         OpenCasinoGame,
 
-        LoginWithToken
+        LoginWithToken,
+
+        LoginWithTokenFail
     }
 
     /// <summary>

@@ -113,6 +113,9 @@ namespace PokerClient
 
             //Register the services here
             ServiceLocator.Register<IUriInterceptor>(new PokerClient.Services.UriInterceptorService());
+            // Dialog contents (the login content chosen by the skin) and the record of recently closed game windows.
+            ServiceLocator.Register<TORRILOR.View.IDialogContentResolver>(new PokerClient.UI.Dialogs.Content.DefaultDialogContentResolver());
+            ServiceLocator.Register<TORRILOR.Game.IWindowManager>(new TORRILOR.Game.WindowManager());
             // OnAddThemeLocators fetches this instance from the locator, so it is registered here.
             ServiceLocator.Register<CustomThemesManager>(new CustomThemesManager());
             

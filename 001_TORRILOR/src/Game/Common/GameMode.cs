@@ -6,6 +6,7 @@ namespace TORRILOR.Game.Common
 	public enum GameMode
 	{
 		Real,
-		Play
+		Play,
+		Replay
 	}
 }

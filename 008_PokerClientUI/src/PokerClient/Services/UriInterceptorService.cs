@@ -66,12 +66,12 @@ namespace PokerClient.Services
 
 			if(sUri.Equals("about:blank"))
 			{
-				return UriInterceptorCommand.Undefined;
+				return UriInterceptorCommand.None;
 			}
 
 			if (sUri.Contains("window.close()"))
 			{
-				return UriInterceptorCommand.CloseWindow;
+				return UriInterceptorCommand.Close;
 			}
 
 			//process URL_ tokens
@@ -99,7 +99,7 @@ namespace PokerClient.Services
 					{
 						PokerApplicationCommands.DisplayWebLink.Execute(link, uiControl as IInputElement);
 					}
-					return UriInterceptorCommand.OpenWebLink;
+					return UriInterceptorCommand.OpenNamedUrl;
 				}
 			}
 
@@ -109,7 +109,7 @@ namespace PokerClient.Services
 				!sUri.StartsWith(LEAGUEINTEGRATION_PREFIX, true, CultureInfo.InvariantCulture) &&
 				!sUri.StartsWith(REVOLUTIONINTEGRATION_PREFIX, true, CultureInfo.InvariantCulture))
 			{
-				return UriInterceptorCommand.Undefined;
+				return UriInterceptorCommand.None;
 			}
 
 			string strCmd = string.Empty;
@@ -166,7 +166,7 @@ namespace PokerClient.Services
                         {
                             UrlCommand command = EnumValueConverter<UrlCommand>.Instance.Convert(k);
                             UrlParameter parameter = EnumValueConverter<UrlParameter>.Instance.Convert(k);
-                            if (command == UrlCommand.Undefined && parameter == UrlParameter.Undefined)
+                            if (command == UrlCommand.None && parameter == UrlParameter.None)
                             {
                                 if (!StringUtil.ContainsText(value, "?") && sb.Length == 0)
                                 {
@@ -207,7 +207,7 @@ namespace PokerClient.Services
 
 			if (StringUtil.MatchText(methodName, "closeWindow"))
 			{
-				return UriInterceptorCommand.CloseWindow;
+				return UriInterceptorCommand.Close;
 			}
             if (StringUtil.MatchText(methodName, "OpenCasinoGame"))
             {
@@ -216,7 +216,7 @@ namespace PokerClient.Services
                 var ExternalGameCode = (string)map.Get("ExternalGameCode", "");
                 if (string.IsNullOrEmpty(ProviderCode) || string.IsNullOrEmpty(ExternalGameCode))
                 {
-                    return UriInterceptorCommand.Undefined;
+                    return UriInterceptorCommand.None;
                 }
 
                 PokerApplicationCommands.OpenCasinoGame.Execute(
@@ -237,7 +237,7 @@ namespace PokerClient.Services
 				{
 					MessageBox.Show(messageText);
 				}
-				return UriInterceptorCommand.MessageDisplayed;
+				return UriInterceptorCommand.ShowMessage;
 			}
 
 			if (StringUtil.MatchText(methodName, "newWindow"))
@@ -358,7 +358,7 @@ namespace PokerClient.Services
 			if (StringUtil.MatchText(methodName, "SelectTournaments"))
 			{
 				PokerApplicationCommands.DisplayTournamentsLobby.Execute(null, window);
-				return UriInterceptorCommand.TournamentsLobby;
+				return UriInterceptorCommand.SelectTournaments;
 			}
 
 			if (StringUtil.MatchText(methodName, "RedeemTournament"))
@@ -389,37 +389,37 @@ namespace PokerClient.Services
 			if (StringUtil.MatchText(methodName, "SelectWelcome"))
 			{
 				PokerApplicationCommands.DisplayIntroPage.Execute(null, window);
-				return UriInterceptorCommand.Welcome;
+				return UriInterceptorCommand.SelectWelcome;
 			}
 
 			if (StringUtil.MatchText(methodName, "SelectRingGames"))
 			{
 				PokerApplicationCommands.DisplayRinggamesLobby.Execute(null, window);
-				return UriInterceptorCommand.RingGameLobby;
+				return UriInterceptorCommand.SelectRingGames;
 			}
 
 			if (StringUtil.MatchText(methodName, "SelectSitNGos"))
 			{
 				PokerApplicationCommands.DisplaySitnGoLobby.Execute(null, window);
-				return UriInterceptorCommand.SitngoLobby;
+				return UriInterceptorCommand.SelectSitNGos;
 			}
 
 			if (StringUtil.MatchText(methodName, "SelectCeeloLobby"))
 			{
 				PokerApplicationCommands.DisplayCeeloLobby.Execute(null, window);
-				return UriInterceptorCommand.CeeloLobby;
+				return UriInterceptorCommand.SelectCeeloLobby;
 			}
 
 			if (StringUtil.MatchText(methodName, "SelectBlackJack"))
 			{
 				PokerApplicationCommands.DisplayBlackJackLobby.Execute(null, window);
-				return UriInterceptorCommand.BlackJackLobby;
+				return UriInterceptorCommand.SelectBlackJackLobby;
 			}
 
             if (StringUtil.MatchText(methodName, "SelectJackPot"))
             {
                 PokerApplicationCommands.DisplayJackPotLobby.Execute(null, window);
-                return UriInterceptorCommand.JackPotLobby;
+                return UriInterceptorCommand.SelectJackPotLobby;
             }
 
             if (StringUtil.MatchText(methodName, "WatchTable"))
@@ -449,7 +449,7 @@ namespace PokerClient.Services
                 dialog.Close(PDialogResult.OK);
                 if (result && ServiceLocator.Get<GameLobby>().IsLoggedIn == true)
                 {
-                    return UriInterceptorCommand.CloseWindow;
+                    return UriInterceptorCommand.Close;
                 }
                 else
                 {
@@ -461,7 +461,7 @@ namespace PokerClient.Services
 
 			Log.Warning("Unhandled uri command: " + strCmd);
 
-			return UriInterceptorCommand.Undefined;
+			return UriInterceptorCommand.None;
 
 		}
 
@@ -524,7 +524,7 @@ namespace PokerClient.Services
 				var LowSNGStakes = new StakesTable();
 				foreach (StakeRecord stake in AdvancedRingGameFilter.AvailableStakes.Items)
 				{
-					if (stake.Currency != CurrencyCode.Cents)
+					if (stake.Currency != CurrencyCode.XXX)
 					{
 						if (stake.High > 0.5m)
 						{
@@ -619,7 +619,7 @@ namespace PokerClient.Services
         class WatchTableRingGameFilter : RingGameFilter
         {
             public WatchTableRingGameFilter(decimal lowStake, int seatsAvailable, int maxSeats)
-                : base("WatchTableRingGameFilter", TranslatedText.Empty)
+                : base("WatchTableRingGameFilter", TranslatedText.Empty, null)
             {
                 LowStake = lowStake;
                 SeatsAvailable = seatsAvailable;

@@ -1,0 +1,295 @@
+namespace PokerClient.UI.Windows
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using TORRILOR.Game.Common;
+    using TORRILOR.Lobby;
+    using TORRILOR.Service;
+    using TORRILOR.Skinning;
+    using TORRILOR.Util;
+    using TORRILOR.Web;
+
+    using CommonUI.Controls;
+    using CommonUI.Windows;
+
+    using PokerClient.Services;
+    using PokerClient.UI.Filters;
+    using PokerClient.UI.LobbyViews;
+    using PokerClient.Util;
+
+    /// <summary>
+    /// The client's main window after the splash: the skin's menu, one tab for each lobby view of the
+    /// skin's game list, the player's balance, and the commands every window of the client handles.
+    /// </summary>
+    public partial class MainLobbyWindow : BaseWindow
+    {
+        #region Fields
+
+        private const string FILTER_NAME = "MainLobby";
+
+        private readonly DefaultCommandHandlers m_Handlers;
+        private readonly Size m_DefaultSize;
+        private MainLobbyFilter m_Filter;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Builds the menu, the filter and the lobby views from the current skin.
+        /// </summary>
+        public MainLobbyWindow()
+        {
+            m_Handlers = new DefaultCommandHandlers(this);
+            InitializeComponent();
+            foreach (var binding in m_Handlers)
+            {
+                CommandBindings.Add(binding);
+            }
+
+            // The lobby's browser windows belong to this window, as the splash's belonged to the splash.
+            ServiceLocator.Register<IWebBrowserService>(new InternalWebBrowserService(this));
+
+            m_DefaultSize = new Size(Width, Height);
+            Title = Skin.Current.ApplicationTitle;
+
+            foreach (Control item in MenuHelper.BuildMenuItems(Skin.Current.GetValue("MainLobbyMenu", null) as SkinMenu, this))
+            {
+                mainMenu.Items.Add(item);
+            }
+
+            m_Filter = MainLobbyFilter.LoadFilter(new MainLobbyFilter(FILTER_NAME));
+            BuildViews();
+
+            Loaded += (sender, e) =>
+            {
+                UserInactivityHelper.Start();
+                GetPlayersBalance();
+            };
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The quick balance (won/lost) window opened from the lobby, or null; the window clears it when it closes.
+        /// </summary>
+        public Window QuickBalanceWindowWinLost { get; set; }
+
+        private static GameLobby Lobby
+        {
+            get { return ServiceLocator.Get<GameLobby>(); }
+        }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Selects the first grid view of the given type.
+        /// </summary>
+        public void SetNewView(SkinGridLobbyView.SkinGridLobbyViewType type)
+        {
+            SelectTab(tab => tab.Tag is SkinGridLobbyView && ((SkinGridLobbyView)tab.Tag).Type == type);
+        }
+
+        /// <summary>
+        /// Selects the view named <paramref name="view"/> of the skin game named <paramref name="provider"/>.
+        /// </summary>
+        public void SetNewView(string provider, string view)
+        {
+            SelectTab(tab => ((SkinLobbyView)tab.Tag).Name == view && ViewOf(tab).ParentGame == provider);
+        }
+
+        /// <summary>
+        /// Asks the lobby for the player's balance and shows it when it comes.
+        /// </summary>
+        public void GetPlayersBalance()
+        {
+            if (!Lobby.IsLoggedIn)
+            {
+                return;
+            }
+
+            LobbyRequestHandle handle = Lobby.RefreshUserBalance(CurrencyCode.Unknown);
+            EventHelper.RaiseAsync(handle.Completed, new System.Threading.SendOrPostCallback(OnBalanceRefreshed), handle);
+        }
+
+        /// <summary>
+        /// Throws the saved filter away and applies the default one to every grid view.
+        /// </summary>
+        public void ResetFiltersToDefault()
+        {
+            m_Filter = new MainLobbyFilter(FILTER_NAME);
+            m_Filter.SaveFilter();
+            foreach (TabItem tab in tabViews.Items)
+            {
+                GridLobbyView grid = ViewOf(tab) as GridLobbyView;
+                if (grid != null)
+                {
+                    grid.RefreshGrid(Lobby.Games(m_Filter));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fits the window into the work area of a small monitor, or gives it its designed size again.
+        /// </summary>
+        public void SetupWindowForSmallMonitors(bool smallMonitor)
+        {
+            Rect area = SystemParameters.WorkArea;
+            Width = smallMonitor ? Math.Min(m_DefaultSize.Width, area.Width) : m_DefaultSize.Width;
+            Height = smallMonitor ? Math.Min(m_DefaultSize.Height, area.Height) : m_DefaultSize.Height;
+            if (smallMonitor)
+            {
+                Left = area.Left;
+                Top = area.Top;
+            }
+        }
+
+        #endregion
+
+        #region Views
+
+        private void BuildViews()
+        {
+            SkinLobbyGameList games = Skin.Current.GetValue("DefaultGameList", null) as SkinLobbyGameList;
+            if (games == null)
+            {
+                Log.Warning("The skin has no DefaultGameList; the lobby shows no views");
+                return;
+            }
+
+            foreach (SkinLobbyGame game in games.Games)
+            {
+                foreach (SkinLobbyView skinView in game.Views)
+                {
+                    ILobbyView view = CreateView(game, skinView);
+                    if (view == null)
+                    {
+                        Log.Warning("Lobby view [" + skinView.Name + "] of [" + game.Name + "] has no known type");
+                        continue;
+                    }
+                    tabViews.Items.Add(new TabItem
+                    {
+                        Header = game.Text + " - " + skinView.Text,
+                        Tag = skinView,
+                        Content = new ContentControl { Tag = view, Content = CreateContent(view) }
+                    });
+                }
+            }
+        }
+
+        private static ILobbyView CreateView(SkinLobbyGame game, SkinLobbyView skinView)
+        {
+            SkinGridLobbyView grid = skinView as SkinGridLobbyView;
+            if (grid != null)
+            {
+                switch (grid.Type)
+                {
+                    case SkinGridLobbyView.SkinGridLobbyViewType.PokerRingGame:
+                        return new RingGameLobbyView(game.Name);
+                    case SkinGridLobbyView.SkinGridLobbyViewType.PokerSitAndGo:
+                        return new SitAndGoLobbyView(game.Name);
+                    case SkinGridLobbyView.SkinGridLobbyViewType.PokerTournament:
+                        return new TournamentLobbyView(game.Name);
+                    default:
+                        return null;
+                }
+            }
+
+            SkinWebLobbyView web = skinView as SkinWebLobbyView;
+            if (web != null)
+            {
+                return new WebLobbyView(Skin.Current.ResolvePropertyValue(web.Link), game.Name);
+            }
+
+            SkinBasicLobbyView basic = skinView as SkinBasicLobbyView;
+            return basic != null ? new BasicLobbyView(game.Name, basic.Items) : null;
+        }
+
+        private UIElement CreateContent(ILobbyView view)
+        {
+            GridLobbyView grid = view as GridLobbyView;
+            if (grid != null)
+            {
+                grid.DataGridView = new DataGridView();
+                grid.Games = Lobby.Games(m_Filter);
+                grid.DataGridView.ItemsSource = grid.Games;
+                grid.DataGridView.MouseDoubleClick += (sender, e) => grid.OpenSelectedGames();
+                return grid.DataGridView;
+            }
+
+            WebLobbyView web = view as WebLobbyView;
+            if (web != null)
+            {
+                return new BrowserCtrl { Source = web.Uri };
+            }
+
+            BasicLobbyView basic = (BasicLobbyView)view;
+            return new ListBox { ItemsSource = basic.BasicTables, DataContext = basic };
+        }
+
+        private static ILobbyView ViewOf(TabItem tab)
+        {
+            ContentControl content = tab.Content as ContentControl;
+            return content != null ? content.Tag as ILobbyView : null;
+        }
+
+        private void SelectTab(Predicate<TabItem> match)
+        {
+            foreach (TabItem tab in tabViews.Items)
+            {
+                if (match(tab))
+                {
+                    tabViews.SelectedItem = tab;
+                    return;
+                }
+            }
+        }
+
+        #endregion
+
+        #region Event handlers
+
+        private void tabViews_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.Source != tabViews)
+            {
+                return;
+            }
+
+            TabItem tab = tabViews.SelectedItem as TabItem;
+            ILobbyView view = tab != null ? ViewOf(tab) : null;
+            if (view == null)
+            {
+                return;
+            }
+
+            if (view.RequiresLogin && !Lobby.IsLoggedIn)
+            {
+                PokerApplicationCommands.Login.Execute(null, this);
+                return;
+            }
+
+            view.PrepareForDisplay();
+        }
+
+        private void OnBalanceRefreshed(object state)
+        {
+            LobbyRequestHandle handle = (LobbyRequestHandle)state;
+            if (handle.IsError || Lobby.User == null)
+            {
+                return;
+            }
+
+            Dispatcher.BeginInvoke(new System.Action(() => txtBalance.Text = Lobby.User.Balance().ToString()));
+        }
+
+        #endregion
+    }
+}
