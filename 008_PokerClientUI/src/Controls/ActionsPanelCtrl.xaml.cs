@@ -149,7 +149,7 @@ namespace PokerClient.UI.Controls
             // whatever is requested.
             if (m_FloatingGameTabs != null && !m_FloatingGameTabs.IsClosingOrClosed)
             {
-                tabsViewSize = GameViewSize.Min;
+                tabsViewSize = GameViewSize.Mini;
             }
             BaseGameTab.SetViewSize(this, tabsViewSize);
         }

@@ -17,9 +17,9 @@ namespace PokerClient.UI.Controls
         /// <summary>
         /// The registered property type is Deck and its default is a null Deck.
         /// </summary>
-        public string Deck
+        public Deck Deck
         {
-            get { return (string) GetValue(DeckProperty); }
+            get { return (Deck) GetValue(DeckProperty); }
             set { SetValue(DeckProperty, value); }
         }
 

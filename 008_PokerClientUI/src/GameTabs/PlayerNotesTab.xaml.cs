@@ -125,7 +125,7 @@ namespace PokerClient.UI.GameTabs
       BaseGameTab.ViewSizeProperty.OverrideMetadata(
         typeof(PlayerNotesTab),
         new FrameworkPropertyMetadata(
-          GameViewSize.Big,
+          GameViewSize.Normal,
           OnViewSizeChanged));
     }
 
@@ -349,7 +349,7 @@ namespace PokerClient.UI.GameTabs
 
     private static object OnCoerceHotPlayerLabelChanged(DependencyObject sender, object value)
     {
-      return CoerceLabelValue(sender, value, NoteFlag.Hot);
+      return CoerceLabelValue(sender, value, NoteFlag.HotPlayer);
     }
 
     #endregion HotPlayerLabel
@@ -477,31 +477,31 @@ namespace PokerClient.UI.GameTabs
 
       GeneralOptions generalOptions = ServiceLocator.Get<GameOptionsManager>().Default.General;
 
-      if ((e.Property == HotPlayerLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      if ((e.Property == HotPlayerLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.HotPlayer)))
       {
         generalOptions.NoteTabLabelHot = (string)e.NewValue;
       }
-      else if ((e.Property == VeryGoodLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      else if ((e.Property == VeryGoodLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.VeryGood)))
       {
         generalOptions.NoteTabLabelVeryGood = (string)e.NewValue;
       }
-      else if ((e.Property == GoodLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      else if ((e.Property == GoodLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Good)))
       {
         generalOptions.NoteTabLabelGood = (string)e.NewValue;
       }
-      else if ((e.Property == FairLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      else if ((e.Property == FairLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Fair)))
       {
         generalOptions.NoteTabLabelFair = (string)e.NewValue;
       }
-      else if ((e.Property == TightLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      else if ((e.Property == TightLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Tight)))
       {
         generalOptions.NoteTabLabelTight = (string)e.NewValue;
       }
-      else if ((e.Property == EasyMoneyLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      else if ((e.Property == EasyMoneyLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.EasyMoney)))
       {
         generalOptions.NoteTabLabelEasyMoney = (string)e.NewValue;
       }
-      else if ((e.Property == UnknownLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Hot)))
+      else if ((e.Property == UnknownLabelProperty) || ((e.Property == ActiveLabelProperty) && (noteFlag == NoteFlag.Unknown)))
       {
         generalOptions.NoteTabLabelUnknown = (string)e.NewValue;
       }
@@ -588,7 +588,7 @@ namespace PokerClient.UI.GameTabs
 
       switch (ActiveFlag)
       {
-        case NoteFlag.Hot:
+        case NoteFlag.HotPlayer:
           binding.Path = new PropertyPath("HotPlayerLabel");
           break;
 
@@ -644,7 +644,7 @@ namespace PokerClient.UI.GameTabs
       {
         switch ((NoteFlag)value)
         {
-          case NoteFlag.Hot:
+          case NoteFlag.HotPlayer:
             elementName = "Table/Controls/NotesRedRadio";
             break;
 
