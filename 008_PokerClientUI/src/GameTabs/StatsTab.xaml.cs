@@ -45,7 +45,7 @@ namespace PokerClient.UI.GameTabs
             base.SetTable( zone );
             if (zone != null)
             {
-                if (zone.PokerController.CurrentPokerGameType == TORRILOR.Game.Poker.PokerGameType.StudHighLow)
+                if (zone.PokerController.CurrentPokerGameType == TORRILOR.Game.Poker.PokerGameType.SevenCardStudHiLo)
                 {
                     this.grdMiniView.ColumnDefinitions[0].Width = new GridLength(0);
                     this.grdMiniView.ColumnDefinitions[1].Width = new GridLength(0);
