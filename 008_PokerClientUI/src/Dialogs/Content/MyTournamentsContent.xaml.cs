@@ -27,7 +27,7 @@ namespace PokerClient.UI.Dialogs.Content
 	using CommonUI.Util;
 
 	
-	public class MyTournamentsContent : DialogContentBase, IComponentConnector, IStyleConnector
+	public partial class MyTournamentsContent : DialogContentBase
 	{
 		
 		
@@ -37,21 +37,7 @@ namespace PokerClient.UI.Dialogs.Content
 		private SafeTimer m_RefreshTimer;
 
 		
-		internal SkinButton btnUnregister;
-
-		
-		internal DataGridView TournamentList;
-
-		
-		internal SkinButton UseTicketButton;
-
-		
-		internal DataGridView TicketList;
-
-		
-		private bool _contentLoaded;
-
-		static MyTournamentsContent()
+static MyTournamentsContent()
 		{
 			LastUpdateTimeProperty = DependencyProperty.Register("LastUpdateTime", typeof(System.DateTime), typeof(MyTournamentsContent));
 		}
@@ -149,8 +135,8 @@ namespace PokerClient.UI.Dialogs.Content
 		{
 			this.Loaded -= new RoutedEventHandler(this.OnLoaded);
 			this.RegisterForLanguageChange();
-			Lobby.RegisteredForGame += new System.EventHandler<System.EventArgs>(this.OnLobby_RegisteredForGame);
-			Lobby.UnRegisteredForGame += new System.EventHandler<System.EventArgs>(this.OnLobby_UnRegisteredForGame);
+			Lobby.RegisteredForGame += new System.EventHandler(this.OnLobby_RegisteredForGame);
+			Lobby.UnRegisteredForGame += new System.EventHandler(this.OnLobby_UnRegisteredForGame);
 			((global::TORRILOR.Util.Collections.BindableCollection)Lobby.User.ActiveGames).UpdateEnded += new System.EventHandler(this.OnActiveGames_UpdateEnded);
 			((global::TORRILOR.Util.Collections.BindableCollection)Lobby.User.TicketsWithAvailableTournaments).UpdateEnded += new System.EventHandler(this.OnTickets_UpdateEnded);
 			this.m_RefreshTimer = new GenericSafeTimer("MyTournaments Resfresh", new TimerCallback(this.OnRefreshTick), System.TimeSpan.FromSeconds(300.0));
@@ -273,7 +259,7 @@ namespace PokerClient.UI.Dialogs.Content
 		{
 			var selectedCount = 0;
 			foreach (object game in this.TournamentList.SelectedItems) {
-				if (game is TournamentHeader && ((TournamentHeader)game).State == TournamentState.CCFregister) {
+				if (game is TournamentHeader && ((TournamentHeader)game).State == TournamentState.Registering) {
 					selectedCount++;
 				}
 			}
@@ -308,80 +294,6 @@ namespace PokerClient.UI.Dialogs.Content
 		private void UseTicketButton_Click(object sender, RoutedEventArgs e)
 		{
 			this.TournamentList_MouseDoubleClick(this.TicketList.ItemContainerGenerator.ContainerFromItem(this.TicketList.SelectedItem), null);
-		}
-
-		
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode]
-		public void InitializeComponent()
-		{
-			if (this._contentLoaded) {
-				return;
-			}
-			this._contentLoaded = true;
-			var resourceLocater = new System.Uri("/PokerClient;component/ui/dialogs/content/mytournamentscontent.xaml", System.UriKind.Relative);
-			Application.LoadComponent(this, resourceLocater);
-		}
-
-		
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode]
-		internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-		{
-			return System.Delegate.CreateDelegate(delegateType, this, handler);
-		}
-
-		
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0"), EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode]
-		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				((ButtonBase)((SkinButton)target)).Click += new RoutedEventHandler(this.RefreshButton_Click);
-				return;
-			case 2:
-				this.btnUnregister = (SkinButton)target;
-				((ButtonBase)this.btnUnregister).Click += new RoutedEventHandler(this.UnregisterButton_Click);
-				return;
-			case 3:
-				this.TournamentList = (DataGridView)target;
-				((Selector)this.TournamentList).SelectionChanged += new SelectionChangedEventHandler(this.TournamentList_SelectionChanged);
-				return;
-			case 5:
-				this.UseTicketButton = (SkinButton)target;
-				((ButtonBase)this.UseTicketButton).Click += new RoutedEventHandler(this.UseTicketButton_Click);
-				return;
-			case 6:
-				this.TicketList = (DataGridView)target;
-				return;
-			default:
-				this._contentLoaded = true;
-				return;
-			}
-		}
-
-		
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0"), EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode]
-		void System.Windows.Markup.IStyleConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 4:
-				{
-					var eventSetter = new EventSetter();
-					eventSetter.Event = System.Windows.Controls.Control.MouseDoubleClickEvent;
-					eventSetter.Handler = new MouseButtonEventHandler(this.TournamentList_MouseDoubleClick);
-					((Style)target).Setters.Add(eventSetter);
-					return;
-				}
-			case 7:
-				{
-					var eventSetter2 = new EventSetter();
-					eventSetter2.Event = System.Windows.Controls.Control.MouseDoubleClickEvent;
-					eventSetter2.Handler = new MouseButtonEventHandler(this.TournamentList_MouseDoubleClick);
-					((Style)target).Setters.Add(eventSetter2);
-					return;
-				}
-			}
 		}
 	}
 }

@@ -21,13 +21,9 @@ namespace PokerClient.UI.Dialogs.Content {
     /// <summary>
     /// LogoutMessageContent
     /// </summary>
-    public class LogoutMessageContent : DialogContentBase, System.Windows.Markup.IComponentConnector {
+    public partial class LogoutMessageContent : DialogContentBase {
         
         private System.Windows.Threading.DispatcherTimer _dispatcherTimer;
-        
-        internal System.Windows.Controls.TextBlock txtMessage;
-        
-        private bool _contentLoaded;
         
         /// <summary>
         /// LogoutMessageContent Constructor
@@ -56,37 +52,6 @@ namespace PokerClient.UI.Dialogs.Content {
                 _dispatcherTimer = null;
             }
             Close(PDialogResult.OK);
-        }
-        
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/PokerClient;component/ui/dialogs/content/logoutmessagecontent.xaml", System.UriKind.Relative);
-            
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.txtMessage = ((System.Windows.Controls.TextBlock)(target));
-            return;
-            case 2:
-            ((CommonUI.Controls.SkinButton)(target)).Click += new System.Windows.RoutedEventHandler(this.OkButton_Click);
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

@@ -21,17 +21,11 @@ namespace PokerClient.UI.Dialogs.Content {
     /// <summary>
     /// Oct2010PromotionContent
     /// </summary>
-    public class Oct2010PromotionContent : DialogContentBase, System.Windows.Markup.IComponentConnector {
+    public partial class Oct2010PromotionContent : DialogContentBase {
         
         public static readonly DependencyProperty ToggleTextDependencyProperty = DependencyProperty.Register("ToggleText", typeof(string), typeof(Oct2010PromotionContent));
         
         private bool m_ShowingDetails = false;
-        
-        internal System.Windows.Controls.RichTextBox txtContent;
-        
-        internal System.Windows.Controls.RichTextBox txtDetails;
-        
-        private bool _contentLoaded;
         
         /// <summary>
         /// Gets or sets the ToggleText property. 
@@ -80,44 +74,6 @@ namespace PokerClient.UI.Dialogs.Content {
         private void OnHideMessageCheckedChanged(object sender, RoutedEventArgs e) {
             GameOptionsManager optionsManager = ServiceLocator.Get<GameOptionsManager>();
             optionsManager.Default.General.HideMar2011Promotion = (sender as CheckBox).IsChecked.GetValueOrDefault();
-        }
-        
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/PokerClient;component/ui/dialogs/content/oct2010promotioncontent.xaml", System.UriKind.Relative);
-            
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId)
-            {
-            case 1:
-            this.txtContent = ((System.Windows.Controls.RichTextBox)(target));
-            return;
-            case 2:
-            ((System.Windows.Controls.CheckBox)(target)).Checked += new System.Windows.RoutedEventHandler(this.OnHideMessageCheckedChanged);
-            ((System.Windows.Controls.CheckBox)(target)).Unchecked += new System.Windows.RoutedEventHandler(this.OnHideMessageCheckedChanged);
-            return;
-            case 3:
-            ((System.Windows.Controls.Button)(target)).Click += new System.Windows.RoutedEventHandler(this.OnShowDetailsToggle);
-            return;
-            case 4:
-            this.txtDetails = ((System.Windows.Controls.RichTextBox)(target));
-            return;
-            }
-            this._contentLoaded = true;
         }
     }
 }
