@@ -901,7 +901,7 @@ namespace PokerClient.UI.Windows
             }
             else if (gameType.SelectedIndex == 2)
             {
-                GameType = PokerGameType.OmahaHL;
+                GameType = PokerGameType.OmahaHiLo;
             }
             else if (gameType.SelectedIndex == 3 )
             {
@@ -1408,8 +1408,8 @@ namespace PokerClient.UI.Windows
 
             for (int j = 0; j < hand.PlayerActionList.Count; j++)
             {
-                PokerActionType PrevAction = PokerActionType.Undefined;
-                PokerActionType NextAction = PokerActionType.Undefined;
+                PokerActionType PrevAction = PokerActionType.Unknown;
+                PokerActionType NextAction = PokerActionType.Unknown;
 
                 PokerActionType Action = hand.PlayerActionList[j];
 
@@ -1976,17 +1976,17 @@ namespace PokerClient.UI.Windows
         {
             switch (hand.PlayerPosition)
             {
-                case PlayerPositionType.EP:
+                case PlayerPositionType.Early:
                     return earlyCheckBox1.IsChecked.Value;
-                case PlayerPositionType.LP:
+                case PlayerPositionType.Late:
                     return lateCheckBox1.IsChecked.Value;
-                case PlayerPositionType.CO:
+                case PlayerPositionType.Cutoff:
                     return cutoffCheckBox1.IsChecked.Value;
-                case PlayerPositionType.BU:
+                case PlayerPositionType.Dealer:
                     return dealerCheckBox1.IsChecked.Value;
-                case PlayerPositionType.SB:
+                case PlayerPositionType.SmallBlind:
                     return smallBlindCheckBox1.IsChecked.Value;
-                case PlayerPositionType.BB:
+                case PlayerPositionType.BigBlind:
                     return bigBlindCheckBox1.IsChecked.Value;
                 default:
                     return false;
@@ -1997,37 +1997,37 @@ namespace PokerClient.UI.Windows
         {
             switch (hand.PlayerPosition)
             {
-                case PlayerPositionType.EP:
+                case PlayerPositionType.Early:
                     if (earlyCheckBox2.IsChecked == false)
                     {
                         return false;
                     }
                     break;
-                case PlayerPositionType.LP:
+                case PlayerPositionType.Late:
                     if (lateCheckBox2.IsChecked == false)
                     {
                         return false;
                     }
                     break;
-                case PlayerPositionType.CO:
+                case PlayerPositionType.Cutoff:
                     if (cutoffCheckBox2.IsChecked == false)
                     {
                         return false;
                     }
                     break;
-                case PlayerPositionType.BU:
+                case PlayerPositionType.Dealer:
                     if (dealerCheckBox2.IsChecked == false)
                     {
                         return false;
                     }
                     break;
-                case PlayerPositionType.SB:
+                case PlayerPositionType.SmallBlind:
                     if (smallBlindCheckBox2.IsChecked == false)
                     {
                         return false;
                     }
                     break;
-                case PlayerPositionType.BB:
+                case PlayerPositionType.BigBlind:
                     if (bigBlindCheckBox2.IsChecked == false)
                     {
                         return false;

@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using TORRILOR.Util;
 using TORRILOR.Game.Poker.Actors;
 using TORRILOR.Game.Poker.Zones;
 
@@ -127,5 +131,170 @@ namespace TORRILOR.Game.Poker
             int others = count - 4;
             return (distance - 3) < (others + 1) / 2 ? PlayerPositionType.Early : PlayerPositionType.Late;
         }
+
+        #region Stored sessions
+
+        /// <summary>The version written into the <see cref="FileHeader"/> of a statistics file.</summary>
+        public const int FileVersion = 1;
+
+        private const string SESSIONS_FILE_NAME = "sessions.dat";
+        private static readonly object s_FileLock = new object();
+        private static string s_SessionsFile;
+
+        /// <summary>Called (when set) after the stored sessions change, so an open view can reload.</summary>
+        public delegate void RefreshDelegate();
+
+        /// <summary>The open statistics view's reload callback, or null.</summary>
+        public static RefreshDelegate Refresh;
+
+        /// <summary>When true the statistics window also lists every recorded action in a test window.</summary>
+        public static bool ShowRecordedActionInTestWindow;
+
+        /// <summary>
+        /// The file the sessions are stored in: <c>sessions.dat</c> in the player statistics folder
+        /// unless set.
+        /// </summary>
+        public static string SessionsFile
+        {
+            get { return s_SessionsFile ?? Path.Combine(FileFolderUtil.GetDefaultPlayerStatsDirectory(), SESSIONS_FILE_NAME); }
+            set { s_SessionsFile = value; }
+        }
+
+        /// <summary>
+        /// The sessions read by <see cref="Load"/>; null when the file could not be read.
+        /// </summary>
+        public ObservableCollection<PlayerSession> SessionList { get; private set; }
+
+        /// <summary>
+        /// Reads the stored sessions into <see cref="SessionList"/> (empty when nothing is stored yet,
+        /// null when the file is damaged or of a newer version).
+        /// </summary>
+        public void Load()
+        {
+            List<PlayerSession> sessions = ReadSessions(SessionsFile);
+            if (sessions == null)
+            {
+                SessionList = null;
+                return;
+            }
+            if (SessionList == null)
+                SessionList = new ObservableCollection<PlayerSession>();
+            SessionList.Clear();
+            foreach (PlayerSession session in sessions)
+                SessionList.Add(session);
+        }
+
+        /// <summary>
+        /// Adds a session (from an exported file) to the stored sessions and tells the open view.
+        /// </summary>
+        public static void ImportSession(PlayerSession session)
+        {
+            if (session == null)
+                return;
+            lock (s_FileLock)
+            {
+                List<PlayerSession> sessions = ReadSessions(SessionsFile) ?? new List<PlayerSession>();
+                sessions.Add(session);
+                WriteSessions(SessionsFile, sessions);
+            }
+            RaiseRefresh();
+        }
+
+        /// <summary>
+        /// Removes the given sessions (matched by table, start time and buy-in) from the stored
+        /// sessions and tells the open view.
+        /// </summary>
+        public static void DeleteSessions(List<PlayerSession> sessions)
+        {
+            if (sessions == null || sessions.Count == 0)
+                return;
+            lock (s_FileLock)
+            {
+                List<PlayerSession> stored = ReadSessions(SessionsFile);
+                if (stored == null)
+                    return;
+                stored.RemoveAll(s => sessions.Exists(d => d == s || (d.StartTime == s.StartTime && d.TableDesc == s.TableDesc && d.BuyIn == s.BuyIn)));
+                WriteSessions(SessionsFile, stored);
+            }
+            RaiseRefresh();
+        }
+
+        /// <summary>
+        /// Reads a statistics file: a <see cref="FileHeader"/> followed by sessions. An empty list
+        /// when the file does not exist; null when it is damaged or of a newer version.
+        /// </summary>
+        public static List<PlayerSession> ReadSessions(string filePath)
+        {
+            List<PlayerSession> sessions = new List<PlayerSession>();
+            if (!File.Exists(filePath))
+                return sessions;
+            try
+            {
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                {
+                    if (fs.Length == 0)
+                        return sessions;
+                    BinaryFormatter formatter = new BinaryFormatter();
+                    FileHeader header = (FileHeader)formatter.Deserialize(fs);
+                    if (header.FileVersion < 1 || header.FileVersion > FileVersion)
+                        return null;
+                    while (fs.Position < fs.Length)
+                        sessions.Add((PlayerSession)formatter.Deserialize(fs));
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Warning("Player statistics could not be read from " + filePath + ": " + ex.Message, null);
+                return null;
+            }
+            return sessions;
+        }
+
+        /// <summary>
+        /// Writes a statistics file: a <see cref="FileHeader"/> (the current version, the first and
+        /// last session start) followed by the sessions.
+        /// </summary>
+        public static void WriteSessions(string filePath, IList<PlayerSession> sessions)
+        {
+            FileFolderUtil.EnsureDirectoryExistsForFilePath(filePath);
+            FileHeader header = new FileHeader();
+            header.FileVersion = FileVersion;
+            header.StartDate = header.EndDate = DateTime.Now;
+            foreach (PlayerSession session in sessions)
+            {
+                if (header.StartDate > session.StartTime)
+                    header.StartDate = session.StartTime;
+            }
+            if (sessions.Count > 0)
+                header.EndDate = sessions[sessions.Count - 1].StartTime;
+            using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(fs, header);
+                foreach (PlayerSession session in sessions)
+                    formatter.Serialize(fs, session);
+            }
+        }
+
+        private static void RaiseRefresh()
+        {
+            RefreshDelegate refresh = Refresh;
+            if (refresh != null)
+                refresh();
+        }
+
+        /// <summary>
+        /// The short name of a pair of hole card ranks (values of <see cref="TORRILOR.Game.Common.Rank"/>),
+        /// the higher first: Ace and King give "AK"; a rank that is not a card gives "?".
+        /// </summary>
+        public string ConvertRankToString(int rank1, int rank2)
+        {
+            const string RANKS = "23456789TJQKA";
+            int high = Math.Max(rank1, rank2), low = Math.Min(rank1, rank2);
+            System.Func<int, char> name = r => r >= 0 && r < RANKS.Length ? RANKS[r] : '?';
+            return new string(new char[] { name(high), name(low) });
+        }
+
+        #endregion
     }
 }

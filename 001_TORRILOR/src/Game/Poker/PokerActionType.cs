@@ -23,6 +23,8 @@ namespace TORRILOR.Game.Poker
 		ThirdStreet,
 		FourthStreet,
 		FifthStreet,
-		Vela
+		Vela,
+		Muck,
+		Deal
 	}
 }
