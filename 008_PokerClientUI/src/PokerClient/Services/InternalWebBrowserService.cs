@@ -237,12 +237,12 @@ namespace PokerClient.Services {
 				var request = lobby.GenerateUserSecurityToken(link.UserSecurityTokenCategory);
 				// The link and target are carried on the request as Tag2 and Tag3, because the
 				// completion handler only receives the request itself.
-				request.Completed.RaiseAsync(new System.Threading.SendOrPostCallback(OnGenerateTokenCompleted), new object[] { request });
 				var lbbyrequest = request as TORRILOR.Lobby.Controllers.LobbyRequest;
 				if(null != lbbyrequest) {
 					((TORRILOR.Lobby.Controllers.LobbyRequest)(request as TORRILOR.Lobby.Controllers.LobbyRequest)).Tag2 = link;
 					((TORRILOR.Lobby.Controllers.LobbyRequest)(request as TORRILOR.Lobby.Controllers.LobbyRequest)).Tag3 = uiTarget;
 				}
+				request.Completed.RaiseAsync(new System.Threading.SendOrPostCallback(OnGenerateTokenCompleted), request);
 			} else {
 				InternalNavigate(link, uiTarget);
 			}
