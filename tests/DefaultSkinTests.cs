@@ -54,6 +54,12 @@ namespace Tests
             Assert.Equal(AssetType.Binary, translations.AssetType);
             Assert.Equal("pack://application:,,,/Skin.Default;component/translations.xml", translations.Path);
 
+            // The application icon the splash and the windows show comes from the skin's own resource.
+            AssetRecord icon;
+            Assert.True(skin.Assets.Find("Icons/Application", out icon));
+            Assert.Equal(AssetType.Binary, icon.AssetType);
+            Assert.Equal("pack://application:,,,/Skin.Default;component/Resources/Icons/app_icon.ico", icon.Path);
+
             SkinMenu menu = skin.GetValue("MainLobbyMenu", null) as SkinMenu;
             Assert.Equal("http://127.0.0.1:8080/help", menu.Items[0].Link.ToString());
         }
