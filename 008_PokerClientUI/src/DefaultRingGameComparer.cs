@@ -58,7 +58,7 @@ namespace PokerClient.UI
 
             // FUN tables > REAL in all sorts.
 
-            if ((x.Currency != y.Currency) && ((x.Currency == CurrencyCode.FUN) || (y.Currency == CurrencyCode.FUN)))
+            if ((x.Currency != y.Currency) && ((x.Currency == CurrencyCode.XXX) || (y.Currency == CurrencyCode.XXX)))
             {
                 if (!CurrencyUtil.IsRealMoney(x.Currency))
                     return 1;

@@ -40,7 +40,7 @@ namespace PokerClient.UI
 
             // FUN tables > REAL in all sorts.
 
-            if ((x.Currency != y.Currency) && ((x.Currency == CurrencyCode.FUN) || (y.Currency == CurrencyCode.FUN)) && (!CurrencyUtil.IsRealMoney(x.Currency) || !CurrencyUtil.IsRealMoney(y.Currency)))
+            if ((x.Currency != y.Currency) && ((x.Currency == CurrencyCode.XXX) || (y.Currency == CurrencyCode.XXX)) && (!CurrencyUtil.IsRealMoney(x.Currency) || !CurrencyUtil.IsRealMoney(y.Currency)))
             {
                 // Returns before the direction flag is applied, so play-money tables stay after
                 // real-money ones whichever way the column is sorted.

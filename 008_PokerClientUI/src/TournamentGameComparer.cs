@@ -80,12 +80,12 @@ namespace PokerClient.UI
 
                     // A registering tournament with late registration open is ranked as the
                     // late-registration state, so both appear together in the sort.
-                    xState = (x.State == TournamentState.Registering && x.IsLateRegistrationActive) ? (int)TournamentState.LateRegistrationActive : xState;
-                    yState = (y.State == TournamentState.Registering && y.IsLateRegistrationActive) ? (int)TournamentState.LateRegistrationActive : yState;
+                    xState = (x.State == TournamentState.Registering && x.IsLateRegistrationActive) ? (int)TournamentState.LateReg : xState;
+                    yState = (y.State == TournamentState.Registering && y.IsLateRegistrationActive) ? (int)TournamentState.LateReg : yState;
 
                     ret = xState > yState ? 1 : xState == yState ? 0 : -1;
 
-                    if (ret == 0 && xState == (int)TournamentState.LateRegistrationActive)
+                    if (ret == 0 && xState == (int)TournamentState.LateReg)
                         ret = x.LateRegistrationSecondsRemaining == y.LateRegistrationSecondsRemaining ? 0 : x.LateRegistrationSecondsRemaining < y.LateRegistrationSecondsRemaining ? 1 : -1;
 
                     // Among registering tournaments, those on break sort first in ascending order.

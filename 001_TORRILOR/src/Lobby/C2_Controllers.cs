@@ -39,6 +39,8 @@ namespace TORRILOR.Lobby {
         NO_TELESINA,
         AUTOMUCK,
         AUTOPOSTBLINDS,
+        Facebook,
+        ExtendedAwards,
     }
 
     /// <summary>

@@ -85,6 +85,23 @@ namespace TORRILOR.Lobby
         /// <summary>The tournaments' dynamic payouts.</summary>
         public BindableList<TournamentDynamicPayout> DynamicPayouts { get { return m_Lobby.DynamicPayouts; } }
 
+        /// <summary>
+        /// The dynamic payout with the given prize set id, or null when it has not been fetched.
+        /// </summary>
+        /// <param name="psid">The prize set id.</param>
+        /// <returns>The payout, or null.</returns>
+        public TournamentDynamicPayout GetDynamicPayout(int psid)
+        {
+            foreach (TournamentDynamicPayout payout in DynamicPayouts)
+            {
+                if (payout.PSID == psid)
+                {
+                    return payout;
+                }
+            }
+            return null;
+        }
+
         /// <summary>Raised when the user logs in or out.</summary>
         public event EventHandler LoggedInChanged
         {

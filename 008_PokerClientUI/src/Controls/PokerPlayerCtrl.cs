@@ -149,13 +149,13 @@ namespace PokerClient.UI.Controls
         private void UpdateSeatMeButton()
         {
             // A seat counts as taken in every state except Available and Hidden.
-            IsSeatTaken = Player != null && Player.State != PokerSeatState.Available && Player.State != PokerSeatState.Hidden;
+            IsSeatTaken = Player != null && Player.State != PokerSeatState.Empty && Player.State != PokerSeatState.Unavailable;
             // The join button is offered only under four conditions: the local user has no seat
             // assigned at this table, the seat is free, the game is not a tournament, and the
             // table zone is active. Player.Owner is cast to PokerTableZone, so any other owner
             // type throws.
-            IsSeatAvailable = Player != null && !((PokerTableZone)Player.Owner).IsSeatAssigned && Player.State == PokerSeatState.Available &&
-                !(Player.Owner.Game.Header is TournamentHeader) && Player.Owner.ZoneState == TORRILOR.Model.ZoneState.Active;
+            IsSeatAvailable = Player != null && !((PokerTableZone)Player.Owner).IsSeatAssigned && Player.State == PokerSeatState.Empty &&
+                !(Player.Owner.Game.Header is TournamentHeader) && Player.Owner.ZoneState == TORRILOR.Model.ZoneState.Running;
         }
 
         protected override System.Windows.Media.Geometry GetLayoutClip(System.Windows.Size layoutSlotSize)

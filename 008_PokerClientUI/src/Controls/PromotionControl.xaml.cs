@@ -405,7 +405,7 @@ namespace PokerClient.UI.Controls
 	        IUriInterceptor interceptor = ServiceLocator.Get<IUriInterceptor>();
 	        // The registered IUriInterceptor gets first refusal. Only a NotHandled result opens
 	        // the link externally, and when no interceptor is returned the link is dropped.
-	        if (interceptor != null && interceptor.ProcessUri(uri, this) == UriInterceptorCommand.NotHandled)
+	        if (interceptor != null && interceptor.ProcessUri(uri, this) == UriInterceptorCommand.None)
 	        {
                 // Only http, https and mailto are handed to the shell; every other scheme is
                 // ignored.

@@ -170,10 +170,10 @@ namespace PokerClient.UI.Controls
                         return g.Card.Equals(gd.Card) && g.Deck == gd.Deck;
                     }) == null)
                     {
-                        // An entry whose suit is Suit.NUL matches by rank alone and collects every
+                        // An entry whose suit is Suit.Any matches by rank alone and collects every
                         // owned card of that rank. An entry with a suit matches the exact card,
                         // and the break stops after the first owned card it matches.
-                        if (gdc.Card.Suit != Suit.NUL)
+                        if (gdc.Card.Suit != Suit.Any)
                         {
                             if (gd.Card.Equals(gdc.Card))
                             {

@@ -44,7 +44,7 @@ namespace PokerClient.UI.Filters
 
             // Visibility by country can only be settled after login, so the handler re-checks it
             // then.
-            ServiceLocator.Get<GameLobby>().LoggedInChanged += new EventHandler<EventArgs>(LobbyGameFilter_LoggedInChanged);
+            ServiceLocator.Get<GameLobby>().LoggedInChanged += new EventHandler(LobbyGameFilter_LoggedInChanged);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace PokerClient.UI.Filters
 
             // The deserializer does not run the constructor, so the login handler must be attached
             // here as well.
-            ServiceLocator.Get<GameLobby>().LoggedInChanged += new EventHandler<EventArgs>(LobbyGameFilter_LoggedInChanged);
+            ServiceLocator.Get<GameLobby>().LoggedInChanged += new EventHandler(LobbyGameFilter_LoggedInChanged);
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace PokerClient.UI.Filters
                     }
                 }
                 // A new delegate over the same method and target removes the earlier subscription.
-                ServiceLocator.Get<GameLobby>().LoggedInChanged -= new EventHandler<EventArgs>(LobbyGameFilter_LoggedInChanged);
+                ServiceLocator.Get<GameLobby>().LoggedInChanged -= new EventHandler(LobbyGameFilter_LoggedInChanged);
             }
             catch (Exception ex)
             {
@@ -352,7 +352,7 @@ namespace PokerClient.UI.Filters
                                         }
                                         gamePart.AddChild(AddPokerTournamentChildren(new TournamentFilter(gridGame.Name, viewText, new TournamentLobbyView(game.Name))));
                                         break;
-                                    case SkinGridLobbyView.SkinGridLobbyViewType.PokerSitnGo:
+                                    case SkinGridLobbyView.SkinGridLobbyViewType.PokerSitAndGo:
                                         if (m_GameListName == "PlayMoneyGameList")
                                         {
                                             gamePart.AddChild(AddPokerSitAndGoChildren(new PlayMoneyTournamentFilter(gridGame.Name, viewText, new SitAndGoLobbyView(game.Name))));
@@ -405,7 +405,7 @@ namespace PokerClient.UI.Filters
                 // add each limit type
                 GameFilterPart limitTypePart = part.AddChild(new LimitTypeFilter());
                 // Holdem starts with only fixed limit enabled.
-                if (part.Value.Equals(PokerGameType.Holdem))
+                if (part.Value.Equals(PokerGameType.TexasHoldem))
                 {
                     limitTypePart.FindChild(PokerLimitType.NoLimit).IsEnabled = false;
                     limitTypePart.FindChild(PokerLimitType.PotLimit).IsEnabled = false;

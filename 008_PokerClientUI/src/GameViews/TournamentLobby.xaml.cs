@@ -163,7 +163,7 @@ namespace PokerClient.UI.GameViews
         {
             if (this.Tournament == null)
                 return;
-            if (this.Tournament.State != TournamentState.TournamentStateTournamentActive)
+            if (this.Tournament.State != TournamentState.Running)
                 return;
             int total_count = 0;
             decimal total_chips = 0M;
@@ -194,14 +194,14 @@ namespace PokerClient.UI.GameViews
         {
             get
             {
-                return GameViewResizeMode.Custom;
+                return GameViewResizeMode.CanResize;
             }
         }
         public override MenuMode MenuMode
         {
             get
             {
-                return MenuMode.Secondary;
+                return MenuMode.Customized;
             }
         }
 
@@ -319,37 +319,37 @@ namespace PokerClient.UI.GameViews
             if (!GameLobby.FromService.IsFeatureSupportedForSite(FeatureCode.ExtendedAwards))
                 rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentPointAwardAmount), TournamentRuleGroup.General, this.Tournament.FPPAwarded.ToString("0.##")));
 
-            rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentExtraTimeSeconds), TournamentRuleGroup.Delay, this.Tournament.ExtraTimeSecs.ToString()));
+            rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentExtraTimeSeconds), TournamentRuleGroup.ExtraTime, this.Tournament.ExtraTimeSecs.ToString()));
 
             if (this.Tournament.IsRebuyAvailable)
             {
                 // An unlimited rebuy shows the translated word in place of the count.
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyMaxCount), TournamentRuleGroup.RebuyAddon, this.Tournament.RebuyUnlimited ? (string)new TranslatedText(TranslationId.Unlimited) : this.Tournament.RebuyMaxCount.ToString()));
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuy), TournamentRuleGroup.RebuyAddon, this.Tournament.Rebuy.ToString()));
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyMaxAmount), TournamentRuleGroup.RebuyAddon, this.Tournament.RebuyMaxAmount.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyMaxCount), TournamentRuleGroup.RnA, this.Tournament.RebuyUnlimited ? (string)new TranslatedText(TranslationId.Unlimited) : this.Tournament.RebuyMaxCount.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuy), TournamentRuleGroup.RnA, this.Tournament.Rebuy.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyMaxAmount), TournamentRuleGroup.RnA, this.Tournament.RebuyMaxAmount.ToString()));
                 // Rebuy period is truncated to whole minutes; for example, 90.5 minutes shows as
                 // 90.
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyFor), TournamentRuleGroup.RebuyAddon, ((int)this.Tournament.RebuyTime.TotalMinutes).ToString()));
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyTimeSecs), TournamentRuleGroup.RebuyAddon, this.Tournament.RebuyTimeSecs.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyFor), TournamentRuleGroup.RnA, ((int)this.Tournament.RebuyTime.TotalMinutes).ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyTimeSecs), TournamentRuleGroup.RnA, this.Tournament.RebuyTimeSecs.ToString()));
             }
 
 
             if (this.Tournament.IsAddonAvailable)
             {
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentAddonMaxCount), TournamentRuleGroup.RebuyAddon, this.Tournament.AddonMaxCount.ToString()));
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentAddon), TournamentRuleGroup.RebuyAddon, this.Tournament.Addon.ToString()));
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentAddonMaxAmount), TournamentRuleGroup.RebuyAddon, this.Tournament.AddonMaxAmount.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentAddonMaxCount), TournamentRuleGroup.RnA, this.Tournament.AddonMaxCount.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentAddon), TournamentRuleGroup.RnA, this.Tournament.Addon.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentAddonMaxAmount), TournamentRuleGroup.RnA, this.Tournament.AddonMaxAmount.ToString()));
             }
 
             // This row is kept separate from the earlier rebuy block so its order value falls
             // after the add-on rows within the same group.
             if (this.Tournament.IsRebuyAvailable)
             {
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyTimeSecs1), TournamentRuleGroup.RebuyAddon, this.Tournament.RebuyTimeSecs.ToString()));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyTimeSecs1), TournamentRuleGroup.RnA, this.Tournament.RebuyTimeSecs.ToString()));
             }
 
             if (this.Tournament.IsRebuyAvailable || this.Tournament.IsAddonAvailable)
-                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyHelp), TournamentRuleGroup.RebuyAddon, string.Empty));
+                rules.Add(new DisplayTournamentRule(order++, (string)new TranslatedText(TranslationId.TournamentRebuyHelp), TournamentRuleGroup.RnA, string.Empty));
 
             this.Rules = rules.ReadOnly;
             // Sorts by group, then by insertion order, using the static comparer chain.

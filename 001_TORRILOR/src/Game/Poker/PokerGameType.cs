@@ -16,6 +16,8 @@ namespace TORRILOR.Game.Poker
 		HORSE = 8, //The Flex
 		Telesina = 9,
 		All = 10,
-		NoLimit = 11
+		NoLimit = 11,
+		TournamentSNG = 12,
+		HeadsUp = 13
 	}
 }

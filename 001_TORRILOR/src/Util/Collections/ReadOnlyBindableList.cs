@@ -47,6 +47,15 @@ namespace TORRILOR.Util.Collections
         }
 
         /// <summary>
+        /// Raised when the underlying list closes a batch of changes.
+        /// </summary>
+        public event EventHandler UpdateEnded
+        {
+            add { m_List.UpdateEnded += value; }
+            remove { m_List.UpdateEnded -= value; }
+        }
+
+        /// <summary>
         /// The number of items.
         /// </summary>
         public int Count

@@ -57,7 +57,7 @@ namespace PokerClient.UI.GameViews.TournamentLobbyTabs
 
 			// Here we could do hide/show stuff based on game type, which we can find
 			// at this.Zone.Tournament.GameType.
-            this.Zone.EnableDataSections( TournamentLobbyZone.DataSections.TournamentInfo | TournamentLobbyZone.DataSections.Rules );
+            this.Zone.EnableDataSections( TournamentLobbyZone.DataSections.Extended | TournamentLobbyZone.DataSections.Rounds );
 
 			if(this.Zone.Tournament.GameType == PokerGameType.HeadsUp)
 			{

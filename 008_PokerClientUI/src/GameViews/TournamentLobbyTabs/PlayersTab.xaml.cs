@@ -88,7 +88,7 @@ namespace PokerClient.UI.GameViews.TournamentLobbyTabs
 				return;
 			if (!IsVisible)
 				return;
-			Zone.EnableDataSections(TournamentLobbyZone.DataSections.PlayersList | TournamentLobbyZone.DataSections.TablesList | TournamentLobbyZone.DataSections.TablesUsers);
+			Zone.EnableDataSections(TournamentLobbyZone.DataSections.Players | TournamentLobbyZone.DataSections.Tables | TournamentLobbyZone.DataSections.TablePlayers);
 			//tournamentTablesとtournamentTournamentTableInfoは関連しているので同じローディングインジケータを使用する
 			LobbyRequestHandle handle = NullLobbyRequestHandle.Instance;
 			// A refresh is requested only when the data is empty or has never been updated;

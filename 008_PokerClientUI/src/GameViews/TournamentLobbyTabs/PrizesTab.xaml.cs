@@ -6,6 +6,7 @@ using TORRILOR.Service;
 using TORRILOR.Util;
 using CommonUI.Controls;
 using TORRILOR.Game.Poker.Headers;
+using TORRILOR.Localization;
 
 namespace PokerClient.UI.GameViews.TournamentLobbyTabs
 {
@@ -35,7 +36,7 @@ namespace PokerClient.UI.GameViews.TournamentLobbyTabs
 			if ( !IsVisible )
 				return;
 
-			Zone.EnableDataSections(TournamentLobbyZone.DataSections.Prizes);
+			Zone.EnableDataSections(TournamentLobbyZone.DataSections.Payouts);
 
 			// Null, empty or never-updated payouts trigger a refresh; otherwise any loading
 			// indicator is cleared.
