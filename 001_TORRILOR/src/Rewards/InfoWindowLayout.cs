@@ -7,6 +7,7 @@ namespace TORRILOR.Rewards
     {
         TwoColumn,
         TwoColumnWithFooter,
-        OneColumnWithFooter
+        OneColumnWithFooter,
+        FooterAcceptDecline
     }
 }

@@ -126,6 +126,8 @@ namespace TORRILOR.Skinning
     /// Used for the login page shown inside the web view.
     /// </summary>
     WebViewLogin,
-    CashierMobileDepositing
+    CashierMobileDepositing,
+    URL_RMHELP,
+    AdDisplayCasino
   }
 }

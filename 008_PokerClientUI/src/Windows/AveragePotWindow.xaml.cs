@@ -41,7 +41,7 @@ namespace PokerClient.UI.Windows
             CurrencyCode currency = header.Currency;
             // PlayMoney and PlayChips share the play-money template; every other currency uses the
             // real-money one. FindResource throws if a key is missing.
-            if (currency == CurrencyCode.PlayMoney || currency == CurrencyCode.PlayChips)
+            if (currency == CurrencyCode.XXX)
                 result = presenter.FindResource("PlayMoneyAveragePotTemplate") as DataTemplate;
             else
                 result = presenter.FindResource("RealMoneyAveragePotTemplate") as DataTemplate;

@@ -86,7 +86,7 @@ namespace PokerClient.UI.Dialogs.Content
             // the table currency; otherwise the user's display currency is used. ValidateInput and
             // GetBuyInAmountInNative convert back from it.
             this.InitialDisplayCurrency = m_currencyService.IsNativeMode
-                                              || this.TableCurrency == CurrencyCode.CHIP ? this.TableCurrency : m_currencyService.DisplayCurrency;
+                                              || this.TableCurrency == CurrencyCode.XXX ? this.TableCurrency : m_currencyService.DisplayCurrency;
             
             this.ShowCashierButton = false;
             this.ShowOkCancelButton = true;
@@ -291,10 +291,10 @@ namespace PokerClient.UI.Dialogs.Content
             var converter = BaseTORRILORService<CurrencyConversionService>.FromService;
 
             // Play wallet ?
-            if (this.GameHeader.Currency == CurrencyCode.CHIP)
+            if (this.GameHeader.Currency == CurrencyCode.XXX)
             {
                 // Play tables read the CHIP wallet directly, with no currency conversion.
-                this.Balance = gameLobby.User.Balance(CurrencyCode.CHIP);
+                this.Balance = gameLobby.User.Balance(CurrencyCode.XXX);
 
                 // Top up the play money when the balance is too low.
                 if (this.Balance.Amount < PLAY_MONEY_MIN)
@@ -361,14 +361,14 @@ namespace PokerClient.UI.Dialogs.Content
             {
                 this.AllMyAmountRadioButton.Content = new TranslatedText(
                     TranslationId.BUY_IN_ALL_MY_AMOUNT,
-                    FormatUtil.FormatCurrency(this.MaximumBuyIn, CurrencyFormat.NoCurrencyCode)).ToString();
+                    FormatUtil.FormatCurrency(this.MaximumBuyIn, CurrencyFormat.ForceNative)).ToString();
             }
             else
             {
                 TranslationId text;
 
                 // If the user's balance is the play money display "All your money in play".
-                if (this.GameHeader.Currency == CurrencyCode.CHIP)
+                if (this.GameHeader.Currency == CurrencyCode.XXX)
                 {
                     text = TranslationId.BUY_IN_ALL_MY_AMOUNT_PLAY;
                 }
@@ -379,7 +379,7 @@ namespace PokerClient.UI.Dialogs.Content
 
                 this.AllMyAmountRadioButton.Content = new TranslatedText(
                     text,
-                    FormatUtil.FormatCurrency(this.Balance, CurrencyFormat.NoCurrencyCode)).ToString();                
+                    FormatUtil.FormatCurrency(this.Balance, CurrencyFormat.ForceNative)).ToString();                
             }
 
             // This check runs after SetError(details...) and so takes precedence. If the balance
@@ -389,13 +389,13 @@ namespace PokerClient.UI.Dialogs.Content
             {
                 // The cashier button only appears when the site does not support CASHIER_DEPOSIT
                 // as a feature.
-                this.ShowCashierButton = !gameLobby.IsFeatureSupportedForSite(FeatureCode.CASHIER_DEPOSIT);
+                this.ShowCashierButton = !gameLobby.IsFeatureSupportedForSite(FeatureCode.REMOVEDEPOSIT);
                 this.ShowOkCancelButton = false;
 
                 this.SetError(
                     new TranslatedText(
                         TranslationId.BUY_IN_INSUFFICIENT_FUNDS_D0,
-                        FormatUtil.FormatCurrency(this.MinimumBuyIn, CurrencyFormat.NoCurrencyCode)),
+                        FormatUtil.FormatCurrency(this.MinimumBuyIn, CurrencyFormat.ForceNative)),
                     false);
             }
             else
@@ -519,7 +519,7 @@ namespace PokerClient.UI.Dialogs.Content
             {
                 // This shows the typed amount in the table currency next to the box. Because the
                 // text box binds on every keystroke, BuyInAmount already holds the new value here.
-                this.txtBuyInConversion.Text = FormatUtil.FormatCurrency(this.TableCurrency, this.m_currencyService.Convert(this.InitialDisplayCurrency, this.TableCurrency, this.BuyInAmount).Amount, CurrencyFormat.WithSeperatorAndCurrencyCode);
+                this.txtBuyInConversion.Text = FormatUtil.FormatCurrency(this.TableCurrency, this.m_currencyService.Convert(this.InitialDisplayCurrency, this.TableCurrency, this.BuyInAmount).Amount, CurrencyFormat.ForceNativeWithCode);
             }
         }
 

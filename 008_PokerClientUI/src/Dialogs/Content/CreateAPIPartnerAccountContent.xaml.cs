@@ -114,16 +114,16 @@ namespace PokerClient.UI.Dialogs.Content
                 {
                     // Only the ban is shown inline in the error text. The other failures open a
                     // separate message and leave this dialog open.
-                    case LobbyErrorCode.IncorrectPassword:
+                    case LobbyErrorCode.ErrLoginFailed:
                         //// Password modal behavior - We're sending blank passwords
                         dialogs.ShowMessage(new TranslatedText(TranslationId.ResetIncorrectPassword));
                         break;
 
-                    case LobbyErrorCode.NicknameInUseByOtherUser:
+                    case LobbyErrorCode.PROFILE_CREDENTIAL_USERNAME_UNAVAILABLE:
                         dialogs.ShowMessage(new TranslatedText(TranslationId.ResetAccountProblem));
                         break;
 
-                    case LobbyErrorCode.TooBanned:
+                    case LobbyErrorCode.ErrLoginBlocked:
                         //// We cannot create an account because we are blocked from doing so
                         this.SetErrorMessage(new TranslatedText(TranslationId.TextCreateAccountTooBanned));
                         break;

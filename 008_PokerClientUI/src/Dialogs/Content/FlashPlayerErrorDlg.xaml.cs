@@ -47,7 +47,7 @@ namespace PokerClient.UI.Dialogs.Content
             // dialog.
             if (interceptor != null)
             {
-                if (interceptor.ProcessUri(uri, this) == TORRILOR.Web.UriInterceptorCommand.Continue)
+                if (interceptor.ProcessUri(uri, this) == TORRILOR.Web.UriInterceptorCommand.None)
                 {
                     //// open in the default browser
                     try

@@ -3,6 +3,7 @@ using TORRILOR.Localization;
 using TORRILOR.Service;
 using TORRILOR.View;
 using CommonUI.Dialogs.Content;
+using LobbyApp = TORRILOR.Lobby.GameLobby;
 
 namespace PokerClient.UI.Dialogs.Content
 {

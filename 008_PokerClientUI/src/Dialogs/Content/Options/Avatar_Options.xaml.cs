@@ -109,7 +109,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
         }
         private void btnChangeAvatar_Click(object sender, RoutedEventArgs e)
         {
-            WebLink link = WebViewUtil.GetUrl(SkinUrlPropertyNames.AvatarOverlayURL);
+            WebLink link = WebViewUtil.GetUrl(SkinUrlPropertyNames.AccountChangeAvatar);
             DebugUtil.AssertNotNull(link);
             // Only a weak reference to the browser is kept; StrongTarget turns null once the
             // browser has been collected.

@@ -37,7 +37,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             // A stored TimeFormat of None means no choice was saved yet. The skin default is
             // written back to the options so the combo and the saved setting agree.
             TimeFormat timeFormat = ServiceLocator.Get<GameOptionsManager>().Default.General.TimeFormat;
-            if (timeFormat == TimeFormat.None)
+            if (timeFormat == TimeFormat.none)
             {
             	ServiceLocator.Get<GameOptionsManager>().Default.General.TimeFormat = Skin.Current.DefaultTimeFormat;
             	// The combo index is the TimeFormat value cast to int, so the combo items must

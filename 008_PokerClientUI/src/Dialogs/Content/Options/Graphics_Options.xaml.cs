@@ -6,6 +6,7 @@ using TORRILOR.Service;
 using TORRILOR.Skinning;
 using TORRILOR.Util;
 using TORRILOR.View;
+using TORRILOR.Localization;
 using TORRILOR.Game.Common;
 using CommonUI.Controls;
 using CommonUI.Util;
@@ -156,8 +157,8 @@ namespace PokerClient.UI.Dialogs.Content.Options
                 // Relies on GraphicsQuality values being ordered so that ">" means a higher
                 // quality than the recommended one.
                 if (newQuality > TORRILORApplication.Current.RecommendedGraphicsQuality)
-                    dialogService.ShowMessage(new TranslatedText(TranslationId.TID_Options_GraphicsQualityUnsupportedText), new TranslatedText(TranslationId.TID_Options_GraphicsQualityUnsupportedTitle));
-                dialogService.ShowMessage(new TranslatedText(TranslationId.TID_Options_GraphicsChangeRestartNoticeText), new TranslatedText(TranslationId.TID_Options_GraphicsChangeRestartNoticeTitle));
+                    dialogService.ShowMessage(TranslationId.TID_Options_GraphicsQualityUnsupportedText, TranslationId.TID_Options_GraphicsQualityUnsupportedTitle);
+                dialogService.ShowMessage(TranslationId.TID_Options_GraphicsChangeRestartNoticeText, TranslationId.TID_Options_GraphicsChangeRestartNoticeTitle);
             }
             Graphics.UserGraphicsQuality = newQuality;
 

@@ -17,7 +17,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
         {
             // Set before any property is assigned, so the Name assignment below already runs under
             // NoSync.
-            BindingSyncMode = BindingSyncMode.NoSync;
+            BindingSyncMode = BindingSyncMode.None;
             Name = name;
         }
 
