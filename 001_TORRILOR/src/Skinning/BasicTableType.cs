@@ -6,6 +6,7 @@ namespace TORRILOR.Skinning
     /// Table categories that skins can style.
     /// </summary>
     CashGame,
-    SitAndGo     
+    SitAndGo,
+    MTT
   }
 }

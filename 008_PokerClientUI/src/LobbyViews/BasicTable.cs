@@ -244,7 +244,7 @@ namespace PokerClient.UI.LobbyViews
             {
                 switch (EntryType)
                 {
-                    case EntryType.Freeroll:
+                    case EntryType.FREEROLL:
                         return new TranslatedText(TranslationId.Tables_Free);
 
                     case EntryType.Paid:
@@ -357,7 +357,7 @@ namespace PokerClient.UI.LobbyViews
         /// </summary>
         public void MarkAsModified()
         {
-            if(Type == BasicTableType.RingGame)
+            if(Type == BasicTableType.CashGame)
             {
                 MinSeats = 0;
                 MaxSeats = 0;
@@ -389,9 +389,9 @@ namespace PokerClient.UI.LobbyViews
 
             // Every type other than RingGame is treated as a tournament preset with regular paid
             // entry.
-            if (item.Type == BasicTableType.RingGame)
+            if (item.Type == BasicTableType.CashGame)
             {
-                Type = BasicTableType.RingGame;
+                Type = BasicTableType.CashGame;
             }
             else
             {
@@ -401,7 +401,7 @@ namespace PokerClient.UI.LobbyViews
             TrackingId = item.TrackingId;
             TSID = item.TSID;
 
-            GameType = ConvertUtil.ToEnum(item.GameType, PokerGameType.Holdem);
+            GameType = ConvertUtil.ToEnum(item.GameType, PokerGameType.TexasHoldem);
             Limit = ConvertUtil.ToEnum(item.Limit, PokerLimitType.NoLimit);
 
 
@@ -411,7 +411,7 @@ namespace PokerClient.UI.LobbyViews
             MinBuyIn = new Money(Currency, item.MinBuyIn);
             MaxBuyIn = new Money(Currency, item.MaxBuyIn);
 
-            if (GameType != PokerGameType.SitAndGoManager)
+            if (GameType != PokerGameType.TournamentSNG)
             {
                 // Pot limit keeps low/high as given and stores half the low stake, rounded to two
                 // decimals, as the fourth value; e.g. LoStake 0.50 gives 0.25.
@@ -474,7 +474,7 @@ namespace PokerClient.UI.LobbyViews
         {
             _Filter = new PredicateGameFilter() { Persistent = false };
 
-            if (Type == BasicTableType.RingGame)
+            if (Type == BasicTableType.CashGame)
             {
                 _RootFilter = new BasicRinggameFilter() { GameType = GameType };
 
@@ -492,7 +492,7 @@ namespace PokerClient.UI.LobbyViews
                             // SitAndGoManager ignores stakes, pot limit matches low and high
                             // directly, and other limits match against the High value stored twice
                             // by Initialize.
-                            if (GameType == PokerGameType.SitAndGoManager
+                            if (GameType == PokerGameType.TournamentSNG
                                 || (Limit == PokerLimitType.PotLimit && hdr.Stakes.Low == Stakes.Low && hdr.Stakes.High == Stakes.High)
                                 || (hdr.Stakes.Low == Stakes.High && hdr.Stakes.High == Stakes.High))
                             {
@@ -535,7 +535,7 @@ namespace PokerClient.UI.LobbyViews
                         if (hdr.IsSitnGo && hdr.CanUserRegister && !hdr.IsUserRegistered &&
                             ((TournamentTable == TournamentTable.Tables1 && hdr.MaxPlayers <= hdr.MaxSeats) ||
                              (TournamentTable == TournamentTable.TablesMulti &&
-                              hdr.MaxPlayers > hdr.MaxSeats) || TournamentTable == TournamentTable.All))
+                              hdr.MaxPlayers > hdr.MaxSeats) || TournamentTable == TournamentTable.TablesAll))
                         {
                             if (hdr.GameType == GameType &&
                                 hdr.Limit == Limit)
@@ -543,8 +543,8 @@ namespace PokerClient.UI.LobbyViews
                                 // Paid and Regular presets also accept ManagerReward entries.
                                 // Regular compares buy-in plus fee against the bounds, and a bound
                                 // of zero means no bound on that side.
-                                if ((EntryType == EntryType.Freeroll &&
-                                     hdr.Entry.EntryType == EntryType.Freeroll) ||
+                                if ((EntryType == EntryType.FREEROLL &&
+                                     hdr.Entry.EntryType == EntryType.FREEROLL) ||
                                     (EntryType == EntryType.Paid &&
                                      (hdr.Entry.EntryType == EntryType.Paid ||
                                       hdr.Entry.EntryType == EntryType.ManagerReward))
@@ -561,8 +561,8 @@ namespace PokerClient.UI.LobbyViews
                                     // Each format check passes for the other formats, so only the
                                     // check for the selected format narrows the result. Normal
                                     // excludes turbo, shootout and kamikaze games.
-                                    if (TournamentFormat != TournamentFormat.Normal
-                                        || (TournamentFormat == TournamentFormat.Normal
+                                    if (TournamentFormat != TournamentFormat.Standard
+                                        || (TournamentFormat == TournamentFormat.Standard
                                             && !hdr.IsTurbo && !hdr.IsShootoutTournament && !hdr.IsKamikazeTournament))
                                     {
                                         // CoinFlip is a heads-up kamikaze game, while Kamikazi
@@ -647,13 +647,13 @@ namespace PokerClient.UI.LobbyViews
             _Progress.CloseUIOnComplete = true;
 
             var ui = ServiceLocator.Get<IDefaultDialogServices>();
-            ui.ShowProgress((IProgress)_Progress, dialogModalMode: PDialogModalMode.Application);
+            ui.ShowProgress((IProgress)_Progress, PDialogModalMode.Application, false);
 
             tasks.CreateTask(
-                target: this,
-                debugName: taskName,
-                method: new TaskCallback(Run),
-                data: this
+                owner: this,
+                name: taskName,
+                callback: new TaskCallback(Run),
+                state: this
                 );
         }
 
@@ -670,13 +670,14 @@ namespace PokerClient.UI.LobbyViews
 
             LobbyRequestHandle bbRequest = lobby.RefreshGames(_RootFilter);
             taskManager.CreateDelaidTask(
-                target: this,
-                debugName: "Update Basic Table",
-                method: this.OnUpdateResults,
-                delay: TimeSpan.FromSeconds(25),
-                mustBeCompletedFirst: bbRequest.Completed,
-                timeoutBehavior: TaskTimeoutBehavior.Create,
-                data: this);
+                owner: this,
+                name: "Update Basic Table",
+                callback: this.OnUpdateResults,
+                timeout: TimeSpan.FromSeconds(25),
+                waitFor: bbRequest.Completed,
+                behavior: TaskTimeoutBehavior.Execute,
+                state: this,
+                context: null);
         }
 
         void OnUpdateResults(Task task, Object state)
@@ -756,8 +757,8 @@ namespace PokerClient.UI.LobbyViews
                     {
                         // Seat and registration actions need the zone registered and the session
                         // ready. Cancelling leaves the wait early.
-                        while (zone.ZoneState != ZoneState.RegisteredAndOpen
-                                || zone.GameController.SessionState.Check(SessionStateValue.Ready) == false)
+                        while (zone.ZoneState != ZoneState.Running
+                                || zone.GameController.SessionState.Check(SessionStateValue.Connected) == false)
                         {
                             ThreadUtil.NormalSleep();
 
@@ -785,7 +786,7 @@ namespace PokerClient.UI.LobbyViews
                                     var ctrl = view.Control as UIElement;
                                     DebugUtil.AssertNotNull(ctrl);
 
-                                    UISynchronizationContext.RaiseAsync(SynchronizationPriority.Idle,
+                                    UISynchronizationContext.RaiseAsync(SynchronizationPriority.Background,
                                         new Action(() =>
                                         {
                                             PokerApplicationCommands.Register.Execute(hdr, ctrl);
@@ -843,7 +844,7 @@ namespace PokerClient.UI.LobbyViews
                     {
                         // A zone opened only for probing is closed unless play started, the zone
                         // is closed manually, or a view is already showing it.
-                        if (!opened && zone.CloseMode != ZoneCloseMode.Manual
+                        if (!opened && zone.CloseMode != ZoneCloseMode.Explicit
                             && gameManager.FindAllViews(zone).Count <= 0)
                         {
                             zone.Close("no views open");

@@ -15,5 +15,8 @@ namespace TORRILOR.Game.Poker
 		Donation = 7,
 		Event = 8,
 		GoldChips = 9,
+		Paid = 10,
+		Regular = 11,
+		ManagerReward = 12,
 	}
 }

@@ -3004,6 +3004,16 @@ namespace TORRILOR.Game.Poker.Zones
             this.QueueGameCommand(new Poker_RequestSeatCmd(seatNo));
         }
 
+        /// <summary>
+        /// Requests the first empty seat; does nothing when the table is full.
+        /// </summary>
+        public void RequestSeat()
+        {
+            PokerPlayer seat = FindEmptySeat();
+            if (seat != null)
+                RequestSeat(seat.SeatNo);
+        }
+
         public void LeaveTable()
         {
             ServiceLocator.Get<IMetricsManager>().Report("LeaveTable_Button");
