@@ -41,6 +41,7 @@ namespace TORRILOR.Lobby {
         AUTOPOSTBLINDS,
         Facebook,
         ExtendedAwards,
+        CasinoPromotions,
     }
 
     /// <summary>
@@ -79,7 +80,8 @@ namespace TORRILOR.Lobby {
         CannotFulfillProposition,
         UserBlocked,
         InsufficientFunds,
-        InternalError
+        InternalError,
+        ExceedsGoldCardLimit
     }
     
     /// <summary>

@@ -404,6 +404,12 @@ namespace TORRILOR.Lobby
         /// <summary>Asks the server for the user's gold chips.</summary>
         public LobbyRequestHandle RefreshUserGoldChips() { return m_Lobby.RefreshUserGoldChips(); }
 
+        /// <summary>Refreshes the user's gold card collection.</summary>
+        public LobbyRequestHandle RefreshUserGoldCardCollection() { return m_Lobby.RefreshUserGoldCardCollection(); }
+
+        /// <summary>Refreshes the user's bankroll protection status.</summary>
+        public LobbyRequestHandle RefreshBankrollProtectionStatus() { return m_Lobby.RefreshBankrollProtectionStatus(); }
+
         /// <summary>Asks the server for the user's loyalty level.</summary>
         public LobbyRequestHandle RefreshUserCurrentLoyaltyLevel() { return m_Lobby.RefreshUserCurrentLoyaltyLevel(); }
 

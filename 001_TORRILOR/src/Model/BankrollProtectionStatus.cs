@@ -8,6 +8,7 @@ namespace TORRILOR.Model
     {
         Inactive,
         Active,
-        ForcedActive
+        ForcedActive,
+        Status_Error
     }
 }

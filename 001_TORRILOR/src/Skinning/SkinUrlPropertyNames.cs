@@ -128,6 +128,7 @@ namespace TORRILOR.Skinning
     WebViewLogin,
     CashierMobileDepositing,
     URL_RMHELP,
-    AdDisplayCasino
+    AdDisplayCasino,
+    QuickBalance
   }
 }

@@ -10,7 +10,7 @@ namespace CommonUI.Util
     /// Falls back to the default dialog service when there is no element or no IView ancestor in
     /// the logical tree.
     /// </summary>
-    public static IDialogServices GetParentDialogService(FrameworkElement element)
+    public static IDialogServices GetParentDialogService(this FrameworkElement element)
     {
       if (element == null)
       {

@@ -131,7 +131,7 @@ namespace CommonUI.Windows
 
 		#region Fields
 
-		private readonly WindowType m_WindowType;
+		private WindowType m_WindowType;
 		private readonly List<DialogRecord> m_Dialogs = new List<DialogRecord>();
 		private WindowLayoutIdentifier m_WindowLayoutIdentifier;
 		private bool m_bClosing;
@@ -180,6 +180,7 @@ namespace CommonUI.Windows
 		public WindowType WindowType
 		{
 			get { return m_WindowType; }
+			protected set { m_WindowType = value; }
 		}
 
 		/// <summary>The window's slot in the window layouts.</summary>

@@ -161,7 +161,7 @@ namespace PokerClient.UI.GameViews
             else
             {
                 var currency = table.Currency;
-                if (currency == CurrencyCode.FunCurrency ||
+                if (currency == CurrencyCode.XXX ||
                     currency == CurrencyCode.Points)
                 {
                     themeId = options.Default.General.DefaultThemePlayMoney;
@@ -200,7 +200,7 @@ namespace PokerClient.UI.GameViews
         private void CheckForActiveBuyIn()
         {
 
-            if (IsLoaded && GameViewState == GameViewState.Zone )
+            if (IsLoaded && GameViewState == GameViewState.Running )
             {
                 if (Table != null)
                 {
@@ -229,7 +229,7 @@ namespace PokerClient.UI.GameViews
             // Without an established session there is nothing on the server to leave, so closing
             // needs no confirmation.
             if (Table.SessionState == null ||
-                !Table.SessionState.Check(SessionStateValue.SessionEstablished))
+                !Table.SessionState.Check(SessionStateValue.Connected))
                 return true;
 
             var dialogs = GetService<IDialogServices>();
@@ -300,7 +300,7 @@ namespace PokerClient.UI.GameViews
                 return true;
 
             if (Table.SessionState == null ||
-                !Table.SessionState.Check(SessionStateValue.SessionEstablished))
+                !Table.SessionState.Check(SessionStateValue.Connected))
                 return true;
 
             var dialogs = GetService<IDialogServices>();
@@ -459,7 +459,7 @@ namespace PokerClient.UI.GameViews
 
             switch (args.ErrorCode)
             {
-                case TableErrorCode.NotLoggedIn:
+                case TableErrorCode.InvalidSession:
                     displayMessage = Resx.PokerErrorNotLoggedIn;
                     break;
                 case TableErrorCode.GameIsNotOpen:
@@ -474,11 +474,11 @@ namespace PokerClient.UI.GameViews
                 case TableErrorCode.ActionMaintenance:
                     displayMessage = Resx.PokerErrorActionMaintenance;
                     break;
-                case TableErrorCode.RequestedInvalidAction:
+                case TableErrorCode.InvalidAction:
                     displayMessage = Resx.PokerErrorActionInvalid;
                     break;
 
-                case TableErrorCode.ServerErrorMessage:
+                case TableErrorCode.GenericError:
                     displayMessage = Resx.ServerErrorMessage(parameterTexts);
                     break;
 
@@ -492,7 +492,7 @@ namespace PokerClient.UI.GameViews
 
             // For seat-denied errors the reason is read from the second parameter, so Parameters
             // must hold at least two entries.
-            if (args.ErrorCode == TableErrorCode.InvalidActionOnSeatDenied && args.Parameters != null)
+            if (args.ErrorCode == TableErrorCode.SeatDenied && args.Parameters != null)
             {
                 var seatDeniedError = EnumValueConverter<SeatDeniedError>.Instance.Convert(args.Parameters[1]);
                 switch (seatDeniedError)
@@ -517,7 +517,7 @@ namespace PokerClient.UI.GameViews
                                                   }
                                               );
                         return;
-                    case SeatDeniedError.LowBalance:
+                    case SeatDeniedError.BalanceValidation:
                         if(Skin.Current.GetValue("CanCreateRealMoneyAccount", true))
                         {
                             var dlg = dialogs.ShowMessage(Resx.SeatDeniedErrorLowBalance, Resx.BuyInErrorTitle,
@@ -540,7 +540,7 @@ namespace PokerClient.UI.GameViews
                             return;
                         }
 
-                    case SeatDeniedError.GameFull:
+                    case SeatDeniedError.TableAtMaxPlayers:
                         dialogs.ShowMessage(Resx.SeatDeniedErrorGameFull(Table.MaxSeats), Resx.BuyInErrorTitle,
                                                            PMessageBoxButton.OK);
                         return;
@@ -585,8 +585,6 @@ namespace PokerClient.UI.GameViews
                             // behaviour, so clicking opens the cashier and also closes the box.
                             button.Click += (sender2,e) => PokerApplicationCommands.DisplayCashier.Execute(null, null);
                             button.Content = Resx.Settings_Cashier_Sidebar_label.ToString();
-                            button.SkinElementName = "MainLobby/CashierButton";
-                            button.AutoSize = true;
                         }
                         return;
                     case SeatDeniedError.InvalidPreferredSeat:
@@ -605,10 +603,10 @@ namespace PokerClient.UI.GameViews
                         dialogs.ShowMessage(Resx.SeatDeniedInvalidBuyin, Resx.BuyInErrorTitle,
                                                            PMessageBoxButton.OK);
                         return;
-                    case SeatDeniedError.LimitReached:
+                    case SeatDeniedError.UserLimitsExceeded:
                         HandleUserLimitsError(args, dialogs, true);
                         return;
-                    case SeatDeniedError.DeniedNoSeatReason:
+                    case SeatDeniedError.None:
                     default:
                         dialogs.ShowMessage(displayMessage, Resx.BuyInErrorTitle,
                                             PMessageBoxButton.OK);
@@ -618,12 +616,12 @@ namespace PokerClient.UI.GameViews
 
             // Reached only when Parameters is null, because every case of the switch above
             // returns.
-            if (args.ErrorCode == TableErrorCode.InvalidActionOnSeatDenied)
+            if (args.ErrorCode == TableErrorCode.SeatDenied)
             {
                 dialogs.ShowMessage(displayMessage, Resx.BuyInErrorTitle, PMessageBoxButton.OK);
                 return;
             }
-            else if (args.ErrorCode == TableErrorCode.InvalidActionOnLimitError)
+            else if (args.ErrorCode == TableErrorCode.UserLimitsExceeded)
             {
                 HandleUserLimitsError(args, dialogs, false);
                 return;
@@ -643,11 +641,11 @@ namespace PokerClient.UI.GameViews
             var userLimitError = EnumValueConverter<LimitsError>.Instance.Convert(args.Parameters[0]);
 
             var title = isSeatDenied ? Resx.BuyInErrorTitle : Resx.LimitErrorTitle;
-            if ((userLimitError) == LimitsError.BuyinLimitReached)
+            if ((userLimitError) == LimitsError.BuyIn)
             {
                 dialogs.ShowMessage(Resx.SeatDeniedErrorBuyInLimit, title, PMessageBoxButton.OK);
             }
-            else if ((userLimitError) == LimitsError.SessionLimitReached)
+            else if ((userLimitError) == LimitsError.Time)
             {
                 dialogs.ShowMessage(Resx.SeatDeniedErrorTimeSessionLimit, title, PMessageBoxButton.OK);
             }
@@ -895,7 +893,7 @@ namespace PokerClient.UI.GameViews
             ChangeSeatingPlan(table.SeatingPlan);
 
             // do the deck change
-            var deckObj = table.GetValue("DefaultDeckRegular",
+            var deckObj = table.GetValue<object>("DefaultDeckRegular",
                                          table.CardDecks.Count > 0 ? table.CardDecks[0] : null);
             // The saved deck value can be either a name or a Deck object, so both are handled.
             if (deckObj is string)

@@ -142,7 +142,7 @@ namespace PokerClient.UI.GameViews
                 Initialized += new System.EventHandler(BaseView_Initialized);
                 // The state machine holds the view state, starting at ReadyForConnect.
                 // OnViewState_OnStateChange copies it into the GameViewState property.
-                m_ViewState = new StateMachine<GameViewState>(GameViewState.ReadyForConnect);
+                m_ViewState = new StateMachine<GameViewState>(GameViewState.Loading);
                 m_ViewState.OnStateChange += new System.EventHandler(OnViewState_OnStateChange);
 
                 // Each run-time view gets its own theme context. ApplyDefaultThemeForZone needs
@@ -246,7 +246,7 @@ namespace PokerClient.UI.GameViews
                 foreach (TORRILOR.Skinning.DictionaryInclude dictionaryInclude in NewDefinition.DictionaryIncludes)
                 {
                     XamlAsset resourceDictionaryXamlAsset =
-                        assetManager.GetAsset(dictionaryInclude.AssetID, CacheOptions.Normal, CacheTimeToLive.CountX3) as XamlAsset;
+                        assetManager.GetAsset(dictionaryInclude.AssetID, CacheOptions.Always, CacheTimeToLive.Session) as XamlAsset;
 
                     DebugUtil.AssertNotNull(resourceDictionaryXamlAsset);
 
@@ -828,7 +828,7 @@ namespace PokerClient.UI.GameViews
 
             if (Zone == null)
             {
-                SetViewState(GameViewState.ReadyForConnect);
+                SetViewState(GameViewState.Loading);
             }
             else
             {
@@ -837,54 +837,53 @@ namespace PokerClient.UI.GameViews
                 // whole view. Unlisted zone states leave the view state unchanged.
                 switch (Zone.ZoneState)
                 {
-                case ZoneState.ReadyForConnect:
-                case ZoneState.Connecting:
-                case ZoneState.DisconnectOk:
-                case ZoneState.DisconnectRequestReceived:
-                case ZoneState.DisconnectRequestSent:
-                    SetViewState(GameViewState.ReadyForConnect);
+                case ZoneState.Initialized:
+                case ZoneState.WaitingToStart:
+                case ZoneState.Starting:
+                case ZoneState.Paused:
+                    SetViewState(GameViewState.Loading);
                     break;
 
-                case ZoneState.DisconnectAborted:
+                case ZoneState.Closed:
                     CloseGameView();
                     break;
 
-                case ZoneState.Connected:
+                case ZoneState.Running:
                 {
                     // The session state is read only when the controller is Ready, and this
                     // assumes the controller has a SessionState then. ReconnectRequested is shown
                     // as Connecting. Unlisted session values keep the current view state.
-                    if (Zone.GameController.ControllerState == GameControllerState.Ready)
+                    if (Zone.GameController.ControllerState == GameControllerState.Running)
                     {
                         switch (Zone.GameController.SessionState.State)
                         {
                         case SessionStateValue.Connecting:
                             SetViewState(GameViewState.Connecting);
                             break;
-                        case SessionStateValue.ConnectionLost:
+                        case SessionStateValue.Disconnected:
                             SetViewState(GameViewState.Reconnecting);
                             break;
-                        case SessionStateValue.ReconnectRequested:
+                        case SessionStateValue.Reconnecting:
                             SetViewState(GameViewState.Connecting);
                             break;
                         case SessionStateValue.Connected:
-                            SetViewState(GameViewState.Connected);
+                            SetViewState(GameViewState.Running);
                             break;
-                        case SessionStateValue.ReconnectPaused:
-                            SetViewState(GameViewState.ReconnectPaused);
+                        case SessionStateValue.ReconnectingPaused:
+                            SetViewState(GameViewState.ReconnectingPaused);
                             break;
-                        case SessionStateValue.ReconnectAborted:
-                            SetViewState(GameViewState.ReconnectionInterrupted);
+                        case SessionStateValue.ConnectionInterrupted:
+                            SetViewState(GameViewState.ConnectionInterrupted);
                             break;
                         default:
                             break;
                         }
                     }
-                    else if ((Zone.GameController.ControllerState == GameControllerState.BootSequenceStart)
-                        || (Zone.GameController.ControllerState == GameControllerState.BootSequenceEnd)
-                        || (Zone.GameController.ControllerState == GameControllerState.Wait))
+                    else if ((Zone.GameController.ControllerState == GameControllerState.Initialized)
+                        || (Zone.GameController.ControllerState == GameControllerState.Starting)
+                        || (Zone.GameController.ControllerState == GameControllerState.Paused))
                     {
-                        SetViewState(GameViewState.ReadyForConnect);
+                        SetViewState(GameViewState.Loading);
                     }
                 }
                     break;
@@ -895,15 +894,15 @@ namespace PokerClient.UI.GameViews
             }
 
             // The dialogs follow the current view state whether or not this call changed it.
-            if (m_ViewState.Current == GameViewState.ReconnectionInterrupted)
+            if (m_ViewState.Current == GameViewState.ConnectionInterrupted)
             {
                 ShowDialogConnectionInterrupted();
             }
-            else if (m_ViewState.Current == GameViewState.ReconnectPaused)
+            else if (m_ViewState.Current == GameViewState.ReconnectingPaused)
             {
                 ShowDialogReconnectingPaused();
             }
-            else if (m_ViewState.Current != GameViewState.Connected
+            else if (m_ViewState.Current != GameViewState.Running
                 && m_ViewState.Current != GameViewState.Closed
                      && m_ViewState.Current != GameViewState.Closing)
             {

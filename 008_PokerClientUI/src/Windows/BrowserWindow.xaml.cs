@@ -103,7 +103,7 @@ namespace PokerClient.UI.Windows
         {
             this.InitializeComponent ();
 
-            this.ShowRewardsButton = BaseTORRILORService<GameLobby>.FromService.IsFeatureSupportedForSite(FeatureCode.Rewards);
+            this.ShowRewardsButton = BaseTORRILORService<GameLobby>.FromService.IsFeatureSupportedForSite(FeatureCode.REWARDS);
             this.WindowTitle = title.SafeToString();
             
             // Infinity means no size was given, so the content area falls back to 800 by 600.

@@ -59,6 +59,7 @@ namespace PokerClient.UI.Windows
         private const double BLAST_ANIMATION_SPEED = 0.12; // The higher the number the faster the speed will get. 
 
         private DefaultCommandHandlers m_Handlers;
+        private readonly TORRILOR.Threading.SyncLock m_Lock = new TORRILOR.Threading.SyncLock("GameWindow");
 
         private List<IGameView> m_Views;
         private EventHandler<EventArgs> m_GameViewCloseCallback;
@@ -352,7 +353,7 @@ namespace PokerClient.UI.Windows
 
             // At a Chips table outside PlayMoney, the ChipsVIP balance is shown. Every other case
             // uses the default balance.
-            if (ServiceLocator.GameModeManager.CurrentGameMode != GameMode.PlayMoney && this.ActiveView?.Zone.Game.Header is PokerGameHeader && ((PokerGameHeader)ActiveView?.Zone.Game.Header).Currency == CurrencyCode.Chips)
+            if (ServiceLocator.GameModeManager.CurrentGameMode != GameMode.Play && this.ActiveView?.Zone.Game.Header is PokerGameHeader && ((PokerGameHeader)ActiveView?.Zone.Game.Header).Currency == CurrencyCode.Chips)
             {
                 Money playerMoneyBalance = Lobby.User.Balance(CurrencyCode.ChipsVIP);
                 PlayerBalance = playerMoneyBalance ;
@@ -575,10 +576,10 @@ namespace PokerClient.UI.Windows
             // rebuild menus or add subscriptions again.
             this.Loaded -= OnGameWindow_Loaded;
 
-            this.CustomMenuItemsGame = MenuHelper.BuildMenuItems(Skin.Current.GetValue(CustomMenuItemsGameProperty.Name, explicitDefault: null) as SkinMenu, this, addMenuEnabledHandler: true);
+            this.CustomMenuItemsGame = MenuHelper.BuildMenuItems(Skin.Current.GetValue(CustomMenuItemsGameProperty.Name, explicitDefault: null) as SkinMenu, this);
             ((CollectionWrapper)this.FindResource("mnuGameCustomization")).ItemsSource = this.CustomMenuItemsGame;
 
-            this.TableActionCustomButtons = MenuHelper.BuildMenuItems(Skin.Current.GetValue(TableActionCustomButtonsProperty.Name, explicitDefault: null) as SkinMenu, this, addMenuEnabledHandler: true);
+            this.TableActionCustomButtons = MenuHelper.BuildMenuItems(Skin.Current.GetValue(TableActionCustomButtonsProperty.Name, explicitDefault: null) as SkinMenu, this);
 
             m_CurrencyService = ServiceLocator.Get<CurrencyConversionService>();
             m_CurrencyService.OnDisplayCurrencyChanged += m_CurrencyService_OnDisplayCurrencyChanged;
@@ -610,7 +611,7 @@ namespace PokerClient.UI.Windows
                 // The header list is built from a clone taken before the separator icons are
                 // applied, so it keeps the original icons.
                 var resultHeader = (SkinMenu)result.Clone();
-                ((CollectionWrapper)this.FindResource("mnuGameConsoleList")).ItemsSource = MenuHelper.BuildMenuItems(resultHeader,this,addMenuEnabledHandler: true);
+                ((CollectionWrapper)this.FindResource("mnuGameConsoleList")).ItemsSource = MenuHelper.BuildMenuItems(resultHeader,this);
                 // Every item except the first gets the separator icon on its left, so separators
                 // fall between games.
                 for (int i = 1; i < result.Items.Count; i++)
@@ -676,7 +677,7 @@ namespace PokerClient.UI.Windows
 
             // Index 0 of the notification collection is treated as the blast being shown. It is
             // removed only here, under the lock, so the animation and the queue stay in step.
-            using (Lock.SafeEnter())
+            using (m_Lock.SafeEnter())
             {
                 // A call that is not new comes from a finished animation. Only then is the visible
                 // head item dropped, to make room for the next one.
@@ -707,7 +708,7 @@ namespace PokerClient.UI.Windows
 
                     // A popup is animated only on a Large view. In the small layout the blast grid
                     // is collapsed, so the item is consumed without an animation.
-                    if (notification != null && notification.PopupWindow && ActiveView != null && ActiveView.ViewSize == GameViewSize.Large)
+                    if (notification != null && notification.PopupWindow && ActiveView != null && ActiveView.ViewSize == GameViewSize.Normal)
                     {
                         CreateBlastAnimation(notification);
                     }
@@ -915,7 +916,7 @@ namespace PokerClient.UI.Windows
                     actionsPanelContainer.Height = 90;
                     if (ActiveView != null)
                     {
-                        ActiveView.ViewSize = GameViewSize.Small;
+                        ActiveView.ViewSize = GameViewSize.Mini;
                     }
                 }
                 else
@@ -945,7 +946,7 @@ namespace PokerClient.UI.Windows
                     actionsPanelContainer.Height = 115;
                     if (ActiveView != null)
                     {
-                        ActiveView.ViewSize = GameViewSize.Large;
+                        ActiveView.ViewSize = GameViewSize.Normal;
                     }
                 }
 
@@ -1014,14 +1015,14 @@ namespace PokerClient.UI.Windows
 
             foreach (var view in m_Views)
             {
-                if (view.Control.RenderTransform != null)
+                if (((FrameworkElement)view.Control).RenderTransform != null)
                 {
-                    view.Control.RenderTransform.Value.SetIdentity();
+                    ((FrameworkElement)view.Control).RenderTransform.Value.SetIdentity();
                 }
 
                 // The transform origin is reset so a view moved into a new panel does not keep an
                 // old scaling origin.
-                view.Control.RenderTransformOrigin = new Point(0, 0);
+                ((FrameworkElement)view.Control).RenderTransformOrigin = new Point(0, 0);
             }
         }
 
@@ -1064,7 +1065,7 @@ namespace PokerClient.UI.Windows
                                                                   // A background show makes the window visible without
                                                                   // activating it or changing the z-order, so the
                                                                   // user's focus is not taken.
-                                                                  if (showMode == GameViewShowMode.Background)
+                                                                  if (showMode == GameViewShowMode.ShowNoActivate)
                                                                   {
                                                                       // http://msdn2.microsoft.com/en-us/library/ms632595.aspx
       Win32.ShowWindowNoActivateNoZOrder(new System.Windows.Interop.WindowInteropHelper(this).Handle);
@@ -1112,14 +1113,14 @@ namespace PokerClient.UI.Windows
                             }
 
                             viewBox.Stretch = Stretch.Fill;
-                            viewBox.Child = view.Control;
+                            viewBox.Child = (UIElement)view.Control;
                         }
                         else
                         {
                             // A view that cannot be resized replaces the panel contents directly,
                             // without scaling.
                             mainGrid.Children.Clear();
-                            mainGrid.Children.Add(view.Control);
+                            mainGrid.Children.Add((UIElement)view.Control);
                         }
 
                         // The shared context menu resource gets the view as DataContext so its
@@ -1138,7 +1139,7 @@ namespace PokerClient.UI.Windows
                         view.ShowGameView();
                         // A view asking for a hidden menu collapses the main menu. Nothing here
                         // restores it for later views.
-                        if (view.MenuMode == MenuMode.Hidden)
+                        if (view.MenuMode == MenuMode.None)
                         {
                             mainMenu.Visibility = Visibility.Collapsed;
                         }
@@ -1290,7 +1291,7 @@ namespace PokerClient.UI.Windows
             {
                 if (view is BaseView)
                 {
-                    ((BaseView)view).ApplyDefaultThemeForZone(forceDefaultThemes: true);
+                    ((BaseView)view).ApplyDefaultThemeForZone(force: true);
                     SetThemeCarpetBackground();
                 }
             }
@@ -1358,7 +1359,7 @@ namespace PokerClient.UI.Windows
                             {
                                 Viewbox viewbox = new Viewbox();
                                 viewbox.Stretch = Stretch.Fill;
-                                viewbox.Child = gameView.Control;
+                                viewbox.Child = (UIElement)gameView.Control;
                                 m_MainPanel.AddChild(viewbox);
                             }
                             else
@@ -1568,7 +1569,7 @@ namespace PokerClient.UI.Windows
             foreach (Deck deck in theme.CardDecks)
             {
                 // Only 52-card decks are offered.
-                if (deck.Size == DeckSize.FiftyTwo)
+                if (deck.Size == DeckSize.Small)
                 {
                     items.Add(new KeyValuePair<object, object>(deck, deck));
                 }
@@ -1753,12 +1754,12 @@ namespace PokerClient.UI.Windows
             Thickness tempThik = this.viewPanel.Margin;
             // In the Large view, "Simple" and "Oval" shift the table down 20 and show the carpet.
             // "Classic" shifts it 32 and hides the carpet. Small views use no offset.
-            if (ActiveView.ViewSize == GameViewSize.Large && (ActiveView.ThemeContext.Theme.Name == "Simple" || ActiveView.ThemeContext.Theme.Name == "Oval"))
+            if (ActiveView.ViewSize == GameViewSize.Normal && (ActiveView.ThemeContext.Theme.Name == "Simple" || ActiveView.ThemeContext.Theme.Name == "Oval"))
             {
                 tempThik.Top = 20;
                 this.carpetBackground.Visibility = this.carpetBackgroundMenu.Visibility = Visibility.Visible;
             }
-            else if (ActiveView.ViewSize == GameViewSize.Large && ActiveView.ThemeContext.Theme.Name == "Classic")
+            else if (ActiveView.ViewSize == GameViewSize.Normal && ActiveView.ThemeContext.Theme.Name == "Classic")
             {
                 tempThik.Top = 32;
                 this.carpetBackground.Visibility = this.carpetBackgroundMenu.Visibility = Visibility.Collapsed;

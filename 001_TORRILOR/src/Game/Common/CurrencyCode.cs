@@ -39,5 +39,9 @@ namespace TORRILOR.Game.Common
 		BOV		= 27,	//Bolivia (Mvdol)
 		NZD		= 28,	//New Zealand (Dollar)
 		Crd		= 29,
+		Chips	= 30,	//Gold chips
+		ChipsVIP	= 31,	//VIP gold chips
+		Points	= 32,	//Player points
+		Token	= 33,	//Tokens
 	}
 }

@@ -15,5 +15,6 @@ namespace TORRILOR.Game.Poker
 		Donation = 7,
 		Event = 8,
 		GoldChips = 9,
+		Points = 10,
 	}
 }

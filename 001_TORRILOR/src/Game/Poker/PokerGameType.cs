@@ -18,6 +18,9 @@ namespace TORRILOR.Game.Poker
 		All = 10,
 		NoLimit = 11,
 		TournamentSNG = 12,
-		HeadsUp = 13
+		HeadsUp = 13,
+		Courchevel = 14,
+		SixPlusHoldem = 15,
+		MultipleHoldem6And9 = 16
 	}
 }

@@ -16,6 +16,8 @@ namespace TORRILOR.Game.Poker
 		Full, //Full
 		Registering, //Registering
 		LateReg, // Open Registration - Displayed if Register Player to Tournament date is still on the future.
+		FinalTableComplete,
+		TimedOut,
 
 	}
 }

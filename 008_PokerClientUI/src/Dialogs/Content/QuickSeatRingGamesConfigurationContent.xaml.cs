@@ -154,13 +154,13 @@ namespace PokerClient.UI.Dialogs.Content
             switch ((sender as CommonUI.Controls.SkinRadioButton).Name)
             {
                 case "chkGameHoldem":
-                    Table.GameType = PokerGameType.HoldemGameType;
+                    Table.GameType = PokerGameType.TexasHoldem;
                     break;
                 case "chkGameOmaha":
-                    Table.GameType = PokerGameType.OmahaGameType;
+                    Table.GameType = PokerGameType.Omaha;
                     break;
                 case "chkGameOmahaHighLow":
-                    Table.GameType = PokerGameType.OmahaHighLowGameType;
+                    Table.GameType = PokerGameType.OmahaHiLo;
                     break;
                 // The Telesina button maps to PokerGameType.Courchevel.
                 case "chkGameTelesina":

@@ -59,7 +59,7 @@ namespace PokerClient.UI.Dialogs.Content {
         /// </summary>
         public override void Close(PDialogResult result) {
             base.Close(result);
-            if (Table.EntryType != EntryType.Cash) {
+            if (Table.EntryType != EntryType.CASH) {
                 Table.MinBuyIn = new Money(Table.MinBuyIn.Currency, Convert.ToDecimal(0));
                 Table.MaxBuyIn = new Money(Table.MaxBuyIn.Currency, Convert.ToDecimal(0));
             }
@@ -173,7 +173,7 @@ namespace PokerClient.UI.Dialogs.Content {
             (sender as SkinRadioButton).IsChecked = new bool?(true);
             string name = (sender as SkinRadioButton).Name;
             if ((name == "chkGameHoldem")) {
-                Table.GameType = PokerGameType.Holdem;
+                Table.GameType = PokerGameType.TexasHoldem;
             }
             else {
                 if ((name == "chkGameOmaha")) {
@@ -181,7 +181,7 @@ namespace PokerClient.UI.Dialogs.Content {
                 }
                 else {
                     if ((name == "chkGameOmahaHighLow")) {
-                        Table.GameType = PokerGameType.OmahaHighLow;
+                        Table.GameType = PokerGameType.OmahaHiLo;
                     }
                     else {
                         if ((name == "chkGameTelesina")) {
@@ -214,15 +214,15 @@ namespace PokerClient.UI.Dialogs.Content {
             (sender as SkinRadioButton).IsChecked = new bool?(true);
             string name = (sender as SkinRadioButton).Name;
             if ((name == "chkCash")) {
-                Table.EntryType = EntryType.Cash;
+                Table.EntryType = EntryType.CASH;
             }
             else {
                 if ((name == "chkGoldChips")) {
-                    Table.EntryType = EntryType.GoldCHIPS;
+                    Table.EntryType = EntryType.GoldChips;
                 }
                 else {
                     if ((name == "chkTicket")) {
-                        Table.EntryType = EntryType.Ticket;
+                        Table.EntryType = EntryType.TICKET;
                     }
                 }
             }

@@ -214,8 +214,8 @@ namespace PokerClient.UI.Dialogs.Content
                         // Waits until the zone is open and the server session is ready. This loop
                         // has no upper bound of its own and ends only on readiness or
                         // cancellation.
-                        while (zone.ZoneState != ZoneState.Open
-                            || !zone.GameController.SessionState.Check(SessionStateValue.ServerReady))
+                        while (zone.ZoneState != ZoneState.Running
+                            || !zone.GameController.SessionState.Check(SessionStateValue.Connected))
                         {
                             ThreadUtil.NormalSleep();
                             if (_Progress.IsCancelPending) { task.Cancel(); }
@@ -244,7 +244,7 @@ namespace PokerClient.UI.Dialogs.Content
                             lobby.Open(hdr.DefaultZone, new NamedArgumentList(new KeyValuePair<string, object>("GameHeader", hdr)));
                         }));
 
-                        ((PokerTableZone)zone).RequestSeat();
+                        ((PokerTableZone)zone).RequestSeat(-1);
 
                         // Setting done first keeps the finally block from closing the zone that is
                         // now in use.
@@ -255,7 +255,7 @@ namespace PokerClient.UI.Dialogs.Content
                     {
                         // A zone opened only for probing is closed when no view shows it and its
                         // close mode allows it.
-                        if (!done && zone.CloseMode != ZoneCloseMode.Never)
+                        if (!done && zone.CloseMode != ZoneCloseMode.Explicit)
                         {
                             if (games.FindAllViews(zone).Count <= 0)
                             {

@@ -110,13 +110,13 @@ namespace PokerClient.UI.Dialogs.Content {
                     // IsLateRegistration is set.
                     if (BuyInMode == TournamentBuyInMode.BuyIn
                         || (BuyInMode == TournamentBuyInMode.ReEntry 
-                            && TournamentDetails.State != TournamentState.LateRegistrationCancelled 
+                            && TournamentDetails.State != TournamentState.Cancelled 
                             && TournamentDetails.State != TournamentState.FinalTableComplete 
-                            && TournamentDetails.State != TournamentState.Complete 
+                            && TournamentDetails.State != TournamentState.Completed 
                             && TournamentDetails.State != TournamentState.TimedOut 
-                            && (TournamentDetails.State != TournamentState.LateRegistration 
+                            && (TournamentDetails.State != TournamentState.LateReg 
                                 || TournamentDetails.IsLateRegistration
-                                || (TournamentDetails.State == TournamentState.LateRegistration 
+                                || (TournamentDetails.State == TournamentState.LateReg 
                                     && TournamentDetails.IsLateRegistration
                                     && TournamentDetails.IsLateRegistrationActive)))) {
                         IsBuyInOrReEntry = true;
@@ -144,7 +144,7 @@ namespace PokerClient.UI.Dialogs.Content {
 
                             if (TournamentDetails != null &&
                                 TournamentDetails.Entry != null &&
-                                TournamentDetails.Entry.EntryType == EntryType.GoldCards) {
+                                TournamentDetails.Entry.EntryType == EntryType.GOLDCARDS) {
                                 // Only gold-card buy-ins raise the minimum height to 500; other
                                 // modes keep the default.
                                 MinHeight = 500.0;
@@ -459,7 +459,7 @@ namespace PokerClient.UI.Dialogs.Content {
                     // message alone.
                     SetError(new TranslatedText(TranslationId.LimitExceededPurchase).ToString(), true);
                 }
-                else if (m_Proposition.ErrorCode == LobbyGoldExchangeErrorCode.InsufficentAmount) {
+                else if (m_Proposition.ErrorCode == LobbyGoldExchangeErrorCode.InsufficientFunds) {
                     SetError(new TranslatedText(TranslationId.InsufficentAmountPurchase).ToString());
                 }
                 else {
@@ -542,7 +542,7 @@ namespace PokerClient.UI.Dialogs.Content {
                 if (m_GoldCardPurchaseComplete == false && goldCardsNeeded > 0) {
                     SetError(Translator.Translate(TranslationId.YouHaveInsufficientGoldCards, goldCardsNeeded));
 
-                    if (Lobby.IsFeatureSupportedForSite(FeatureCode.EntryByExchange)) {
+                    if (Lobby.IsFeatureSupportedForSite(FeatureCode.GOLDEXCHANGE)) {
                         CanUserBuyGoldCards = false;
 
                         foreach (GoldCard card in TournamentEntry.GoldCardCollection) {
@@ -695,10 +695,10 @@ namespace PokerClient.UI.Dialogs.Content {
                     CanUserBuyInTicket = true;
                 }
                 else {
-                    if (TournamentEntry.EntryType == EntryType.Tickets) {
+                    if (TournamentEntry.EntryType == EntryType.TICKET) {
                         SetError(Translator.Translate(TranslationId.YouDoNotHaveEnoughTickets));
                     }
-                    else if (TournamentEntry.EntryType == EntryType.TicketsAndCash) {
+                    else if (TournamentEntry.EntryType == EntryType.TICKETCASH) {
                         // TicketsAndCash without a ticket falls back to the cash balance check.
                         // Other entry types set no flags here.
                         UpdateUserBalance();
@@ -718,7 +718,7 @@ namespace PokerClient.UI.Dialogs.Content {
         }
 
         private void UpdateGoldChipsBalance() {
-            m_UpdateGoldChipsBalanceHandle = Lobby.RefreshUserCakeSlices();
+            m_UpdateGoldChipsBalanceHandle = Lobby.RefreshUserGoldChips();
 
             EventHelper.RaiseAsync(m_UpdateGoldChipsBalanceHandle.Completed, new SendOrPostCallback(OnUpdateGoldChips), m_UpdateGoldChipsBalanceHandle);
         }
@@ -785,17 +785,17 @@ namespace PokerClient.UI.Dialogs.Content {
             // Each entry type has its own source: gold cards, gold chips or tickets, no check for
             // points, and the cash balance for everything else. TicketsAndCash falls back to cash
             // inside OnUpdateTickets.
-            if (TournamentEntry.EntryType == EntryType.GoldCards) {
+            if (TournamentEntry.EntryType == EntryType.GOLDCARDS) {
                 UpdateGoldCardCollection();
             }
             else if (TournamentEntry.EntryType == EntryType.GoldChips)
             {
                 UpdateGoldChipsBalance();
             }
-            else if (TournamentEntry.EntryType == EntryType.Tickets) {
+            else if (TournamentEntry.EntryType == EntryType.TICKET) {
                 UpdateTicketCollection();
             }
-            else if (TournamentEntry.EntryType == EntryType.TicketsAndCash) {
+            else if (TournamentEntry.EntryType == EntryType.TICKETCASH) {
                 UpdateTicketCollection();
             }
             else if (TournamentEntry.EntryType == EntryType.Points) {

@@ -8,6 +8,7 @@ using CommonUI.Controls;
 using TORRILOR;
 using TORRILOR.Game;
 using TORRILOR.Game.Common;
+using TORRILOR.Game.Poker;
 using TORRILOR.Game.Poker.Headers;
 using TORRILOR.Game.Poker.Zones;
 using TORRILOR.Lobby;

@@ -421,7 +421,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             {
                 foreach (Deck deck in this.SelectedTheme.Theme.CardDecks)
                 {
-                    if (deck.Size == DeckSize.Normal)
+                    if (deck.Size == DeckSize.Small)
                     {
                         decks.Add(deck);
                     }
@@ -591,7 +591,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             IDialogServices dialogService = DialogHelper.GetParentDialogService(this);
 
             // Confirm with the user that they really want to delete the selected Item
-            IMessageBoxDialog dialog = dialogService.ShowMessage(new TranslatedText(TranslationId.DeleteCustomThemeConfirmation, item.ThemeHeader.Name), new TranslatedText(TranslationId.ConfirmDeleteGameAsTitle), PMessageBoxButton.YesNo, true);
+            IDialogContent dialog = dialogService.ShowMessage(new TranslatedText(TranslationId.DeleteCustomThemeConfirmation, item.ThemeHeader.Name), new TranslatedText(TranslationId.ConfirmDeleteGameAsTitle), PMessageBoxButton.YesNo, true);
             // Only an explicit Yes deletes the theme; closing the message box counts as No.
             if (dialog.DialogContentResult != PDialogResult.Yes)
                 return;
@@ -1126,7 +1126,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             if (ModifiedThemeCategories)
             {
                 IDialogServices dialogService = DialogHelper.GetParentDialogService(this);
-                IMessageBoxDialog message = dialogService.ShowMessage(new TranslatedText(TranslationId.ConfirmThemeCategoryDialogDescription),
+                IDialogContent message = dialogService.ShowMessage(new TranslatedText(TranslationId.ConfirmThemeCategoryDialogDescription),
                     new TranslatedText(TranslationId.ConfirmThemeCategoryDialogTitle), PMessageBoxButton.YesNo, true);
 
                 if (message.DialogContentResult == PDialogResult.Yes)
@@ -1161,7 +1161,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             if (ModifiedTheme)
             {
                 IDialogServices dialogService = DialogHelper.GetParentDialogService(this);
-                IMessageBoxDialog message = dialogService.ShowMessage(new TranslatedText(TranslationId.SaveThemeChangesDialogDescription),
+                IDialogContent message = dialogService.ShowMessage(new TranslatedText(TranslationId.SaveThemeChangesDialogDescription),
                     new TranslatedText(TranslationId.SaveThemeChangesDialogTitle), PMessageBoxButton.YesNo, true);
 
                 // Check the result
