@@ -18,6 +18,6 @@ namespace TORRILOR.Game.Poker
 		Paid = 10,
 		Regular = 11,
 		ManagerReward = 12,
-		Points = 10,
+		Points = 13,
 	}
 }
