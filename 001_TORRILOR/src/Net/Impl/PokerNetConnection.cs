@@ -36,6 +36,9 @@ namespace TORRILOR.Net.Impl
         private readonly ICryptoStream m_Crypto = new CryptoCake2();
         private readonly BufferPool m_BufferPool = new BufferPool();
         private readonly ManualResetEvent m_HandShakeDone = new ManualResetEvent(false);
+        // Set once OnConnected has run (or the connection closed): messages that follow the
+        // hand-shake at once wait for it, so no one receives before being told it is connected.
+        private readonly ManualResetEvent m_ConnectedDone = new ManualResetEvent(false);
 
         private Socket m_Socket;
         private NetworkStream m_Stream;
@@ -170,6 +173,7 @@ namespace TORRILOR.Net.Impl
 
             Interlocked.Exchange(ref m_ConnectedRaised, 1);
             Raise(() => { var h = OnConnected; if (h != null) h(this); });
+            m_ConnectedDone.Set();
             // The far end may have gone while the handlers ran.
             if (!IsConnected)
                 RaiseDisconnect();
@@ -197,6 +201,7 @@ namespace TORRILOR.Net.Impl
                 socket.Close();
             }
             m_HandShakeDone.Set();
+            m_ConnectedDone.Set();
         }
 
         public IMsgWriteable CreateMsg(PokerMsg msgId, SessionID sessionid)
@@ -408,6 +413,7 @@ namespace TORRILOR.Net.Impl
             if (!IsConnected)
                 throw new ProtocolException("Unexpected " + msg.MsgID + " during the hand-shake");
 
+            m_ConnectedDone.WaitOne(HANDSHAKE_TIMEOUT_MS);
             Raise(() => { var h = OnReceive; if (h != null) h(this, new IMsgReadable[] { msg }); });
         }
 

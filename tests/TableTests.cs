@@ -1,0 +1,342 @@
+namespace Tests
+{
+    using System;
+    using System.Collections.Concurrent;
+    using System.IO;
+    using System.Linq;
+    using System.Threading;
+    using GameServer;
+    using TORRILOR;
+    using TORRILOR.Game;
+    using TORRILOR.Game.Poker;
+    using TORRILOR.Game.Poker.Actors;
+    using TORRILOR.Game.Poker.Headers;
+    using TORRILOR.Game.Poker.Zones;
+    using TORRILOR.Lobby;
+    using TORRILOR.Lobby.Filters;
+    using TORRILOR.Model;
+    using TORRILOR.Net;
+    using TORRILOR.Service;
+    using TORRILOR.Skinning;
+    using TORRILOR.Skinning.Theme;
+    using TORRILOR.Util;
+    using TORRILOR.View;
+    using Xunit;
+
+    /// <summary>
+    /// A ring table opened through the lobby and the game manager against the lobby and table
+    /// stand-ins on 127.0.0.1: sitting, buying in and folding a dealt hand, then replaying it.
+    /// </summary>
+    [Collection("Application")]
+    public class TableTests : IDisposable
+    {
+        private const int TABLE_ID = 7;
+        private static readonly string s_Folder = AppDomain.CurrentDomain.BaseDirectory;
+        private readonly string m_LobbyData = Path.GetTempFileName();
+        private readonly TableStandIn m_Table = new TableStandIn(0, TABLE_ID, 0.5m, 1m, 6);
+        private readonly LobbyStandIn m_LobbyServer;
+        private readonly HttpStandIn m_Web;
+        private readonly UIThread m_UI = new UIThread();
+        private readonly TestApplication m_App;
+        private readonly GameLobby m_Lobby;
+
+        public TableTests()
+        {
+            File.WriteAllLines(m_LobbyData, new[]
+            {
+                "balance;USD;1500.00;0",
+                "node;/RG/TexasHoldem;" + TABLE_ID + ";TableID=" + TABLE_ID + ";TableName=Stand-in;GameTypeID=TexasHoldem;LimitType=NoLimit;Currency=USD;SmallBlind=0.5;LoStake=1;HiStake=2;"
+                    + "MinBuyIn=20;MaxBuyIn=100;MaxSeats=6;PlayersPlaying=1;PlayersWaiting=0;HostName=127.0.0.1;PortNo=" + m_Table.Port,
+            });
+            m_LobbyServer = new LobbyStandIn(0, Path.Combine(s_Folder, "accounts.txt"), m_LobbyData);
+            m_Web = new HttpStandIn(0, "ClientServiceURLS=127.0.0.1:" + m_LobbyServer.Port + "\nSecure=False\n");
+
+            // The program's UI thread posts in order, as the WPF dispatcher does: the application
+            // starts with this thread's context as its UI context.
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(m_UI);
+            try
+            {
+                m_App = TestApplication.Start("URL_Update=http://127.0.0.1:" + m_Web.Port + "/update.txt");
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            SkinDefinition skin = Skin.Load(null);
+            skin.SiteID = "42";
+            skin.SkinID = "TST";
+            Skin.Current = skin;
+            TORRILORApplication.LoadClientInfoUpdates();
+            m_Lobby = ServiceLocator.Get<GameLobby>();
+            ServiceLocator.Get<ViewFactory>().Register(typeof(PokerTableZone), (zone, parent, args) => new TestView(zone));
+        }
+
+        public void Dispose()
+        {
+            ServiceLocator.Get<GameManager>().CloseAllGames();
+            m_Lobby.Disconnect();
+            m_App.Shutdown();
+            m_Table.Dispose();
+            m_LobbyServer.Dispose();
+            m_Web.Dispose();
+            m_UI.Dispose();
+            File.Delete(m_LobbyData);
+        }
+
+        private static void WaitFor(System.Func<bool> condition, string what)
+        {
+            for (int i = 0; i < 600 && !condition(); i++)
+            {
+                Thread.Sleep(50);
+            }
+
+            Assert.True(condition(), what);
+        }
+
+        private static void Complete(LobbyRequestHandle handle)
+        {
+            Assert.True(handle.Completed.WaitOne(30000), "no answer");
+            Assert.False(handle.IsError, handle.LastErrorDetails);
+        }
+
+        [Fact]
+        public void RingTableOpensSitsBuysInAndFoldsADealtHandThenReplaysIt()
+        {
+            Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready");
+            Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+            WaitFor(() => m_Lobby.IsLoggedIn, "not logged in");
+            var filter = new BasicRinggameFilter();
+            Assert.True(m_Lobby.RefreshGamesAndWait(filter), "no games");
+            var header = (RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader));
+            DateTime started = DateTime.Now.AddSeconds(-1);
+
+            IGameView view = m_Lobby.Open(header);
+            Assert.IsType<TestView>(view);
+            var zone = Assert.IsType<RingGameTableZone>(view.Zone);
+            WaitFor(() => zone.PokerController.IsTableConnected, "table not connected");
+
+            // The hand as the table received it, from its start to its end.
+            var script = new ReplayScript(zone.Header);
+            DateTime handStart = DateTime.MinValue;
+            bool recorded = false;
+            zone.PokerController.OnRecIMsg += msg =>
+            {
+                var readable = (IMsgReadable)msg;
+                if (readable.MsgID == PokerMsg.TableHandStart)
+                {
+                    handStart = DateTime.Now;
+                }
+
+                if (handStart != DateTime.MinValue && !recorded)
+                {
+                    script.Add(new ReplayAction(string.Empty, (uint)(DateTime.Now - handStart).TotalMilliseconds, (int)readable.MsgID, readable.CopyParams(0, readable.ParamCount)));
+                    if (readable.MsgID == PokerMsg.TableHandEnd)
+                    {
+                        script.End();
+                        recorded = true;
+                    }
+                }
+            };
+            var handEnds = new BlockingCollection<string>();
+            zone.ReceivedTableHandEnd += (s, e) => handEnds.Add(e.HandId);
+
+            zone.RequestSeat(2);
+            WaitFor(() => zone.TableState.ActiveBuyIn != null, "no seat reserved");
+            Assert.Equal(m_Table.MinBuyIn, zone.TableState.ActiveBuyIn.Value.MinBuyIn);
+            zone.ExecuteGameCommand(new Poker_BuyInCmd(50m));
+
+            WaitFor(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt");
+            PokerPlayer me = zone.FindPlayerAtSeat(2);
+            Assert.True(me.IsMe);
+            Assert.Equal(49.5m, me.Money.Amount);
+            // Two cards face up (the rest of the five places stay face down); the house's are backs.
+            Assert.Equal(2, Enumerable.Range(0, me.Cards.Count).Count(i => me.Cards[i].IsFaceUp));
+            Assert.Equal(1.5m, zone.TableState.TotalPot.Amount);
+            Assert.False(zone.FindPlayerAtSeat(5).Cards.ContainsFaceUpCard);
+            string handId = zone.TableState.CurrentHandID;
+
+            zone.ActionFold();
+            string ended;
+            Assert.True(handEnds.TryTake(out ended, 15000), "hand did not end");
+            Assert.Equal(handId, ended);
+            WaitFor(() => zone.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "the house did not take the pot");
+            Assert.Equal(PokerPlayerActions.Fold, me.LastAction);
+            Assert.Equal(49.5m, me.Money.Amount);
+            Assert.Equal(0m, zone.TableState.TotalPot.Amount);
+
+            // The hand history file has the hand.
+            string folder = FileFolderUtil.GetDefaultHandHistoryDirectory();
+            WaitFor(
+                () => Directory.GetFiles(folder).Any(f => File.GetLastWriteTime(f) >= started && File.ReadAllText(f).Contains(handId)),
+                "hand history has no hand " + handId);
+
+            // The recorded hand, played back at a replay table, ends in the same seats and pot.
+            WaitFor(() => recorded, "the hand was not recorded");
+            // As a header the lobby lists, the replay gets its place in the object tree.
+            var replayHeader = new ReplayPokerGameHeader(script);
+            var tx = new TORRILOR.Model.ORM.FakeORMTransaction();
+            replayHeader.InitORM("/Replays/" + handId, null, tx);
+            replayHeader.DefaultZone.InitORM("/Replays/" + handId + "/Table", replayHeader, tx);
+            IGameView replayView = ServiceLocator.Get<GameManager>().Open(replayHeader);
+            var replay = Assert.IsType<ReplayPokerTableZone>(replayView.Zone);
+            WaitFor(() => replay.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "replay did not reach the hand's end");
+            foreach (int seat in Enumerable.Range(0, 6))
+            {
+                Assert.Equal(zone.FindPlayerAtSeat(seat).PlayerName, replay.FindPlayerAtSeat(seat).PlayerName);
+                Assert.Equal(zone.FindPlayerAtSeat(seat).Money.Amount, replay.FindPlayerAtSeat(seat).Money.Amount);
+                Assert.Equal(zone.FindPlayerAtSeat(seat).State, replay.FindPlayerAtSeat(seat).State);
+            }
+
+            Assert.Equal(0m, replay.TableState.TotalPot.Amount);
+        }
+
+        /// <summary>
+        /// Stands for the UI thread's dispatcher: one thread that runs what is posted in order.
+        /// </summary>
+        private sealed class UIThread : SynchronizationContext, IDisposable
+        {
+            private readonly BlockingCollection<System.Action> m_Work = new BlockingCollection<System.Action>();
+            private readonly Thread m_Thread;
+
+            public UIThread()
+            {
+                m_Thread = new Thread(() =>
+                {
+                    SetSynchronizationContext(this);
+                    foreach (System.Action work in m_Work.GetConsumingEnumerable())
+                    {
+                        try
+                        {
+                            work();
+                        }
+                        catch (Exception e)
+                        {
+                            Console.WriteLine("UI work failed: " + e);
+                        }
+                    }
+                }) { IsBackground = true, Name = "Test UI" };
+                m_Thread.Start();
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                if (!m_Work.IsAddingCompleted)
+                {
+                    m_Work.Add(() => d(state));
+                }
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                if (Thread.CurrentThread == m_Thread)
+                {
+                    d(state);
+                    return;
+                }
+
+                using (var done = new ManualResetEventSlim())
+                {
+                    Exception error = null;
+                    Post(_ => { try { d(state); } catch (Exception e) { error = e; } finally { done.Set(); } }, null);
+                    done.Wait();
+                    if (error != null)
+                    {
+                        throw new System.Reflection.TargetInvocationException(error);
+                    }
+                }
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
+
+            public void Dispose()
+            {
+                m_Work.CompleteAdding();
+            }
+        }
+
+        /// <summary>
+        /// Stands for the WPF table window: a view that shows nothing.
+        /// </summary>
+        private sealed class TestView : IGameView
+        {
+            public TestView(Zone zone)
+            {
+                Zone = zone;
+            }
+
+            public event EventHandler<EventArgs> GameViewClosedEvent;
+
+            public event EventHandler<EventArgs> ActionRequiredChanged { add { } remove { } }
+
+            public event EventHandler<EventArgs> GameViewStateChanged { add { } remove { } }
+
+            public GameBase Game => Zone.Game;
+
+            public Zone Zone { get; set; }
+
+            public GameViewContainer ViewContainer { get; private set; }
+
+            public GameViewState GameViewState => default(GameViewState);
+
+            public SessionStateInfo SessionState => Zone.GameController.SessionState;
+
+            public GameViewSize ViewSize { get; set; }
+
+            public bool ActionRequired => false;
+
+            public bool IsPrimaryView => true;
+
+            public ThemeContext ThemeContext => null;
+
+            public object Control => null;
+
+            public MenuMode MenuMode => MenuMode.None;
+
+            public GameViewResizeMode ResizeMode => default(GameViewResizeMode);
+
+            public bool CanResize => false;
+
+            public double MinWidth => 0;
+
+            public double MinHeight => 0;
+
+            public T GetService<T>() where T : class => null;
+
+            public void RefreshThemeBinding(ThemeContext oldValue, ThemeContext newValue)
+            {
+            }
+
+            public bool CanCloseGameView() => true;
+
+            public void SetViewContainer(GameViewContainer container)
+            {
+                ViewContainer = container;
+            }
+
+            public void BringToTop()
+            {
+            }
+
+            public void CloseGameView()
+            {
+                GameViewClosedEvent?.Invoke(this, EventArgs.Empty);
+            }
+
+            public void ShowGameView()
+            {
+            }
+
+            public bool TryCloseGameView()
+            {
+                CloseGameView();
+                return true;
+            }
+        }
+    }
+}
