@@ -42,6 +42,7 @@ namespace TORRILOR.Lobby {
         Facebook,
         ExtendedAwards,
         CasinoPromotions,
+        VALDARIA_4657,
     }
 
     /// <summary>

@@ -2709,5 +2709,9 @@ namespace TORRILOR.Localization
         PokerTable_Texrures_Loading = 2456,
         [TranslationInfo("PokerTable", "The texture could not be loaded.", "")]
         PokerTable_Settings_Error_Texture = 2457,
+        [TranslationInfo("PokerTable", "Tournament {0} is in late registration. Do you want to proceed and register?", "")]
+        PokerTable_ProceedToLateReg = 2458,
+        [TranslationInfo("PokerTable", "Proceed", "")]
+        PokerTable_Proceed = 2459,
     }
 }

@@ -16,7 +16,7 @@ namespace CommonUI.Util
         /// Returns the element itself or its nearest ancestor of the type, going through the visual
         /// parent and, where there is none (content elements, popups' roots), the logical parent.
         /// </summary>
-        public static DependencyObject FindByParentType(DependencyObject element, Type type)
+        public static DependencyObject FindByParentType(this DependencyObject element, Type type)
         {
             DependencyObject current = element;
             while (current != null)

@@ -127,18 +127,18 @@ namespace PokerClient.UI.Controls
             {
                 ActionInfoBase<PokerPlayerActions> ai = (ActionInfoBase<PokerPlayerActions>)e.Parameter;
 
-                if (ai.Action == PokerPlayerActions.CardMuck)
+                if (ai.Action == PokerPlayerActions.Client_Muck)
                 {
-                    ITextInfo title = new TranslatedText( TranslationId.TITLE_SHOW_MUCK );
-                    ITextInfo text = new TranslatedText( TranslationId.MESSAGE_SHOW_MUCK );
+                    TranslatedText title = new TranslatedText( TranslationId.TITLE_SHOW_MUCK );
+                    TranslatedText text = new TranslatedText( TranslationId.MESSAGE_SHOW_MUCK );
                     // The muck goes out only when the player confirms; cancelling leaves the hand
                     // as it is.
                     if (this.GetParentDialogService().ShowMessage( title, text, PMessageBoxButton.OKCancel, true ).DialogContentResult == PDialogResult.OK)
                     {
-                        Table.DoAction(PokerPlayerActions.CardMuck, decimal.Zero);
+                        Table.DoAction(PokerPlayerActions.Client_Muck, decimal.Zero);
                     }
                 }
-                else if (ai.Action == PokerPlayerActions.Rebuy)
+                else if (ai.Action == PokerPlayerActions.Client_Rebuy)
                 {
                     // Assumes the player is seated and the game header is a tournament header;
                     // otherwise one of the lookups below fails on null.
@@ -219,7 +219,7 @@ namespace PokerClient.UI.Controls
                 buyInCount = view.RebuyMultiple; // overrides double buy-in setting
 
             // execute rebuy action in conjunction with the decided buyInCount
-            this.Table.DoAction( PokerPlayerActions.Rebuy, 0, MousePosition.Empty, buyInCount,
+            this.Table.DoAction( PokerPlayerActions.Client_Rebuy, 0, MousePosition.Empty, buyInCount,
               view.RedeemGoldCardString );
         }
 

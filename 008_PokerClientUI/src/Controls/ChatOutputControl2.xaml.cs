@@ -394,9 +394,9 @@ namespace PokerClient.UI.Controls
                 case DealerChatType.PlayerFolds:
                 case DealerChatType.PlayerAllIn:
                 case DealerChatType.PlayerShows:
-                    return DealerChatMode.Medium;
+                    return DealerChatMode.Summary;
                 default:
-                    return DealerChatMode.High;
+                    return DealerChatMode.Everything;
             }
         }
 
@@ -1156,7 +1156,7 @@ namespace PokerClient.UI.Controls
                 {
                     switch (args.ChatType)
                     {
-                        case PlayerChatType.Regular: // Blue
+                        case PlayerChatType.PLR: // Blue
                             if (this.EnablePlayerChat)
                             {
                                 // Check if player is blocked/ignored
@@ -1168,14 +1168,14 @@ namespace PokerClient.UI.Controls
                             }
                             break;
 
-                        case PlayerChatType.Observer: // Gray
+                        case PlayerChatType.OBS: // Gray
                             if (this.EnableObserverChat)
                             {
                                 OutputChat(args.PlayerName + Translator.Translate(TranslationId.Observer) + " " + args.ChatMessage, Brushes.Gray, false);
                             }
                             break;
 
-                        case PlayerChatType.Staff: // Red
+                        case PlayerChatType.SUP: // Red
                             OutputChat(args.PlayerName + Translator.Translate(TranslationId.Staff) + " " + args.ChatMessage, Brushes.Red);
                             break;
 
@@ -1208,7 +1208,7 @@ namespace PokerClient.UI.Controls
         /// </summary>
         private void OnReceivedTableHandStart(object sender, PokerTableHandArgs args)
         {
-            if ((this.Table != null) && (this.GameOptions.DealerChatMode != DealerChatMode.None))
+            if ((this.Table != null) && (this.GameOptions.DealerChatMode != DealerChatMode.Silent))
             {
                 // It is safe to assume that a new hand will unblock table chat
 
@@ -1266,23 +1266,23 @@ namespace PokerClient.UI.Controls
                         // Add card symbol
                         if (card.Length >= 1)
                         {
-                            var suit = Suit.INVALID_SUIT;
+                            var suit = Suit.Invalid;
                             switch (suitChar)
                             {
                                 case 'd':
-                                    suit = Suit.DIAMOND;
+                                    suit = Suit.Diamonds;
                                     break;
 
                                 case 's':
-                                    suit = Suit.SPADE;
+                                    suit = Suit.Spades;
                                     break;
 
                                 case 'c':
-                                    suit = Suit.CLUB;
+                                    suit = Suit.Clubs;
                                     break;
 
                                 case 'h':
-                                    suit = Suit.HEART;
+                                    suit = Suit.Hearts;
                                     break;
                             }
 
@@ -1294,7 +1294,7 @@ namespace PokerClient.UI.Controls
                                 cardBrushes = s_FourColorCardBrushes;
                             }
                             // No icon is added for an invalid suit or a brush slot that is empty.
-                            if ((suit != Suit.INVALID_SUIT) && (cardBrushes[(int)suit] != null))
+                            if ((suit != Suit.Invalid) && (cardBrushes[(int)suit] != null))
                             {
                                 var rect = new System.Windows.Shapes.Rectangle();
                                 // Icons are capped at 6 by 7 so they fit the line height. A

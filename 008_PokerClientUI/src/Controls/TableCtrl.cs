@@ -197,7 +197,7 @@ namespace PokerClient.UI.Controls {
 		/// Represents the <see cref="SeatingPlan"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty SeatingPlanProperty = DependencyProperty.Register("SeatingPlan",
-			typeof(SeatingPlan), typeof(TableCtrl), new FrameworkPropertyMetadata(SeatingPlan.Normal,
+			typeof(SeatingPlan), typeof(TableCtrl), new FrameworkPropertyMetadata(SeatingPlan.Classic,
 				OnSeatingPlanChanged));
 
 		/// <summary>
@@ -725,7 +725,7 @@ namespace PokerClient.UI.Controls {
 			// If no mapping value matches, the seat number itself is used as the logical position.
 			int actualpos = seatNo;
 
-			foreach (KeyValuePair<int, int> seatMapping in PokerGameOptions.SeatMappings[maxSeats]) {
+			foreach (KeyValuePair<int, int> seatMapping in PokerGameOptions.SeatMappings[maxSeats].Select((v, i) => new KeyValuePair<int, int>(i, v))) {
 				if (seatMapping.Value == seatNo) {
 					actualpos = seatMapping.Key;
 					break;
@@ -1229,7 +1229,7 @@ namespace PokerClient.UI.Controls {
 				return;
 
 			int seatNo = m_ActualSeatHash[(int) e.Parameter][1];
-			foreach (KeyValuePair<int, int> seatMapping in PokerGameOptions.SeatMappings[MaxSeats]) {
+			foreach (KeyValuePair<int, int> seatMapping in PokerGameOptions.SeatMappings[MaxSeats].Select((v, i) => new KeyValuePair<int, int>(i, v))) {
 				if (seatMapping.Value == seatNo) {
 					seatNo = seatMapping.Key;
 					break;
@@ -1242,7 +1242,7 @@ namespace PokerClient.UI.Controls {
 			if (!Table.IsSeatAssigned) {
 				int openSeat = -1;
 				for (int i = 0; i < Table.PlayersList.Count; ++i) {
-					if (Table.PlayersList[i].State == PokerSeatState.Available) {
+					if (Table.PlayersList[i].State == PokerSeatState.Empty) {
 						openSeat = i;
 						break;
 					}
@@ -1252,7 +1252,7 @@ namespace PokerClient.UI.Controls {
 					((RoutedUICommand)PokerApplicationCommands.PlayerRequestSeat).Execute(openSeat, this);
 				}
 				else {
-					this.GetParentDialogService().ShowMessage(new TranslatedText(TranslatedText.NoEmptySeatsText));
+					this.GetParentDialogService().ShowMessage(new TranslatedText(TranslationId.WindowGame_ErrorNoEmptySeats));
 					return;
 				}
 			}
@@ -1517,7 +1517,7 @@ namespace PokerClient.UI.Controls {
 					m_LastSeat = -1;
 					int playersCount = 0;
 					foreach (PokerPlayer player in Table.PlayersList) {
-						if (Table.IsTournament || player.State == PokerSeatState.Play || player.State == PokerSeatState.Waiting) {
+						if (Table.IsTournament || player.State == PokerSeatState.Playing || player.State == PokerSeatState.WaitBB) {
 							++playersCount;
 						}
 					}
@@ -1588,7 +1588,7 @@ namespace PokerClient.UI.Controls {
 					Table.PlaySound(SoundConstants.betSound);
 					break;
 
-				case DealerChatType.Raise:
+				case DealerChatType.Raise_:
 					Table.PlaySound(SoundConstants.raiseSound);
 					break;
 
@@ -1608,7 +1608,7 @@ namespace PokerClient.UI.Controls {
 					Table.PlaySound(SoundConstants.betSound);
 					break;
 
-				case DealerChatType.AddOn:
+				case DealerChatType.Addon:
 					Table.PlaySound(SoundConstants.betSound);
 					break;
 
@@ -1627,7 +1627,7 @@ namespace PokerClient.UI.Controls {
 				case DealerChatType.GoldCardAffecting:
 					// The gold card is shown only when the site does not report the feature code.
 					// Parameter 0 is the seat and parameter 2 the card text.
-					if (!BaseTORRILORService<GameLobby>.FromService.IsFeatureSupportedForSite(FeatureCode.PCL_FTR_GLD)) {
+					if (!BaseTORRILORService<GameLobby>.FromService.IsFeatureSupportedForSite(FeatureCode.NO_GOLDCARDS)) {
 						int seatNo = ConvertUtil.ToIntInvariant(prms[0], -1);
 						ShowGoldCard(seatNo, prms[2]);
 					}
@@ -1727,11 +1727,11 @@ namespace PokerClient.UI.Controls {
 			if (!String.IsNullOrEmpty(tournID) && tournID != "-1") {
 				hdr = lobby.Find(tournID, typeof(TournamentHeader)) as TournamentHeader;
 			}
-			if (hdr != null && hdr.IsLateRegistrationActive && hdr.State != TournamentState.Complete) {
+			if (hdr != null && hdr.IsLateRegistrationActive && hdr.State != TournamentState.Completed) {
 				EventHelper.Raise(new UIAction(() => {
 					IDialogServices dlgServices = this.GetParentDialogService();
 					IDialogContent dlgContent =
-						dlgServices.ShowMessage(new TranslatedText(TranslatedText.YouHaveChosenToProceedToLateRegText, args.TournamentID), new TranslatedText(TranslatedText.ProceedText),
+						dlgServices.ShowMessage(new TranslatedText(TranslationId.PokerTable_ProceedToLateReg, args.TournamentID), new TranslatedText(TranslationId.PokerTable_Proceed),
 						                        PMessageBoxButton.YesNo, false);
 					// Whatever the answer, every view of the old tournament table is marked for
 					// deletion. Errors there are logged so that the choice is still honoured.
@@ -1979,7 +1979,7 @@ namespace PokerClient.UI.Controls {
 
 			// The gold-card shown to a spectator will be concealed, unless that all active players are all-in.
 			// Note -- only active players can reveal the gold-card.
-			GoldCard = (player.IsMe || player.Cards.ContainsFaceUpCard) ? Card.Parse(card) : new Card(Rank.GoldHidden, Suit.Gold);
+			GoldCard = (player.IsMe || player.Cards.ContainsFaceUpCard) ? Card.Parse(card) : new Card(Rank.Unknown, Suit.Unknown);
 			if (m_ActualSeatHash.ContainsKey(seat)) {
 				EventHelper.RaiseAsync(new UIAction(() => AnimateGoldCard(m_ActualSeatHash[seat][1])));
 			}
@@ -2079,7 +2079,7 @@ namespace PokerClient.UI.Controls {
 					player.IsGoldCardWinner = false;
 				}
 
-				GoldCard = new Card(Rank.Hidden, Suit.Hidden);
+				GoldCard = new Card(Rank.Unknown, Suit.Unknown);
 			}
 		}
 		#region misc methods
@@ -2145,7 +2145,7 @@ namespace PokerClient.UI.Controls {
 					int actualpos = me.SeatNo;
 					// Reverse lookup: SeatMappings maps logical position to server seat, so the
 					// key whose value equals the user's seat is the user's logical position.
-					foreach (KeyValuePair<int, int> seatMapping in PokerGameOptions.SeatMappings[MaxSeats]) {
+					foreach (KeyValuePair<int, int> seatMapping in PokerGameOptions.SeatMappings[MaxSeats].Select((v, i) => new KeyValuePair<int, int>(i, v))) {
 						if (seatMapping.Value == me.SeatNo) {
 							actualpos = seatMapping.Key;
 							break;

@@ -8,6 +8,7 @@ namespace TORRILOR.Game.Poker
 		None,
 		BuyIn,
 		Loss,
-		Time
+		Time,
+		BreakLimitReached
 	}
 }

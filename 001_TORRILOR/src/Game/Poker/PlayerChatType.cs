@@ -12,6 +12,9 @@ namespace TORRILOR.Game.Poker
 		SYS          = 4,
 		CELP         = 5,
 		CELO         = 6,
-		None         = 7
+		None         = 7,
+		ValdaRiaTeam = 8,
+		ShowsPublicCardType1 = 9,
+		ShowsPublicCardType2 = 10
 	}
 }

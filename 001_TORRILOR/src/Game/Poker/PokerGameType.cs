@@ -21,6 +21,7 @@ namespace TORRILOR.Game.Poker
 		HeadsUp = 13,
 		Courchevel = 14,
 		SixPlusHoldem = 15,
-		MultipleHoldem6And9 = 16
+		MultipleHoldem6And9 = 16,
+		Zag = 17
 	}
 }

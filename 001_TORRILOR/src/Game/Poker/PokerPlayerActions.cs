@@ -36,6 +36,8 @@ namespace TORRILOR.Game.Poker
 		Client_Rebuy          = 0x1000000,
 		Client_PlayNow        = 0x2000000,
 		Client_Winner         = 0x4000000,
-		Client_BetOrRaiseAllIn = 0x8000000
+		Client_BetOrRaiseAllIn = 0x8000000,
+		SitInNextHand          = 0x10000000,
+		PostPendingBet         = 0x20000000
 	}
 }

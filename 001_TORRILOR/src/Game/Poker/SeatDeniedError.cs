@@ -22,6 +22,20 @@ namespace TORRILOR.Game.Poker
 		BankrollProtection,
 		ForcedBankrollProtection,
 		BalanceValidation,
-		UserLimitsExceeded
+		UserLimitsExceeded,
+		TableBusyTryAgainLater,
+		ConnectionTimedOut,
+		ReconnectionPeriodExceeded,
+		AlreadySeated,
+		CardRoomClosed,
+		LoginIntoAnotherLocation,
+		ForcedManualSeatingNoPreferedSeat,
+		AccountRestricted,
+		CountryRestricted,
+		OverRiskLimit,
+		InvalidPreferredSeat,
+		SeatingOutsideLobbyNotAllowed,
+		SeatingOutsidePreLobbyNotAllowed,
+		InvalidBuyin
 	}
 }

@@ -30,7 +30,7 @@ namespace PokerClient.UI.Dialogs.Content
                 {
                     string gameId = args[0];
                     string cashier = args[1];
-                    System.Diagnostics.Debug.Assert(cashier == Configuration.GetDefault().Authentication.Get("username"));
+                    System.Diagnostics.Debug.Assert(cashier == TORRILOR.Service.BaseTORRILORService<TORRILOR.Lobby.GameLobby>.FromService.User.LoginID);
 
                 } // if .. GameStarted
             }

@@ -35,7 +35,11 @@ namespace TORRILOR.Game.Poker.Controllers {
         GenericError,
         InvalidSession,
         UserLimitsExceeded,
-        Unknown
+        Unknown,
+        GameIsNotOpen,
+        GameIsFull,
+        ActionMaintenance,
+        GameClosed
     }
     public delegate void TableEvent();
 
