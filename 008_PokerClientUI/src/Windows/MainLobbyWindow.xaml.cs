@@ -5,17 +5,20 @@ namespace PokerClient.UI.Windows
     using System.Windows;
     using System.Windows.Controls;
 
+    using TORRILOR.Game;
     using TORRILOR.Game.Common;
     using TORRILOR.Lobby;
     using TORRILOR.Service;
     using TORRILOR.Skinning;
     using TORRILOR.Util;
+    using TORRILOR.View;
     using TORRILOR.Web;
 
     using CommonUI.Controls;
     using CommonUI.Windows;
 
     using PokerClient.Services;
+    using PokerClient.UI.Dialogs.Content;
     using PokerClient.UI.Filters;
     using PokerClient.UI.LobbyViews;
     using PokerClient.Util;
@@ -33,6 +36,7 @@ namespace PokerClient.UI.Windows
         private readonly DefaultCommandHandlers m_Handlers;
         private readonly Size m_DefaultSize;
         private MainLobbyFilter m_Filter;
+        private OfferSeatContent m_OfferSeat;
 
         #endregion
 
@@ -63,6 +67,10 @@ namespace PokerClient.UI.Windows
 
             m_Filter = MainLobbyFilter.LoadFilter(new MainLobbyFilter(FILTER_NAME));
             BuildViews();
+
+            // Seats offered from the wait lists are listed in one modeless dialog.
+            ServiceLocator.Get<SeatReservationManager>().SeatOffered += OnSeatOffered;
+            Closed += (sender, e) => ServiceLocator.Get<SeatReservationManager>().SeatOffered -= OnSeatOffered;
 
             Loaded += (sender, e) =>
             {
@@ -277,6 +285,15 @@ namespace PokerClient.UI.Windows
             }
 
             view.PrepareForDisplay();
+        }
+
+        [UISynchronizationRequired]
+        private void OnSeatOffered(OfferedSeatRecord record)
+        {
+            if (m_OfferSeat == null || m_OfferSeat.IsClosed)
+            {
+                m_OfferSeat = ServiceLocator.Get<IDefaultDialogServices>().ShowDialog<OfferSeatContent>(PDialogModalMode.Modeless);
+            }
         }
 
         private void OnBalanceRefreshed(object state)
