@@ -169,6 +169,8 @@ namespace PokerClient.UI
 
             _bindings.Add(new CommandBinding(PokerApplicationCommands.TablePlus, ExecuteTablePlus));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.ResetFiltersToDefault, ExecuteResetFiltersToDefault));
+            _bindings.Add(new CommandBinding(PokerApplicationCommands.EditRingGameSortOrder, ExecuteEditSortOrder));
+            _bindings.Add(new CommandBinding(PokerApplicationCommands.EditTournamentSortOrder, ExecuteEditSortOrder));
 
             _bindings.Add(new CommandBinding(PokerApplicationCommands.ReloadTranslations, ExecuteReloadTranslations));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.ReloadAssets, ExecuteReloadAssets));
@@ -1821,6 +1823,18 @@ namespace PokerClient.UI
                 return;
             }
             ((MainLobbyWindow)Window).ResetFiltersToDefault();
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Both sort-order commands open the column sort dialog for the lobby grid given as the
+        /// parameter, or else for the grid the command was raised from (its context menu).
+        /// </summary>
+        private void ExecuteEditSortOrder(object sender, ExecutedRoutedEventArgs e)
+        {
+            DataGridView grid = (e.Parameter as DataGridView) ?? (e.OriginalSource as DataGridView);
+            if (Window == null || grid == null) return;
+            Window.ShowDialog(new EditColumnSortOrderContent { DataGridView = grid }, PDialogModalMode.ModelessChild);
             e.Handled = true;
         }
 

@@ -72,6 +72,10 @@ namespace PokerClient.UI.Windows
             ServiceLocator.Get<SeatReservationManager>().SeatOffered += OnSeatOffered;
             Closed += (sender, e) => ServiceLocator.Get<SeatReservationManager>().SeatOffered -= OnSeatOffered;
 
+            // The inactivity timeout asks whether the player is still there (LogoutMessageContent).
+            UserInactivityHelper.InactivityEvent += OnInactivity;
+            Closed += (sender, e) => UserInactivityHelper.InactivityEvent -= OnInactivity;
+
             Loaded += (sender, e) =>
             {
                 UserInactivityHelper.Start();
@@ -288,6 +292,23 @@ namespace PokerClient.UI.Windows
         }
 
         [UISynchronizationRequired]
+        /// <summary>
+        /// Shows the inactivity message; left unanswered until its own minute runs out, it closes
+        /// with OK and the lobby disconnects. Answering it (OK button, Cancel result) keeps the connection.
+        /// </summary>
+        private void OnInactivity()
+        {
+            LogoutMessageContent content = new LogoutMessageContent();
+            content.DialogClosed += (sender, e) =>
+            {
+                if (content.DialogContentResult == PDialogResult.OK)
+                {
+                    Lobby.Disconnect();
+                }
+            };
+            ShowDialog(content, PDialogModalMode.Modeless);
+        }
+
         private void OnSeatOffered(OfferedSeatRecord record)
         {
             if (m_OfferSeat == null || m_OfferSeat.IsClosed)
