@@ -230,8 +230,9 @@ namespace PokerClient.UI.Windows
             if (grid != null)
             {
                 grid.DataGridView = new DataGridView();
-                grid.Games = Lobby.Games(m_Filter);
-                grid.DataGridView.ItemsSource = grid.Games;
+                // The grid's view, comparer, columns and context menu come from the window's
+                // resources, so it is bound once it is in the window.
+                grid.DataGridView.Loaded += (sender, e) => grid.RefreshGrid(Lobby.Games(m_Filter));
                 grid.DataGridView.MouseDoubleClick += (sender, e) => grid.OpenSelectedGames();
                 return grid.DataGridView;
             }
