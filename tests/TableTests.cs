@@ -53,16 +53,7 @@ namespace Tests
 
             // The program's UI thread posts in order, as the WPF dispatcher does: the application
             // starts with this thread's context as its UI context.
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(m_UI);
-            try
-            {
-                m_App = TestApplication.Start("URL_Update=http://127.0.0.1:" + m_Web.Port + "/update.txt");
-            }
-            finally
-            {
-                SynchronizationContext.SetSynchronizationContext(previous);
-            }
+            m_App = TestApplication.StartWithUI(m_UI, "URL_Update=http://127.0.0.1:" + m_Web.Port + "/update.txt");
 
             SkinDefinition skin = Skin.Load(null);
             skin.SiteID = "42";

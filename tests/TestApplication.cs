@@ -1,6 +1,7 @@
 namespace Tests
 {
     using System.IO;
+    using System.Threading;
     using TORRILOR;
     using TORRILOR.Game.Assets;
     using TORRILOR.Service;
@@ -20,12 +21,31 @@ namespace Tests
 
         /// <summary>
         /// Starts an application with command-line style "key=value" arguments, as the programs do.
+        /// Work it posts to its UI runs on the pool; a failure there is logged (the WPF programs'
+        /// dispatcher reports it) instead of ending the test process.
         /// </summary>
         public static TestApplication Start(params string[] args)
         {
-            TestApplication app = new TestApplication();
-            app.Init(new NamedArgumentList(StringUtil.BuildKeyValuePairDictionary(args, '=')));
-            return app;
+            return StartWithUI(new PoolContext(), args);
+        }
+
+        /// <summary>
+        /// Starts an application whose UI context is <paramref name="ui"/>.
+        /// </summary>
+        public static TestApplication StartWithUI(SynchronizationContext ui, params string[] args)
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                TestApplication app = new TestApplication();
+                app.Init(new NamedArgumentList(StringUtil.BuildKeyValuePairDictionary(args, '=')));
+                return app;
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
         }
 
         /// <summary>
@@ -37,6 +57,32 @@ namespace Tests
             File.WriteAllText(path, content);
             table.Add(assetId, AssetType.Binary, new System.Uri(path).AbsoluteUri, string.Empty, true);
             ServiceLocator.Get<AssetManager>().AssignAssetIDTable(table);
+        }
+    }
+
+    /// <summary>
+    /// Runs posted work on the pool and logs what fails in it.
+    /// </summary>
+    internal sealed class PoolContext : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                try
+                {
+                    d(state);
+                }
+                catch (System.Exception e)
+                {
+                    Log.Error(e, "posted UI work failed");
+                }
+            });
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
         }
     }
 

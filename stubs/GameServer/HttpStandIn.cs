@@ -80,6 +80,22 @@ namespace GameServer
 
         private void Serve(TcpClient client)
         {
+            try
+            {
+                Answer(client);
+            }
+            catch (IOException)
+            {
+                // the client went away mid-request
+            }
+            catch (SocketException)
+            {
+                // the client went away mid-request
+            }
+        }
+
+        private void Answer(TcpClient client)
+        {
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
