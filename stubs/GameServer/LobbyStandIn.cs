@@ -75,7 +75,7 @@ namespace GameServer
                 }
             }
 
-            new Thread(Accept) { IsBackground = true }.Start();
+            ConnectionListener.Start(m_Listener, Accepted, Start);
         }
 
         /// <summary>Gets the port it listens on.</summary>
@@ -120,30 +120,13 @@ namespace GameServer
             }
         }
 
-        private void Accept()
+        private void Accepted(PokerNetConnection client)
         {
-            try
+            client.OnReceive += OnReceive;
+            client.OnDisconnect += (c, reason) => Forget((PokerNetConnection)c);
+            lock (m_Clients)
             {
-                while (true)
-                {
-                    var client = new PokerNetConnection(m_Listener.AcceptSocket());
-                    client.OnReceive += OnReceive;
-                    client.OnDisconnect += (c, reason) => Forget((PokerNetConnection)c);
-                    lock (m_Clients)
-                    {
-                        m_Clients.Add(client);
-                    }
-
-                    ThreadPool.QueueUserWorkItem(_ => Start(client));
-                }
-            }
-            catch (SocketException)
-            {
-                // stopped
-            }
-            catch (ObjectDisposedException)
-            {
-                // stopped
+                m_Clients.Add(client);
             }
         }
 

@@ -49,7 +49,7 @@ namespace GameServer
 
             m_Listener = new TcpListener(IPAddress.Loopback, port);
             m_Listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
+            ConnectionListener.Start(m_Listener, Accepted, Start);
         }
 
         /// <summary>Gets the port it listens on.</summary>
@@ -89,30 +89,13 @@ namespace GameServer
             }
         }
 
-        private void Accept()
+        private void Accepted(PokerNetConnection client)
         {
-            try
+            client.OnReceive += OnReceive;
+            client.OnDisconnect += (c, reason) => Leave((PokerNetConnection)c);
+            lock (m_Sync)
             {
-                while (true)
-                {
-                    var client = new PokerNetConnection(m_Listener.AcceptSocket());
-                    client.OnReceive += OnReceive;
-                    client.OnDisconnect += (c, reason) => Leave((PokerNetConnection)c);
-                    lock (m_Sync)
-                    {
-                        m_Clients.Add(client);
-                    }
-
-                    ThreadPool.QueueUserWorkItem(_ => Start(client));
-                }
-            }
-            catch (SocketException)
-            {
-                // stopped
-            }
-            catch (ObjectDisposedException)
-            {
-                // stopped
+                m_Clients.Add(client);
             }
         }
 
