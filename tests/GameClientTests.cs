@@ -79,10 +79,7 @@ namespace Tests
                 RunLauncher(folder, server.Port, "user=alice skin=blue");
             }
 
-            for (int i = 0; i < 100 && !File.Exists(record); i++)
-            {
-                Thread.Sleep(100);
-            }
+            Wait.For(() => File.Exists(record), "PokerClient.exe was not started", 10);
 
             Assert.Matches(@"^startedBy=\d+ user=alice skin=blue$", File.ReadAllText(record).Trim());
             Directory.Delete(folder, true);

@@ -36,47 +36,25 @@ namespace Tests
 
         public GameLobbyTests()
         {
-            m_Web = new HttpStandIn(0, "ClientServiceURLS=127.0.0.1:" + m_LobbyServer.Port + "\nSecure=False\n");
-            m_App = TestApplication.Start("URL_Update=http://127.0.0.1:" + m_Web.Port + "/update.txt");
-            SkinDefinition skin = Skin.Load(null);
-            skin.SiteID = "42";
-            skin.SkinID = "TST";
-            Skin.Current = skin;
-            TORRILORApplication.LoadClientInfoUpdates();
+            m_App = TestApplication.StartClient(new PoolContext(), m_LobbyServer, out m_Web);
             m_Lobby = ServiceLocator.Get<GameLobby>();
         }
 
         public void Dispose()
         {
             m_Lobby.Disconnect();
-            WaitFor(() => !m_Lobby.IsConnected, "the lobby did not disconnect");
+            Wait.For(() => !m_Lobby.IsConnected, "the lobby did not disconnect", 30);
             m_App.Shutdown();
             m_LobbyServer.Dispose();
             m_Web.Dispose();
         }
 
-        private static void WaitFor(Func<bool> condition, string what)
-        {
-            for (int i = 0; i < 600 && !condition(); i++)
-            {
-                Thread.Sleep(50);
-            }
-
-            Assert.True(condition(), what);
-        }
-
-        private static void Complete(LobbyRequestHandle handle)
-        {
-            Assert.True(handle.Completed.WaitOne(30000), "no answer");
-            Assert.False(handle.IsError, handle.LastErrorDetails);
-        }
-
         private void ConnectAndLogin(string user, string password)
         {
-            Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready");
-            Complete(m_Lobby.Login(new LoginCredential(user, password)));
-            WaitFor(() => m_Lobby.IsLoggedIn, "not logged in");
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+            Wait.Complete(m_Lobby.Login(new LoginCredential(user, password)));
+            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
         }
 
         [Fact]
@@ -85,7 +63,7 @@ namespace Tests
             Assert.Equal(new[] { new HostAndPort("127.0.0.1", m_LobbyServer.Port) }, m_App.LobbyHostList);
 
             ConnectAndLogin("alice", "alice-pass");
-            Complete(m_Lobby.RefreshUserBalance(CurrencyCode.USD));
+            Wait.Complete(m_Lobby.RefreshUserBalance(CurrencyCode.USD));
 
             Assert.False(m_Lobby.IsAnonymous);
             Assert.Equal("Alice", m_Lobby.User.NickName);
@@ -95,7 +73,7 @@ namespace Tests
         [Fact]
         public void WrongPasswordGivesLoginFailed()
         {
-            Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
             LobbyRequestHandle login = m_Lobby.Login(new LoginCredential("alice", "wrong"));
             Assert.True(login.Completed.WaitOne(20000), "no answer");
 
@@ -127,14 +105,14 @@ namespace Tests
             ConnectAndLogin("alice", "alice-pass");
             // The login's list of the user's games is handled first: handling it drops the
             // registrations it does not name.
-            Complete(m_Lobby.RefreshConnectedGames());
-            WaitFor(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end");
+            Wait.Complete(m_Lobby.RefreshConnectedGames());
+            Wait.For(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end", 30);
             Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
             TournamentHeader tournament = (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
             Assert.Equal(TournamentState.Registering, tournament.State);
             Assert.False(m_Lobby.IsRegistered(tournament));
 
-            Complete(m_Lobby.Register(tournament, string.Empty, false));
+            Wait.Complete(m_Lobby.Register(tournament, string.Empty, false));
 
             Assert.True(m_Lobby.IsRegistered(tournament));
         }
@@ -150,7 +128,7 @@ namespace Tests
                     answers.Add(msg);
                 }
             };
-            Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
 
             m_LobbyServer.Broadcast(PokerMsg.WardenCommand, "w-1", "Kill");
 

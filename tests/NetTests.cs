@@ -38,16 +38,6 @@ namespace Tests
 
         private HostAndPort Lobby => new HostAndPort("127.0.0.1", m_Lobby.Port);
 
-        private static void WaitFor(Func<bool> condition, string what)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Thread.Sleep(50);
-            }
-
-            Assert.True(condition(), what);
-        }
-
         [Fact]
         public void SessionSendsALobbyRequestAndReceivesTheAnswer()
         {
@@ -84,8 +74,8 @@ namespace Tests
 
             m_Lobby.DropClients();
 
-            WaitFor(() => states.Contains(SessionStateValue.Reconnecting), "the session did not start reconnecting");
-            WaitFor(() => session.IsConnected && session.State.State == SessionStateValue.Connected, "the session did not reconnect");
+            Wait.For(() => states.Contains(SessionStateValue.Reconnecting), "the session did not start reconnecting", 10);
+            Wait.For(() => session.IsConnected && session.State.State == SessionStateValue.Connected, "the session did not reconnect", 10);
             Assert.Equal(
                 new[] { SessionStateValue.Connecting, SessionStateValue.Connected, SessionStateValue.Reconnecting, SessionStateValue.Connected },
                 states.ToArray());
@@ -101,9 +91,9 @@ namespace Tests
 
             m_Lobby.Dispose();
 
-            WaitFor(() => session.State.State == SessionStateValue.Reconnecting, "the session did not start reconnecting");
+            Wait.For(() => session.State.State == SessionStateValue.Reconnecting, "the session did not start reconnecting", 10);
             Thread.Sleep(8000);
-            WaitFor(() => session.State.State == SessionStateValue.ReconnectingPaused, "the session did not pause");
+            Wait.For(() => session.State.State == SessionStateValue.ReconnectingPaused, "the session did not pause", 10);
             Assert.Throws<SessionException>(() => session.Send(PokerMsg.LobbyRequest, "#2", "GetServerTime"));
         }
 

@@ -49,17 +49,10 @@ namespace Tests
                     + "MinBuyIn=20;MaxBuyIn=100;MaxSeats=6;PlayersPlaying=1;PlayersWaiting=0;HostName=127.0.0.1;PortNo=" + m_Table.Port,
             });
             m_LobbyServer = new LobbyStandIn(0, Path.Combine(s_Folder, "accounts.txt"), m_LobbyData);
-            m_Web = new HttpStandIn(0, "ClientServiceURLS=127.0.0.1:" + m_LobbyServer.Port + "\nSecure=False\n");
 
             // The program's UI thread posts in order, as the WPF dispatcher does: the application
             // starts with this thread's context as its UI context.
-            m_App = TestApplication.StartWithUI(m_UI, "URL_Update=http://127.0.0.1:" + m_Web.Port + "/update.txt");
-
-            SkinDefinition skin = Skin.Load(null);
-            skin.SiteID = "42";
-            skin.SkinID = "TST";
-            Skin.Current = skin;
-            TORRILORApplication.LoadClientInfoUpdates();
+            m_App = TestApplication.StartClient(m_UI, m_LobbyServer, out m_Web);
             m_Lobby = ServiceLocator.Get<GameLobby>();
             ServiceLocator.Get<ViewFactory>().Register(typeof(PokerTableZone), (zone, parent, args) => new TestView(zone));
         }
@@ -76,29 +69,13 @@ namespace Tests
             File.Delete(m_LobbyData);
         }
 
-        private static void WaitFor(System.Func<bool> condition, string what)
-        {
-            for (int i = 0; i < 600 && !condition(); i++)
-            {
-                Thread.Sleep(50);
-            }
-
-            Assert.True(condition(), what);
-        }
-
-        private static void Complete(LobbyRequestHandle handle)
-        {
-            Assert.True(handle.Completed.WaitOne(30000), "no answer");
-            Assert.False(handle.IsError, handle.LastErrorDetails);
-        }
-
         [Fact]
         public void RingTableOpensSitsBuysInAndFoldsADealtHandThenReplaysIt()
         {
-            Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            WaitFor(() => m_Lobby.IsConnected, "the lobby is not ready");
-            Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
-            WaitFor(() => m_Lobby.IsLoggedIn, "not logged in");
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
             var filter = new BasicRinggameFilter();
             Assert.True(m_Lobby.RefreshGamesAndWait(filter), "no games");
             var header = (RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader));
@@ -107,7 +84,7 @@ namespace Tests
             IGameView view = m_Lobby.Open(header);
             Assert.IsType<TestView>(view);
             var zone = Assert.IsType<RingGameTableZone>(view.Zone);
-            WaitFor(() => zone.PokerController.IsTableConnected, "table not connected");
+            Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
 
             // The hand as the table received it, from its start to its end.
             var script = new ReplayScript(zone.Header);
@@ -135,11 +112,11 @@ namespace Tests
             zone.ReceivedTableHandEnd += (s, e) => handEnds.Add(e.HandId);
 
             zone.RequestSeat(2);
-            WaitFor(() => zone.TableState.ActiveBuyIn != null, "no seat reserved");
+            Wait.For(() => zone.TableState.ActiveBuyIn != null, "no seat reserved", 30);
             Assert.Equal(m_Table.MinBuyIn, zone.TableState.ActiveBuyIn.Value.MinBuyIn);
             zone.ExecuteGameCommand(new Poker_BuyInCmd(50m));
 
-            WaitFor(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt");
+            Wait.For(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt", 30);
             PokerPlayer me = zone.FindPlayerAtSeat(2);
             Assert.True(me.IsMe);
             Assert.Equal(49.5m, me.Money.Amount);
@@ -153,19 +130,20 @@ namespace Tests
             string ended;
             Assert.True(handEnds.TryTake(out ended, 15000), "hand did not end");
             Assert.Equal(handId, ended);
-            WaitFor(() => zone.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "the house did not take the pot");
+            Wait.For(() => zone.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "the house did not take the pot", 30);
             Assert.Equal(PokerPlayerActions.Fold, me.LastAction);
             Assert.Equal(49.5m, me.Money.Amount);
             Assert.Equal(0m, zone.TableState.TotalPot.Amount);
 
             // The hand history file has the hand.
             string folder = FileFolderUtil.GetDefaultHandHistoryDirectory();
-            WaitFor(
+            Wait.For(
                 () => Directory.GetFiles(folder).Any(f => File.GetLastWriteTime(f) >= started && File.ReadAllText(f).Contains(handId)),
-                "hand history has no hand " + handId);
+                "hand history has no hand " + handId,
+                30);
 
             // The recorded hand, played back at a replay table, ends in the same seats and pot.
-            WaitFor(() => recorded, "the hand was not recorded");
+            Wait.For(() => recorded, "the hand was not recorded", 30);
             // As a header the lobby lists, the replay gets its place in the object tree.
             var replayHeader = new ReplayPokerGameHeader(script);
             var tx = new TORRILOR.Model.ORM.FakeORMTransaction();
@@ -173,7 +151,7 @@ namespace Tests
             replayHeader.DefaultZone.InitORM("/Replays/" + handId + "/Table", replayHeader, tx);
             IGameView replayView = ServiceLocator.Get<GameManager>().Open(replayHeader);
             var replay = Assert.IsType<ReplayPokerTableZone>(replayView.Zone);
-            WaitFor(() => replay.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "replay did not reach the hand's end");
+            Wait.For(() => replay.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "replay did not reach the hand's end", 30);
             foreach (int seat in Enumerable.Range(0, 6))
             {
                 Assert.Equal(zone.FindPlayerAtSeat(seat).PlayerName, replay.FindPlayerAtSeat(seat).PlayerName);

@@ -2,9 +2,11 @@ namespace Tests
 {
     using System.IO;
     using System.Threading;
+    using GameServer;
     using TORRILOR;
     using TORRILOR.Game.Assets;
     using TORRILOR.Service;
+    using TORRILOR.Skinning;
     using TORRILOR.Util;
     using Xunit;
 
@@ -46,6 +48,22 @@ namespace Tests
             {
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
+        }
+
+        /// <summary>
+        /// Starts the client as its splash does: the bootstrap text, served by a web stand-in made
+        /// here, names <paramref name="lobby"/>; a skin with its site ids; LoadClientInfoUpdates.
+        /// </summary>
+        public static TestApplication StartClient(SynchronizationContext ui, LobbyStandIn lobby, out HttpStandIn web)
+        {
+            web = new HttpStandIn(0, "ClientServiceURLS=127.0.0.1:" + lobby.Port + "\nSecure=False\n");
+            TestApplication app = StartWithUI(ui, "URL_Update=http://127.0.0.1:" + web.Port + "/update.txt");
+            SkinDefinition skin = Skin.Load(null);
+            skin.SiteID = "42";
+            skin.SkinID = "TST";
+            Skin.Current = skin;
+            LoadClientInfoUpdates();
+            return app;
         }
 
         /// <summary>

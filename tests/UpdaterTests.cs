@@ -20,16 +20,6 @@ namespace Tests
             Process.Start("chmod", "+x '" + path + "'").WaitForExit();
         }
 
-        private static bool WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 300 && !condition(); i++)
-            {
-                Thread.Sleep(100);
-            }
-
-            return condition();
-        }
-
         [Fact]
         public void SilentInstallRunsSetupDeletesItAndStartsTheClient()
         {
@@ -54,7 +44,7 @@ namespace Tests
             // Mono splits the command line as a shell does, so the quotes around the folder go.
             Assert.Equal("/S /D=" + installDir, File.ReadAllText(setupRecord).Trim());
             Assert.False(File.Exists(setup), "the setup was not deleted");
-            Assert.True(WaitFor(() => File.Exists(clientRecord)), "PokerClient.exe was not started");
+            Wait.For(() => File.Exists(clientRecord), "PokerClient.exe was not started", 30);
             Directory.Delete(root, true);
         }
     }

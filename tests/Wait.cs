@@ -1,0 +1,35 @@
+namespace Tests
+{
+    using System;
+    using System.Threading;
+    using TORRILOR.Lobby;
+    using Xunit;
+
+    /// <summary>
+    /// Waiting for what the programs, stand-ins and services do on their own threads.
+    /// </summary>
+    internal static class Wait
+    {
+        /// <summary>
+        /// Polls <paramref name="condition"/> for up to <paramref name="seconds"/>, then asserts it.
+        /// </summary>
+        public static void For(Func<bool> condition, string what, int seconds)
+        {
+            for (int i = 0; i < seconds * 20 && !condition(); i++)
+            {
+                Thread.Sleep(50);
+            }
+
+            Assert.True(condition(), what);
+        }
+
+        /// <summary>
+        /// Waits for the lobby's answer to a request and asserts it is not an error.
+        /// </summary>
+        public static void Complete(LobbyRequestHandle handle)
+        {
+            Assert.True(handle.Completed.WaitOne(30000), "no answer");
+            Assert.False(handle.IsError, handle.LastErrorDetails);
+        }
+    }
+}
