@@ -2,6 +2,7 @@ namespace PokerClient.UI.Windows
 {
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
 
@@ -37,6 +38,9 @@ namespace PokerClient.UI.Windows
         private readonly Size m_DefaultSize;
         private MainLobbyFilter m_Filter;
         private OfferSeatContent m_OfferSeat;
+        private DateTime m_LoginTime;
+        private bool m_CheckBalanceOnLogin;
+        private bool m_ExitConfirmed;
 
         #endregion
 
@@ -76,10 +80,17 @@ namespace PokerClient.UI.Windows
             UserInactivityHelper.InactivityEvent += OnInactivity;
             Closed += (sender, e) => UserInactivityHelper.InactivityEvent -= OnInactivity;
 
+            // A login, here or before the window opened, starts the login messages.
+            Lobby.LoggedInChanged += OnLoggedInChanged;
+            Closed += (sender, e) => Lobby.LoggedInChanged -= OnLoggedInChanged;
+
             Loaded += (sender, e) =>
             {
                 UserInactivityHelper.Start();
-                GetPlayersBalance();
+                if (Lobby.IsLoggedIn)
+                {
+                    OnLoggedIn();
+                }
             };
         }
 
@@ -161,6 +172,23 @@ namespace PokerClient.UI.Windows
                 Left = area.Left;
                 Top = area.Top;
             }
+        }
+
+        /// <summary>
+        /// Closing the lobby asks first (GoodbyeScreenContent): yes closes it; view status, log in
+        /// and join now run their command and keep the lobby open.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            if (!m_ExitConfirmed)
+            {
+                e.Cancel = true;
+                GoodbyeScreenContent content = new GoodbyeScreenContent(Lobby.IsLoggedIn);
+                content.DialogClosed += (sender, args) => OnGoodbyeScreenClosed(content.Result);
+                ShowDialog(content, PDialogModalMode.Modal);
+                return;
+            }
+            base.OnClosing(e);
         }
 
         #endregion
@@ -326,7 +354,77 @@ namespace PokerClient.UI.Windows
                 return;
             }
 
-            Dispatcher.BeginInvoke(new System.Action(() => txtBalance.Text = Lobby.User.Balance().ToString()));
+            Dispatcher.BeginInvoke(new System.Action(() =>
+            {
+                Money balance = Lobby.User.Balance();
+                txtBalance.Text = balance.ToString();
+                // The first balance after a login warns when there is nothing to play with.
+                if (m_CheckBalanceOnLogin && balance.IsZero)
+                {
+                    ShowDialog(new WarningLowBalanceContent(true, true), PDialogModalMode.Modeless);
+                }
+                m_CheckBalanceOnLogin = false;
+            }));
+        }
+
+        private void OnLoggedInChanged(object sender, EventArgs e)
+        {
+            if (Lobby.IsLoggedIn && IsLoaded)
+            {
+                OnLoggedIn();
+            }
+        }
+
+        /// <summary>
+        /// Notes the login time (the quick balance window counts from it), fetches the balance and
+        /// shows the promotion unless the player chose to hide it.
+        /// </summary>
+        private void OnLoggedIn()
+        {
+            m_LoginTime = DateTime.Now;
+            m_CheckBalanceOnLogin = true;
+            GetPlayersBalance();
+            if (!ServiceLocator.Get<GameOptionsManager>().Default.General.HideMar2011Promotion)
+            {
+                ShowDialog(new Oct2010PromotionContent(), PDialogModalMode.Modeless);
+            }
+        }
+
+        private void OnGoodbyeScreenClosed(int result)
+        {
+            switch (result)
+            {
+                case 0:
+                    m_ExitConfirmed = true;
+                    Close();
+                    break;
+                case 2:
+                    PokerApplicationCommands.DisplayAccountVIPStatus.Execute(null, this);
+                    break;
+                case 3:
+                    PokerApplicationCommands.Login.Execute(null, this);
+                    break;
+                case 4:
+                    PokerApplicationCommands.CreateAccount.Execute(null, this);
+                    break;
+            }
+        }
+
+        private void txtBalance_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (QuickBalanceWindowWinLost != null)
+            {
+                QuickBalanceWindowWinLost.Activate();
+                return;
+            }
+
+            QuickBalanceWindowWinLost = new QuickBalanceWindow(Skin.Current.ApplicationTitle, m_LoginTime) { Owner = this };
+            QuickBalanceWindowWinLost.Show();
+        }
+
+        private void btnAdvancedFilter_Click(object sender, RoutedEventArgs e)
+        {
+            ShowDialog(new AdvancedFilterContent { Filter = m_Filter }, PDialogModalMode.Modeless);
         }
 
         #endregion

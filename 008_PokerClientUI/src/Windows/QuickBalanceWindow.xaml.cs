@@ -171,7 +171,7 @@ namespace PokerClient.UI.Windows
             var handle = lobby.GenerateUserSecurityToken(url.UserSecurityTokenCategory);
             // The completion callback reads the URL from request.Tag2, so Tag2 has to hold the
             // WebLink by the time the callback runs; it is set just below.
-            EventHelper.RaiseAsync(handle.Completed, new SendOrPostCallback(OnGenerateTokenCompleted), new object[] { handle });
+            EventHelper.RaiseAsync(handle.Completed, new SendOrPostCallback(OnGenerateTokenCompleted), handle);
             {
                 if (handle is LobbyRequest request)
                 {
