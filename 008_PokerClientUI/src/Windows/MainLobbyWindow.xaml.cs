@@ -271,8 +271,7 @@ namespace PokerClient.UI.Windows
                 return new BrowserCtrl { Source = web.Uri };
             }
 
-            BasicLobbyView basic = (BasicLobbyView)view;
-            return new ListBox { ItemsSource = basic.BasicTables, DataContext = basic };
+            return new PokerClient.UI.Controls.BasicLobbyCtrl { DataContext = view };
         }
 
         private static ILobbyView ViewOf(TabItem tab)
@@ -420,6 +419,11 @@ namespace PokerClient.UI.Windows
 
             QuickBalanceWindowWinLost = new QuickBalanceWindow(Skin.Current.ApplicationTitle, m_LoginTime) { Owner = this };
             QuickBalanceWindowWinLost.Show();
+        }
+
+        private void menuExit_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
         }
 
         private void btnAdvancedFilter_Click(object sender, RoutedEventArgs e)
