@@ -65,7 +65,19 @@ namespace Tests
         public void StartsTheClientWithStartedByAndItsArguments()
         {
             // The framework's install record, as Windows' setup writes it (Mono's registry lacks it).
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full"))
+            const string Full = "SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full";
+            string created = null;
+            string path = null;
+            foreach (string part in Full.Split('\\'))
+            {
+                path = path == null ? part : path + "\\" + part;
+                if (created == null && Registry.LocalMachine.OpenSubKey(path) == null)
+                {
+                    created = path;
+                }
+            }
+
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Full))
             {
                 key.SetValue("Release", 528040);
             }
@@ -74,9 +86,19 @@ namespace Tests
             string record = Path.Combine(folder, "client.args");
             File.WriteAllText(Path.Combine(folder, "PokerClient.exe"), "#!/bin/sh\necho \"$@\" > '" + record + "'\n");
             Process.Start("chmod", "+x '" + Path.Combine(folder, "PokerClient.exe") + "'").WaitForExit();
-            using (var server = new HttpStandIn(0, "DotNetVersion=4.0\nDotNetVersionDownloadUrl=http://127.0.0.1/dotnet.exe\n"))
+            try
             {
-                RunLauncher(folder, server.Port, "user=alice skin=blue");
+                using (var server = new HttpStandIn(0, "DotNetVersion=4.0\nDotNetVersionDownloadUrl=http://127.0.0.1/dotnet.exe\n"))
+                {
+                    RunLauncher(folder, server.Port, "user=alice skin=blue");
+                }
+            }
+            finally
+            {
+                if (created != null)
+                {
+                    Registry.LocalMachine.DeleteSubKeyTree(created, false);
+                }
             }
 
             Wait.For(() => File.Exists(record), "PokerClient.exe was not started", 10);

@@ -28,7 +28,23 @@ namespace Tests
 
             string written = File.ReadAllText(file).Trim();
             Assert.Matches("^[0-9a-fA-F]{32}$", written);
-            Assert.Equal(written, SecurityUtil.GetMachineID());
+
+            // SecurityUtil keeps the id it read first: read it as a new client does, in a new domain.
+            AppDomain domain = AppDomain.CreateDomain("machine-id", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(ReadMachineID);
+                Assert.Equal(written, (string)domain.GetData("id"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void ReadMachineID()
+        {
+            AppDomain.CurrentDomain.SetData("id", SecurityUtil.GetMachineID());
         }
     }
 }

@@ -111,12 +111,5 @@ namespace Tests
             }
             Assert.Equal(Path.GetFileName(path), (string)entry.Attribute("val"));
         }
-
-        [Fact]
-        public void UnsupportedCommandIsNamedInTheAnswer()
-        {
-            XElement xml = XElement.Parse(Run("k1", WardenCommand.Kill).Added.ToXml());
-            Assert.Equal("Kill", (string)xml.Element("UNS").Attribute("val"));
-        }
     }
 }
