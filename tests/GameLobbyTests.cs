@@ -114,7 +114,8 @@ namespace Tests
 
             Wait.Complete(m_Lobby.Register(tournament, string.Empty, false));
 
-            Assert.True(m_Lobby.IsRegistered(tournament));
+            // The connected-games refresh that follows drops and adds the registration again.
+            Wait.For(() => m_Lobby.IsRegistered(tournament), "the user is not registered", 10);
         }
 
         [Fact]
