@@ -398,7 +398,7 @@ namespace PokerClient.UI.Dialogs.Content {
         }
 
         private void CashierButton_Click(object sender, RoutedEventArgs e) {
-            PokerApplicationCommands.DisplayCashierDeposit.Execute(null, null);
+            PokerApplicationCommands.DisplayCashierDeposit.Execute(null, View as IInputElement);
             
             // Closes with Cancel, so nothing is registered; the player has to reopen the dialog
             // after depositing.
