@@ -10,6 +10,7 @@ namespace Tests
     using TORRILOR.Game;
     using TORRILOR.Game.Poker;
     using TORRILOR.Game.Poker.Actors;
+    using TORRILOR.Game.Poker.Controllers;
     using TORRILOR.Game.Poker.Headers;
     using TORRILOR.Game.Poker.Zones;
     using TORRILOR.Lobby;
@@ -160,6 +161,28 @@ namespace Tests
             }
 
             Assert.Equal(0m, replay.TableState.TotalPot.Amount);
+        }
+
+        [Fact]
+        public void DeniedSeatRaisesATableErrorTheViewCanRead()
+        {
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+            Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+            var zone = (RingGameTableZone)m_Lobby.Open((RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader))).Zone;
+            Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
+            var errors = new BlockingCollection<PokerTableErrorArgs>();
+            zone.ReceivedTableError += (s, e) => errors.Add(e);
+
+            // The house sits at the last seat, so the stand-in denies it.
+            zone.RequestSeat(5);
+            PokerTableErrorArgs denied;
+            Assert.True(errors.TryTake(out denied, 15000), "the seat was not denied");
+            Assert.Equal(TableErrorCode.SeatDenied, denied.ErrorCode);
+            // The table view reads the reason from Parameters[1] whenever there are parameters.
+            Assert.Null(denied.Parameters);
         }
 
         /// <summary>

@@ -17,12 +17,12 @@ namespace TORRILOR.Game.Poker.Zones
 		/// </summary>
 		/// <param name="zone">The table that raised the event.</param>
 		/// <param name="errorCode">What went wrong.</param>
-		/// <param name="parameters">The error's parameters.</param>
+		/// <param name="parameters">The error's parameters; kept as null when there are none.</param>
 		public PokerTableErrorArgs(PokerTableZone zone, TableErrorCode errorCode, params string[] parameters)
 		{
 			m_Zone = zone;
 			m_ErrorCode = errorCode;
-			m_Parameters = parameters;
+			m_Parameters = parameters != null && parameters.Length > 0 ? parameters : null;
 		}
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace TORRILOR.Game.Poker.Zones
 		}
 
 		/// <summary>
-		/// The error's parameters.
+		/// The error's parameters, or null when the message carried none.
 		/// </summary>
 		public string[] Parameters
 		{
