@@ -119,12 +119,13 @@ namespace PokerClient
             // OnAddThemeLocators fetches this instance from the locator, so it is registered here.
             ServiceLocator.Register<CustomThemesManager>(new CustomThemesManager());
             // The game manager opens each zone's view through the factory: the table view for
-            // every table zone (ring, tournament, replay), the tournament lobby for its zone.
+            // every table zone (ring, tournament, replay), the tournament lobby for its zone; each
+            // in a game window of its own when opened with no parent.
             TORRILOR.View.ViewFactory viewFactory = new TORRILOR.View.ViewFactory();
             viewFactory.Register(typeof(TORRILOR.Game.Poker.Zones.PokerTableZone),
-                (zone, parent, args) => new PokerClient.UI.GameViews.ClassicView(args ?? NamedArgumentList.Empty) { Zone = zone });
+                (zone, parent, args) => GameWindow.PlaceInOwnWindow(new PokerClient.UI.GameViews.ClassicView(args ?? NamedArgumentList.Empty) { Zone = zone }, parent));
             viewFactory.Register(typeof(TORRILOR.Game.Poker.Zones.TournamentLobbyZone),
-                (zone, parent, args) => new PokerClient.UI.GameViews.TournamentLobby(args ?? NamedArgumentList.Empty) { Zone = zone });
+                (zone, parent, args) => GameWindow.PlaceInOwnWindow(new PokerClient.UI.GameViews.TournamentLobby(args ?? NamedArgumentList.Empty) { Zone = zone }, parent));
             ServiceLocator.Register<TORRILOR.View.ViewFactory>(viewFactory);
             
             // Opening the pipe host retries with sleeps, so it runs on a worker thread and does

@@ -210,6 +210,20 @@ namespace PokerClient.UI.Windows
             element.CommandBindings.Add(new CommandBinding(PokerApplicationCommands.ShowPlaySettingsTab, ExecuteShowPlaySettingsTab));
             element.CommandBindings.Add(new CommandBinding(PokerApplicationCommands.CancelPlaySettingsTabTimer, ExecuteCancelPlaySettingsTabTimer));
         }
+
+        /// <summary>
+        /// Puts a view made with no parent, when no default container is set either, into a game
+        /// window of its own; the game manager then shows that window.
+        /// </summary>
+        /// <param name="view">The view the view factory made.</param>
+        /// <param name="parent">The container the view was opened in, if any.</param>
+        /// <returns>The view.</returns>
+        public static IGameView PlaceInOwnWindow(IGameView view, GameViewContainer parent)
+        {
+            if (parent == null && ServiceLocator.Get<ViewFactory>().GetDefaultContainer() == null)
+                new GameWindow().AddChildView(view);
+            return view;
+        }
         #endregion
 
         #region Properties
