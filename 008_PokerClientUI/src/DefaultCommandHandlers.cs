@@ -1802,8 +1802,8 @@ namespace PokerClient.UI
             // it.
             if (Window == null || e == null) return;
 
-            // A direct cast: a parameter that is not a RingGameHeader throws instead of returning.
-            RingGameHeader selectedTable = (RingGameHeader)e.Parameter;
+            // Table+ finds ring tables like this one: at a tournament table it does nothing.
+            RingGameHeader selectedTable = e.Parameter as RingGameHeader;
             if (selectedTable == null) return;
 
             TablePlusContent c = new TablePlusContent(selectedTable.Limit, selectedTable.GameType, selectedTable.Stakes);
