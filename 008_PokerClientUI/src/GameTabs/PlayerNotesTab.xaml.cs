@@ -309,12 +309,11 @@ namespace PokerClient.UI.GameTabs
     #region Commands
 
     /// <summary>
-    /// Assumes a player is selected; SelectedPlayer or MyNote being null throws here. It is enabled
-    /// only when the note has text.
+    /// Enabled only when a player with a note is selected and the note has text.
     /// </summary>
     private void CanExecutePlayerNotesClearText(object sender, CanExecuteRoutedEventArgs e)
     {
-      e.CanExecute = !string.IsNullOrEmpty(SelectedPlayer.MyNote.Note);
+      e.CanExecute = !string.IsNullOrEmpty(SelectedPlayer?.MyNote?.Note);
     }
 
     private void ExecutePlayerNotesClearText(object sender, ExecutedRoutedEventArgs e)
@@ -323,11 +322,11 @@ namespace PokerClient.UI.GameTabs
     }
 
     /// <summary>
-    /// Enabled only while the note holds something, as reported by IsEmpty.
+    /// Enabled only while a selected player's note holds something, as reported by IsEmpty.
     /// </summary>
     private void CanExecutePlayerNotesDeleteAll(object sender, CanExecuteRoutedEventArgs e)
     {
-      e.CanExecute = !SelectedPlayer.MyNote.IsEmpty;
+      e.CanExecute = SelectedPlayer?.MyNote?.IsEmpty == false;
     }
 
     /// <summary>
