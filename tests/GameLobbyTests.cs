@@ -118,6 +118,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterLoginRefreshingTheTournamentsViewsFilterListsTheStandInsTournamentsAndNoRingTable()
+        {
+            // The node the main lobby's filter tree builds for a tournaments view, from its parts Mono
+            // loads (LobbyGameFilter's TournamentFilter holds a WPF type): the tournaments query over the
+            // tournament categories. Its grid binds the list when loaded, before the login.
+            var tournaments = new BasicTournyFilter();
+            tournaments.AddChild(new TournyCategoryFilter());
+            GameList listed = m_Lobby.Games(tournaments);
+            ConnectAndLogin("alice", "alice-pass");
+
+            Wait.Complete(m_Lobby.RefreshGames(m_Lobby.GetDefaultFilterForGameType("RingGames")));
+            Wait.Complete(m_Lobby.RefreshGames(tournaments));
+
+            Assert.Empty(listed.OfType<RingGameHeader>());
+            Assert.Equal(new[] { 5001, 5002 }, listed.Cast<TournamentHeader>().Select(t => t.TournamentID).OrderBy(id => id));
+        }
+
+        [Fact]
         public void LobbyRelaysAWardenCommandToTheAgentAndSendsItsResults()
         {
             var answers = new BlockingCollection<IMsgReadable>();

@@ -236,9 +236,9 @@ namespace TORRILOR.Lobby
                 gamelists = new List<GameListRecord>(this.m_GameLists.Values);
             }
 
+            // The lobby opens each list's batch (OnBeginUpdate) before this call and closes it after.
             foreach (GameListRecord item in gamelists)
             {
-                item.BeginUpdate();
                 item.Add(modified);
                 item.Remove(deleted);
             }
