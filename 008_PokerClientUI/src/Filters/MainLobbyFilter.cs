@@ -180,6 +180,16 @@ namespace PokerClient.UI.Filters
             }
         }
 
+        /// <summary>
+        /// The node the tree builds under the enabled currency for the view named <paramref name="view"/>
+        /// of the skin game named <paramref name="game"/> (its RingGameFilter, TournamentFilter...), or null.
+        /// </summary>
+        public LobbyGameFilterPart FindViewFilter(string game, string view)
+        {
+            GameFilterPart gamePart = Games != null ? Games.FindChild(game) : null;
+            return gamePart != null ? (LobbyGameFilterPart)gamePart.Find(part => ((LobbyGameFilterPart)part).Name == view) : null;
+        }
+
 
         //this call updates all filter properties based on the state of enabled flags on all the filters.  This method is
         //only should be called externally AFTER state for filter classes have been restored.

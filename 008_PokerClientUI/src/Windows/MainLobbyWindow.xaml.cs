@@ -69,7 +69,7 @@ namespace PokerClient.UI.Windows
                 mainMenu.Items.Add(item);
             }
 
-            m_Filter = MainLobbyFilter.LoadFilter(new MainLobbyFilter(FILTER_NAME));
+            SetFilter(MainLobbyFilter.LoadFilter(new MainLobbyFilter(FILTER_NAME)));
             BuildViews();
 
             // Seats offered from the wait lists are listed in one modeless dialog.
@@ -147,16 +147,11 @@ namespace PokerClient.UI.Windows
         /// </summary>
         public void ResetFiltersToDefault()
         {
-            m_Filter = new MainLobbyFilter(FILTER_NAME);
-            m_Filter.SaveFilter();
-            foreach (TabItem tab in tabViews.Items)
-            {
-                GridLobbyView grid = ViewOf(tab) as GridLobbyView;
-                if (grid != null)
-                {
-                    grid.RefreshGrid(Lobby.Games(m_Filter));
-                }
-            }
+            MainLobbyFilter filter = new MainLobbyFilter(FILTER_NAME);
+            filter.SaveFilter();
+            filter.HookupChangeNotificationEvents();
+            SetFilter(filter);
+            RefreshGrids();
         }
 
         /// <summary>
@@ -218,7 +213,7 @@ namespace PokerClient.UI.Windows
                     {
                         Header = game.Text + " - " + skinView.Text,
                         Tag = skinView,
-                        Content = new ContentControl { Tag = view, Content = CreateContent(view) }
+                        Content = new ContentControl { Tag = view, Content = CreateContent(view, skinView.Name) }
                     });
                 }
             }
@@ -252,7 +247,7 @@ namespace PokerClient.UI.Windows
             return basic != null ? new BasicLobbyView(game.Name, basic.Items) : null;
         }
 
-        private UIElement CreateContent(ILobbyView view)
+        private UIElement CreateContent(ILobbyView view, string viewName)
         {
             GridLobbyView grid = view as GridLobbyView;
             if (grid != null)
@@ -260,7 +255,7 @@ namespace PokerClient.UI.Windows
                 grid.DataGridView = new DataGridView();
                 // The grid's view, comparer, columns and context menu come from the window's
                 // resources, so it is bound once it is in the window.
-                grid.DataGridView.Loaded += (sender, e) => grid.RefreshGrid(Lobby.Games(m_Filter));
+                grid.DataGridView.Loaded += (sender, e) => RefreshGrid(grid, viewName);
                 grid.DataGridView.MouseDoubleClick += (sender, e) => grid.OpenSelectedGames();
                 return grid.DataGridView;
             }
@@ -272,6 +267,61 @@ namespace PokerClient.UI.Windows
             }
 
             return new PokerClient.UI.Controls.BasicLobbyCtrl { DataContext = view };
+        }
+
+        /// <summary>
+        /// Binds the grid to the games of its view's node in the filter tree and asks the lobby for them.
+        /// </summary>
+        private void RefreshGrid(GridLobbyView grid, string viewName)
+        {
+            IGameFilter filter = m_Filter.FindViewFilter(grid.ParentGame, viewName);
+            grid.RefreshGrid(Lobby.Games(filter));
+            if (filter != null && Lobby.IsConnected)
+            {
+                Lobby.RefreshGames(filter);
+            }
+        }
+
+        /// <summary>
+        /// Refreshes the grids in the window (the others refresh once loaded) and selects the shown view in the filter.
+        /// </summary>
+        private void RefreshGrids()
+        {
+            foreach (TabItem tab in tabViews.Items)
+            {
+                GridLobbyView grid = ViewOf(tab) as GridLobbyView;
+                if (grid != null && grid.DataGridView.IsLoaded)
+                {
+                    RefreshGrid(grid, ((SkinLobbyView)tab.Tag).Name);
+                }
+            }
+
+            if (tabViews.SelectedItem != null)
+            {
+                SelectViewFilter((TabItem)tabViews.SelectedItem);
+            }
+        }
+
+        /// <summary>
+        /// Enables the nodes of a grid tab's game and view, so that the filter's active view (whose parts the
+        /// filter controls and the advanced filter show) is the grid shown.
+        /// </summary>
+        private void SelectViewFilter(TabItem tab)
+        {
+            ILobbyView view = ViewOf(tab);
+            LobbyGameFilterPart viewFilter = m_Filter.FindViewFilter(view.ParentGame, ((SkinLobbyView)tab.Tag).Name);
+            if (viewFilter != null && view is GridLobbyView)
+            {
+                m_Filter.Games.FindChild(view.ParentGame).IsEnabled = true;
+                viewFilter.IsEnabled = true;
+            }
+        }
+
+        private void SetFilter(MainLobbyFilter filter)
+        {
+            m_Filter = filter;
+            pnlFilters.DataContext = filter;
+            filter.PropertyChanged += OnFilterPropertyChanged;
         }
 
         private static ILobbyView ViewOf(TabItem tab)
@@ -317,6 +367,16 @@ namespace PokerClient.UI.Windows
             }
 
             view.PrepareForDisplay();
+            SelectViewFilter(tab);
+        }
+
+        private void OnFilterPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // Another currency's games have view nodes of their own.
+            if (e.PropertyName == "Games")
+            {
+                RefreshGrids();
+            }
         }
 
         [UISynchronizationRequired]
@@ -387,6 +447,7 @@ namespace PokerClient.UI.Windows
             {
                 ShowDialog(new Oct2010PromotionContent(), PDialogModalMode.Modeless);
             }
+            RefreshGrids();
         }
 
         private void OnGoodbyeScreenClosed(int result)
