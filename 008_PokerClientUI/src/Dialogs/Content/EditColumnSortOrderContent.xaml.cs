@@ -93,9 +93,8 @@ namespace PokerClient.UI.Dialogs.Content
             if (cboColumn1.SelectedValue != null)
             {
                 DataGridViewColumnRecord colInfo = (cboColumn1.SelectedItem as DataGridViewColumnRecord);
-                // The "None" record carries no column; null here would add a null column to the
-                // sort list.
-                if (colInfo != null)
+                // The "None" record carries no column and is no sort choice.
+                if (colInfo != null && colInfo.Column != null)
                 {
                     colInfo.SortOrder = 0;
                     colInfo.SortDirection = (rdoAscending1.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
@@ -106,7 +105,7 @@ namespace PokerClient.UI.Dialogs.Content
                 if (cboColumn2.SelectedValue != null)
                 {
                     colInfo = (cboColumn2.SelectedItem as DataGridViewColumnRecord);
-                    if (colInfo != null)
+                    if (colInfo != null && colInfo.Column != null)
                     {
                         colInfo.SortOrder = 1;
                         colInfo.SortDirection = (rdoAscending2.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
@@ -117,7 +116,7 @@ namespace PokerClient.UI.Dialogs.Content
                     if (cboColumn3.SelectedValue != null)
                     {
                         colInfo = (cboColumn3.SelectedItem as DataGridViewColumnRecord);
-                        if (colInfo != null)
+                        if (colInfo != null && colInfo.Column != null)
                         {
                             colInfo.SortOrder = 2;
                             colInfo.SortDirection = (rdoAscending3.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
