@@ -1364,6 +1364,7 @@ namespace PokerClient.UI
             if (sender_BasicTable == null) return;
             if (sender_BasicTable.Type != BasicTableType.SitAndGo) return;
             QuickSeatSitAndGoConfigurationContent content = new QuickSeatSitAndGoConfigurationContent(sender_BasicTable);
+            SaveQuickSeatOnOK(content, e);
             Window.ShowDialog(content, PDialogModalMode.ModelessChild);
             e.Handled = true;
         }
@@ -1375,8 +1376,25 @@ namespace PokerClient.UI
             if (sender_BasicTable == null) return;
             if (sender_BasicTable.Type != BasicTableType.CashGame) return;
             QuickSeatRingGamesConfigurationContent content = new QuickSeatRingGamesConfigurationContent(sender_BasicTable);
+            SaveQuickSeatOnOK(content, e);
             Window.ShowDialog(content, PDialogModalMode.ModelessChild);
             e.Handled = true;
+        }
+
+        /// <summary>
+        /// Saves the quick-seat settings of the basic lobby whose table raised the command when its
+        /// settings dialog closes with OK.
+        /// </summary>
+        private static void SaveQuickSeatOnOK(CommonUI.Dialogs.Content.DialogContentBase content, ExecutedRoutedEventArgs e)
+        {
+            PokerClient.UI.Controls.BasicLobbyCtrl lobbyCtrl = ((DependencyObject)e.OriginalSource).FindParent<PokerClient.UI.Controls.BasicLobbyCtrl>();
+            content.DialogClosed += (sender, args) =>
+            {
+                if (content.DialogContentResult == PDialogResult.OK && lobbyCtrl != null)
+                {
+                    ((BasicLobbyView)lobbyCtrl.DataContext).SaveTablesToStorage();
+                }
+            };
         }
 
         private void ExecuteDisplayForgotPassword(object sender, ExecutedRoutedEventArgs e)

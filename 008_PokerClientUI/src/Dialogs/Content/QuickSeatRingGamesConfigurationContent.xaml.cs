@@ -38,10 +38,15 @@ namespace PokerClient.UI.Dialogs.Content
 
         public override void Close(TORRILOR.View.PDialogResult result)
         {
-            base.Close(result);
             // The filter is marked modified on every close, whatever the result, because each
-            // choice has already been written to it.
+            // choice has already been written to it; before the close is announced (DialogClosed).
             Table.MarkAsModified();
+            base.Close(result);
+        }
+
+        private void btnOk_Click(object sender, RoutedEventArgs e)
+        {
+            Close(TORRILOR.View.PDialogResult.OK);
         }
 
         public override bool AllowMultipleInstances

@@ -58,7 +58,6 @@ namespace PokerClient.UI.Dialogs.Content {
         /// Closes the window using the given result.
         /// </summary>
         public override void Close(PDialogResult result) {
-            base.Close(result);
             if (Table.EntryType != EntryType.CASH) {
                 Table.MinBuyIn = new Money(Table.MinBuyIn.Currency, Convert.ToDecimal(0));
                 Table.MaxBuyIn = new Money(Table.MaxBuyIn.Currency, Convert.ToDecimal(0));
@@ -72,6 +71,12 @@ namespace PokerClient.UI.Dialogs.Content {
                 }
             }
             Table.MarkAsModified();
+            // The table is settled before the close is announced (DialogClosed).
+            base.Close(result);
+        }
+        
+        private void btnOk_Click(object sender, RoutedEventArgs e) {
+            Close(PDialogResult.OK);
         }
         
         /// <summary>
