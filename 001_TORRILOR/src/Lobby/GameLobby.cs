@@ -268,6 +268,8 @@ namespace TORRILOR.Lobby
             tx.Add(created);
             tx.End();
             m_Games.OnUpdated(created);
+            // OnUpdated opens a batch in every game list; this closes it.
+            m_Games.OnEndUpdate();
             if (m_Lobby.IsConnected)
             {
                 m_Lobby.Refresh(created);
