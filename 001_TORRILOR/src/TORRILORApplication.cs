@@ -138,7 +138,7 @@ namespace TORRILOR
 		}
 
 		/// <summary>
-		/// The quality the application runs with: the "GraphicsQuality" argument, else the recommended one.
+		/// The quality the application runs with: the "GraphicsQuality" argument, else the saved one, else the recommended one.
 		/// </summary>
 		public GraphicsQuality GraphicsQuality { get; protected set; }
 
@@ -338,7 +338,8 @@ namespace TORRILOR
 		/// </summary>
 		protected virtual void InitGraphics()
 		{
-			GraphicsQuality = EnumValueConverter<GraphicsQuality>.Instance.Convert(m_Arguments.Get("GraphicsQuality", null), RecommendedGraphicsQuality);
+			GraphicsQuality saved = ServiceLocator.Get<GameOptionsManager>().Default.Graphics.UserGraphicsQuality;
+			GraphicsQuality = EnumValueConverter<GraphicsQuality>.Instance.Convert(m_Arguments.Get("GraphicsQuality", null), saved != GraphicsQuality.Unknown ? saved : RecommendedGraphicsQuality);
 		}
 
 		/// <summary>
@@ -388,10 +389,11 @@ namespace TORRILOR
 		}
 
 		/// <summary>
-		/// The shutdown's work: closes the log file and frees the single-instance lock.
+		/// The shutdown's work: writes the game options, closes the log file and frees the single-instance lock.
 		/// </summary>
 		protected virtual void PerformShutdown()
 		{
+			ServiceLocator.Get<GameOptionsManager>().Default.Flush();
 			Log.Info(m_Name + " shut down");
 			DisposableBase.SafeDispose(ref m_FileLog);
 			if (m_InstanceMutex != null)

@@ -19,7 +19,7 @@ namespace TORRILOR.IO
             Persistent,
             /// <summary>Kept for this run only: items in the temp folder; key-value stores in memory.</summary>
             Temp,
-            /// <summary>Hand history text files, in the hand history folder; Create(header) appends to the file of that table and day.</summary>
+            /// <summary>Hand history text files, in the folder chosen in the options, else the default hand history folder; Create(header) appends to the file of that table and day.</summary>
             HandHistory,
             /// <summary>A plain file named by the key, in the application data folder of the skin.</summary>
             FileSystem
@@ -87,7 +87,7 @@ namespace TORRILOR.IO
         }
 
         /// <summary>
-        /// The folder of the kind of storage (FileFolderUtil's), created if missing.
+        /// The folder of the kind of storage (FileFolderUtil's, or the hand history folder the options name), created if missing.
         /// </summary>
         /// <param name="type">The kind of storage.</param>
         internal static string GetFolder(StorageType type)
@@ -99,7 +99,11 @@ namespace TORRILOR.IO
                     folder = FileFolderUtil.GetTemporyFileDirectory();
                     break;
                 case StorageType.HandHistory:
-                    folder = FileFolderUtil.GetDefaultHandHistoryDirectory();
+                    folder = TORRILOR.Service.ServiceLocator.Get<TORRILOR.Game.Common.GameOptionsManager>().CreateProfile<TORRILOR.Game.Poker.PokerGameOptions>().HandHistroy_DestinationFolder;
+                    if (string.IsNullOrEmpty(folder))
+                    {
+                        folder = FileFolderUtil.GetDefaultHandHistoryDirectory();
+                    }
                     break;
                 default:
                     folder = FileFolderUtil.GetApplicationDataDirectory();

@@ -52,6 +52,7 @@ namespace PokerClient.UI.Windows
         public MainLobbyWindow()
         {
             m_Handlers = new DefaultCommandHandlers(this);
+            WindowType = WindowType.LobbyWindow;
             InitializeComponent();
             foreach (var binding in m_Handlers)
             {

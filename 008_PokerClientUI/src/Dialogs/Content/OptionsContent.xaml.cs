@@ -182,9 +182,7 @@ namespace PokerClient.UI.Dialogs.Content
                 }
             }
 
-            // Changes are only flushed and committed after validation passes.
-            m_Options.Flush();
-            
+            // Changes are only committed and flushed after validation passes.
             foreach (var item in this.tabControl.Items)
             {
                 var options = this.ItemToIOptions(item, true);
@@ -193,6 +191,8 @@ namespace PokerClient.UI.Dialogs.Content
                     options.CommitChanges();
                 }
             }
+
+            m_Options.Flush();
 
             return base.CanClose();
         }
@@ -285,6 +285,12 @@ namespace PokerClient.UI.Dialogs.Content
 
         private void tabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // Selection changes of combos and lists inside the tabs bubble up to here.
+            if (e.OriginalSource != this.tabControl)
+            {
+                return;
+            }
+
             if (this.tabControl.SelectedItem is TabItem && !string.IsNullOrEmpty(((TabItem)this.tabControl.SelectedItem).Name) && ((TabItem)this.tabControl.SelectedItem).Name.Equals("tabItemThemes"))
             {
                 foreach (CommonUI.Windows.BaseWindow window in ServiceLocator.Get<CommonUI.Service.WindowLayoutService>().ActiveWindows)

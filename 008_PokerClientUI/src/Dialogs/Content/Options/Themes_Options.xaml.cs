@@ -421,7 +421,7 @@ namespace PokerClient.UI.Dialogs.Content.Options
             {
                 foreach (Deck deck in this.SelectedTheme.Theme.CardDecks)
                 {
-                    if (deck.Size == DeckSize.Small)
+                    if (deck.Size == DeckSize.Regular)
                     {
                         decks.Add(deck);
                     }
