@@ -643,6 +643,10 @@ namespace PokerClient.UI.Windows
             selectedHands.DataContext = this;
 
             LoadSessions();
+            if (m_PlayerStats.SessionList == null)
+            {
+                return;
+            }
 
             if (m_PlayerStats.SessionList.Count < 1)
             {
@@ -701,6 +705,8 @@ namespace PokerClient.UI.Windows
             else
             {
                 EnableControls(true, true);
+                mainGrid.Opacity = 1;
+                msgTextBlock.Visibility = Visibility.Collapsed;
             }
         }
         /// <summary>
@@ -712,9 +718,11 @@ namespace PokerClient.UI.Windows
             {
                 m_TestWnd.Close();
             }
-            HandleUserSettings(true);
-
-            m_PlayerStats.SessionList.Clear();
+            if (m_PlayerStats.SessionList != null)
+            {
+                HandleUserSettings(true);
+                m_PlayerStats.SessionList.Clear();
+            }
             PlayerStats.Refresh = null;
 
 			m_This = null;
@@ -722,6 +730,8 @@ namespace PokerClient.UI.Windows
 
         public void RefreshEvent()
         {
+            // Raised by PlayerStats after the stored sessions change, also from a table's thread.
+            Dispatcher.BeginInvoke(new System.Action(this.RefreshSessionList));
         }
 
         /// <summary>

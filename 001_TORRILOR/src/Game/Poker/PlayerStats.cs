@@ -83,12 +83,15 @@ namespace TORRILOR.Game.Poker
         }
 
         /// <summary>
-        /// Closes the open session, if any; its hands stay recorded.
+        /// Closes the open session, if any, and adds it to the stored sessions.
         /// </summary>
         public void EndSession()
         {
             if (m_CurrentSession != null)
+            {
                 m_CurrentSession.IsFinished = true;
+                ImportSession(m_CurrentSession);
+            }
             m_CurrentSession = null;
             m_CurrentHand = null;
         }

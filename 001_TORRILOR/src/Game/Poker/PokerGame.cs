@@ -64,7 +64,7 @@ namespace TORRILOR.Game.Poker
 		{
 			this.m_GameStats = new PokerGameStats();
 			this.m_GameOptions = new PokerGameInstanceOptions(this);
-			this.m_PlayerStats = new PlayerStats(true);
+			this.m_PlayerStats = new PlayerStats(false);
 			// The hand history is built over the same PlayerStats instance this game exposes.
 			this.m_HandHistory = new HandHistoryLog(this.m_PlayerStats);
 			base.CloseMode = TORRILOR.Model.GameCloseMode.LastZoneClose;

@@ -914,7 +914,7 @@ namespace TORRILOR.Game.Poker.Controllers
                 // will not see later changes.
                 SessionData.TableState = new TableState(
                     board,
-                    msg[1].ToInt(0), // roundflags                    
+                    msg[7].ToInt(-1), // dealer seat num (the table's dealer button)
                     PotCollection.Parse(msg[2].ToString(string.Empty)), // potwinning
                     msg[3].ToDecimal(0),    // totalpotamount
                     msg[4].ToString(string.Empty), // current handid
