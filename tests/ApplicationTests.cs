@@ -1,8 +1,11 @@
 namespace Tests
 {
+    using System;
     using System.IO;
     using TORRILOR;
     using TORRILOR.Game.Assets;
+    using TORRILOR.Game.Common;
+    using TORRILOR.Game.Poker;
     using TORRILOR.Localization;
     using TORRILOR.Service;
     using Xunit;
@@ -29,6 +32,27 @@ namespace Tests
             }
             finally
             {
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void OptionSetThroughTheProfileIsReadBackAfterARestart()
+        {
+            TestApplication app = TestApplication.Start();
+            ServiceLocator.Get<GameOptionsManager>().CreateProfile<PokerGameOptions>().Graphics.UserGraphicsQuality = GraphicsQuality.Medium;
+            app.Shutdown();
+
+            // A new process has an options manager of its own, which reads what the last one stored.
+            ServiceLocator.Register((GameOptionsManager)Activator.CreateInstance(typeof(GameOptionsManager), true));
+            app = TestApplication.Start();
+            try
+            {
+                Assert.Equal(GraphicsQuality.Medium, app.GraphicsQuality);
+            }
+            finally
+            {
+                ServiceLocator.Get<GameOptionsManager>().Default.Graphics.UserGraphicsQuality = GraphicsQuality.Unknown;
                 app.Shutdown();
             }
         }
