@@ -162,6 +162,43 @@ namespace Tests
             Assert.Equal(0m, replay.TableState.TotalPot.Amount);
         }
 
+        [Fact]
+        public void PlayedHandIsStoredAsAStatisticsSessionWhenTheTableCloses()
+        {
+            PlayerStats.SessionsFile = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N") + "-sessions.dat");
+            try
+            {
+                Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+                Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+                Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+                Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+                Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+                var zone = (RingGameTableZone)m_Lobby.Open((RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader))).Zone;
+                Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
+                var handEnded = new ManualResetEventSlim();
+                zone.ReceivedTableHandEnd += (s, e) => handEnded.Set();
+                zone.RequestSeat(2);
+                Wait.For(() => zone.TableState.ActiveBuyIn != null, "no seat reserved", 30);
+                zone.ExecuteGameCommand(new Poker_BuyInCmd(50m));
+                Wait.For(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt", 30);
+                PokerPlayer me = zone.FindPlayerAtSeat(2);
+                var ranks = new[] { me.Cards[0].Rank, me.Cards[1].Rank };
+
+                zone.ActionFold();
+                Assert.True(handEnded.Wait(15000), "hand did not end");
+                ServiceLocator.Get<GameManager>().CloseAllGames();
+
+                Wait.For(() => PlayerStats.ReadSessions(PlayerStats.SessionsFile)?.Count > 0, "no session stored", 30);
+                PlayerSession session = Assert.Single(PlayerStats.ReadSessions(PlayerStats.SessionsFile));
+                Assert.Equal(ranks, Assert.Single(session.PlayerHandList).HoleCard.Take(2).ToArray());
+            }
+            finally
+            {
+                File.Delete(PlayerStats.SessionsFile);
+                PlayerStats.SessionsFile = null;
+            }
+        }
+
         /// <summary>
         /// Stands for the UI thread's dispatcher: one thread that runs what is posted in order.
         /// </summary>
