@@ -730,8 +730,9 @@ namespace PokerClient.UI.Windows
 
         public void RefreshEvent()
         {
-            // Raised by PlayerStats after the stored sessions change, also from a table's thread.
-            Dispatcher.BeginInvoke(new System.Action(this.RefreshSessionList));
+            // Raised by PlayerStats after the stored sessions change, also from a table's thread:
+            // reloads as the Refresh button does.
+            Dispatcher.BeginInvoke(new System.Action(() => this.RefreshButton_Click(this, null)));
         }
 
         /// <summary>
