@@ -163,8 +163,10 @@ namespace Tests
             Assert.Equal(0m, replay.TableState.TotalPot.Amount);
         }
 
-        [Fact]
-        public void DeniedSeatRaisesATableErrorTheViewCanRead()
+        /// <summary>
+        /// Logs alice in and opens the stand-in's table from the lobby's list, connected.
+        /// </summary>
+        private RingGameTableZone OpenTable()
         {
             Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
             Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
@@ -173,6 +175,13 @@ namespace Tests
             Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
             var zone = (RingGameTableZone)m_Lobby.Open((RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader))).Zone;
             Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
+            return zone;
+        }
+
+        [Fact]
+        public void DeniedSeatRaisesATableErrorTheViewCanRead()
+        {
+            RingGameTableZone zone = OpenTable();
             var errors = new BlockingCollection<PokerTableErrorArgs>();
             zone.ReceivedTableError += (s, e) => errors.Add(e);
 
@@ -183,6 +192,37 @@ namespace Tests
             Assert.Equal(TableErrorCode.SeatDenied, denied.ErrorCode);
             // The table view reads the reason from Parameters[1] whenever there are parameters.
             Assert.Null(denied.Parameters);
+        }
+
+        [Fact]
+        public void PlayedHandIsStoredAsAStatisticsSessionWhenTheTableCloses()
+        {
+            PlayerStats.SessionsFile = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N") + "-sessions.dat");
+            try
+            {
+                RingGameTableZone zone = OpenTable();
+                var handEnded = new ManualResetEventSlim();
+                zone.ReceivedTableHandEnd += (s, e) => handEnded.Set();
+                zone.RequestSeat(2);
+                Wait.For(() => zone.TableState.ActiveBuyIn != null, "no seat reserved", 30);
+                zone.ExecuteGameCommand(new Poker_BuyInCmd(50m));
+                Wait.For(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt", 30);
+                PokerPlayer me = zone.FindPlayerAtSeat(2);
+                var ranks = new[] { me.Cards[0].Rank, me.Cards[1].Rank };
+
+                zone.ActionFold();
+                Assert.True(handEnded.Wait(15000), "hand did not end");
+                ServiceLocator.Get<GameManager>().CloseAllGames();
+
+                Wait.For(() => PlayerStats.ReadSessions(PlayerStats.SessionsFile)?.Count > 0, "no session stored", 30);
+                PlayerSession session = Assert.Single(PlayerStats.ReadSessions(PlayerStats.SessionsFile));
+                Assert.Equal(ranks, Assert.Single(session.PlayerHandList).HoleCard.Take(2).ToArray());
+            }
+            finally
+            {
+                File.Delete(PlayerStats.SessionsFile);
+                PlayerStats.SessionsFile = null;
+            }
         }
 
         /// <summary>
