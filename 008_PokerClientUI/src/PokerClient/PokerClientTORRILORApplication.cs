@@ -173,6 +173,29 @@ namespace PokerClient
         }
 
         /// <summary>
+        /// Starts the notifier (PokerNotifier.exe in the installation folder, with this skin) when
+        /// the user wants it started with the client and none runs; where it is not installed,
+        /// tells the user so.
+        /// </summary>
+        private void StartNotifier()
+        {
+            if (!ServiceLocator.Get<GameOptionsManager>().Default.User.StartNotifierOnStartup
+                || System.Diagnostics.Process.GetProcessesByName("PokerNotifier").Length > 0)
+            {
+                return;
+            }
+
+            string exe = System.IO.Path.Combine(FileFolderUtil.GetInstallationDirectory(), "PokerNotifier.exe");
+            if (!System.IO.File.Exists(exe))
+            {
+                MessageBox.Show(Translations.NotifierErrorMessage_NotInstalled);
+                return;
+            }
+
+            System.Diagnostics.Process.Start(exe, "SkinId=" + this.SkinId);
+        }
+
+        /// <summary>
         /// This method initializes the skins and skin related properties.
         /// </summary>
         /// <param name="bCreateMainWindow">flag indicating if the main window should be created inmmediately</param>
@@ -185,6 +208,7 @@ namespace PokerClient
 
             //Register the notifier service
             ServiceLocator.Register<NotifierService>(new TORRILOR.Service.NotifierService());
+            this.StartNotifier();
             
             // The language starts as the stored preference. A positive command-line LCID overrides
             // it, an empty result falls back to the skin default, and after that to the current

@@ -172,8 +172,8 @@ namespace PokerClient.UI.Dialogs.Content.Options
         private void ButtonClick(object sender, RoutedEventArgs e)
         {
             NotifierService notifierService = ServiceLocator.Get<NotifierService>();
-            if (notifierService != null)
-                notifierService.OpenOptions();
+            if (notifierService != null && !notifierService.OpenOptions())
+                DialogHelper.GetParentDialogService(this).ShowMessage(new TranslatedText(TranslationId.NotifierErrorMessage_NotInstalled));
         }
         private void btnRestFilters_Click(object sender, RoutedEventArgs e)
         {
