@@ -72,15 +72,22 @@ namespace PokerNotifier
 		#region Properties
 
 		/// <summary>
-		/// True when the notifier closes with the client (the user's ShutdownNotifierOnClientClose option, as the client stored it).
+		/// True when the notifier closes with the client (the user's ShutdownNotifierOnClientClose option, in the client's options store).
 		/// </summary>
 		public bool IsCloseOnClientClose
 		{
 			get
 			{
-				// The client owns this option: read what it stored last, not the copy loaded at the notifier's start.
+				// Read what was stored last, not the copy loaded at the notifier's start.
 				IKeyValueStorageProvider stored = StorageProviderFactory.Instance.CreateKeyValue(GameOptionsManager.STORAGE_KEY, StorageProviderFactory.StorageType.Persistent);
 				return new GameOptionsProfile(stored).User.ShutdownNotifierOnClientClose;
+			}
+			set
+			{
+				// Set in the options window; stored at once, beside the client's other options.
+				IKeyValueStorageProvider stored = StorageProviderFactory.Instance.CreateKeyValue(GameOptionsManager.STORAGE_KEY, StorageProviderFactory.StorageType.Persistent);
+				new GameOptionsProfile(stored).User.ShutdownNotifierOnClientClose = value;
+				stored.Flush();
 			}
 		}
 

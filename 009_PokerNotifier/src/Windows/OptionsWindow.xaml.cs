@@ -14,6 +14,12 @@ namespace PokerNotifier.Windows
 		{
 			InitializeComponent();
 			DataContext = ((NotifierApp) TORRILORApplication.Current).ActiveFilters;
+			ShutDownWithClientCheckBox.IsChecked = ((NotifierApp) TORRILORApplication.Current).IsCloseOnClientClose;
+		}
+
+		private void ShutDownWithClientCheckBox_Click(object sender, RoutedEventArgs e)
+		{
+			((NotifierApp) TORRILORApplication.Current).IsCloseOnClientClose = ShutDownWithClientCheckBox.IsChecked == true;
 		}
 
 		/// <summary>
