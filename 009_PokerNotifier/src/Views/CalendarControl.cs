@@ -359,8 +359,7 @@ namespace PokerNotifier.Views
 		/// <param name="ID"></param>
 		public static void DeleteAppointment( int ID )
 		{
-			// Only the first match is removed, and nothing is saved here, unlike
-			// DeleteIfAlreadyExists called from AddCalendarItem.
+			// Only the first match is removed; the calendar is saved, as AddCalendarItem does.
 			Appointment appointmentToRemove = null;
 
 			foreach ( Appointment appoint in m_Model.Appointments )
@@ -375,6 +374,7 @@ namespace PokerNotifier.Views
 			if ( appointmentToRemove != null )
 			{
 				m_Model.Appointments.Remove( appointmentToRemove );
+				SaveCalendar();
 			}
 		}
 
@@ -439,19 +439,20 @@ namespace PokerNotifier.Views
 		/// <param name="e"></param>
 		private void DetailsItem_Click( object sender, RoutedEventArgs e )
 		{
-			// Double-click arrives with the AppointmentView as sender, not a MenuItem, so this
-			// path then does nothing.
+			// A double click arrives with the AppointmentView as sender, the Details item with the
+			// menu item whose menu the view opened.
+			UIElement placementTarget = sender as AppointmentView;
 			if ( sender is MenuItem )
 			{
 				MenuItem item = (MenuItem)sender;
 				if ( item.Parent is ContextMenu )
 				{
-					UIElement placementTarget = ( item.Parent as ContextMenu ).PlacementTarget;
-					if ( placementTarget is AppointmentView )
-					{
-						( (NotifierApp)TORRILORApplication.Current ).ClientAPI.OpenTournamentLobby( ( placementTarget as AppointmentView ).Appointment.Id );
-					}
+					placementTarget = ( item.Parent as ContextMenu ).PlacementTarget;
 				}
+			}
+			if ( placementTarget is AppointmentView )
+			{
+				( (NotifierApp)TORRILORApplication.Current ).ClientAPI.OpenTournamentLobby( ( placementTarget as AppointmentView ).Appointment.Id );
 			}
 		}
 		#endregion Methods

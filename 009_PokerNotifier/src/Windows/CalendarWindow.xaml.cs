@@ -6,6 +6,8 @@ using TORRILOR.Localization;
 using System.Windows.Markup;
 using PokerNotifier.Views;
 using Calendar = System.Globalization.Calendar;
+using DevComponents.WpfSchedule;
+using DevComponents.WpfSchedule.Model;
 
 namespace PokerNotifier.Windows
 {
@@ -38,9 +40,26 @@ namespace PokerNotifier.Windows
 			new CalendarWindow().Show();
 		}
 
+		/// <summary>
+		/// Shows the month of the tournament's appointment and selects it, in the month view that
+		/// the calendar's template holds.
+		/// </summary>
 		internal void SetFocusToTournament(TournamentPopupNotification tournament)
 		{
-			
+			CalendarView calendar = calendarControl.Calendar;
+			calendar.ApplyTemplate();
+			MonthCalendarView month = (MonthCalendarView)calendar.Template.FindName("PART_MonthView", calendar);
+			foreach (Appointment appointment in calendar.CalendarModel.Appointments)
+			{
+				if (appointment.Id == tournament.TournamentID)
+				{
+					month.StartDate = appointment.StartTime;
+				}
+			}
+			foreach (AppointmentView view in month.AppointmentViews)
+			{
+				view.IsSelected = view.Appointment.Id == tournament.TournamentID;
+			}
 		}
 
 		private void Window_KeyDown(object sender, KeyEventArgs e)
