@@ -2,6 +2,9 @@ namespace Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
+    using System.Runtime.Serialization.Formatters.Binary;
+    using PokerNotifier.Filters;
     using PokerNotifier.IO;
     using PokerNotifier.Model;
     using TORRILOR;
@@ -10,9 +13,10 @@ namespace Tests
 
     /// <summary>
     /// The notifier's stores through LocalPersistence, as the notifier saves them and reads them at
-    /// its next start. The notifications and the filters (which take notifications) do not load
-    /// under Mono: Notification's virtual HideOptionVisibility is a WPF Visibility, so the type's
-    /// vtable cannot be set up without PresentationCore.
+    /// its next start. The notifications do not load under Mono: Notification's virtual
+    /// HideOptionVisibility is a WPF Visibility, so the type's vtable cannot be set up without
+    /// PresentationCore. The calendar is saved by CalendarControl, a WPF control, with the whole
+    /// list of its appointments; SaveActiveFilters refreshes the WPF feed window after it saves.
     /// </summary>
     [Collection("Application")]
     public class NotifierPersistenceTests
@@ -39,11 +43,28 @@ namespace Tests
         }
 
         [Fact]
-        public void AStoreNeverWrittenLoadsAsNothing()
+        public void ADeletedCalendarEntryStaysDeletedWhenLoadedAgain()
         {
-            StorageProviderFactory.Instance.Create("FILTERS").Delete();
+            DateTime start = DateTime.Now.AddHours(1);
+            CalendarItem kept = new CalendarItem { ID = 42, Subject = "Sunday Special", StartTime = start, Duration = TimeSpan.FromMinutes(30) };
+            LocalPersistence.SaveCalendar(new List<CalendarItem> { kept, new CalendarItem { ID = 7, Subject = "Turbo", StartTime = start, Duration = TimeSpan.FromMinutes(30) } });
 
-            Assert.Null(LocalPersistence.LoadActiveFilters());
+            // The calendar after DeleteAppointment(7), as its save writes it.
+            LocalPersistence.SaveCalendar(new List<CalendarItem> { kept });
+
+            Assert.Equal(42, Assert.Single(Assert.IsType<List<CalendarItem>>(LocalPersistence.LoadCalendar())).ID);
+        }
+
+        [Fact]
+        public void ASavedFilterComesBack()
+        {
+            // Written as LocalPersistence saves the active filters.
+            using (Stream stream = StorageProviderFactory.Instance.Create("FILTERS").Create())
+            {
+                new BinaryFormatter().Serialize(stream, new List<Filter> { new FreerollTournamentsFilter() });
+            }
+
+            Assert.IsType<FreerollTournamentsFilter>(Assert.Single(Assert.IsType<List<Filter>>(LocalPersistence.LoadActiveFilters())));
         }
     }
 }
