@@ -14,6 +14,8 @@ namespace PokerNotifier.Views {
     using System;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Media;
     using System.Windows.Shapes;
     using System.Windows.Media.Effects;
     using System.Collections.Generic;
@@ -113,8 +115,18 @@ namespace PokerNotifier.Views {
             }
         }
 
+        /// <summary>
+        /// Closes the pop-up that shows this notification. A pop-up is a Popup, not a window: the
+        /// element it holds as its Child has it as logical parent.
+        /// </summary>
         private void CloseParent(object sender, EventArgs e) {
-            Window window = Window.GetWindow(this);
+            for (DependencyObject element = this; element != null; element = VisualTreeHelper.GetParent(element)) {
+                Popup popup = LogicalTreeHelper.GetParent(element) as Popup;
+                if (popup != null) {
+                    popup.IsOpen = false;
+                    return;
+                }
+            }
         }
 
         private void HideButton_Click(object sender, RoutedEventArgs e) {
