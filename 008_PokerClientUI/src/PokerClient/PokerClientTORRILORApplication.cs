@@ -315,9 +315,19 @@ namespace PokerClient
         /// <returns>whether the process was successfull or not</returns>
         protected override bool ProcessInitParams(NamedArgumentList initParams)
         {
-            // Because of the short-circuit, the launch-page check runs only when the base
-            // processing succeeds.
-            return base.ProcessInitParams(initParams) && this.CheckLaunchPageLogin();
+            return base.ProcessInitParams(initParams);
+        }
+
+        /// <summary>
+        /// Opens the main window once the launch-page check, which reads the loaded skin, lets the
+        /// start go on.
+        /// </summary>
+        protected override void CreateMainWindow()
+        {
+            if (this.CheckLaunchPageLogin())
+            {
+                base.CreateMainWindow();
+            }
         }
 
         /// <summary>
