@@ -556,8 +556,8 @@ namespace CommonUI.Windows
 		/// Shows the content. A content type allowing one instance that is already open is brought
 		/// forward instead. Modeless shows it on its own; the application-modal modes (Application,
 		/// System, ModalSystem) wait until it closes; the other modes show it owned by this window,
-		/// the owner-modal ones keeping the window disabled (blurred or dimmed where the mode says)
-		/// until it closes. A time out closes it as Cancel.
+		/// the owner-modal ones modally, keeping the window disabled (blurred or dimmed where the
+		/// mode says) and returning when it closes. A time out closes it as Cancel.
 		/// </summary>
 		public IDialogContent ShowDialog(IDialogContent content, PDialogModalMode mode, TimeSpan timeOut, bool embedded, bool bActivate)
 		{
@@ -651,7 +651,14 @@ namespace CommonUI.Windows
 					BeginOwnerModal(mode);
 					content.AddCloseAction(() => EndOwnerModal(mode));
 				}
-				window.Show();
+				if (IsOwnerModal(mode))
+				{
+					window.ShowDialog();
+				}
+				else
+				{
+					window.Show();
+				}
 			}
 			return content;
 		}

@@ -26,6 +26,7 @@ namespace CommonUI.Dialogs.Content
         private bool m_bShowCloseButton = true;
         private bool m_bDialogVisible = true;
         private bool m_bClosed;
+        private EventHandler m_DialogClosed;
 
         /// <summary>
         /// Creates a content with no layout slot of its own.
@@ -43,8 +44,23 @@ namespace CommonUI.Dialogs.Content
             WindowLayoutIdentifier = windowLayoutIdentifier;
         }
 
-        /// <summary>Raised once, when the dialog closes.</summary>
-        public event EventHandler DialogClosed;
+        /// <summary>
+        /// Raised once, when the dialog closes; a handler added to a closed dialog runs at once, as
+        /// close actions do (a modal dialog has closed when its ShowDialog returns).
+        /// </summary>
+        public event EventHandler DialogClosed
+        {
+            add
+            {
+                if (m_bClosed)
+                {
+                    value(this, EventArgs.Empty);
+                    return;
+                }
+                m_DialogClosed += value;
+            }
+            remove { m_DialogClosed -= value; }
+        }
 
         /// <summary>Raised when IsDialogVisible changes.</summary>
         public event EventHandler DialogVisibilityChanged;
@@ -164,7 +180,7 @@ namespace CommonUI.Dialogs.Content
                 }
             }
 
-            EventHandler handler = DialogClosed;
+            EventHandler handler = m_DialogClosed;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
