@@ -60,6 +60,10 @@ namespace PokerClient.UI.Windows
 
             // The lobby's browser windows belong to this window, as the splash's belonged to the splash.
             ServiceLocator.Register<IWebBrowserService>(new InternalWebBrowserService(this));
+            // Its dialogs too: otherwise the splash's service answers for both interfaces and shows them through the closed splash.
+            DefaultDialogServices dialogServices = new DefaultDialogServices(this);
+            ServiceLocator.Register<IDefaultDialogServices>(dialogServices);
+            ServiceLocator.Register<IDialogServices>(dialogServices);
 
             m_DefaultSize = new Size(Width, Height);
             Title = Skin.Current.ApplicationTitle;
@@ -90,6 +94,11 @@ namespace PokerClient.UI.Windows
                 if (Lobby.IsLoggedIn)
                 {
                     OnLoggedIn();
+                }
+                else if (ServiceLocator.Get<GameOptionsManager>().Default.User.AutoLogin)
+                {
+                    // The login dialog logs in by itself as it opens; it opens once the splash has closed.
+                    EventHelper.RaiseAsync(new UIAction(() => PokerApplicationCommands.Login.Execute(null, this)));
                 }
             };
         }
@@ -138,7 +147,7 @@ namespace PokerClient.UI.Windows
                 return;
             }
 
-            LobbyRequestHandle handle = Lobby.RefreshUserBalance(CurrencyCode.Unknown);
+            LobbyRequestHandle handle = Lobby.RefreshUserBalance(ServiceLocator.Get<CurrencyConversionService>().BaseCurrency);
             EventHelper.RaiseAsync(handle.Completed, new System.Threading.SendOrPostCallback(OnBalanceRefreshed), handle);
         }
 
