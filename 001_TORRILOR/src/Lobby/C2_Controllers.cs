@@ -241,7 +241,9 @@ namespace TORRILOR.Lobby {
         //6.0.3.100 -- TOP_UP_PLAY_MONEY_VERIFY_EMAIL -- only as the responce to Top up play money
         ErrTopUpPlayMoneyVerifyEmail=100010006,
         // client side: the chosen user name is taken (a partner login that needs an account first)
-        PROFILE_CREDENTIAL_USERNAME_UNAVAILABLE=100010007
+        PROFILE_CREDENTIAL_USERNAME_UNAVAILABLE=100010007,
+        // client side: the partner login's credentials are unknown here (the login dialog then offers to create the account)
+        InvalidLoginCredentials=100010008
     }
 
     /// <summary>

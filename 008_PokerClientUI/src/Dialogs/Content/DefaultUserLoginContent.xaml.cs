@@ -210,7 +210,7 @@ namespace PokerClient.UI.Dialogs.Content
 
           if (handle.IsError)
           {
-              if (handle.LastErrorCode == LobbyErrorCode.ErrLoginFailed)
+              if (handle.LastErrorCode == LobbyErrorCode.InvalidLoginCredentials)
               {
                   if (lobby.IsConnected == false)
                   {
@@ -258,7 +258,7 @@ namespace PokerClient.UI.Dialogs.Content
 
           if (handle.IsError)
           {
-              if (handle.LastErrorCode == LobbyErrorCode.ErrLoginFailed)
+              if (handle.LastErrorCode == LobbyErrorCode.InvalidLoginCredentials)
               {
                   CreateAPIPartnerAccountContent content = new CreateAPIPartnerAccountContent(new LoginCredential(txtEmail.Text, txtPassword.Password));
                   dialogServices.ShowDialog(content, PDialogModalMode.Modal);
