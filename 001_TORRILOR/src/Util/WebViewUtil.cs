@@ -174,7 +174,7 @@ namespace TORRILOR.Util
         public static bool DoesUrlExist(SkinUrlPropertyNames urlName)
         {
             string key = "URL_" + urlName.ToString();
-            object urlObject = TORRILOR.Skinning.Skin.Current.GetValue(key, TORRILORApplication.Current.Environment);
+            object urlObject = TORRILOR.Skinning.Skin.Current.GetValue(key, TORRILORApplication.Current.Environment, null);
 
             //Allow for String or WebLink to be returned
             if (urlObject is string)
@@ -194,7 +194,7 @@ namespace TORRILOR.Util
 
             //Get the WebLink representing a URL
             key = "URL_" + tab.ToString();
-            urlObject = TORRILOR.Skinning.Skin.Current.GetValue(key, env);
+            urlObject = TORRILOR.Skinning.Skin.Current.GetValue(key, env, null);
 
             if (urlObject == null)
             {
