@@ -122,6 +122,7 @@ namespace PokerClient.UI
             _bindings.Add(new CommandBinding(PokerApplicationCommands.DisableBankrollProtection, ExecuteDisableBankrollProtection));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.DisplayHelp, ExecuteDisplayHelp));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.DisplayHelpLink, ExecuteDisplayHelpLink));
+            _bindings.Add(new CommandBinding(PokerApplicationCommands.DisplayIntroPage, ExecuteDisplayIntroPage));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.DisplayRewards, ExecuteDisplayRewards));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.DisplayOptions, ExecuteDisplayOptions));
             _bindings.Add(new CommandBinding(PokerApplicationCommands.DisplayAbout, ExecuteDisplayAbout));
@@ -359,6 +360,12 @@ namespace PokerClient.UI
             SkinUrlPropertyNames urlProp = (SkinUrlPropertyNames)Enum.Parse(typeof(SkinUrlPropertyNames), skinUrlPropStr);
              
             DisplayUrl(urlProp);
+            e.Handled = true;
+        }
+
+        private void ExecuteDisplayIntroPage(object sender, ExecutedRoutedEventArgs e)
+        {
+            DisplayUrl(SkinUrlPropertyNames.IntroPage);
             e.Handled = true;
         }
 
