@@ -1,6 +1,7 @@
 namespace Tests
 {
     using System;
+    using TORRILOR.Game.Common;
     using TORRILOR.Skinning;
     using TORRILOR.Util;
     using Xunit;
@@ -27,6 +28,31 @@ namespace Tests
             {
                 app.Shutdown();
             }
+        }
+
+        [Fact]
+        public void AcceptedLicenceIsStillAcceptedByANewManagerOverTheSameStore()
+        {
+            TestApplication app = TestApplication.Start();
+            try
+            {
+                string name = "Licence " + Guid.NewGuid().ToString("N");
+                NewLicenseManager().AddAcceptedLicense(name, "Licenses/Casino.rtf");
+
+                Assert.True(NewLicenseManager().IsLicenseAccepted(name, "Licenses/Casino.rtf"));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>
+        /// A manager as the service locator creates one (its constructor is internal).
+        /// </summary>
+        private static LicenseManager NewLicenseManager()
+        {
+            return (LicenseManager)Activator.CreateInstance(typeof(LicenseManager), true);
         }
     }
 }

@@ -837,10 +837,12 @@ namespace PokerClient.UI
                             }
                         }
                     }
-                    else
+                    else if (licenseUri != null)
                     {
                         // Asks for acceptance only when the licence is not already accepted for
-                        // this name and content URI. The command runs only once the result is OK.
+                        // this name and content URI; a licence whose text the skin lacks is never
+                        // accepted. The command runs only once the closed dialog's result is
+                        // OK or Yes (LicenseContent accepts with Yes).
                         PDialogResult result = ServiceLocator.Get<LicenseManager>().IsLicenseAccepted(license.Name, licenseUri.OriginalString) ? PDialogResult.OK : PDialogResult.Cancel;
                         if (result == PDialogResult.Cancel)
                         {
@@ -850,7 +852,7 @@ namespace PokerClient.UI
                             result = lwvm.DialogContentResult;
                         }
 
-                        if (result == PDialogResult.OK)
+                        if (result == PDialogResult.OK || result == PDialogResult.Yes)
                         {
                             ICommand initialCommand = (ICommand)parms[1];
                             if (parms.Length == 3)

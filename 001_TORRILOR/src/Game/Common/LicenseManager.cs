@@ -68,6 +68,7 @@ namespace TORRILOR.Game.Common
             string hashedUri = SecurityUtil.GeneralHash( licenseUri );
 
             m_Storage.Set( hashedName, hashedUri );
+            m_Storage.Flush();
         }
 
         /// <summary>
