@@ -651,7 +651,8 @@ namespace CommonUI.Windows
 					BeginOwnerModal(mode);
 					content.AddCloseAction(() => EndOwnerModal(mode));
 				}
-				if (IsOwnerModal(mode))
+				// A progress is closed by the work its caller goes on with, so it is not waited for.
+				if (IsOwnerModal(mode) && !(content is ProgressDialogContent))
 				{
 					window.ShowDialog();
 				}

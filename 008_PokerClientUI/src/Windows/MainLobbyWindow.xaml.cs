@@ -193,7 +193,8 @@ namespace PokerClient.UI.Windows
             {
                 e.Cancel = true;
                 GoodbyeScreenContent content = new GoodbyeScreenContent(Lobby.IsLoggedIn);
-                content.DialogClosed += (sender, args) => OnGoodbyeScreenClosed(content.Result);
+                // The answer is acted on once this closing has ended: the modal dialog closes inside it.
+                content.DialogClosed += (sender, args) => Dispatcher.BeginInvoke(new System.Action(() => OnGoodbyeScreenClosed(content.Result)));
                 ShowDialog(content, PDialogModalMode.Modal);
                 return;
             }
