@@ -61,6 +61,10 @@ namespace PokerClient.UI.Windows
 
             // The lobby's browser windows belong to this window, as the splash's belonged to the splash.
             ServiceLocator.Register<IWebBrowserService>(new InternalWebBrowserService(this));
+            // Its dialogs too: otherwise the splash's service answers for both interfaces and shows them through the closed splash.
+            DefaultDialogServices dialogServices = new DefaultDialogServices(this);
+            ServiceLocator.Register<IDefaultDialogServices>(dialogServices);
+            ServiceLocator.Register<IDialogServices>(dialogServices);
 
             m_DefaultSize = new Size(Width, Height);
             Title = Skin.Current.ApplicationTitle;
@@ -91,6 +95,11 @@ namespace PokerClient.UI.Windows
                 if (Lobby.IsLoggedIn)
                 {
                     OnLoggedIn();
+                }
+                else if (ServiceLocator.Get<GameOptionsManager>().Default.User.AutoLogin)
+                {
+                    // The login dialog logs in by itself as it opens; it opens once the splash has closed.
+                    EventHelper.RaiseAsync(new UIAction(() => PokerApplicationCommands.Login.Execute(null, this)));
                 }
             };
         }
@@ -139,7 +148,7 @@ namespace PokerClient.UI.Windows
                 return;
             }
 
-            LobbyRequestHandle handle = Lobby.RefreshUserBalance(CurrencyCode.Unknown);
+            LobbyRequestHandle handle = Lobby.RefreshUserBalance(ServiceLocator.Get<CurrencyConversionService>().BaseCurrency);
             EventHelper.RaiseAsync(handle.Completed, new System.Threading.SendOrPostCallback(OnBalanceRefreshed), handle);
         }
 
@@ -180,7 +189,8 @@ namespace PokerClient.UI.Windows
             {
                 e.Cancel = true;
                 GoodbyeScreenContent content = new GoodbyeScreenContent(Lobby.IsLoggedIn);
-                content.DialogClosed += (sender, args) => OnGoodbyeScreenClosed(content.Result);
+                // The answer is acted on once this closing has ended: the modal dialog closes inside it.
+                content.DialogClosed += (sender, args) => Dispatcher.BeginInvoke(new System.Action(() => OnGoodbyeScreenClosed(content.Result)));
                 ShowDialog(content, PDialogModalMode.Modal);
                 return;
             }
