@@ -1,5 +1,6 @@
-// Stand-in for the game's web servers (update information, crash-log upload): a small HTTP
-// server on 127.0.0.1 only. Programs reach it through http_proxy or an address given to them.
+// Stand-in for the game's web servers (update information, crash-log upload, the skin's web
+// pages): a small HTTP server on 127.0.0.1 only. Programs reach it through http_proxy or an
+// address given to them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,9 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Answers GET with the update information text and keeps the body of every POST.
+    /// Answers GET / and GET /update.txt with the update information text, any other GET (the
+    /// skin's cashier, help and account addresses) with a plain page that names the path, and
+    /// keeps the body of every POST.
     /// </summary>
     public class HttpStandIn : IDisposable
     {
@@ -34,7 +37,7 @@ namespace GameServer
         /// <summary>Gets the port it listens on.</summary>
         public int Port => ((IPEndPoint)this.m_Listener.LocalEndpoint).Port;
 
-        /// <summary>Gets or sets the text that GET answers with.</summary>
+        /// <summary>Gets or sets the text that GET / and GET /update.txt answer with.</summary>
         public string UpdateText { get; set; }
 
         /// <summary>Raised with each POST's body.</summary>
@@ -123,6 +126,7 @@ namespace GameServer
                 }
 
                 string answer = "OK";
+                string type = "text/plain";
                 if (requestLine.StartsWith("POST ", StringComparison.Ordinal))
                 {
                     string text = Encoding.UTF8.GetString(body);
@@ -135,11 +139,24 @@ namespace GameServer
                 }
                 else
                 {
-                    answer = this.UpdateText ?? string.Empty;
+                    // The target is a path, or a whole address when the request came through http_proxy.
+                    string[] parts = requestLine.Split(' ');
+                    string path = parts.Length > 1 ? parts[1] : "/";
+                    path = new Uri(new Uri("http://127.0.0.1/"), path).AbsolutePath;
+                    if (path == "/" || path == "/update.txt")
+                    {
+                        answer = this.UpdateText ?? string.Empty;
+                    }
+                    else
+                    {
+                        string name = WebUtility.HtmlEncode(path);
+                        answer = string.Format("<html><head><title>{0}</title></head><body><h1>{0}</h1><p>The stand-in's page for {0}.</p></body></html>", name);
+                        type = "text/html";
+                    }
                 }
 
                 byte[] content = Encoding.UTF8.GetBytes(answer);
-                byte[] head = Encoding.ASCII.GetBytes(string.Format("HTTP/1.1 200 OK\r\nContent-Type: text/plain\r\nContent-Length: {0}\r\nConnection: close\r\n\r\n", content.Length));
+                byte[] head = Encoding.ASCII.GetBytes(string.Format("HTTP/1.1 200 OK\r\nContent-Type: {1}\r\nContent-Length: {0}\r\nConnection: close\r\n\r\n", content.Length, type));
                 stream.Write(head, 0, head.Length);
                 stream.Write(content, 0, content.Length);
             }

@@ -11,19 +11,20 @@ namespace GameServer
     public static class Program
     {
         /// <summary>
-        /// Listens at the port given (8080 by default) and answers GET with the update file's text;
-        /// the lobby stand-in listens at lobbyPort (8081 by default) with the accounts of
-        /// accountsFile (accounts.txt beside the program by default) and the tables, tournaments and
-        /// balances of lobbyDataFile (lobby.txt beside the program by default).
+        /// Listens at the port given (8080 by default) and answers GET with the update file's text
+        /// (update.txt beside the program by default); the lobby stand-in listens at lobbyPort (8081
+        /// by default) with the accounts of accountsFile (accounts.txt beside the program by default)
+        /// and the tables, tournaments and balances of lobbyDataFile (lobby.txt beside the program by
+        /// default).
         /// </summary>
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
-            string updateText = args.Length > 1 && args[1].Length > 0 ? File.ReadAllText(args[1]) : string.Empty;
+            string updateFile = args.Length > 1 && args[1].Length > 0 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update.txt");
             int lobbyPort = args.Length > 2 ? int.Parse(args[2]) : 8081;
             string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
             string data = args.Length > 4 ? args[4] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lobby.txt");
-            using (var http = new HttpStandIn(port, updateText))
+            using (var http = new HttpStandIn(port, File.ReadAllText(updateFile)))
             using (var lobby = new LobbyStandIn(lobbyPort, accounts, data))
             using (var table = new TableStandIn(args.Length > 5 ? int.Parse(args[5]) : 8082, 1, 0.5m, 1m, 6))
             {
