@@ -3,6 +3,7 @@
 // house player sits at the last seat; a client that connects gets the table's state and seats,
 // can take a seat and buy in, and is then dealt a hand (blinds, two cards from a shuffled deck,
 // its turn). The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
+// A player who stands up keeps watching and may sit again; chat goes back to the table.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -159,8 +160,12 @@ namespace GameServer
                     Act(client, msg);
                     break;
                 case PokerMsg.PlayerLeaveTable:
-                    Leave(client);
+                    // The player stands up: the seat is freed, the connection keeps watching the table.
+                    FreeSeatOf(client, true);
                     Send(client, PokerMsg.TablePlayerLeave);
+                    break;
+                case PokerMsg.PlayerChat:
+                    Chat(client, msg[0].ToString(string.Empty));
                     break;
                 case PokerMsg.PlayerDisconnect:
                     client.Close("client left");
@@ -361,11 +366,13 @@ namespace GameServer
             }
 
             m_Seats[seatNo] = null;
+            string endedHand = null;
             if (m_Hand != null && m_Hand.Player == seatNo)
             {
                 m_Seats[m_HouseSeat].Chips += m_Hand.Pot;
                 m_Seats[m_HouseSeat].Bet = 0;
                 m_Seats[m_HouseSeat].Cards = string.Empty;
+                endedHand = m_Hand.ID;
                 m_Hand = null;
             }
 
@@ -373,6 +380,20 @@ namespace GameServer
             {
                 Broadcast(PokerMsg.TableSeatState, SeatRecord(seatNo, null));
             }
+
+            if (endedHand != null)
+            {
+                Broadcast(PokerMsg.TableHandEnd, endedHand);
+            }
+        }
+
+        /// <summary>
+        /// A player's chat line goes back to everyone at the table as player chat (name, text, type).
+        /// </summary>
+        private void Chat(PokerNetConnection client, string text)
+        {
+            int seatNo = SeatOf(client);
+            Broadcast(PokerMsg.TableChat, seatNo >= 0 ? m_Seats[seatNo].Name : "Observer", text, "PLR");
         }
 
         private int SeatOf(PokerNetConnection client)
