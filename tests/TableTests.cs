@@ -162,6 +162,32 @@ namespace Tests
             Assert.Equal(0m, replay.TableState.TotalPot.Amount);
         }
 
+        [Fact]
+        public void RingTableOfTheShippedLobbyDataOpensAndItsTableConnects()
+        {
+            // The stand-ins as GameServer.exe starts them: the table part serves lobby.txt's ring tables.
+            string data = Path.Combine(s_Folder, "lobby.txt");
+            using (var tables = new TableStandIn(0, data))
+            using (var lobbyServer = new LobbyStandIn(0, Path.Combine(s_Folder, "accounts.txt"), data, tables.Port))
+            {
+                Wait.Complete(m_Lobby.Connect(new[] { new HostAndPort("127.0.0.1", lobbyServer.Port) }));
+                Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+                Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+                Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+                Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+                var alpha = (RingGameHeader)m_Lobby.Find("101", typeof(RingGameHeader));
+
+                var zone = Assert.IsType<RingGameTableZone>(m_Lobby.Open(alpha).Zone);
+                Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
+
+                // The table has the buy-ins of its line, not fixed ones.
+                Assert.Equal(alpha.MinBuyIn, zone.MinBuyIn);
+                Assert.Equal(alpha.MaxBuyIn, zone.MaxBuyIn);
+                ServiceLocator.Get<GameManager>().CloseAllGames();
+                m_Lobby.Disconnect();
+            }
+        }
+
         /// <summary>
         /// Stands for the UI thread's dispatcher: one thread that runs what is posted in order.
         /// </summary>

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -42,9 +43,18 @@ namespace GameServer
 
         /// <summary>
         /// As above, with the lobby's data (balances, ring tables, tournaments) read from
-        /// <paramref name="dataFile"/> (none when null).
+        /// <paramref name="dataFile"/> (none when null); PortNo=@ there is its own port.
         /// </summary>
         public LobbyStandIn(int port, string accountsFile, string dataFile)
+            : this(port, accountsFile, dataFile, 0)
+        {
+        }
+
+        /// <summary>
+        /// As above, with PortNo=@ in the data the port of the table stand-in that serves its tables
+        /// (<paramref name="tablePort"/>; its own port when 0).
+        /// </summary>
+        public LobbyStandIn(int port, string accountsFile, string dataFile, int tablePort)
         {
             foreach (string line in File.ReadAllLines(accountsFile))
             {
@@ -57,9 +67,8 @@ namespace GameServer
 
             m_Listener = new TcpListener(IPAddress.Loopback, port);
             m_Listener.Start();
-            foreach (string line in dataFile == null ? new string[0] : File.ReadAllLines(dataFile))
+            foreach (string[] fields in ReadLines(dataFile))
             {
-                string[] fields = line.Trim().Split(';');
                 if (fields[0] == "balance" && fields.Length >= 4)
                 {
                     m_Balances[fields[1]] = new[] { fields[2], fields[3] };
@@ -68,7 +77,7 @@ namespace GameServer
                 {
                     for (int i = 3; i < fields.Length; i++)
                     {
-                        fields[i] = fields[i] == "HostName=@" ? "HostName=127.0.0.1" : fields[i] == "PortNo=@" ? "PortNo=" + Port : fields[i];
+                        fields[i] = fields[i] == "HostName=@" ? "HostName=127.0.0.1" : fields[i] == "PortNo=@" ? "PortNo=" + (tablePort != 0 ? tablePort : Port) : fields[i];
                     }
 
                     m_Nodes.Add(fields);
@@ -80,6 +89,21 @@ namespace GameServer
 
         /// <summary>Gets the port it listens on.</summary>
         public int Port => ((IPEndPoint)m_Listener.LocalEndpoint).Port;
+
+        /// <summary>
+        /// The lines of a lobby data file (none when null), each split into its ';'-separated fields.
+        /// </summary>
+        internal static IEnumerable<string[]> ReadLines(string dataFile)
+        {
+            return (dataFile == null ? new string[0] : File.ReadAllLines(dataFile)).Select(line => line.Trim().Split(';'));
+        }
+
+        /// <summary>The value of a node line's Field=Value pair, or null.</summary>
+        internal static string Field(string[] node, string key)
+        {
+            string pair = node.Skip(3).FirstOrDefault(f => f.StartsWith(key + "=", StringComparison.Ordinal));
+            return pair?.Substring(key.Length + 1);
+        }
 
         /// <summary>Raised with a line about each request served.</summary>
         public event Action<string> Served;

@@ -15,7 +15,7 @@ namespace GameServer
         /// (update.txt beside the program by default); the lobby stand-in listens at lobbyPort (8081
         /// by default) with the accounts of accountsFile (accounts.txt beside the program by default)
         /// and the tables, tournaments and balances of lobbyDataFile (lobby.txt beside the program by
-        /// default).
+        /// default), whose ring tables the table stand-in serves at tablePort (8082 by default).
         /// </summary>
         public static void Main(string[] args)
         {
@@ -25,10 +25,10 @@ namespace GameServer
             string accounts = args.Length > 3 ? args[3] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "accounts.txt");
             string data = args.Length > 4 ? args[4] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lobby.txt");
             using (var http = new HttpStandIn(port, File.ReadAllText(updateFile)))
-            using (var lobby = new LobbyStandIn(lobbyPort, accounts, data))
-            using (var table = new TableStandIn(args.Length > 5 ? int.Parse(args[5]) : 8082, 1, 0.5m, 1m, 6))
+            using (var table = new TableStandIn(args.Length > 5 ? int.Parse(args[5]) : 8082, data))
+            using (var lobby = new LobbyStandIn(lobbyPort, accounts, data, table.Port))
             {
-                Console.WriteLine("Table stand-in (table 1) on 127.0.0.1:{0}", table.Port);
+                Console.WriteLine("Table stand-in (the ring tables of {0}) on 127.0.0.1:{1}", data, table.Port);
                 lobby.Served += line => Console.WriteLine("Lobby: {0}", line);
                 Console.WriteLine("Lobby stand-in on 127.0.0.1:{0}", lobby.Port);
                 http.Posted += body => Console.WriteLine("POST received, {0} characters", body.Length);

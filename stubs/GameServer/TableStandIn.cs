@@ -1,8 +1,9 @@
 // Stand-in for the game's table server: a TCP server on 127.0.0.1 only that speaks the client's
-// message format through TORRILOR's own PokerNetConnection. One ring table of plain rules: a
-// house player sits at the last seat; a client that connects gets the table's state and seats,
-// can take a seat and buy in, and is then dealt a hand (blinds, two cards from a shuffled deck,
-// its turn). The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
+// message format through TORRILOR's own PokerNetConnection. Ring tables of plain rules, each with
+// the stakes, limit, game, currency, buy-ins and seats the lobby data gives it: a house player sits
+// at the last seat; a client that connects gets the table's state and seats, can take a seat and
+// buy in, and is then dealt a hand (blinds, two cards from a shuffled deck, four at Omaha, its turn).
+// The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
 // A player who stands up keeps watching and may sit again; chat goes back to the table.
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,7 @@ using TORRILOR.Net.Impl;
 namespace GameServer
 {
     /// <summary>
-    /// The table server stand-in: one table, seats kept per client connection.
+    /// The table server stand-in: its ring tables, seats kept per client connection.
     /// </summary>
     public class TableStandIn : IDisposable
     {
@@ -30,24 +31,39 @@ namespace GameServer
         private readonly TcpListener m_Listener;
         private readonly object m_Sync = new object();
         private readonly List<PokerNetConnection> m_Clients = new List<PokerNetConnection>();
-        private readonly Seat[] m_Seats;
-        private readonly int m_HouseSeat;
+        private readonly Dictionary<int, Table> m_Tables = new Dictionary<int, Table>();
+        private readonly Table m_First;
         private long m_HandNo = 100000;
-        private Hand m_Hand;
 
         /// <summary>
         /// Starts listening on 127.0.0.1 at <paramref name="port"/> (0 picks a free port) for the
-        /// ring table <paramref name="tableId"/>, blinds <paramref name="smallBlind"/>/<paramref name="bigBlind"/>.
+        /// no-limit Hold'em ring table <paramref name="tableId"/>, blinds <paramref name="smallBlind"/>/<paramref name="bigBlind"/>,
+        /// buy-ins of 20 to 100 big blinds.
         /// </summary>
         public TableStandIn(int port, int tableId, decimal smallBlind, decimal bigBlind, int maxSeats)
+            : this(port, new[] { new Table(tableId, "Stand-in table " + tableId, smallBlind, bigBlind, bigBlind * 2, bigBlind * 20, bigBlind * 100, maxSeats, "NoLimit", "TexasHoldem", "USD") })
         {
-            TableID = tableId;
-            SmallBlind = smallBlind;
-            BigBlind = bigBlind;
-            m_Seats = new Seat[maxSeats];
-            m_HouseSeat = maxSeats - 1;
-            m_Seats[m_HouseSeat] = new Seat { Name = HOUSE_NAME, Chips = HOUSE_CHIPS };
+        }
 
+        /// <summary>
+        /// Starts listening on 127.0.0.1 at <paramref name="port"/> (0 picks a free port) for each
+        /// ring table (a node under /RG/) of the lobby data file, with the TableID, TableName,
+        /// SmallBlind, LoStake (the big blind), HiStake, MinBuyIn, MaxBuyIn, MaxSeats, LimitType,
+        /// GameTypeID and Currency its line gives.
+        /// </summary>
+        public TableStandIn(int port, string lobbyDataFile)
+            : this(port, LobbyStandIn.ReadLines(lobbyDataFile).Where(f => f[0] == "node" && f.Length >= 3 && f[1].StartsWith("/RG/", StringComparison.OrdinalIgnoreCase)).Select(Table.FromNode).ToArray())
+        {
+        }
+
+        private TableStandIn(int port, Table[] tables)
+        {
+            foreach (Table table in tables)
+            {
+                m_Tables[table.ID] = table;
+            }
+
+            m_First = tables[0];
             m_Listener = new TcpListener(IPAddress.Loopback, port);
             m_Listener.Start();
             ConnectionListener.Start(m_Listener, Accepted, Start);
@@ -56,20 +72,20 @@ namespace GameServer
         /// <summary>Gets the port it listens on.</summary>
         public int Port => ((IPEndPoint)m_Listener.LocalEndpoint).Port;
 
-        /// <summary>Gets the table's id.</summary>
-        public int TableID { get; }
+        /// <summary>Gets the id of its first table.</summary>
+        public int TableID => m_First.ID;
 
-        /// <summary>Gets the small blind.</summary>
-        public decimal SmallBlind { get; }
+        /// <summary>Gets the small blind of its first table.</summary>
+        public decimal SmallBlind => m_First.SmallBlind;
 
-        /// <summary>Gets the big blind.</summary>
-        public decimal BigBlind { get; }
+        /// <summary>Gets the big blind of its first table.</summary>
+        public decimal BigBlind => m_First.BigBlind;
 
-        /// <summary>Gets the smallest buy-in (20 big blinds).</summary>
-        public decimal MinBuyIn => BigBlind * 20;
+        /// <summary>Gets the smallest buy-in of its first table.</summary>
+        public decimal MinBuyIn => m_First.MinBuyIn;
 
-        /// <summary>Gets the largest buy-in (100 big blinds).</summary>
-        public decimal MaxBuyIn => BigBlind * 100;
+        /// <summary>Gets the largest buy-in of its first table.</summary>
+        public decimal MaxBuyIn => m_First.MaxBuyIn;
 
         /// <summary>Raised with a line about each message served.</summary>
         public event Action<string> Served;
@@ -129,43 +145,59 @@ namespace GameServer
 
         private void Handle(PokerNetConnection client, IMsgReadable msg)
         {
+            Table table = m_Tables.Values.FirstOrDefault(t => t.Watchers.Contains(client));
+            if (msg.MsgID == PokerMsg.PlayerConnect)
+            {
+                // table id, "R" (ring game), ...
+                if (msg.ParamCount < 2 || !m_Tables.TryGetValue(msg[0].ToInt(-1), out table) || msg[1].ToString(string.Empty) != "R")
+                {
+                    Send(client, PokerMsg.TableError, "GenericError", "no such table");
+                    return;
+                }
+
+                if (!table.Watchers.Contains(client))
+                {
+                    table.Watchers.Add(client);
+                }
+
+                Send(client, PokerMsg.TableConnected, table.Name, Text(table.MinBuyIn), Text(table.MaxBuyIn), Text(table.BigBlind), Text(table.HiStake),
+                    table.Limit, table.Seats.Length.ToString(CultureInfo.InvariantCulture), table.Game, table.Currency, table.Hand != null ? table.Hand.ID : string.Empty,
+                    Text(table.SmallBlind), "0", "0", "100");
+                SendState(table, client);
+                return;
+            }
+
+            if (table == null)
+            {
+                Send(client, PokerMsg.TableError, "GenericError", "not connected to a table");
+                return;
+            }
+
             switch (msg.MsgID)
             {
-                case PokerMsg.PlayerConnect:
-                    if (msg.ParamCount < 2 || msg[0].ToInt(-1) != TableID || msg[1].ToString(string.Empty) != "R")
-                    {
-                        Send(client, PokerMsg.TableError, "GenericError", "no such table");
-                        break;
-                    }
-
-                    Send(client, PokerMsg.TableConnected, "Stand-in table " + TableID, Text(MinBuyIn), Text(MaxBuyIn), Text(BigBlind), Text(BigBlind * 2),
-                        "NoLimit", m_Seats.Length.ToString(CultureInfo.InvariantCulture), "TexasHoldem", "USD", m_Hand != null ? m_Hand.ID : string.Empty,
-                        Text(SmallBlind), "0", "0", "100");
-                    SendState(client);
-                    break;
                 case PokerMsg.PlayerUpdateState:
-                    SendState(client);
+                    SendState(table, client);
                     break;
                 case PokerMsg.PlayerReqSeat:
-                    RequestSeat(client, msg[0].ToString(string.Empty));
+                    RequestSeat(table, client, msg[0].ToString(string.Empty));
                     break;
                 case PokerMsg.PlayerBuyIn:
-                    BuyIn(client, msg[0].ToDecimal(-1));
+                    BuyIn(table, client, msg[0].ToDecimal(-1));
                     break;
                 case PokerMsg.PlayerFold:
                 case PokerMsg.PlayerCheck:
                 case PokerMsg.PlayerCall:
                 case PokerMsg.PlayerRaise:
                 case PokerMsg.PlayerAllIn:
-                    Act(client, msg);
+                    Act(table, client, msg);
                     break;
                 case PokerMsg.PlayerLeaveTable:
                     // The player stands up: the seat is freed, the connection keeps watching the table.
-                    FreeSeatOf(client, true);
+                    FreeSeatOf(table, client, true);
                     Send(client, PokerMsg.TablePlayerLeave);
                     break;
                 case PokerMsg.PlayerChat:
-                    Chat(client, msg[0].ToString(string.Empty));
+                    Chat(table, client, msg[0].ToString(string.Empty));
                     break;
                 case PokerMsg.PlayerDisconnect:
                     client.Close("client left");
@@ -173,30 +205,30 @@ namespace GameServer
             }
         }
 
-        private void RequestSeat(PokerNetConnection client, string seatText)
+        private void RequestSeat(Table table, PokerNetConnection client, string seatText)
         {
             int seatNo;
             if (seatText == "cancel")
             {
-                FreeSeatOf(client, true);
+                FreeSeatOf(table, client, true);
                 return;
             }
 
             if (!int.TryParse(seatText, NumberStyles.Integer, CultureInfo.InvariantCulture, out seatNo)
-                || seatNo < 0 || seatNo >= m_Seats.Length || m_Seats[seatNo] != null || SeatOf(client) >= 0)
+                || seatNo < 0 || seatNo >= table.Seats.Length || table.Seats[seatNo] != null || SeatOf(table, client) >= 0)
             {
                 Send(client, PokerMsg.TableReqSeatDenied, "SeatDenied");
                 return;
             }
 
-            m_Seats[seatNo] = new Seat { Client = client, Name = "Player" + (seatNo + 1), Reserved = true };
-            Broadcast(PokerMsg.TableSeatState, SeatRecord(seatNo, null));
-            Send(client, PokerMsg.TableSeatReserved, seatNo.ToString(CultureInfo.InvariantCulture), BUYIN_TIMEOUT.ToString(CultureInfo.InvariantCulture), Text(MinBuyIn), Text(MaxBuyIn));
+            table.Seats[seatNo] = new Seat { Client = client, Name = "Player" + (seatNo + 1), Reserved = true };
+            Broadcast(table, PokerMsg.TableSeatState, SeatRecord(table, seatNo, null));
+            Send(client, PokerMsg.TableSeatReserved, seatNo.ToString(CultureInfo.InvariantCulture), BUYIN_TIMEOUT.ToString(CultureInfo.InvariantCulture), Text(table.MinBuyIn), Text(table.MaxBuyIn));
         }
 
-        private void BuyIn(PokerNetConnection client, decimal amount)
+        private void BuyIn(Table table, PokerNetConnection client, decimal amount)
         {
-            int seatNo = SeatOf(client);
+            int seatNo = SeatOf(table, client);
             if (seatNo < 0)
             {
                 Send(client, PokerMsg.TableError, "GenericError", "no seat reserved");
@@ -205,30 +237,30 @@ namespace GameServer
 
             if (amount < 0)
             {
-                FreeSeatOf(client, true);
+                FreeSeatOf(table, client, true);
                 return;
             }
 
-            if (amount < MinBuyIn || amount > MaxBuyIn)
+            if (amount < table.MinBuyIn || amount > table.MaxBuyIn)
             {
                 Send(client, PokerMsg.TableError, "GenericError", "buy-in out of range");
                 return;
             }
 
-            Seat seat = m_Seats[seatNo];
+            Seat seat = table.Seats[seatNo];
             seat.Reserved = false;
             seat.Chips += amount;
-            Broadcast(PokerMsg.TableSeatState, SeatRecord(seatNo, null));
-            if (m_Hand == null)
+            Broadcast(table, PokerMsg.TableSeatState, SeatRecord(table, seatNo, null));
+            if (table.Hand == null)
             {
-                Deal(seatNo);
+                Deal(table, seatNo);
             }
         }
 
         /// <summary>
         /// A hand between the seat (small blind, dealer) and the house (big blind).
         /// </summary>
-        private void Deal(int seatNo)
+        private void Deal(Table table, int seatNo)
         {
             var deck = new List<string>();
             foreach (char rank in "23456789TJQKA")
@@ -252,37 +284,52 @@ namespace GameServer
                 }
             }
 
-            Seat player = m_Seats[seatNo];
-            Seat house = m_Seats[m_HouseSeat];
-            m_Hand = new Hand { ID = (++m_HandNo).ToString(CultureInfo.InvariantCulture), Player = seatNo };
-            player.Cards = deck[0] + " " + deck[2];
-            house.Cards = deck[1] + " " + deck[3];
-            Post(player, SmallBlind, "PostSB");
-            Post(house, BigBlind, "PostBB");
+            Seat player = table.Seats[seatNo];
+            Seat house = table.Seats[table.HouseSeat];
+            table.Hand = new Hand { ID = (++m_HandNo).ToString(CultureInfo.InvariantCulture), Player = seatNo };
+            int cards = table.Game.StartsWith("Omaha", StringComparison.OrdinalIgnoreCase) ? 4 : 2;
+            player.Cards = string.Join(" ", Enumerable.Range(0, cards).Select(i => deck[2 * i]));
+            house.Cards = string.Join(" ", Enumerable.Range(0, cards).Select(i => deck[2 * i + 1]));
+            Post(table, player, table.SmallBlind, "PostSB");
+            Post(table, house, table.BigBlind, "PostBB");
 
-            Broadcast(PokerMsg.TableHandStart, m_Hand.ID);
-            SendAllStates();
-            decimal toCall = BigBlind - SmallBlind;
-            decimal pot = m_Hand.Pot;
+            Broadcast(table, PokerMsg.TableHandStart, table.Hand.ID);
+            SendAllStates(table);
+            decimal toCall = table.BigBlind - table.SmallBlind;
+            decimal pot = table.Hand.Pot;
+            decimal potBet = pot + toCall * 2;
+
+            // The largest raise: all chips at no limit, the pot at pot limit, one bet at fixed limit.
+            decimal maxBet = player.Chips + player.Bet;
+            if (table.Limit == "PotLimit")
+            {
+                maxBet = Math.Min(maxBet, potBet);
+            }
+            else if (table.Limit == "FixedLimit")
+            {
+                maxBet = Math.Min(maxBet, table.BigBlind * 2);
+            }
+
+            table.Hand.MaxBet = maxBet;
             SendTo(player.Client, PokerMsg.TablePlayerTurn, seatNo.ToString(CultureInfo.InvariantCulture), "Fold,Call,Raise",
-                Text(player.Bet), Text(house.Bet), Text(BigBlind * 2), Text(pot + toCall * 2), Text(player.Chips + player.Bet), Text(BigBlind),
+                Text(player.Bet), Text(house.Bet), Text(table.BigBlind * 2), Text(potBet), Text(maxBet), Text(table.BigBlind),
                 "0", TURN_TIMEOUT.ToString(CultureInfo.InvariantCulture), "0", Text((pot + toCall) / 2), Text(Math.Round((pot + toCall) * 2 / 3, 2)));
         }
 
-        private void Post(Seat seat, decimal amount, string action)
+        private void Post(Table table, Seat seat, decimal amount, string action)
         {
             amount = Math.Min(amount, seat.Chips);
             seat.Chips -= amount;
             seat.Bet = amount;
             seat.Action = action;
             seat.ActionAmount = amount;
-            m_Hand.Pot += amount;
+            table.Hand.Pot += amount;
         }
 
-        private void Act(PokerNetConnection client, IMsgReadable msg)
+        private void Act(Table table, PokerNetConnection client, IMsgReadable msg)
         {
-            int seatNo = SeatOf(client);
-            if (m_Hand == null || seatNo != m_Hand.Player)
+            int seatNo = SeatOf(table, client);
+            if (table.Hand == null || seatNo != table.Hand.Player)
             {
                 Send(client, PokerMsg.TableError, "GenericError", "not your turn");
                 return;
@@ -290,14 +337,14 @@ namespace GameServer
 
             // The hand's short id comes first, after the amount for a raise.
             string handShort = msg[msg.MsgID == PokerMsg.PlayerRaise ? 1 : 0].ToString(string.Empty);
-            if (!m_Hand.ID.EndsWith(handShort, StringComparison.Ordinal) || handShort.Length == 0)
+            if (!table.Hand.ID.EndsWith(handShort, StringComparison.Ordinal) || handShort.Length == 0)
             {
                 Send(client, PokerMsg.TableError, "GenericError", "wrong hand");
                 return;
             }
 
-            Seat player = m_Seats[seatNo];
-            Seat house = m_Seats[m_HouseSeat];
+            Seat player = table.Seats[seatNo];
+            Seat house = table.Seats[table.HouseSeat];
             Seat winner;
             switch (msg.MsgID)
             {
@@ -311,12 +358,12 @@ namespace GameServer
                     Send(client, PokerMsg.TableError, "GenericError", "check not allowed");
                     return;
                 default:
-                    decimal target = msg.MsgID == PokerMsg.PlayerRaise ? msg[0].ToDecimal(0)
+                    decimal target = msg.MsgID == PokerMsg.PlayerRaise ? Math.Min(msg[0].ToDecimal(0), table.Hand.MaxBet)
                         : msg.MsgID == PokerMsg.PlayerAllIn ? player.Chips + player.Bet : house.Bet;
                     decimal add = Math.Min(Math.Max(target - player.Bet, 0), player.Chips);
                     player.Chips -= add;
                     player.Bet += add;
-                    m_Hand.Pot += add;
+                    table.Hand.Pot += add;
                     player.Action = msg.MsgID.ToString().Substring("Player".Length);
                     player.ActionAmount = add;
                     house.Action = "Fold";
@@ -325,27 +372,27 @@ namespace GameServer
                     break;
             }
 
-            Broadcast(PokerMsg.TableSeatState, SeatRecord(seatNo, null));
-            winner.Chips += m_Hand.Pot;
+            Broadcast(table, PokerMsg.TableSeatState, SeatRecord(table, seatNo, null));
+            winner.Chips += table.Hand.Pot;
             winner.Action = "Win";
-            winner.ActionAmount = m_Hand.Pot;
-            m_Hand.Pot = 0;
-            foreach (Seat seat in m_Seats.Where(s => s != null))
+            winner.ActionAmount = table.Hand.Pot;
+            table.Hand.Pot = 0;
+            foreach (Seat seat in table.Seats.Where(s => s != null))
             {
                 seat.Bet = 0;
             }
 
-            string handId = m_Hand.ID;
-            SendAllStates();
-            m_Hand = null;
-            foreach (Seat seat in m_Seats.Where(s => s != null))
+            string handId = table.Hand.ID;
+            SendAllStates(table);
+            table.Hand = null;
+            foreach (Seat seat in table.Seats.Where(s => s != null))
             {
                 seat.Cards = string.Empty;
                 seat.Action = "None";
                 seat.ActionAmount = 0;
             }
 
-            Broadcast(PokerMsg.TableHandEnd, handId);
+            Broadcast(table, PokerMsg.TableHandEnd, handId);
         }
 
         private void Leave(PokerNetConnection client)
@@ -353,65 +400,68 @@ namespace GameServer
             lock (m_Sync)
             {
                 m_Clients.Remove(client);
-                FreeSeatOf(client, false);
+                foreach (Table table in m_Tables.Values.Where(t => t.Watchers.Remove(client)))
+                {
+                    FreeSeatOf(table, client, false);
+                }
             }
         }
 
-        private void FreeSeatOf(PokerNetConnection client, bool tell)
+        private void FreeSeatOf(Table table, PokerNetConnection client, bool tell)
         {
-            int seatNo = SeatOf(client);
+            int seatNo = SeatOf(table, client);
             if (seatNo < 0)
             {
                 return;
             }
 
-            m_Seats[seatNo] = null;
+            table.Seats[seatNo] = null;
             string endedHand = null;
-            if (m_Hand != null && m_Hand.Player == seatNo)
+            if (table.Hand != null && table.Hand.Player == seatNo)
             {
-                m_Seats[m_HouseSeat].Chips += m_Hand.Pot;
-                m_Seats[m_HouseSeat].Bet = 0;
-                m_Seats[m_HouseSeat].Cards = string.Empty;
-                endedHand = m_Hand.ID;
-                m_Hand = null;
+                table.Seats[table.HouseSeat].Chips += table.Hand.Pot;
+                table.Seats[table.HouseSeat].Bet = 0;
+                table.Seats[table.HouseSeat].Cards = string.Empty;
+                endedHand = table.Hand.ID;
+                table.Hand = null;
             }
 
             if (tell)
             {
-                Broadcast(PokerMsg.TableSeatState, SeatRecord(seatNo, null));
+                Broadcast(table, PokerMsg.TableSeatState, SeatRecord(table, seatNo, null));
             }
 
             if (endedHand != null)
             {
-                Broadcast(PokerMsg.TableHandEnd, endedHand);
+                Broadcast(table, PokerMsg.TableHandEnd, endedHand);
             }
         }
 
         /// <summary>
         /// A player's chat line goes back to everyone at the table as player chat (name, text, type).
         /// </summary>
-        private void Chat(PokerNetConnection client, string text)
+        private void Chat(Table table, PokerNetConnection client, string text)
         {
-            int seatNo = SeatOf(client);
-            Broadcast(PokerMsg.TableChat, seatNo >= 0 ? m_Seats[seatNo].Name : "Observer", text, "PLR");
+            int seatNo = SeatOf(table, client);
+            Broadcast(table, PokerMsg.TableChat, seatNo >= 0 ? table.Seats[seatNo].Name : "Observer", text, "PLR");
         }
 
-        private int SeatOf(PokerNetConnection client)
+        private static int SeatOf(Table table, PokerNetConnection client)
         {
-            return Array.FindIndex(m_Seats, s => s != null && s.Client == client);
+            return Array.FindIndex(table.Seats, s => s != null && s.Client == client);
         }
 
-        private void SendState(PokerNetConnection client)
+        private static void SendState(Table table, PokerNetConnection client)
         {
-            Send(client, PokerMsg.TableState, TableRecord());
-            Send(client, PokerMsg.TableSeatState, Enumerable.Range(0, m_Seats.Length).Select(i => SeatRecord(i, client)).ToArray());
+            Send(client, PokerMsg.TableState, TableRecord(table));
+            Send(client, PokerMsg.TableSeatState, Enumerable.Range(0, table.Seats.Length).Select(i => SeatRecord(table, i, client)).ToArray());
         }
 
-        private void SendAllStates()
+        private static void SendAllStates(Table table)
         {
-            foreach (PokerNetConnection client in m_Clients.ToArray())
+            foreach (PokerNetConnection client in table.Watchers.ToArray())
             {
-                SendState(client);
+                SendState(table, client);
             }
         }
 
@@ -419,16 +469,17 @@ namespace GameServer
         /// board, round flags, pots, total pot, hand id, header, bugaboo rank, dealer, small blind,
         /// big blind and acting seat.
         /// </summary>
-        private string[] TableRecord()
+        private static string[] TableRecord(Table table)
         {
             // The pots hold what was collected; the bets still in front of the players are not in them.
-            decimal collected = m_Hand != null ? m_Hand.Pot - m_Seats.Where(seat => seat != null).Sum(seat => seat.Bet) : 0;
+            Hand hand = table.Hand;
+            decimal collected = hand != null ? hand.Pot - table.Seats.Where(seat => seat != null).Sum(seat => seat.Bet) : 0;
             string pot = collected > 0 ? Text(collected) : string.Empty;
-            string player = m_Hand != null ? m_Hand.Player.ToString(CultureInfo.InvariantCulture) : "-1";
+            string player = hand != null ? hand.Player.ToString(CultureInfo.InvariantCulture) : "-1";
             return new[]
             {
-                string.Empty, "0", pot, m_Hand != null ? Text(m_Hand.Pot) : "0", m_Hand != null ? m_Hand.ID : string.Empty, string.Empty, "0",
-                player, player, m_Hand != null ? m_HouseSeat.ToString(CultureInfo.InvariantCulture) : "-1", player,
+                string.Empty, "0", pot, hand != null ? Text(hand.Pot) : "0", hand != null ? hand.ID : string.Empty, string.Empty, "0",
+                player, player, hand != null ? table.HouseSeat.ToString(CultureInfo.InvariantCulture) : "-1", player,
             };
         }
 
@@ -436,9 +487,9 @@ namespace GameServer
         /// seat|state|name|chips|bet|last action|its amount|cards|player id|city|avatar; the cards
         /// of other players' seats go as backs.
         /// </summary>
-        private string SeatRecord(int seatNo, PokerNetConnection viewer)
+        private static string SeatRecord(Table table, int seatNo, PokerNetConnection viewer)
         {
-            Seat seat = m_Seats[seatNo];
+            Seat seat = table.Seats[seatNo];
             if (seat == null)
             {
                 return seatNo.ToString(CultureInfo.InvariantCulture) + "|Empty||0|0|None|0||0||0";
@@ -447,23 +498,23 @@ namespace GameServer
             string cards = seat.Cards ?? string.Empty;
             if (cards.Length > 0 && (viewer == null || seat.Client != viewer))
             {
-                cards = "Xx Xx";
+                cards = string.Join(" ", cards.Split(' ').Select(c => "Xx"));
             }
 
-            string state = seat.Reserved ? "Reserved" : m_Hand != null && cards.Length > 0 ? "Playing" : "Sat";
+            string state = seat.Reserved ? "Reserved" : table.Hand != null && cards.Length > 0 ? "Playing" : "Sat";
             return string.Join("|", seatNo.ToString(CultureInfo.InvariantCulture), state, seat.Name, Text(seat.Chips), Text(seat.Bet),
                 seat.Action ?? "None", Text(seat.ActionAmount), cards, (seatNo + 1).ToString(CultureInfo.InvariantCulture), string.Empty, "0");
         }
 
-        private void Broadcast(PokerMsg id, params string[] parameters)
+        private static void Broadcast(Table table, PokerMsg id, params string[] parameters)
         {
-            foreach (PokerNetConnection client in m_Clients.ToArray())
+            foreach (PokerNetConnection client in table.Watchers.ToArray())
             {
                 if (id == PokerMsg.TableSeatState)
                 {
                     // Each client sees its own cards only.
                     int seatNo = ConvertSeat(parameters[0]);
-                    Send(client, id, seatNo >= 0 ? SeatRecord(seatNo, client) : parameters[0]);
+                    Send(client, id, seatNo >= 0 ? SeatRecord(table, seatNo, client) : parameters[0]);
                 }
                 else
                 {
@@ -522,6 +573,54 @@ namespace GameServer
             public string ID;
             public int Player;
             public decimal Pot;
+            public decimal MaxBet;
+        }
+
+        /// <summary>
+        /// A ring table: its stakes and rules, seats (the house at the last), hand and the
+        /// connections watching it.
+        /// </summary>
+        private sealed class Table
+        {
+            public readonly int ID;
+            public readonly string Name;
+            public readonly decimal SmallBlind;
+            public readonly decimal BigBlind;
+            public readonly decimal HiStake;
+            public readonly decimal MinBuyIn;
+            public readonly decimal MaxBuyIn;
+            public readonly string Limit;
+            public readonly string Game;
+            public readonly string Currency;
+            public readonly Seat[] Seats;
+            public readonly int HouseSeat;
+            public readonly List<PokerNetConnection> Watchers = new List<PokerNetConnection>();
+            public Hand Hand;
+
+            public Table(int id, string name, decimal smallBlind, decimal bigBlind, decimal hiStake, decimal minBuyIn, decimal maxBuyIn, int maxSeats, string limit, string game, string currency)
+            {
+                ID = id;
+                Name = name;
+                SmallBlind = smallBlind;
+                BigBlind = bigBlind;
+                HiStake = hiStake;
+                MinBuyIn = minBuyIn;
+                MaxBuyIn = maxBuyIn;
+                Limit = limit;
+                Game = game;
+                Currency = currency;
+                Seats = new Seat[maxSeats];
+                HouseSeat = maxSeats - 1;
+                Seats[HouseSeat] = new Seat { Name = HOUSE_NAME, Chips = HOUSE_CHIPS };
+            }
+
+            /// <summary>The table of a lobby data node line (node;parent;id;Field=Value...).</summary>
+            public static Table FromNode(string[] node)
+            {
+                Func<string, decimal> number = key => decimal.Parse(LobbyStandIn.Field(node, key), CultureInfo.InvariantCulture);
+                return new Table(int.Parse(LobbyStandIn.Field(node, "TableID"), CultureInfo.InvariantCulture), LobbyStandIn.Field(node, "TableName"), number("SmallBlind"), number("LoStake"),
+                    number("HiStake"), number("MinBuyIn"), number("MaxBuyIn"), (int)number("MaxSeats"), LobbyStandIn.Field(node, "LimitType"), LobbyStandIn.Field(node, "GameTypeID"), LobbyStandIn.Field(node, "Currency"));
+            }
         }
     }
 }
