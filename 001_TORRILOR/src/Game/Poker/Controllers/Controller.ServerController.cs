@@ -417,7 +417,7 @@ namespace TORRILOR.Game.Poker.Controllers
 
                         DebugUtil.Assert(oldSession != m_GameSession, "session expected to have changed");
                         LogChannel.Info(String.Concat("FixupZone: Opening the new zoneOnly ", header.Title, " and new table id is: ", newTable.TableID));
-                        Zone newZone = gameMgr.OpenZoneOnly(newTable);
+                        Zone newZone = gameMgr.OpenZoneOnly(newTable, NamedArgumentList.Empty);
                         DebugUtil.AssertNotNull(newZone);
                         DebugUtil.Assert(newZone != Zone, "Zone should have changed!");
 
@@ -487,7 +487,7 @@ namespace TORRILOR.Game.Poker.Controllers
                         //Close the zone and re-open it.
                         Zone.Close("Session change from fixupZone in RingGames");
                     }
-                    Zone gm = gameMgr.OpenZoneOnly(header.DefaultZone);
+                    Zone gm = gameMgr.OpenZoneOnly(header.DefaultZone, NamedArgumentList.Empty);
                     DebugUtil.AssertNotNull(gm);
                     return gm;
                 }
