@@ -118,6 +118,33 @@ namespace Tests
         }
 
         [Fact]
+        public void TournamentPlayersListTheUserWhileRegistered()
+        {
+            ConnectAndLogin("alice", "alice-pass");
+            Wait.Complete(m_Lobby.RefreshConnectedGames());
+            Wait.For(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end", 30);
+            Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
+            var tournament = (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
+            Func<bool> listed = () => tournament.PlayerInfo.Any(p => p.NickName == "Alice");
+
+            // The tournament lobby's players query, as its zone sends it.
+            Wait.Complete(m_Lobby.Register(tournament, string.Empty, false));
+            Wait.Complete(m_Lobby.RefreshZone(tournament.DefaultZone, "Players"));
+            Wait.For(listed, "the registered user is not listed", 30);
+
+            Wait.Complete(m_Lobby.UnRegister(tournament));
+            // The client sends this query at most once in 10 seconds; until then it returns the last one.
+            Wait.For(
+                () =>
+                {
+                    Wait.Complete(m_Lobby.RefreshZone(tournament.DefaultZone, "Players"));
+                    return !listed();
+                },
+                "the unregistered user is still listed",
+                30);
+        }
+
+        [Fact]
         public void LobbyRelaysAWardenCommandToTheAgentAndSendsItsResults()
         {
             var answers = new BlockingCollection<IMsgReadable>();

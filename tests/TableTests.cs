@@ -188,6 +188,28 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void WaitListJoinAtATableWithAFreeSeatOffersTheSeat()
+        {
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+            Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+            var header = (RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader));
+            var offers = new BlockingCollection<OfferedSeatRecord>();
+            ServiceLocator.Get<SeatReservationManager>().SeatOffered += offer => offers.Add(offer);
+
+            // As the wait-list dialog joins one table: the game and its table's zone.
+            ServiceLocator.Get<WaitListManager>().Add(header, header.DefaultZone, new RingGameWaitListParams { Title = header.Title });
+
+            OfferedSeatRecord offered;
+            Assert.True(offers.TryTake(out offered, 30000), "no seat offered");
+            Assert.Equal(header.DefaultZone, offered.Header);
+            Assert.Equal(0, offered.BuyIn.SeatNo);
+            Assert.Equal(m_Table.MinBuyIn, offered.BuyIn.MinBuyIn);
+        }
+
         /// <summary>
         /// Stands for the UI thread's dispatcher: one thread that runs what is posted in order.
         /// </summary>

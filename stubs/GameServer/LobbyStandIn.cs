@@ -51,8 +51,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// As above, with PortNo=@ in the data the port of the table stand-in that serves its tables
-        /// (<paramref name="tablePort"/>; its own port when 0).
+        /// As above, with PortNo=@ of the ring tables (nodes under /RG/) the port of the table
+        /// stand-in that serves them (<paramref name="tablePort"/>; its own port when 0).
         /// </summary>
         public LobbyStandIn(int port, string accountsFile, string dataFile, int tablePort)
         {
@@ -77,7 +77,7 @@ namespace GameServer
                 {
                     for (int i = 3; i < fields.Length; i++)
                     {
-                        fields[i] = fields[i] == "HostName=@" ? "HostName=127.0.0.1" : fields[i] == "PortNo=@" ? "PortNo=" + (tablePort != 0 ? tablePort : Port) : fields[i];
+                        fields[i] = fields[i] == "HostName=@" ? "HostName=127.0.0.1" : fields[i] == "PortNo=@" ? "PortNo=" + (tablePort != 0 && fields[1].StartsWith("/RG/", StringComparison.OrdinalIgnoreCase) ? tablePort : Port) : fields[i];
                     }
 
                     m_Nodes.Add(fields);
@@ -406,16 +406,46 @@ namespace GameServer
             return false;
         }
 
-        /// <summary>The node of that id under a path starting with parentPrefix, or null.</summary>
+        /// <summary>
+        /// The node of that id whose parent path starts with parentPrefix and has no further
+        /// segment (a table or tournament, not one of its rounds or payouts), or null.
+        /// </summary>
         private string[] Find(string parentPrefix, string id)
         {
-            return m_Nodes.Find(n => n[1].StartsWith(parentPrefix, StringComparison.OrdinalIgnoreCase) && n[2] == id);
+            return m_Nodes.Find(n => n[1].StartsWith(parentPrefix, StringComparison.OrdinalIgnoreCase) && n[1].IndexOf('/', parentPrefix.Length) < 0 && n[2] == id);
+        }
+
+        /// <summary>
+        /// The list of a tournament's players (path /TN/Tournaments/id/Players): a node per user
+        /// registered for it, named by nickname, with the tournament's starting chips; null for
+        /// any other path.
+        /// </summary>
+        private List<string[]> RegisteredPlayers(string path)
+        {
+            string[] parts = path.Split('/');
+            string[] tournament = parts.Length == 5 && parts[4] == "Players" && path.StartsWith("/TN/Tournaments/", StringComparison.OrdinalIgnoreCase)
+                ? Find("/TN/Tournaments", parts[3]) : null;
+            if (tournament == null)
+            {
+                return null;
+            }
+
+            string suffix = "|" + parts[3];
+            lock (m_Registrations)
+            {
+                return m_Registrations.Keys.Where(k => k.EndsWith(suffix, StringComparison.Ordinal))
+                    .Select(k => new[] { "node", path, m_Accounts[k.Substring(0, k.Length - suffix.Length)][2], "ChipCount=" + Field(tournament, "ChipCount") })
+                    .ToList();
+            }
         }
 
         /// <summary>
         /// A query is (request id, path, [sequence number,] where clause). A path ending in "/*"
         /// lists the nodes under it: the node ids (LobbyResultNodeList), one LobbyResults with each
-        /// node's fields, then a LobbyResults with the request id alone, which ends the answer.
+        /// node's fields, then a LobbyResults with the request id alone, which ends the answer. A
+        /// tournament's players are the users registered for it (an empty list too, so that a user
+        /// who unregistered leaves it). A path that names a node itself (with or without "/*", when
+        /// nothing is listed under it) answers that node's fields.
         /// </summary>
         private void AnswerQuery(PokerNetConnection client, IMsgReadable query)
         {
@@ -427,30 +457,47 @@ namespace GameServer
             string reqId = query[0].ToString(string.Empty);
             string path = query[1].ToString(string.Empty);
             Served?.Invoke("query " + path);
-            List<string[]> nodes = path.EndsWith("/*", StringComparison.Ordinal)
-                ? m_Nodes.FindAll(n => string.Equals(n[1], path.Substring(0, path.Length - 2), StringComparison.OrdinalIgnoreCase))
+            string parent = path.EndsWith("/*", StringComparison.Ordinal) ? path.Substring(0, path.Length - 2) : null;
+            List<string[]> nodes = parent != null
+                ? m_Nodes.FindAll(n => string.Equals(n[1], parent, StringComparison.OrdinalIgnoreCase))
                 : new List<string[]>();
+            List<string[]> players = parent != null ? RegisteredPlayers(parent) : null;
+            nodes.AddRange(players ?? new List<string[]>());
             string seqNo = Interlocked.Increment(ref m_SeqNo).ToString(CultureInfo.InvariantCulture);
-            if (nodes.Count > 0)
+            string[] self = nodes.Count == 0 ? m_Nodes.Find(n => string.Equals(n[1] + "/" + n[2], parent ?? path, StringComparison.OrdinalIgnoreCase)) : null;
+            if (self != null)
+            {
+                SendFields(client, reqId, string.Empty, seqNo, self);
+            }
+            else if (nodes.Count > 0 || players != null)
             {
                 var ids = new List<string> { reqId, string.Empty, seqNo };
                 ids.AddRange(nodes.ConvertAll(n => n[2]));
                 Reply(client, PokerMsg.LobbyResultNodeList, ids.ToArray());
                 foreach (string[] node in nodes)
                 {
-                    IMsgWriteable msg = client.CreateMsg(PokerMsg.LobbyResults, SessionID.Empty);
-                    msg.AddParams(new[] { reqId, node[2], seqNo });
-                    for (int i = 3; i < node.Length; i++)
-                    {
-                        int sep = node[i].IndexOf('=');
-                        msg.AddKeyValueParam(node[i].Substring(0, sep), node[i].Substring(sep + 1));
-                    }
-
-                    client.Send(msg);
+                    SendFields(client, reqId, node[2], seqNo, node);
                 }
             }
 
             Reply(client, PokerMsg.LobbyResults, reqId);
+        }
+
+        /// <summary>
+        /// One LobbyResults: request id, the node's id under the query's path (empty for the path
+        /// itself), sequence number, then the node's fields.
+        /// </summary>
+        private static void SendFields(PokerNetConnection client, string reqId, string id, string seqNo, string[] node)
+        {
+            IMsgWriteable msg = client.CreateMsg(PokerMsg.LobbyResults, SessionID.Empty);
+            msg.AddParams(new[] { reqId, id, seqNo });
+            for (int i = 3; i < node.Length; i++)
+            {
+                int sep = node[i].IndexOf('=');
+                msg.AddKeyValueParam(node[i].Substring(0, sep), node[i].Substring(sep + 1));
+            }
+
+            client.Send(msg);
         }
 
         private static void Reply(PokerNetConnection client, PokerMsg id, params string[] parameters)

@@ -4,7 +4,8 @@
 // at the last seat; a client that connects gets the table's state and seats, can take a seat and
 // buy in, and is then dealt a hand (blinds, two cards from a shuffled deck, four at Omaha, its turn).
 // The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
-// A player who stands up keeps watching and may sit again; chat goes back to the table.
+// A player who stands up keeps watching and may sit again; chat goes back to the table. A wait-list
+// request (seat -1, or a "W" connect) gets the first free seat, or the next one to free up.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -148,8 +149,9 @@ namespace GameServer
             Table table = m_Tables.Values.FirstOrDefault(t => t.Watchers.Contains(client));
             if (msg.MsgID == PokerMsg.PlayerConnect)
             {
-                // table id, "R" (ring game), ...
-                if (msg.ParamCount < 2 || !m_Tables.TryGetValue(msg[0].ToInt(-1), out table) || msg[1].ToString(string.Empty) != "R")
+                // table id, "R" (ring game) or "W" (its wait list), ...
+                string kind = msg.ParamCount < 2 ? string.Empty : msg[1].ToString(string.Empty);
+                if (!m_Tables.TryGetValue(msg.ParamCount < 2 ? -1 : msg[0].ToInt(-1), out table) || (kind != "R" && kind != "W"))
                 {
                     Send(client, PokerMsg.TableError, "GenericError", "no such table");
                     return;
@@ -164,6 +166,13 @@ namespace GameServer
                     table.Limit, table.Seats.Length.ToString(CultureInfo.InvariantCulture), table.Game, table.Currency, table.Hand != null ? table.Hand.ID : string.Empty,
                     Text(table.SmallBlind), "0", "0", "100");
                 SendState(table, client);
+                if (kind == "W")
+                {
+                    // A wait-list connect asks for a seat at the table: the first free one, or the next to free up.
+                    table.ViaWaitList.Add(client);
+                    RequestSeat(table, client, "-1");
+                }
+
                 return;
             }
 
@@ -210,8 +219,26 @@ namespace GameServer
             int seatNo;
             if (seatText == "cancel")
             {
+                table.Waiting.Remove(client);
                 FreeSeatOf(table, client, true);
                 return;
+            }
+
+            if (seatText == "-1" && SeatOf(table, client) < 0)
+            {
+                // A wait-list request: the first free seat, else the client waits for one.
+                seatNo = Array.IndexOf(table.Seats, null);
+                if (seatNo < 0)
+                {
+                    if (!table.Waiting.Contains(client))
+                    {
+                        table.Waiting.Add(client);
+                    }
+
+                    return;
+                }
+
+                seatText = seatNo.ToString(CultureInfo.InvariantCulture);
             }
 
             if (!int.TryParse(seatText, NumberStyles.Integer, CultureInfo.InvariantCulture, out seatNo)
@@ -223,7 +250,14 @@ namespace GameServer
 
             table.Seats[seatNo] = new Seat { Client = client, Name = "Player" + (seatNo + 1), Reserved = true };
             Broadcast(table, PokerMsg.TableSeatState, SeatRecord(table, seatNo, null));
-            Send(client, PokerMsg.TableSeatReserved, seatNo.ToString(CultureInfo.InvariantCulture), BUYIN_TIMEOUT.ToString(CultureInfo.InvariantCulture), Text(table.MinBuyIn), Text(table.MaxBuyIn));
+            var reserved = new List<string> { seatNo.ToString(CultureInfo.InvariantCulture), BUYIN_TIMEOUT.ToString(CultureInfo.InvariantCulture), Text(table.MinBuyIn), Text(table.MaxBuyIn) };
+            if (table.ViaWaitList.Contains(client))
+            {
+                // A wait-list connection learns the table it is seated at: its id, blinds and ante, and no rat-hole rule.
+                reserved.AddRange(new[] { table.ID.ToString(CultureInfo.InvariantCulture), Text(table.SmallBlind), Text(table.BigBlind), "0", "0" });
+            }
+
+            Send(client, PokerMsg.TableSeatReserved, reserved.ToArray());
         }
 
         private void BuyIn(Table table, PokerNetConnection client, decimal amount)
@@ -402,6 +436,8 @@ namespace GameServer
                 m_Clients.Remove(client);
                 foreach (Table table in m_Tables.Values.Where(t => t.Watchers.Remove(client)))
                 {
+                    table.Waiting.Remove(client);
+                    table.ViaWaitList.Remove(client);
                     FreeSeatOf(table, client, false);
                 }
             }
@@ -434,6 +470,14 @@ namespace GameServer
             if (endedHand != null)
             {
                 Broadcast(table, PokerMsg.TableHandEnd, endedHand);
+            }
+
+            if (table.Waiting.Count > 0)
+            {
+                // The freed seat goes to the first on the wait list.
+                PokerNetConnection next = table.Waiting[0];
+                table.Waiting.RemoveAt(0);
+                RequestSeat(table, next, "-1");
             }
         }
 
@@ -595,6 +639,8 @@ namespace GameServer
             public readonly Seat[] Seats;
             public readonly int HouseSeat;
             public readonly List<PokerNetConnection> Watchers = new List<PokerNetConnection>();
+            public readonly List<PokerNetConnection> Waiting = new List<PokerNetConnection>();
+            public readonly HashSet<PokerNetConnection> ViaWaitList = new HashSet<PokerNetConnection>();
             public Hand Hand;
 
             public Table(int id, string name, decimal smallBlind, decimal bigBlind, decimal hiStake, decimal minBuyIn, decimal maxBuyIn, int maxSeats, string limit, string game, string currency)
