@@ -637,13 +637,14 @@ namespace TORRILOR.Model.ORM
 				}
 			}
 
-			// Refreshes run last, after listeners have seen the transaction's changes.
+			// Refreshes run last, after listeners have seen the transaction's changes; with no
+			// refresh provider registered there is nothing to refresh.
 			if (refreshes.Count > 0)
 			{
 				IORMRefreshProvider provider = ServiceLocator.Get<IORMRefreshProvider>();
 				foreach (IORMEnabled obj in refreshes)
 				{
-					provider.Refresh(obj);
+					provider?.Refresh(obj);
 				}
 			}
 		}
