@@ -3,8 +3,8 @@
 // It answers one LobbyRequest at a time per connection: the start-up requests the lobby controller
 // sends after connecting, LoginUser against the accounts file ("login;password;nickname" lines), the
 // account requests that follow a login, the lobby tree queries (LobbyQuery/LobbyQueryDelta) from its
-// data file (lobby.txt: balances and the ring tables and tournaments), tournament registration and
-// joining a table. Other messages from clients are handed to Received; Broadcast sends to clients.
+// data file (lobby.txt: balances and the ring tables and tournaments with their rounds, blinds and
+// payouts), a tournament's players (the users registered), tournament registration and joining a table. Other messages from clients are handed to Received; Broadcast sends to clients.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -442,7 +442,8 @@ namespace GameServer
         /// <summary>
         /// A query is (request id, path, [sequence number,] where clause). A path ending in "/*"
         /// lists the nodes under it: the node ids (LobbyResultNodeList), one LobbyResults with each
-        /// node's fields, then a LobbyResults with the request id alone, which ends the answer. A
+        /// node's fields, one with the fields of each node nested deeper (by its path under the
+        /// query's), then a LobbyResults with the request id alone, which ends the answer. A
         /// tournament's players are the users registered for it (an empty list too, so that a user
         /// who unregistered leaves it). A path that names a node itself (with or without "/*", when
         /// nothing is listed under it) answers that node's fields.
@@ -477,6 +478,12 @@ namespace GameServer
                 foreach (string[] node in nodes)
                 {
                     SendFields(client, reqId, node[2], seqNo, node);
+                }
+
+                // The nodes nested below those (a round's blinds) follow, by their path under the query's.
+                foreach (string[] node in m_Nodes.FindAll(n => n[1].StartsWith(parent + "/", StringComparison.OrdinalIgnoreCase)))
+                {
+                    SendFields(client, reqId, node[1].Substring(parent.Length + 1) + "/" + node[2], seqNo, node);
                 }
             }
 
