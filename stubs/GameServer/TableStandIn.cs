@@ -2,7 +2,8 @@
 // message format through TORRILOR's own PokerNetConnection. Ring tables of plain rules, each with
 // the stakes, limit, game, currency, buy-ins and seats the lobby data gives it: a house player sits
 // at the last seat; a client that connects gets the table's state and seats, can take a seat and
-// buy in, and is then dealt a hand (blinds, two cards from a shuffled deck, four at Omaha, its turn).
+// buy in, and is then dealt a hand (blinds, two cards from a shuffled deck, four at Omaha, the
+// dealer's HoleCards message, its turn).
 // The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
 // A player who stands up keeps watching and may sit again; chat goes back to the table. A wait-list
 // request (seat -1, or a "W" connect) gets the first free seat, or the next one to free up.
@@ -329,6 +330,7 @@ namespace GameServer
 
             Broadcast(table, PokerMsg.TableHandStart, table.Hand.ID);
             SendAllStates(table);
+            Broadcast(table, PokerMsg.TableDealerChat, "HoleCards");
             decimal toCall = table.BigBlind - table.SmallBlind;
             decimal pot = table.Hand.Pot;
             decimal potBet = pot + toCall * 2;
