@@ -1015,14 +1015,11 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 				return m_NullRequestHandle;
 			}
 
-			using (m_Lock.SafeEnter())
-			{
-				var r = (LobbyRequest)SendRequest(LobbyRequestType.UnregisterTournamentUser, OnHandleResponse
-					, hdr.TournamentID.ToString()
-					, sessionId);
-				r.Tag2 = hdr;
-				return r;
-			}
+			var r = (LobbyRequest)SendRequest(LobbyRequestType.UnregisterTournamentUser, OnHandleResponse
+				, hdr.TournamentID.ToString()
+				, sessionId);
+			r.Tag2 = hdr;
+			return r;
 		}
 		return m_NullRequestHandle;
 	}
@@ -1232,12 +1229,9 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 	{
 		VerifyLobbyIsReady();
 		VerifyLoggedIn();
-		using (m_Lock.SafeEnter())
-		{
-			var r = (LobbyRequest)SendRequest(LobbyRequestType.GetUserBalance, OnHandleResponse, currency.ToString(), 0.ToString());
-			r.Tag2 = currency;
-			return r;
-		}
+		var r = (LobbyRequest)SendRequest(LobbyRequestType.GetUserBalance, OnHandleResponse, currency.ToString(), 0.ToString());
+		r.Tag2 = currency;
+		return r;
 	}
 
 	public LobbyRequestHandle RefreshExternalSessionID()
@@ -2441,13 +2435,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 			case LobbyRequestType.GetUserBalance:
 				{
 					CheckResponseLength(request, 2);
-					CurrencyCode currency;
-					using (m_Lock.SafeEnter())
-					{
-						// RefreshUserBalance sets Tag2 under this lock after sending, so an early answer waits for it.
-						currency = (CurrencyCode)request.Tag2;
-					}
-
+					CurrencyCode currency = (CurrencyCode)request.Tag2;
 					m_User.UpdateBalance(currency, lastResponse[0].ToDecimal(0), lastResponse[1].ToDecimal(0));
 				}
 				break;
@@ -2871,13 +2859,12 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 				{
 					CheckResponseLength(request, 1);
 
-					GameHeader hdr;
+					GameHeader hdr = request.Tag2 as GameHeader;
+					DebugUtil.AssertNotNull(hdr);
+
 					RegistrationRecord record = null;
 					using (m_Lock.SafeEnter())
 					{
-						// RegisterForGame sets Tag2 under this lock after sending, so an early answer waits for it.
-						hdr = request.Tag2 as GameHeader;
-						DebugUtil.AssertNotNull(hdr);
 						// If no registration record exists, the response is only logged and
 						// nothing is opened. This happens, for example, when a disconnect cleared
 						// the records while the request was in flight.
@@ -2940,12 +2927,11 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 
 			case LobbyRequestType.UnregisterTournamentUser:
 				{
-					GameHeader hdr;
+					GameHeader hdr = request.Tag2 as GameHeader;
+					DebugUtil.AssertNotNull(hdr);
+
 					using (m_Lock.SafeEnter())
 					{
-						// UnRegister sets Tag2 under this lock after sending, so an early answer waits for it.
-						hdr = request.Tag2 as GameHeader;
-						DebugUtil.AssertNotNull(hdr);
 						RegistrationRecord record;
 						if (m_RegisteredGames.TryGetValue(hdr, out record))
 						{
