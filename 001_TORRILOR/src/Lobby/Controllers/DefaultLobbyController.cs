@@ -789,6 +789,15 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 	/// <param name="zoneHdr">an optional table zone</param>
 	public LobbyRequestHandle JoinGame(GameHeader gameHdr, ZoneHeader zoneHdr)
 	{
+		// The answer is handled once the request's zone is set (see OnReceive).
+		using (m_Lock.SafeEnter())
+		{
+			return SendJoinGame(gameHdr, zoneHdr);
+		}
+	}
+
+	LobbyRequestHandle SendJoinGame(GameHeader gameHdr, ZoneHeader zoneHdr)
+	{
 		VerifyLobbyIsReady();
 
 		LobbyRequest request = null;
@@ -1015,11 +1024,14 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 				return m_NullRequestHandle;
 			}
 
-			var r = (LobbyRequest)SendRequest(LobbyRequestType.UnregisterTournamentUser, OnHandleResponse
-				, hdr.TournamentID.ToString()
-				, sessionId);
-			r.Tag2 = hdr;
-			return r;
+			using (m_Lock.SafeEnter())
+			{
+				var r = (LobbyRequest)SendRequest(LobbyRequestType.UnregisterTournamentUser, OnHandleResponse
+					, hdr.TournamentID.ToString()
+					, sessionId);
+				r.Tag2 = hdr;
+				return r;
+			}
 		}
 		return m_NullRequestHandle;
 	}
@@ -1193,9 +1205,13 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 	{
 		VerifyLobbyIsReady();
 		VerifyLoggedIn();
-		var request = SendRequest(LobbyRequestType.GetConnectedTables, OnHandleResponse);
-		if (request is LobbyRequest)
-			((LobbyRequest)request).Tag2 = descriptor;
+		LobbyRequestHandle request;
+		using (m_Lock.SafeEnter())
+		{
+			request = SendRequest(LobbyRequestType.GetConnectedTables, OnHandleResponse);
+			if (request is LobbyRequest)
+				((LobbyRequest)request).Tag2 = descriptor;
+		}
 
 		// The null handle here means the request was rate-limited or merged, not sent. Active
 		// games are then processed again from a copy of the current list, unless a run is already
@@ -1229,9 +1245,12 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 	{
 		VerifyLobbyIsReady();
 		VerifyLoggedIn();
-		var r = (LobbyRequest)SendRequest(LobbyRequestType.GetUserBalance, OnHandleResponse, currency.ToString(), 0.ToString());
-		r.Tag2 = currency;
-		return r;
+		using (m_Lock.SafeEnter())
+		{
+			var r = (LobbyRequest)SendRequest(LobbyRequestType.GetUserBalance, OnHandleResponse, currency.ToString(), 0.ToString());
+			r.Tag2 = currency;
+			return r;
+		}
 	}
 
 	public LobbyRequestHandle RefreshExternalSessionID()
@@ -1834,6 +1853,12 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 	{
 		DebugUtil.AssertNotNull(source);
 		DebugUtil.Assert(source == m_LobbySession, "Received msg from unexpected session");
+
+		// A request whose sender sets its tags after sending it is sent under m_Lock: its answer
+		// is handled once the tags are set.
+		using (m_Lock.SafeEnter())
+		{
+		}
 
 		BindableObject.BeginThreadPropertyChangedCache();
 		foreach (IMsgReadable msg in msglist)
