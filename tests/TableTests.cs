@@ -163,6 +163,54 @@ namespace Tests
             Assert.Equal(0m, replay.TableState.TotalPot.Amount);
         }
 
+        [Fact]
+        public void RingTableOfTheShippedLobbyDataOpensAndItsTableConnects()
+        {
+            // The stand-ins as GameServer.exe starts them: the table part serves lobby.txt's ring tables.
+            string data = Path.Combine(s_Folder, "lobby.txt");
+            using (var tables = new TableStandIn(0, data))
+            using (var lobbyServer = new LobbyStandIn(0, Path.Combine(s_Folder, "accounts.txt"), data, tables.Port))
+            {
+                Wait.Complete(m_Lobby.Connect(new[] { new HostAndPort("127.0.0.1", lobbyServer.Port) }));
+                Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+                Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+                Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+                Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+                var alpha = (RingGameHeader)m_Lobby.Find("101", typeof(RingGameHeader));
+
+                var zone = Assert.IsType<RingGameTableZone>(m_Lobby.Open(alpha).Zone);
+                Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
+
+                // The table has the buy-ins of its line, not fixed ones.
+                Assert.Equal(alpha.MinBuyIn, zone.MinBuyIn);
+                Assert.Equal(alpha.MaxBuyIn, zone.MaxBuyIn);
+                ServiceLocator.Get<GameManager>().CloseAllGames();
+                m_Lobby.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void WaitListJoinAtATableWithAFreeSeatOffersTheSeat()
+        {
+            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
+            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
+            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+            Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+            var header = (RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader));
+            var offers = new BlockingCollection<OfferedSeatRecord>();
+            ServiceLocator.Get<SeatReservationManager>().SeatOffered += offer => offers.Add(offer);
+
+            // As the wait-list dialog joins one table: the game and its table's zone.
+            ServiceLocator.Get<WaitListManager>().Add(header, header.DefaultZone, new RingGameWaitListParams { Title = header.Title });
+
+            OfferedSeatRecord offered;
+            Assert.True(offers.TryTake(out offered, 30000), "no seat offered");
+            Assert.Equal(header.DefaultZone, offered.Header);
+            Assert.Equal(0, offered.BuyIn.SeatNo);
+            Assert.Equal(m_Table.MinBuyIn, offered.BuyIn.MinBuyIn);
+        }
+
         /// <summary>
         /// Logs alice in and opens the stand-in's table from the lobby's list, connected.
         /// </summary>
