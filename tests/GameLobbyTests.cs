@@ -57,6 +57,20 @@ namespace Tests
             Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
         }
 
+        /// <summary>
+        /// Logs alice in, lets the login's follow-ups end and finds the stand-in's tournament 5001.
+        /// </summary>
+        private TournamentHeader LogInAndFindTournament()
+        {
+            ConnectAndLogin("alice", "alice-pass");
+            // The login's list of the user's games is handled first: handling it drops the
+            // registrations it does not name.
+            Wait.Complete(m_Lobby.RefreshConnectedGames());
+            Wait.For(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end", 30);
+            Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
+            return (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
+        }
+
         [Fact]
         public void BootstrapTextNamesTheLobbyWhereTheUserLogsInAndGetsABalance()
         {
@@ -102,13 +116,7 @@ namespace Tests
         [Fact]
         public void RegisteringForATournamentMakesTheUserRegistered()
         {
-            ConnectAndLogin("alice", "alice-pass");
-            // The login's list of the user's games is handled first: handling it drops the
-            // registrations it does not name.
-            Wait.Complete(m_Lobby.RefreshConnectedGames());
-            Wait.For(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end", 30);
-            Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
-            TournamentHeader tournament = (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
+            TournamentHeader tournament = LogInAndFindTournament();
             Assert.Equal(TournamentState.Registering, tournament.State);
             Assert.False(m_Lobby.IsRegistered(tournament));
 
@@ -139,11 +147,7 @@ namespace Tests
         [Fact]
         public void TournamentPlayersListTheUserWhileRegistered()
         {
-            ConnectAndLogin("alice", "alice-pass");
-            Wait.Complete(m_Lobby.RefreshConnectedGames());
-            Wait.For(() => ServiceLocator.Get<TaskManager>().ActiveTaskCount == 0, "the login's follow-ups did not end", 30);
-            Assert.True(m_Lobby.RefreshGamesAndWait(m_Lobby.GetDefaultFilterForGameType("Tournaments")), "no tournaments");
-            var tournament = (TournamentHeader)m_Lobby.Find("5001", typeof(TournamentHeader));
+            TournamentHeader tournament = LogInAndFindTournament();
             Func<bool> listed = () => tournament.PlayerInfo.Any(p => p.NickName == "Alice");
 
             // The tournament lobby's players query, as its zone sends it.

@@ -171,11 +171,7 @@ namespace Tests
             using (var tables = new TableStandIn(0, data))
             using (var lobbyServer = new LobbyStandIn(0, Path.Combine(s_Folder, "accounts.txt"), data, tables.Port))
             {
-                Wait.Complete(m_Lobby.Connect(new[] { new HostAndPort("127.0.0.1", lobbyServer.Port) }));
-                Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
-                Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
-                Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
-                Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+                LogIn(new[] { new HostAndPort("127.0.0.1", lobbyServer.Port) });
                 var alpha = (RingGameHeader)m_Lobby.Find("101", typeof(RingGameHeader));
 
                 var zone = Assert.IsType<RingGameTableZone>(m_Lobby.Open(alpha).Zone);
@@ -192,11 +188,7 @@ namespace Tests
         [Fact]
         public void WaitListJoinAtATableWithAFreeSeatOffersTheSeat()
         {
-            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
-            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
-            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
-            Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+            LogIn(m_App.LobbyHostList);
             var header = (RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader));
             var offers = new BlockingCollection<OfferedSeatRecord>();
             ServiceLocator.Get<SeatReservationManager>().SeatOffered += offer => offers.Add(offer);
@@ -212,15 +204,23 @@ namespace Tests
         }
 
         /// <summary>
-        /// Logs alice in and opens the stand-in's table from the lobby's list, connected.
+        /// Logs alice in at the lobby on <paramref name="hosts"/> and lists its ring tables.
         /// </summary>
-        private RingGameTableZone OpenTable()
+        private void LogIn(HostAndPort[] hosts)
         {
-            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
+            Wait.Complete(m_Lobby.Connect(hosts));
             Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
             Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
             Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
             Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
+        }
+
+        /// <summary>
+        /// Logs alice in and opens the stand-in's table from the lobby's list, connected.
+        /// </summary>
+        private RingGameTableZone OpenTable()
+        {
+            LogIn(m_App.LobbyHostList);
             var zone = (RingGameTableZone)m_Lobby.Open((RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader))).Zone;
             Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
             return zone;
