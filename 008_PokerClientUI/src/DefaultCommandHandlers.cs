@@ -280,7 +280,7 @@ namespace PokerClient.UI
 
         /// <summary>
         /// Blocking form: returns true only if the user was signed in already or the modal login
-        /// dialog ended with Yes.
+        /// dialog ended with OK (the login dialog closes with OK once signed in).
         /// </summary>
         private bool EnforceUserLogin()
         {
@@ -290,7 +290,7 @@ namespace PokerClient.UI
             if (Window == null) return false;
 
             IDialogContent content = Window.ShowDialog<UserLoginContent>(PDialogModalMode.ModalChild);
-            if (content.DialogContentResult != PDialogResult.Yes) return false;
+            if (content.DialogContentResult != PDialogResult.OK) return false;
 
             return true;
         }
@@ -1677,14 +1677,13 @@ namespace PokerClient.UI
                         if (!Lobby.IsLoggedIn)
                         {
                             // Anonymous users get at most 4 open ring games. At the 4th (viewsOpen
-                            // == 4) the login dialog opens with the limit message on top of it,
-                            // and the zone is not opened.
+                            // == 4) the limit message is shown, then the login dialog (both wait
+                            // until closed), and the zone is not opened.
                             if (viewsOpen >= 4)
                             {
 
-                                IDialogContent content = Window.ShowDialog<UserLoginContent>(PDialogModalMode.ModalChild);
-                                IDialogServices dialogServices = content.View.GetService<IDialogServices>();
-                                dialogServices.ShowMessage(new TranslatedText(TranslationId.client_cantOpenMoreThanXTablesAsAnon, 4));
+                                Window.ShowMessage(new TranslatedText(TranslationId.client_cantOpenMoreThanXTablesAsAnon, 4));
+                                Window.ShowDialog<UserLoginContent>(PDialogModalMode.ModalChild);
                                 return false;
                             }
                         }
