@@ -647,7 +647,7 @@ namespace PokerClient.UI.LobbyViews
             _Progress.CloseUIOnComplete = true;
 
             var ui = ServiceLocator.Get<IDefaultDialogServices>();
-            ui.ShowProgress((IProgress)_Progress, PDialogModalMode.Application, false);
+            ui.ShowProgress((IProgress)_Progress, PDialogModalMode.DialogDisplayContent, false);
 
             tasks.CreateTask(
                 owner: this,
