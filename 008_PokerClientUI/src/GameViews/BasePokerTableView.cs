@@ -571,10 +571,10 @@ namespace PokerClient.UI.GameViews
                                                            PMessageBoxButton.OK);
                         return;
                     case SeatDeniedError.OverRiskLimit:
-                        // This box has only OK, so its button is turned into a cashier button. The
-                        // skin bindings are cleared first so they don't overwrite the new content
-                        // and command.
-                        var dlgResult = dialogs.ShowMessage(Resx.SeatDeniedErrorOverRiskLimit, Resx.BuyInErrorTitle,
+                        // This box has only OK, so its button is turned into a cashier button
+                        // before the box is shown (it waits until closed). The skin bindings are
+                        // cleared first so they don't overwrite the new content and command.
+                        var dlgResult = new MessageBoxContent(Resx.SeatDeniedErrorOverRiskLimit, Resx.BuyInErrorTitle,
                                                            PMessageBoxButton.OK);
                         if(dlgResult.Control is MessageBoxContent)
                         {
@@ -586,6 +586,7 @@ namespace PokerClient.UI.GameViews
                             button.Click += (sender2,e) => PokerApplicationCommands.DisplayCashier.Execute(null, null);
                             button.Content = Resx.Settings_Cashier_Sidebar_label.ToString();
                         }
+                        dialogs.ShowDialog(dlgResult, PDialogModalMode.Modal);
                         return;
                     case SeatDeniedError.InvalidPreferredSeat:
                         dialogs.ShowMessage(Resx.SeatDeniedErrorInvalidPreferredSeat, Resx.BuyInErrorTitle,

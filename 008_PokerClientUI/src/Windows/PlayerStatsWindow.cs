@@ -1978,9 +1978,10 @@ namespace PokerClient.UI.Windows
         private void ShowDidYouKnowDialog(Boolean userInitiated)
         {
             DidYouKnowContent content;
-            content = View.GetService<IDialogServices>().ShowDialog<DidYouKnowContent>(PDialogModalMode.Modal);
+            content = new DidYouKnowContent();
             content.UserInitiated = userInitiated;
             content.Owner = this;
+            View.GetService<IDialogServices>().ShowDialog(content, PDialogModalMode.Modal);
         }
 
         private bool IsHandVisibleInActionGrid(PlayerHand hand)
