@@ -944,10 +944,11 @@ namespace PokerClient.UI.GameViews
             {
                 dialogServices = ServiceLocator.Get<IDefaultDialogServices>();
             }
-            IDialogContent dlg = dialogServices.ShowMessage(TranslationId.ReauthDlgReconnectFailed,
-                TranslationId.Title_Reconnecting,
-                PMessageBoxButton.OKCancel);
-            // The reference is kept so CloseConnectionDialogs can dismiss this dialog.
+            IDialogContent dlg = dialogServices.ShowMessage(new TranslatedText(TranslationId.ReauthDlgReconnectFailed),
+                new TranslatedText(TranslationId.Title_Reconnecting),
+                PMessageBoxButton.OKCancel, false);
+            // The reference is kept so CloseConnectionDialogs can dismiss this dialog (shown
+            // without waiting, so that the reference is set while it is open).
             m_ReconnectionInterruptedDialog = dlg;
             dlg.AddCloseAction(delegate
                                    {
@@ -986,11 +987,11 @@ namespace PokerClient.UI.GameViews
             {
                 dialogServices = ServiceLocator.Get<IDefaultDialogServices>();
             }
-            IDialogContent dlg = dialogServices.ShowMessage(TranslationId.ReauthDlgReconnectPausedRetry,
-                TranslationId.Title_Reconnecting,
-                PMessageBoxButton.OkCancelRetry);
+            IDialogContent dlg = dialogServices.ShowMessage(new TranslatedText(TranslationId.ReauthDlgReconnectPausedRetry),
+                new TranslatedText(TranslationId.Title_Reconnecting),
+                PMessageBoxButton.OkCancelRetry, false);
             // The reference is kept so ReconnectAndCloseDialog and CloseConnectionDialogs can find
-            // this dialog.
+            // this dialog (shown without waiting, so that the reference is set while it is open).
             m_ReconnectionPausedDialog = dlg;
             dlg.AddCloseAction(delegate
                                    {
