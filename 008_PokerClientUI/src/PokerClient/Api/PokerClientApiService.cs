@@ -29,8 +29,9 @@ namespace PokerClient.Api
         public void OpenTournamentLobby(int tournamentId)
         {
             // The work is routed to DoOpenTournamentLobby, which is marked as needing UI
-            // synchronization because it touches the lobby and the main window.
-            EventHelper.Raise(new Action<int>(DoOpenTournamentLobby), tournamentId);
+            // synchronization because it touches the lobby and the main window. It is posted, so
+            // the calling process does not wait while its message waits for the user.
+            EventHelper.RaiseAsync(new Action<int>(DoOpenTournamentLobby), tournamentId);
         }
 
         [UISynchronizationRequiredAttribute]
