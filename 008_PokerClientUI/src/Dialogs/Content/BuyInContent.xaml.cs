@@ -471,9 +471,9 @@ namespace PokerClient.UI.Dialogs.Content
             //
             // Close this dialog and then ask to display the deposit dialog
             // outside of a dialog to avoid the DialogService to warn us that
-            // a dialog is open.
+            // a dialog is open; the dialog's window handles the command.
             //
-            PokerApplicationCommands.DisplayCashierDeposit.Execute(null, null);
+            PokerApplicationCommands.DisplayCashierDeposit.Execute(null, View as IInputElement);
             // The deposit command is executed before this dialog closes.
             this.Close(PDialogResult.Cancel);
         }
