@@ -19,7 +19,7 @@ namespace TORRILOR.View
     // The dialog will be displayed as a modal dialog.
     Application,
 
-    // Modal to the owner window, which is disabled until the dialog closes; the caller goes on.
+    // Modal to the owner window, which is disabled until the dialog closes; the call returns then.
     Modal,
 
     // Modal to the owner window, shown as its child.
