@@ -31,28 +31,18 @@ namespace Tests
         }
 
         [Fact]
-        public void CalendarComesBackAsSaved()
+        public void CalendarComesBackAsSavedAndADeletedEntryStaysDeleted()
         {
             DateTime start = DateTime.Now.AddHours(1);
-
-            LocalPersistence.SaveCalendar(new List<CalendarItem> { new CalendarItem { ID = 42, Subject = "Sunday Special", StartTime = start, Duration = TimeSpan.FromMinutes(30), ColorName = "Red" } });
-
-            CalendarItem item = Assert.Single(Assert.IsType<List<CalendarItem>>(LocalPersistence.LoadCalendar()));
-            Assert.Equal(new object[] { 42, "Sunday Special", start, TimeSpan.FromMinutes(30), "Red" },
-                new object[] { item.ID, item.Subject, item.StartTime, item.Duration, item.ColorName });
-        }
-
-        [Fact]
-        public void ADeletedCalendarEntryStaysDeletedWhenLoadedAgain()
-        {
-            DateTime start = DateTime.Now.AddHours(1);
-            CalendarItem kept = new CalendarItem { ID = 42, Subject = "Sunday Special", StartTime = start, Duration = TimeSpan.FromMinutes(30) };
+            CalendarItem kept = new CalendarItem { ID = 42, Subject = "Sunday Special", StartTime = start, Duration = TimeSpan.FromMinutes(30), ColorName = "Red" };
             LocalPersistence.SaveCalendar(new List<CalendarItem> { kept, new CalendarItem { ID = 7, Subject = "Turbo", StartTime = start, Duration = TimeSpan.FromMinutes(30) } });
 
             // The calendar after DeleteAppointment(7), as its save writes it.
             LocalPersistence.SaveCalendar(new List<CalendarItem> { kept });
 
-            Assert.Equal(42, Assert.Single(Assert.IsType<List<CalendarItem>>(LocalPersistence.LoadCalendar())).ID);
+            CalendarItem item = Assert.Single(Assert.IsType<List<CalendarItem>>(LocalPersistence.LoadCalendar()));
+            Assert.Equal(new object[] { 42, "Sunday Special", start, TimeSpan.FromMinutes(30), "Red" },
+                new object[] { item.ID, item.Subject, item.StartTime, item.Duration, item.ColorName });
         }
 
         [Fact]
