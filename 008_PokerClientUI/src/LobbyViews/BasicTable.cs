@@ -351,7 +351,7 @@ namespace PokerClient.UI.LobbyViews
         #region Functions
 
         /// <summary>
-        /// Zeroing the seat range makes the ring and MTT predicates fall back to matching on
+        /// Zeroing the seat range makes the ring and sit and go predicates fall back to matching on
         /// TableSize alone. For ring games, the zero buy-in bounds only matter while MaxSeats stays
         /// above zero.
         /// </summary>
@@ -364,7 +364,7 @@ namespace PokerClient.UI.LobbyViews
                 MaxBuyIn = new Money(Currency, 0);
                 MinBuyIn = new Money(Currency, 0);
             }
-            if(Type == BasicTableType.MTT)
+            if(Type == BasicTableType.SitAndGo)
             {
                 MinSeats = 0;
                 MaxSeats = 0;
@@ -387,7 +387,7 @@ namespace PokerClient.UI.LobbyViews
         public void Initialize(SkinBasicLobbyItem item)
         {
 
-            // Every type other than RingGame is treated as a tournament preset with regular paid
+            // Every type other than CashGame is treated as a sit and go preset with regular paid
             // entry.
             if (item.Type == BasicTableType.CashGame)
             {
@@ -395,7 +395,7 @@ namespace PokerClient.UI.LobbyViews
             }
             else
             {
-                Type = BasicTableType.MTT;
+                Type = BasicTableType.SitAndGo;
                 EntryType = EntryType.Regular;
             }
             TrackingId = item.TrackingId;
@@ -521,7 +521,7 @@ namespace PokerClient.UI.LobbyViews
                         return false;
                     };
             }
-            else if (Type == BasicTableType.MTT)
+            else if (Type == BasicTableType.SitAndGo)
             {
                 _RootFilter = new PokerClient.UI.Filters.TournamentFilter("PokerTournament",
                                 new TranslatedText(TranslationId.Tourney_Common_TourneyName), null);
