@@ -209,7 +209,6 @@ namespace PokerClient
 
             //Register the notifier service
             ServiceLocator.Register<NotifierService>(new TORRILOR.Service.NotifierService());
-            this.StartNotifier();
             
             // The language starts as the stored preference. A positive command-line LCID overrides
             // it, an empty result falls back to the skin default, and after that to the current
@@ -300,6 +299,9 @@ namespace PokerClient
                 // Update the language in the preferences only if the selected language is different from the one in the preferences.
                 goManager.Default.General.PreferredLanguage = localization.Language;
             }
+
+            // Once the language is set: its message (not installed) is in the user's language.
+            this.StartNotifier();
 
             // Apply graphics setting.
             GraphicsOptions options = ServiceLocator.Get<GameOptionsManager>().Default.Graphics;
