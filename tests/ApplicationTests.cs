@@ -6,6 +6,7 @@ namespace Tests
     using TORRILOR.Game.Assets;
     using TORRILOR.Game.Common;
     using TORRILOR.Game.Poker;
+    using TORRILOR.IO;
     using TORRILOR.Localization;
     using TORRILOR.Service;
     using Xunit;
@@ -52,6 +53,29 @@ namespace Tests
             }
             finally
             {
+                ServiceLocator.Get<GameOptionsManager>().Default.Graphics.UserGraphicsQuality = GraphicsQuality.Unknown;
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void OptionTheNotifierStoresWhileTheClientRunsOutlivesTheClientsSave()
+        {
+            TestApplication app = TestApplication.Start();
+            // The notifier's options window writes the file through a store of its own.
+            IKeyValueStorageProvider notifier = StorageProviderFactory.Instance.CreateKeyValue(GameOptionsManager.STORAGE_KEY, StorageProviderFactory.StorageType.Persistent);
+            notifier.Set(UserOptions.CAT + "_" + UserOptions.OPT_SHUTDOWNNOTIFIERONCLIENTCLOSE, true);
+            notifier.Flush();
+            try
+            {
+                ServiceLocator.Get<GameOptionsManager>().Default.Graphics.UserGraphicsQuality = GraphicsQuality.Medium;
+                ServiceLocator.Get<GameOptionsManager>().Default.Flush();
+                IKeyValueStorageProvider stored = StorageProviderFactory.Instance.CreateKeyValue(GameOptionsManager.STORAGE_KEY, StorageProviderFactory.StorageType.Persistent);
+                Assert.Equal(true, stored.Get(UserOptions.CAT + "_" + UserOptions.OPT_SHUTDOWNNOTIFIERONCLIENTCLOSE));
+            }
+            finally
+            {
+                ServiceLocator.Get<GameOptionsManager>().Default.User.ShutdownNotifierOnClientClose = false;
                 ServiceLocator.Get<GameOptionsManager>().Default.Graphics.UserGraphicsQuality = GraphicsQuality.Unknown;
                 app.Shutdown();
             }

@@ -22,6 +22,7 @@ namespace TORRILOR.IO
         private readonly Dictionary<string, object> m_Values;
         private readonly string m_FilePath;
         private bool m_bDirty;
+        private readonly HashSet<string> m_Changed = new HashSet<string>();
 
         /// <summary>
         /// Creates the store.
@@ -69,6 +70,7 @@ namespace TORRILOR.IO
         {
             lock (m_Sync)
             {
+                m_Changed.Add(key);
                 if (val == null)
                 {
                     m_bDirty |= m_Values.Remove(key);
@@ -90,6 +92,7 @@ namespace TORRILOR.IO
         {
             lock (m_Sync)
             {
+                m_Changed.Add(key);
                 bool removed = m_Values.Remove(key);
                 m_bDirty |= removed;
                 return removed;
@@ -104,12 +107,14 @@ namespace TORRILOR.IO
             lock (m_Sync)
             {
                 m_bDirty |= m_Values.Count > 0;
+                m_Changed.UnionWith(m_Values.Keys);
                 m_Values.Clear();
             }
         }
 
         /// <summary>
-        /// Writes the store to its file if it changed since the last write.
+        /// Writes the store to its file if it changed since the last write. What another store (the
+        /// notifier's) wrote to the file since then is kept, except under the keys this one changed.
         /// </summary>
         public void Flush()
         {
@@ -119,6 +124,19 @@ namespace TORRILOR.IO
                 {
                     return;
                 }
+
+                Dictionary<string, object> stored = Load(m_FilePath);
+                if (stored != null)
+                {
+                    foreach (var pair in stored)
+                    {
+                        if (!m_Changed.Contains(pair.Key))
+                        {
+                            m_Values[pair.Key] = pair.Value;
+                        }
+                    }
+                }
+                m_Changed.Clear();
 
                 Directory.CreateDirectory(Path.GetDirectoryName(m_FilePath));
                 string tempPath = m_FilePath + ".new";
