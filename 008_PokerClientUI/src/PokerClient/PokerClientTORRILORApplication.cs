@@ -336,16 +336,6 @@ namespace PokerClient
         }
 
         /// <summary>
-        /// This method process the initialization parameters passed to the application
-        /// </summary>
-        /// <param name="initParams">a list with the initialization parameters</param>
-        /// <returns>whether the process was successfull or not</returns>
-        protected override bool ProcessInitParams(NamedArgumentList initParams)
-        {
-            return base.ProcessInitParams(initParams);
-        }
-
-        /// <summary>
         /// Opens the main window once the launch-page check, which reads the loaded skin, lets the
         /// start go on.
         /// </summary>
