@@ -484,12 +484,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A player's chat line goes back to everyone at the table as player chat (name, text, type).
+        /// A player's chat line goes back to everyone at the table as player chat (name, text, type:
+        /// an observer's as observer chat, as no seat bears its name).
         /// </summary>
         private void Chat(Table table, PokerNetConnection client, string text)
         {
             int seatNo = SeatOf(table, client);
-            Broadcast(table, PokerMsg.TableChat, seatNo >= 0 ? table.Seats[seatNo].Name : "Observer", text, "PLR");
+            Broadcast(table, PokerMsg.TableChat, seatNo >= 0 ? table.Seats[seatNo].Name : "Observer", text, seatNo >= 0 ? "PLR" : "OBS");
         }
 
         private static int SeatOf(Table table, PokerNetConnection client)
