@@ -97,7 +97,7 @@ namespace PokerClient.UI.Dialogs.Content
                 if (colInfo != null && colInfo.Column != null)
                 {
                     colInfo.SortOrder = 0;
-                    colInfo.SortDirection = (rdoAscending1.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
+                    colInfo.Column.SortDirection = colInfo.SortDirection = (rdoAscending1.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
                     colInfo.IsSortedByRelation = false;
                     columnsToSortedBy.Add(colInfo.Column);
                 }
@@ -108,7 +108,7 @@ namespace PokerClient.UI.Dialogs.Content
                     if (colInfo != null && colInfo.Column != null)
                     {
                         colInfo.SortOrder = 1;
-                        colInfo.SortDirection = (rdoAscending2.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
+                        colInfo.Column.SortDirection = colInfo.SortDirection = (rdoAscending2.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
                         colInfo.IsSortedByRelation = false;
                         columnsToSortedBy.Add(colInfo.Column);
                     }
@@ -119,7 +119,7 @@ namespace PokerClient.UI.Dialogs.Content
                         if (colInfo != null && colInfo.Column != null)
                         {
                             colInfo.SortOrder = 2;
-                            colInfo.SortDirection = (rdoAscending3.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
+                            colInfo.Column.SortDirection = colInfo.SortDirection = (rdoAscending3.IsChecked.Value == true ? ListSortDirection.Ascending : ListSortDirection.Descending);
                             colInfo.IsSortedByRelation = false;
                             columnsToSortedBy.Add(colInfo.Column);
                         }
