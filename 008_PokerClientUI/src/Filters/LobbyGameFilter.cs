@@ -112,6 +112,9 @@ namespace PokerClient.UI.Filters
                                 gamePart.RemoveChildAt(j);
                                 // use the text from the new version as some views show different information depending on P/M or RIP
                                 svedViewPart.Text = viewPart.Text;
+                                // the currency filter is not saved with the view
+                                if (svedViewPart is RingGameFilter) ((RingGameFilter)svedViewPart).CurrencyFilter = m_CurrencyFilter;
+                                if (svedViewPart is TournamentFilter) ((TournamentFilter)svedViewPart).CurrencyFilter = m_CurrencyFilter;
                                 // see if it's a web lobby view
                                 if (svedViewPart.Value is WebLobbyView)
                                 {

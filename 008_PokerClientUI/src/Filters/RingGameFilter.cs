@@ -39,7 +39,8 @@ namespace PokerClient.UI.Filters
 
         public override bool Include(GameHeader header)
         {
-            if (header is RingGameHeader)
+            // Each lobby grid filters through its view's node, so the currency chosen above it is checked here.
+            if (header is RingGameHeader && (m_CurrencyFilter == null || m_CurrencyFilter.ValidateCurreny((PokerGameHeader)header)))
             {
                 // Every ring game header that reaches this filter updates the shared stake table,
                 // even when base.Include then rejects it. This is how the stake range follows the

@@ -38,7 +38,8 @@ namespace PokerClient.UI.Filters
 
         public override bool Include(GameHeader header)
         {
-            if (header is TournamentHeader)
+            // Each lobby grid filters through its view's node, so the currency chosen above it is checked here.
+            if (header is TournamentHeader && (m_CurrencyFilter == null || m_CurrencyFilter.ValidateCurreny((PokerGameHeader)header)))
             {
                 TournamentHeader tHeader = header as TournamentHeader;
 

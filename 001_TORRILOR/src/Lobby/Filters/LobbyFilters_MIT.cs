@@ -43,7 +43,7 @@ namespace TORRILOR.Lobby.Filters
         /// <summary>
         /// Validates if the Currency Type of the passed in header matches the selected filter
         /// </summary>
-        protected virtual bool ValidateCurreny(PokerGameHeader pkHeader)
+        public virtual bool ValidateCurreny(PokerGameHeader pkHeader)
         {
             // A child keyed by CurrencyCode.Unknown, if present and enabled, lets every currency
             // through; otherwise the header's own currency child must be enabled.
@@ -134,7 +134,7 @@ namespace TORRILOR.Lobby.Filters
         /// <summary>
         /// Validates if the Currency Type of the passed in header matches the selected filter
         /// </summary>
-        protected override bool ValidateCurreny(PokerGameHeader pkHeader)
+        public override bool ValidateCurreny(PokerGameHeader pkHeader)
         {
             // Uses the cached first enabled child, or the first enabled child found by scanning in
             // order.
