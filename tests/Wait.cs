@@ -1,3 +1,7 @@
+// Mono's loader has crashed (SIGSEGV in g_str_hash) when several test threads load the first
+// assemblies at once; the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     using System;
