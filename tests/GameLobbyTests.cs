@@ -49,20 +49,12 @@ namespace Tests
             m_Web.Dispose();
         }
 
-        private void ConnectAndLogin(string user, string password)
-        {
-            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
-            Wait.Complete(m_Lobby.Login(new LoginCredential(user, password)));
-            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
-        }
-
         /// <summary>
         /// Logs alice in, lets the login's follow-ups end and finds the stand-in's tournament 5001.
         /// </summary>
         private TournamentHeader LogInAndFindTournament()
         {
-            ConnectAndLogin("alice", "alice-pass");
+            Wait.ForLogin(m_Lobby, m_App.LobbyHostList, "alice", "alice-pass");
             // The login's list of the user's games is handled first: handling it drops the
             // registrations it does not name.
             Wait.Complete(m_Lobby.RefreshConnectedGames());
@@ -76,7 +68,7 @@ namespace Tests
         {
             Assert.Equal(new[] { new HostAndPort("127.0.0.1", m_LobbyServer.Port) }, m_App.LobbyHostList);
 
-            ConnectAndLogin("alice", "alice-pass");
+            Wait.ForLogin(m_Lobby, m_App.LobbyHostList, "alice", "alice-pass");
             Wait.Complete(m_Lobby.RefreshUserBalance(CurrencyCode.USD));
 
             Assert.False(m_Lobby.IsAnonymous);
@@ -99,7 +91,7 @@ namespace Tests
         [Fact]
         public void RingGameFilterListsTheStandInsTablesItIncludes()
         {
-            ConnectAndLogin("bob", "bob-pass");
+            Wait.ForLogin(m_Lobby, m_App.LobbyHostList, "bob", "bob-pass");
             var filter = new BasicRinggameFilter();
             filter.AddChild(new FullTableFilter()).FindChild("Full").IsEnabled = true;
 
@@ -135,7 +127,7 @@ namespace Tests
             var tournaments = new BasicTournyFilter();
             tournaments.AddChild(new TournyCategoryFilter());
             GameList listed = m_Lobby.Games(tournaments);
-            ConnectAndLogin("alice", "alice-pass");
+            Wait.ForLogin(m_Lobby, m_App.LobbyHostList, "alice", "alice-pass");
 
             Wait.Complete(m_Lobby.RefreshGames(m_Lobby.GetDefaultFilterForGameType("RingGames")));
             Wait.Complete(m_Lobby.RefreshGames(tournaments));

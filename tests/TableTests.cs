@@ -73,12 +73,7 @@ namespace Tests
         [Fact]
         public void RingTableOpensSitsBuysInAndFoldsADealtHandThenReplaysIt()
         {
-            Wait.Complete(m_Lobby.Connect(m_App.LobbyHostList));
-            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
-            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
-            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
-            var filter = new BasicRinggameFilter();
-            Assert.True(m_Lobby.RefreshGamesAndWait(filter), "no games");
+            LogIn(m_App.LobbyHostList);
             var header = (RingGameHeader)m_Lobby.Find(TABLE_ID.ToString(), typeof(RingGameHeader));
             DateTime started = DateTime.Now.AddSeconds(-1);
 
@@ -208,10 +203,7 @@ namespace Tests
         /// </summary>
         private void LogIn(HostAndPort[] hosts)
         {
-            Wait.Complete(m_Lobby.Connect(hosts));
-            Wait.For(() => m_Lobby.IsConnected, "the lobby is not ready", 30);
-            Wait.Complete(m_Lobby.Login(new LoginCredential("alice", "alice-pass")));
-            Wait.For(() => m_Lobby.IsLoggedIn, "not logged in", 30);
+            Wait.ForLogin(m_Lobby, hosts, "alice", "alice-pass");
             Assert.True(m_Lobby.RefreshGamesAndWait(new BasicRinggameFilter()), "no games");
         }
 

@@ -7,6 +7,7 @@ namespace Tests
     using System;
     using System.Threading;
     using TORRILOR.Lobby;
+    using TORRILOR.Net;
     using Xunit;
 
     /// <summary>
@@ -34,6 +35,17 @@ namespace Tests
         {
             Assert.True(handle.Completed.WaitOne(30000), "no answer");
             Assert.False(handle.IsError, handle.LastErrorDetails);
+        }
+
+        /// <summary>
+        /// Connects the lobby to <paramref name="hosts"/> and logs the user in, waiting for each.
+        /// </summary>
+        public static void ForLogin(GameLobby lobby, HostAndPort[] hosts, string user, string password)
+        {
+            Complete(lobby.Connect(hosts));
+            For(() => lobby.IsConnected, "the lobby is not ready", 30);
+            Complete(lobby.Login(new LoginCredential(user, password)));
+            For(() => lobby.IsLoggedIn, "not logged in", 30);
         }
     }
 }
