@@ -1,8 +1,12 @@
 namespace Tests
 {
     using System.IO;
+    using System.Linq;
+    using System.Text.RegularExpressions;
+    using PokerClient.UI.LobbyViews;
     using TORRILOR.Game.Assets;
     using TORRILOR.Game.Assets.Types;
+    using TORRILOR.Localization;
     using TORRILOR.Service;
     using TORRILOR.Skinning;
     using Xunit;
@@ -27,12 +31,71 @@ namespace Tests
             }
         }
 
-        private static void ReadShippedSkin()
+        [Fact]
+        public void ShippedSkinTranslatesTheLobbyWindowAndResolvesItsViewLinks()
+        {
+            System.AppDomain domain = System.AppDomain.CreateDomain("skin", null, System.AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(TranslateLobbyWindow);
+            }
+            finally
+            {
+                System.AppDomain.Unload(domain);
+            }
+        }
+
+        private static SkinDefinition LoadShippedSkin()
         {
             TestApplication.Start();
             string xaml = File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Skin.Default.skin.xaml"));
             TestApplication.AddAsset(new SimpleAssetIDTable(), "SkinFile", "skin.xaml", xaml);
-            SkinDefinition skin = Skin.Load(ServiceLocator.Get<AssetManager>().GetAsset("SkinFile", CacheOptions.Never, CacheTimeToLive.Zero) as BinaryAsset);
+            return Skin.Load(ServiceLocator.Get<AssetManager>().GetAsset("SkinFile", CacheOptions.Never, CacheTimeToLive.Zero) as BinaryAsset);
+        }
+
+        /// <summary>
+        /// The skin and its translations as the client's InitSkin registers them (the pack address of
+        /// the translations read from the file beside the tests), the language the skin names.
+        /// </summary>
+        private static void TranslateLobbyWindow()
+        {
+            Skin.Current = LoadShippedSkin();
+            string folder = System.AppDomain.CurrentDomain.BaseDirectory;
+            TestApplication.AddAsset(new SimpleAssetIDTable(), DefaultTranslator.POKER_CLIENT_DICTIONARY, "translations.xml", File.ReadAllText(Path.Combine(folder, "Skin.Default.translations.xml")));
+            LocalizationManager localization = ServiceLocator.Get<LocalizationManager>();
+            localization.Register(new DefaultTranslator(DefaultTranslator.POKER_CLIENT_DICTIONARY));
+            localization.Language = Skin.Current.DefaultLanguage;
+
+            string window = File.ReadAllText(Path.Combine(folder, "MainLobbyWindow.xaml"));
+            MatchCollection ids = Regex.Matches(window, @"(?:Translations\.|TranslationId\.|TranslationBinding )(\w+)");
+            Assert.NotEmpty(ids);
+            foreach (Match id in ids)
+            {
+                Assert.False(string.IsNullOrEmpty(Translator.Translate((TranslationId)System.Enum.Parse(typeof(TranslationId), id.Groups[1].Value))), id.Groups[1].Value);
+            }
+
+            ResolveViewLinks();
+        }
+
+        /// <summary>
+        /// MainLobbyWindow.CreateView: a web view's link with the skin's properties resolved. Apart,
+        /// so that the client's assembly loads after the skin's XAML was read.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ResolveViewLinks()
+        {
+            foreach (SkinLobbyGame game in ((SkinLobbyGameList)Skin.Current.GetValue("DefaultGameList", null)).Games)
+            {
+                foreach (SkinWebLobbyView web in game.Views.OfType<SkinWebLobbyView>())
+                {
+                    Assert.True(new WebLobbyView(Skin.Current.ResolvePropertyValue(web.Link), game.Name).Uri.IsAbsoluteUri, web.Link);
+                }
+            }
+        }
+
+        private static void ReadShippedSkin()
+        {
+            SkinDefinition skin = LoadShippedSkin();
 
             Assert.Equal("1", skin.SiteID);
             Assert.Equal("en", skin.DefaultLanguage);
