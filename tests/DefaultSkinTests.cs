@@ -20,24 +20,24 @@ namespace Tests
         [Fact]
         public void ShippedSkinGivesUpdateAddressLobbyViewsAndMenu()
         {
-            System.AppDomain domain = System.AppDomain.CreateDomain("skin", null, System.AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(ReadShippedSkin);
-            }
-            finally
-            {
-                System.AppDomain.Unload(domain);
-            }
+            InOwnDomain(ReadShippedSkin);
         }
 
         [Fact]
         public void ShippedSkinTranslatesTheLobbyWindowAndResolvesItsViewLinks()
         {
+            InOwnDomain(TranslateLobbyWindow);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="test"/> in a new application domain, whose application and skin are its own.
+        /// </summary>
+        private static void InOwnDomain(System.CrossAppDomainDelegate test)
+        {
             System.AppDomain domain = System.AppDomain.CreateDomain("skin", null, System.AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.DoCallBack(TranslateLobbyWindow);
+                domain.DoCallBack(test);
             }
             finally
             {
