@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
 using TORRILOR.Game.Poker;
@@ -20,6 +21,7 @@ namespace TORRILOR.Game.Common
         private decimal m_Ante;
         private CurrencyCode m_Currency;
         private PokerLimitType m_Limit;
+        [NonSerialized]
         private CurrencyConversionService m_currSer;
 
         public Stake(decimal lowStake, decimal highStake, CurrencyCode currency)
@@ -32,8 +34,15 @@ namespace TORRILOR.Game.Common
             m_Currency = currency;
             m_Ante = ante;
             m_SmallBlind = smallBlind;
-            // The conversion service is captured once, here. CompareTo and Equals use it, so it
-            // must be registered before any Stake is built.
+            // The conversion service is captured here, and again when a stake is read back (it is
+            // not serialized). CompareTo and Equals use it, so it must be registered before any
+            // Stake is built or read.
+            m_currSer = Service.ServiceLocator.Get<CurrencyConversionService>();
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
             m_currSer = Service.ServiceLocator.Get<CurrencyConversionService>();
         }
 
