@@ -16,7 +16,7 @@ namespace TORRILOR.Game.Poker
 		Event = 8,
 		GoldChips = 9,
 		Paid = 10,
-		Regular = 11,
+		Regular = CASH,
 		ManagerReward = 12,
 		Points = 13,
 	}
