@@ -12,7 +12,9 @@ namespace TORRILOR.View
   {
     Normal,
     Customized,
-    None
+    None,
+    Hidden,
+    Secondary
   }
 
   /// <summary>

@@ -201,7 +201,7 @@ namespace PokerClient.UI.GameViews
         {
             get
             {
-                return MenuMode.Customized;
+                return MenuMode.Secondary;
             }
         }
 

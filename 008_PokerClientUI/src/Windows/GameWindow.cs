@@ -1153,7 +1153,7 @@ namespace PokerClient.UI.Windows
                         view.ShowGameView();
                         // A view asking for a hidden menu collapses the main menu. Nothing here
                         // restores it for later views.
-                        if (view.MenuMode == MenuMode.None)
+                        if (view.MenuMode == MenuMode.Hidden)
                         {
                             mainMenu.Visibility = Visibility.Collapsed;
                         }
