@@ -107,26 +107,27 @@ namespace Tests
             var handEnds = new BlockingCollection<string>();
             zone.ReceivedTableHandEnd += (s, e) => handEnds.Add(e.HandId);
 
-            zone.RequestSeat(2);
+            // The six seats are at places 0, 1, 3, 5, 6 and 8 (the house's, the last).
+            zone.RequestSeat(3);
             Wait.For(() => zone.TableState.ActiveBuyIn != null, "no seat reserved", 30);
             Assert.Equal(m_Table.MinBuyIn, zone.TableState.ActiveBuyIn.Value.MinBuyIn);
             zone.ExecuteGameCommand(new Poker_BuyInCmd(50m));
 
             Wait.For(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt", 30);
-            PokerPlayer me = zone.FindPlayerAtSeat(2);
+            PokerPlayer me = zone.FindPlayerAtSeat(3);
             Assert.True(me.IsMe);
             Assert.Equal(49.5m, me.Money.Amount);
             // Two cards face up (the rest of the five places stay face down); the house's are backs.
             Assert.Equal(2, Enumerable.Range(0, me.Cards.Count).Count(i => me.Cards[i].IsFaceUp));
             Assert.Equal(1.5m, zone.TableState.TotalPot.Amount);
-            Assert.False(zone.FindPlayerAtSeat(5).Cards.ContainsFaceUpCard);
+            Assert.False(zone.FindPlayerAtSeat(8).Cards.ContainsFaceUpCard);
             string handId = zone.TableState.CurrentHandID;
 
             zone.ActionFold();
             string ended;
             Assert.True(handEnds.TryTake(out ended, 15000), "hand did not end");
             Assert.Equal(handId, ended);
-            Wait.For(() => zone.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "the house did not take the pot", 30);
+            Wait.For(() => zone.FindPlayerAtSeat(8).Money.Amount == 1000.5m, "the house did not take the pot", 30);
             Assert.Equal(PokerPlayerActions.Fold, me.LastAction);
             Assert.Equal(49.5m, me.Money.Amount);
             Assert.Equal(0m, zone.TableState.TotalPot.Amount);
@@ -147,8 +148,8 @@ namespace Tests
             replayHeader.DefaultZone.InitORM("/Replays/" + handId + "/Table", replayHeader, tx);
             IGameView replayView = ServiceLocator.Get<GameManager>().Open(replayHeader);
             var replay = Assert.IsType<ReplayPokerTableZone>(replayView.Zone);
-            Wait.For(() => replay.FindPlayerAtSeat(5).Money.Amount == 1000.5m, "replay did not reach the hand's end", 30);
-            foreach (int seat in Enumerable.Range(0, 6))
+            Wait.For(() => replay.FindPlayerAtSeat(8).Money.Amount == 1000.5m, "replay did not reach the hand's end", 30);
+            foreach (int seat in Enumerable.Range(0, 10))
             {
                 Assert.Equal(zone.FindPlayerAtSeat(seat).PlayerName, replay.FindPlayerAtSeat(seat).PlayerName);
                 Assert.Equal(zone.FindPlayerAtSeat(seat).Money.Amount, replay.FindPlayerAtSeat(seat).Money.Amount);
@@ -159,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RingTableOfTheShippedLobbyDataOpensAndItsTableConnects()
+        public void RingTableOfTheShippedLobbyDataOpensAndItsTableConnectsWithItsSeatsAtTheirPlaces()
         {
             // The stand-ins as GameServer.exe starts them: the table part serves lobby.txt's ring tables.
             string data = Path.Combine(s_Folder, "lobby.txt");
@@ -167,14 +168,22 @@ namespace Tests
             using (var lobbyServer = new LobbyStandIn(0, Path.Combine(s_Folder, "accounts.txt"), data, tables.Port))
             {
                 LogIn(new[] { new HostAndPort("127.0.0.1", lobbyServer.Port) });
-                var alpha = (RingGameHeader)m_Lobby.Find("101", typeof(RingGameHeader));
+                var bravo = (RingGameHeader)m_Lobby.Find("102", typeof(RingGameHeader));
 
-                var zone = Assert.IsType<RingGameTableZone>(m_Lobby.Open(alpha).Zone);
+                var zone = Assert.IsType<RingGameTableZone>(m_Lobby.Open(bravo).Zone);
                 Wait.For(() => zone.PokerController.IsTableConnected, "table not connected", 30);
 
                 // The table has the buy-ins of its line, not fixed ones.
-                Assert.Equal(alpha.MinBuyIn, zone.MinBuyIn);
-                Assert.Equal(alpha.MaxBuyIn, zone.MaxBuyIn);
+                Assert.Equal(bravo.MinBuyIn, zone.MinBuyIn);
+                Assert.Equal(bravo.MaxBuyIn, zone.MaxBuyIn);
+
+                // Its six seats are at the first six places of its row (the house at the last), the
+                // other four places are unavailable.
+                int[] row = PokerGameOptions.SeatMappings[zone.MaxSeats];
+                Assert.Equal(6, zone.MaxSeats);
+                Wait.For(() => zone.PlayersList.Count(p => p.State == PokerSeatState.Unavailable) == 4, "the places without a seat are not unavailable", 30);
+                Assert.Equal(row.Take(6).OrderBy(p => p), zone.PlayersList.Where(p => p.State != PokerSeatState.Unavailable).Select(p => p.SeatNo));
+                Assert.Equal("House", zone.FindPlayerAtSeat(row[5]).PlayerName);
                 ServiceLocator.Get<GameManager>().CloseAllGames();
                 m_Lobby.Disconnect();
             }
@@ -196,6 +205,17 @@ namespace Tests
             Assert.Equal(header.DefaultZone, offered.Header);
             Assert.Equal(0, offered.BuyIn.SeatNo);
             Assert.Equal(m_Table.MinBuyIn, offered.BuyIn.MinBuyIn);
+        }
+
+        [Fact]
+        public void EachSeatMappingsRowCoversTheTenPlacesOnceWithTheTablesSeatsFirst()
+        {
+            foreach (int size in Enumerable.Range(2, 9))
+            {
+                int[] row = PokerGameOptions.SeatMappings[size];
+                Assert.Equal(Enumerable.Range(0, 10), row.OrderBy(p => p));
+                Assert.Equal(Enumerable.Range(0, size).Select(i => i * 10 / size), row.Take(size));
+            }
         }
 
         /// <summary>
@@ -225,8 +245,8 @@ namespace Tests
             var errors = new BlockingCollection<PokerTableErrorArgs>();
             zone.ReceivedTableError += (s, e) => errors.Add(e);
 
-            // The house sits at the last seat, so the stand-in denies it.
-            zone.RequestSeat(5);
+            // The house sits at the last seat (place 8), so the stand-in denies it.
+            zone.RequestSeat(8);
             PokerTableErrorArgs denied;
             Assert.True(errors.TryTake(out denied, 15000), "the seat was not denied");
             Assert.Equal(TableErrorCode.SeatDenied, denied.ErrorCode);
@@ -243,11 +263,11 @@ namespace Tests
                 RingGameTableZone zone = OpenTable();
                 var handEnded = new ManualResetEventSlim();
                 zone.ReceivedTableHandEnd += (s, e) => handEnded.Set();
-                zone.RequestSeat(2);
+                zone.RequestSeat(3);
                 Wait.For(() => zone.TableState.ActiveBuyIn != null, "no seat reserved", 30);
                 zone.ExecuteGameCommand(new Poker_BuyInCmd(50m));
                 Wait.For(() => zone.IsValidAction(PokerPlayerActions.Fold), "no turn dealt", 30);
-                PokerPlayer me = zone.FindPlayerAtSeat(2);
+                PokerPlayer me = zone.FindPlayerAtSeat(3);
                 var ranks = new[] { me.Cards[0].Rank, me.Cards[1].Rank };
 
                 zone.ActionFold();

@@ -1,9 +1,10 @@
 // Stand-in for the game's table server: a TCP server on 127.0.0.1 only that speaks the client's
 // message format through TORRILOR's own PokerNetConnection. Ring tables of plain rules, each with
-// the stakes, limit, game, currency, buy-ins and seats the lobby data gives it: a house player sits
-// at the last seat; a client that connects gets the table's state and seats, can take a seat and
-// buy in, and is then dealt a hand (blinds, two cards from a shuffled deck, four at Omaha, the
-// dealer's HoleCards message, its turn).
+// the stakes, limit, game, currency, buy-ins and seats the lobby data gives it, its seats numbered
+// by the places PokerGameOptions.SeatMappings gives a table of its size, its other places
+// unavailable: a house player sits at the last seat; a client that connects gets the table's state
+// and seats, can take a seat and buy in, and is then dealt a hand (blinds, two cards from a shuffled
+// deck, four at Omaha, the dealer's HoleCards message, its turn).
 // The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
 // A player who stands up keeps watching and may sit again; chat goes back to the table. A wait-list
 // request (seat -1, or a "W" connect) gets the first free seat, or the next one to free up.
@@ -15,6 +16,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Threading;
+using TORRILOR.Game.Poker;
 using TORRILOR.Net;
 using TORRILOR.Net.Impl;
 
@@ -29,6 +31,9 @@ namespace GameServer
         private const decimal HOUSE_CHIPS = 1000m;
         private const int BUYIN_TIMEOUT = 60;
         private const int TURN_TIMEOUT = 15;
+
+        /// <summary>Stands at each place where a table has no seat.</summary>
+        private static readonly Seat s_Unavailable = new Seat();
 
         private readonly TcpListener m_Listener;
         private readonly object m_Sync = new object();
@@ -164,7 +169,7 @@ namespace GameServer
                 }
 
                 Send(client, PokerMsg.TableConnected, table.Name, Text(table.MinBuyIn), Text(table.MaxBuyIn), Text(table.BigBlind), Text(table.HiStake),
-                    table.Limit, table.Seats.Length.ToString(CultureInfo.InvariantCulture), table.Game, table.Currency, table.Hand != null ? table.Hand.ID : string.Empty,
+                    table.Limit, table.MaxSeats.ToString(CultureInfo.InvariantCulture), table.Game, table.Currency, table.Hand != null ? table.Hand.ID : string.Empty,
                     Text(table.SmallBlind), "0", "0", "100");
                 SendState(table, client);
                 if (kind == "W")
@@ -537,9 +542,9 @@ namespace GameServer
         private static string SeatRecord(Table table, int seatNo, PokerNetConnection viewer)
         {
             Seat seat = table.Seats[seatNo];
-            if (seat == null)
+            if (seat == null || seat == s_Unavailable)
             {
-                return seatNo.ToString(CultureInfo.InvariantCulture) + "|Empty||0|0|None|0||0||0";
+                return seatNo.ToString(CultureInfo.InvariantCulture) + (seat == null ? "|Empty" : "|Unavailable") + "||0|0|None|0||0||0";
             }
 
             string cards = seat.Cards ?? string.Empty;
@@ -624,8 +629,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A ring table: its stakes and rules, seats (the house at the last), hand and the
-        /// connections watching it.
+        /// A ring table: its stakes and rules, its ten places with its seats (the house at the last),
+        /// hand and the connections watching it.
         /// </summary>
         private sealed class Table
         {
@@ -639,6 +644,7 @@ namespace GameServer
             public readonly string Limit;
             public readonly string Game;
             public readonly string Currency;
+            public readonly int MaxSeats;
             public readonly Seat[] Seats;
             public readonly int HouseSeat;
             public readonly List<PokerNetConnection> Watchers = new List<PokerNetConnection>();
@@ -658,8 +664,15 @@ namespace GameServer
                 Limit = limit;
                 Game = game;
                 Currency = currency;
-                Seats = new Seat[maxSeats];
-                HouseSeat = maxSeats - 1;
+                MaxSeats = maxSeats;
+                int[] places = PokerGameOptions.SeatMappings[maxSeats];
+                Seats = new Seat[places.Length];
+                foreach (int place in places.Skip(maxSeats))
+                {
+                    Seats[place] = s_Unavailable;
+                }
+
+                HouseSeat = places[maxSeats - 1];
                 Seats[HouseSeat] = new Seat { Name = HOUSE_NAME, Chips = HOUSE_CHIPS };
             }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TORRILOR.Game.Common;
 using TORRILOR.Skinning.Theme;
 
@@ -13,7 +14,8 @@ namespace TORRILOR.Game.Poker
         private const string CAT = "PokerGame";
 
         /// <summary>
-        /// For each table size (2 to 10) the position on the ten-place table layout of each seat.
+        /// For each table size (2 to 10) a row that covers the ten places of the table layout once:
+        /// first the place of each of the table's seats, then the places it has no seat at.
         /// </summary>
         public static readonly Dictionary<int, int[]> SeatMappings = CreateSeatMappings();
 
@@ -87,14 +89,15 @@ namespace TORRILOR.Game.Poker
 
         private static Dictionary<int, int[]> CreateSeatMappings()
         {
-            // Seats are spread evenly round the ten places, seat 1 on place 0.
+            // Seats are spread evenly round the ten places, seat 1 on place 0; the places left
+            // follow in their order.
             var mappings = new Dictionary<int, int[]>();
             for (int size = 2; size <= 10; ++size)
             {
                 int[] places = new int[size];
                 for (int i = 0; i < size; ++i)
                     places[i] = i * 10 / size;
-                mappings.Add(size, places);
+                mappings.Add(size, places.Concat(Enumerable.Range(0, 10).Except(places)).ToArray());
             }
             return mappings;
         }
