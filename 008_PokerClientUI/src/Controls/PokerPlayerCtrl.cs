@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
@@ -118,28 +119,40 @@ namespace PokerClient.UI.Controls
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "False positive. sender declared, but is unused.")]
         private void OnPlayerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            // The seat's State, and the table's IsSeatAssigned as the user sits or stands up.
             switch (e.PropertyName)
             {
                 case "State":
+                case "IsSeatAssigned":
                     UpdateSeatMeButton();
                     break;
             }
         }
 
+        private void OnZoneStateChanged(object sender, EventArgs e)
+        {
+            UpdateSeatMeButton();
+        }
+
         /// <summary>
-        /// Moves the PropertyChanged subscription from the old player to the new one. Without the
-        /// unsubscribe, a replaced player would keep this control alive and keep updating it.
+        /// Moves the PropertyChanged subscriptions of the player and its table, and the zone state
+        /// subscription, from the old player to the new one. Without the unsubscribe, a replaced
+        /// player would keep this control alive and keep updating it.
         /// </summary>
         private void SetPlayer(PokerPlayer newValue, PokerPlayer oldValue)
         {
             if (oldValue != null)
             {
                 oldValue.PropertyChanged -= OnPlayerPropertyChanged;
+                ((PokerTableZone)oldValue.Owner).TableState.PropertyChanged -= OnPlayerPropertyChanged;
+                oldValue.Owner.OnZoneStateChanged -= OnZoneStateChanged;
             }
             if (newValue != null)
             {
                 // Inside the change callback, Player already returns newValue.
                 Player.PropertyChanged += OnPlayerPropertyChanged;
+                ((PokerTableZone)Player.Owner).TableState.PropertyChanged += OnPlayerPropertyChanged;
+                Player.Owner.OnZoneStateChanged += OnZoneStateChanged;
             }
 
             // Recompute even when the new player is null, so both flags drop to false.
