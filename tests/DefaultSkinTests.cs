@@ -60,6 +60,12 @@ namespace Tests
             Assert.Equal(AssetType.Binary, icon.AssetType);
             Assert.Equal("pack://application:,,,/Skin.Default;component/Resources/Icons/app_icon.ico", icon.Path);
 
+            // The theme the skin's DefaultTheme names is its own, its definition a XAML resource of the skin.
+            TORRILOR.Skinning.Theme.ThemeHeader theme = skin.Themes.Find(h => h.Name == skin.DefaultTheme);
+            AssetRecord definition;
+            Assert.True(skin.Assets.Find(theme.Identifier, out definition));
+            Assert.Equal(AssetType.XAML, definition.AssetType);
+
             SkinMenu menu = skin.GetValue("MainLobbyMenu", null) as SkinMenu;
             Assert.Equal("http://127.0.0.1:8080/help", menu.Items[0].Link.ToString());
         }
