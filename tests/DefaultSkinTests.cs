@@ -5,7 +5,6 @@ namespace Tests
     using System.Text.RegularExpressions;
     using PokerClient.UI.LobbyViews;
     using TORRILOR.Game.Assets;
-    using TORRILOR.Game.Assets.Types;
     using TORRILOR.Localization;
     using TORRILOR.Service;
     using TORRILOR.Skinning;
@@ -20,37 +19,19 @@ namespace Tests
         [Fact]
         public void ShippedSkinGivesUpdateAddressLobbyViewsAndMenu()
         {
-            InOwnDomain(ReadShippedSkin);
+            TestApplication.InFreshDomain(ReadShippedSkin);
         }
 
         [Fact]
         public void ShippedSkinTranslatesTheLobbyWindowAndResolvesItsViewLinks()
         {
-            InOwnDomain(TranslateLobbyWindow);
-        }
-
-        /// <summary>
-        /// Runs <paramref name="test"/> in a new application domain, whose application and skin are its own.
-        /// </summary>
-        private static void InOwnDomain(System.CrossAppDomainDelegate test)
-        {
-            System.AppDomain domain = System.AppDomain.CreateDomain("skin", null, System.AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(test);
-            }
-            finally
-            {
-                System.AppDomain.Unload(domain);
-            }
+            TestApplication.InFreshDomain(TranslateLobbyWindow);
         }
 
         private static SkinDefinition LoadShippedSkin()
         {
             TestApplication.Start();
-            string xaml = File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Skin.Default.skin.xaml"));
-            TestApplication.AddAsset(new SimpleAssetIDTable(), "SkinFile", "skin.xaml", xaml);
-            return Skin.Load(ServiceLocator.Get<AssetManager>().GetAsset("SkinFile", CacheOptions.Never, CacheTimeToLive.Zero) as BinaryAsset);
+            return TestApplication.LoadSkin(File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Skin.Default.skin.xaml")));
         }
 
         /// <summary>

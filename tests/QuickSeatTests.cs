@@ -8,8 +8,6 @@ namespace Tests
     using System.Reflection.Emit;
     using GameServer;
     using PokerClient.UI.LobbyViews;
-    using TORRILOR.Game.Assets;
-    using TORRILOR.Game.Assets.Types;
     using TORRILOR.Game.Poker;
     using TORRILOR.IO;
     using TORRILOR.Lobby;
@@ -30,15 +28,7 @@ namespace Tests
         [Fact]
         public void ShippedItemsFindAGameBeforeAndAfterTheirSettingsAreSavedAndReadBack()
         {
-            AppDomain domain = AppDomain.CreateDomain("quickseat", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(Run);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
+            TestApplication.InFreshDomain(Run);
         }
 
         private static void Run()
@@ -52,8 +42,7 @@ namespace Tests
                 TestApplication app = TestApplication.StartClient(new PoolContext(), lobbyServer, out web);
                 try
                 {
-                    TestApplication.AddAsset(new SimpleAssetIDTable(), "SkinFile", "skin.xaml", File.ReadAllText(Path.Combine(folder, "Skin.Default.skin.xaml")));
-                    SkinDefinition skin = Skin.Load(ServiceLocator.Get<AssetManager>().GetAsset("SkinFile", CacheOptions.Never, CacheTimeToLive.Zero) as BinaryAsset);
+                    SkinDefinition skin = TestApplication.LoadSkin(File.ReadAllText(Path.Combine(folder, "Skin.Default.skin.xaml")));
                     SkinLobbyGame quickSeat = ((SkinLobbyGameList)skin.GetValue("DefaultGameList", null)).Games[2];
                     Wait.ForLogin(ServiceLocator.Get<GameLobby>(), app.LobbyHostList, "alice", "alice-pass");
                     SaveAndReadBack(quickSeat.Name, ((SkinBasicLobbyView)quickSeat.Views[0]).Items);

@@ -2,9 +2,6 @@ namespace Tests
 {
     using System.Collections.Generic;
     using TORRILOR;
-    using TORRILOR.Game.Assets;
-    using TORRILOR.Game.Assets.Types;
-    using TORRILOR.Service;
     using TORRILOR.Skinning;
     using TORRILOR.Skinning.Theme;
     using Xunit;
@@ -43,39 +40,20 @@ namespace Tests
         private static SkinDefinition LoadSkin(params string[] args)
         {
             TestApplication.Start(args);
-            TestApplication.AddAsset(new SimpleAssetIDTable(), "SkinFile", "skin.xaml", SkinXaml);
-            BinaryAsset asset = ServiceLocator.Get<AssetManager>().GetAsset("SkinFile", CacheOptions.Never, CacheTimeToLive.Zero) as BinaryAsset;
-            Skin.Current = Skin.Load(asset);
+            Skin.Current = TestApplication.LoadSkin(SkinXaml);
             return Skin.Current;
-        }
-
-        /// <summary>
-        /// Runs <paramref name="body"/> in a new application domain: Mono's System.Xaml fails on every
-        /// XAML load once its WindowsBase (loaded by other tests) is in the domain.
-        /// </summary>
-        private static void InFreshDomain(System.CrossAppDomainDelegate body)
-        {
-            System.AppDomain domain = System.AppDomain.CreateDomain("skin", null, System.AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(body);
-            }
-            finally
-            {
-                System.AppDomain.Unload(domain);
-            }
         }
 
         [Fact]
         public void SkinFileGivesPerLanguageAndPerEnvironmentValuesAndSubstitutes()
         {
-            InFreshDomain(ReadSkinValues);
+            TestApplication.InFreshDomain(ReadSkinValues);
         }
 
         [Fact]
         public void ThemesAreFoundByIdentifierAndByNameInTheSkinAndTheLocators()
         {
-            InFreshDomain(FindThemes);
+            TestApplication.InFreshDomain(FindThemes);
         }
 
         private static void ReadSkinValues()

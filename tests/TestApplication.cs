@@ -5,6 +5,7 @@ namespace Tests
     using GameServer;
     using TORRILOR;
     using TORRILOR.Game.Assets;
+    using TORRILOR.Game.Assets.Types;
     using TORRILOR.Service;
     using TORRILOR.Skinning;
     using TORRILOR.Util;
@@ -64,6 +65,33 @@ namespace Tests
             Skin.Current = skin;
             LoadClientInfoUpdates();
             return app;
+        }
+
+        /// <summary>
+        /// Loads a skin from <paramref name="xaml"/> through the asset manager, as the programs load theirs.
+        /// </summary>
+        public static SkinDefinition LoadSkin(string xaml)
+        {
+            AddAsset(new SimpleAssetIDTable(), "SkinFile", "skin.xaml", xaml);
+            return Skin.Load(ServiceLocator.Get<AssetManager>().GetAsset("SkinFile", CacheOptions.Never, CacheTimeToLive.Zero) as BinaryAsset);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="body"/> in a new application domain, whose application and skin are its
+        /// own: Mono's System.Xaml fails on every XAML load once its WindowsBase (loaded by other tests)
+        /// is in the domain.
+        /// </summary>
+        public static void InFreshDomain(System.CrossAppDomainDelegate body)
+        {
+            System.AppDomain domain = System.AppDomain.CreateDomain("fresh", null, System.AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(body);
+            }
+            finally
+            {
+                System.AppDomain.Unload(domain);
+            }
         }
 
         /// <summary>
