@@ -282,13 +282,16 @@ namespace CommonUI.Windows
 		}
 
 		/// <summary>
-		/// Keeps the window open when CanClose says no.
+		/// Keeps the window open when CanClose says no, and then asks TryClose, which may prompt
+		/// (a seated table asks to leave) and close the window once answered.
 		/// </summary>
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			if (!m_bClosing && !CanClose())
 			{
 				e.Cancel = true;
+				// Asked once this closing has ended: closing again inside it throws.
+				Dispatcher.BeginInvoke(new System.Action(() => TryClose()));
 			}
 			base.OnClosing(e);
 			m_bClosing = !e.Cancel;
