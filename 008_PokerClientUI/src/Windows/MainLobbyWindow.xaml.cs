@@ -75,6 +75,8 @@ namespace PokerClient.UI.Windows
             }
 
             SetFilter(MainLobbyFilter.LoadFilter(new MainLobbyFilter(FILTER_NAME)));
+            // The user's filter is saved as the lobby closes, for the next start to load.
+            Closed += (sender, e) => m_Filter.SaveFilter();
             BuildViews();
 
             // Seats offered from the wait lists are listed in one modeless dialog.
