@@ -131,6 +131,9 @@ namespace Tests
             Assert.Equal(PokerPlayerActions.Fold, me.LastAction);
             Assert.Equal(49.5m, me.Money.Amount);
             Assert.Equal(0m, zone.TableState.TotalPot.Amount);
+            // The Stats tab counts the dealt hand, and no flop: the board stayed face down.
+            Assert.Equal(1, zone.GameStats[PokerGameStatsType.HandsDealt]);
+            Assert.Equal(0, zone.GameStats[PokerGameStatsType.SawFlopTotal]);
 
             // The hand history file has the hand.
             string folder = FileFolderUtil.GetDefaultHandHistoryDirectory();

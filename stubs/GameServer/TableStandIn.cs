@@ -4,7 +4,7 @@
 // by the places PokerGameOptions.SeatMappings gives a table of its size, its other places
 // unavailable: a house player sits at the last seat; a client that connects gets the table's state
 // and seats, can take a seat and buy in, and is then dealt a hand (blinds, two cards from a shuffled
-// deck, four at Omaha, the dealer's HoleCards message, its turn).
+// deck, four at Omaha, the deal message, the dealer's HoleCards message, its turn).
 // The house folds to any chips put in; a fold gives the house the pot. Then the hand ends.
 // A player who stands up keeps watching and may sit again; chat goes back to the table. A wait-list
 // request (seat -1, or a "W" connect) gets the first free seat, or the next one to free up.
@@ -335,6 +335,7 @@ namespace GameServer
 
             Broadcast(table, PokerMsg.TableHandStart, table.Hand.ID);
             SendAllStates(table);
+            Broadcast(table, PokerMsg.TableDealCards);
             Broadcast(table, PokerMsg.TableDealerChat, "HoleCards");
             decimal toCall = table.BigBlind - table.SmallBlind;
             decimal pot = table.Hand.Pot;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker.Actors;
 using TORRILOR.Util;
@@ -73,8 +74,8 @@ namespace TORRILOR.Game.Poker
 
         /// <summary>
         /// Counts the hand that just ended for the local player: dealt, and seen the flop (by blind
-        /// posted) when the board had three cards and the player still held cards. Nothing is
-        /// counted while disabled; the flag is cleared for the next hand.
+        /// posted) when the board showed three cards face up and the player still held cards.
+        /// Nothing is counted while disabled; the flag is cleared for the next hand.
         /// </summary>
         public void UpdateStat(PokerTable table)
         {
@@ -83,7 +84,7 @@ namespace TORRILOR.Game.Poker
 
             Count(PokerGameStatsType.HandsDealt);
             PokerPlayer me = table.Me;
-            if (me != null && me.Cards.IsValid && table.Community.ValidCardCount >= 3)
+            if (me != null && me.Cards.IsValid && table.Community.Cast<Card>().Count(card => card.IsValid && card.IsFaceUp) >= 3)
             {
                 Count(PokerGameStatsType.SawFlopTotal);
                 Count(table.PostedSB ? PokerGameStatsType.SawFlopSB : table.PostedBB ? PokerGameStatsType.SawFlopBB : PokerGameStatsType.SawFlopOther);
