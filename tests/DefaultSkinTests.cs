@@ -90,6 +90,9 @@ namespace Tests
             Assert.IsType<SkinWebLobbyView>(games.Games[1].Views[0]);
 
             Assert.Equal("http://127.0.0.1:8080/cashier", skin.GetValue<string>("URL_" + SkinUrlPropertyNames.CashierSummary, null));
+            // The table's Live Support (WebViewUtil.GetUrl) and the login's age line read these.
+            Assert.Equal("http://127.0.0.1:8080/LiveSupport", skin.GetValue<string>("URL_" + SkinUrlPropertyNames.LiveSupport, null));
+            Assert.False(string.IsNullOrEmpty(skin.GetValue<string>("AgeDisclaimerOperatorName", null)));
 
             // The skin's asset list becomes the asset manager's table: the translations resolve to the skin's own resource.
             AssetRecord translations;
