@@ -131,7 +131,7 @@ namespace Tests
             Assert.Equal(PokerPlayerActions.Fold, me.LastAction);
             Assert.Equal(49.5m, me.Money.Amount);
             Assert.Equal(0m, zone.TableState.TotalPot.Amount);
-            // The Stats tab counts the dealt hand, and no flop: the board stayed face down.
+            // The Stats tab counts the dealt hand, and no flop: the hand ended before the dealer's flop.
             Assert.Equal(1, zone.GameStats[PokerGameStatsType.HandsDealt]);
             Assert.Equal(0, zone.GameStats[PokerGameStatsType.SawFlopTotal]);
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using TORRILOR.Game.Common;
 using TORRILOR.Game.Poker.Actors;
 using TORRILOR.Util;
@@ -74,7 +73,7 @@ namespace TORRILOR.Game.Poker
 
         /// <summary>
         /// Counts the hand that just ended for the local player: dealt, and seen the flop (by blind
-        /// posted) when the board showed three cards face up and the player still held cards.
+        /// posted) when the table's Flopped says the player still held cards at the dealer's flop.
         /// Nothing is counted while disabled; the flag is cleared for the next hand.
         /// </summary>
         public void UpdateStat(PokerTable table)
@@ -84,7 +83,7 @@ namespace TORRILOR.Game.Poker
 
             Count(PokerGameStatsType.HandsDealt);
             PokerPlayer me = table.Me;
-            if (me != null && me.Cards.IsValid && table.Community.Cast<Card>().Count(card => card.IsValid && card.IsFaceUp) >= 3)
+            if (me != null && table.Flopped)
             {
                 Count(PokerGameStatsType.SawFlopTotal);
                 Count(table.PostedSB ? PokerGameStatsType.SawFlopSB : table.PostedBB ? PokerGameStatsType.SawFlopBB : PokerGameStatsType.SawFlopOther);
