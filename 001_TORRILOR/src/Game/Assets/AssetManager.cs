@@ -505,7 +505,7 @@ namespace TORRILOR.Game.Assets
 					else
 					{
 						// Load already in progress, attach callback
-						asyncRequest.Completed += onCompleted;
+						asyncRequest.Completed += (src, a, id, prog, err, det, st) => onCompleted(src, a, id, prog, err, det, state);
 					}
 				}
 				else
@@ -734,7 +734,7 @@ namespace TORRILOR.Game.Assets
 				get
 				{
 					if(m_Task!=null)
-						return m_Task .IsCompleted;
+						return m_bComplete || m_Task .IsCompleted;
 					else
 						return m_bComplete;
 				}
