@@ -109,7 +109,7 @@ namespace TORRILOR.Game.Assets
 
 					// The prefix goes before the file name, e.g. "ui/icons/a.png" with Low becomes
 					// "ui/icons/low/a.png".
-					cpy.Path = rec.Path.Substring(0, rec.Path.Length - fileName.Length) + prefix + fileName;
+					cpy.Path = cpy.OrignalPath.Substring(0, cpy.OrignalPath.Length - fileName.Length) + prefix + fileName;
 
 					// The record is a struct copy, so the change reaches the active table only
 					// through this update.
