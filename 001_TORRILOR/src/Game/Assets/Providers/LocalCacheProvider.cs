@@ -101,6 +101,14 @@ namespace TORRILOR.Game.Assets.Providers {
 					if (!IsValid(record, 0)) {
 						// Invalid or expired records are cleared right away so later lookups skip
 						// them.
+						if ((record != null) &&
+							File.Exists(record.FilePath)) {
+							try {
+								File.Delete(record.FilePath);
+							} catch (Exception ex) {
+								Log.Error(ex, "Failed to delete local stored asset");
+							}
+						}
 						storage.Set(assetRec.AssetID, null);
 						return null;
 					}
