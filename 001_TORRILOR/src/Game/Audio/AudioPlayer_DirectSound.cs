@@ -627,6 +627,7 @@ namespace TORRILOR.Game.Audio {
             void SetFrequency(UInt32 frequency);
             void Stop();
             void Unlock(IntPtr pvAudioPtr1, int dwAudioBytes1, IntPtr pvAudioPtr2, int dwAudioBytes2);
+            [PreserveSig]
             int Restore();
         }
 
