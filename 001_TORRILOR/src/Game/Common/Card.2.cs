@@ -114,7 +114,7 @@ namespace TORRILOR.Game.Common
         {
             m_Rank = rank;
             m_Suit = suit;
-            m_IsDealt = true;
+            m_IsDealt = isDealt;
             m_IsPartOfWinningHand = null;
 
             m_Owner = null;
