@@ -58,11 +58,14 @@ namespace TORRILOR.Game.Common
             }
             set
             {
-                // Setting DisplayCurrency to Unknown below turns native mode on again, so
-                // assigning false here does not stick on its own.
+                // Turning native mode on also resets DisplayCurrency to Unknown; turning it off
+                // leaves the display currency as it is.
                 m_IsNativeMode = value;
                 ServiceLocator.Get<GameOptionsManager>().Default.General.IsCurrencyNativeMode = value;
-                DisplayCurrency = CurrencyCode.Unknown;
+                if (value)
+                {
+                    DisplayCurrency = CurrencyCode.Unknown;
+                }
             }
         }
 
