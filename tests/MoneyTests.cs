@@ -31,5 +31,12 @@ namespace Tests
             Assert.NotEqual(0, new Money(CurrencyCode.USD, 5m).CompareTo(new Money(CurrencyCode.EUR, 5m)));
             Assert.True(default(Money).IsZero);
         }
+
+        [Fact]
+        public void WonAndBahtShowTheirOwnSigns()
+        {
+            Assert.Equal("\u20A9", CurrencySymbol.Symbols[CurrencyCode.KRW]);
+            Assert.Equal("\u0E3F", CurrencySymbol.Symbols[CurrencyCode.THB]);
+        }
     }
 }

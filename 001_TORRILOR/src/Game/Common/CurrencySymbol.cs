@@ -31,12 +31,12 @@ namespace TORRILOR.Game.Common
             Symbols.Add(CurrencyCode.JPY, "¥");
             Symbols.Add(CurrencyCode.CNY, "¥");
             Symbols.Add(CurrencyCode.HKD, "HK$");
-            Symbols.Add(CurrencyCode.KRW, "¥");
+            Symbols.Add(CurrencyCode.KRW, "₩");
             Symbols.Add(CurrencyCode.RUB, "RUB");
             Symbols.Add(CurrencyCode.AUD, "A$");
             Symbols.Add(CurrencyCode.INR, "₹");
             Symbols.Add(CurrencyCode.TWD, "NT$");
-            Symbols.Add(CurrencyCode.THB, "₩");
+            Symbols.Add(CurrencyCode.THB, "฿");
             Symbols.Add(CurrencyCode.VND, "₫");
             Symbols.Add(CurrencyCode.TRY, "TRY");
             Symbols.Add(CurrencyCode.PLN, "zl");
