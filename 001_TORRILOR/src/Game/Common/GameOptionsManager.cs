@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TORRILOR.Util;
 using TORRILOR.IO;
 using TORRILOR.Service;
@@ -125,11 +126,11 @@ namespace TORRILOR.Game.Common
 
 		public void RestoreDefaults()
 		{
-			// Removes entries while looping over Keys, which works only if Keys returns a
-			// snapshot; this also throws if Default has never been created.
-			foreach (var key in this.m_DefaultProfile.Storage.Keys)
+			// Removes entries while looping over a copy of Keys; Default is created if needed.
+			var storage = this.Default.Storage;
+			foreach (var key in storage.Keys.ToList())
 			{
-				this.m_DefaultProfile.Storage.Remove(key);
+				storage.Remove(key);
 			}
 		}
 	}
