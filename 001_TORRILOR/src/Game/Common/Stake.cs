@@ -114,7 +114,7 @@ namespace TORRILOR.Game.Common
             }
             set
             {
-                RaisePropertyIFChanged<PokerLimitType>(ref m_Limit, value, "PokerLimitType");
+                RaisePropertyIFChanged<PokerLimitType>(ref m_Limit, value, "Limit");
             }
         }
 
