@@ -1087,6 +1087,7 @@ namespace TORRILOR.Game.Poker.Actors
 				PostedBB = false;
 				PostedDB = false;
 				PostedAnti = false;
+				PostedBringIn = false;
 				WaitingBB = false;
 				Flopped = false;
 				WonHand = false;
