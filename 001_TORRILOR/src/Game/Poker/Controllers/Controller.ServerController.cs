@@ -400,7 +400,7 @@ namespace TORRILOR.Game.Poker.Controllers
                         else
                         {
                             GameActiveRecord record = lobby.User.FindActiveGame(Zone.Game.Header);
-                            record.UpdateValues(new List<KeyValuePair<string, string>>()
+                            record?.UpdateValues(new List<KeyValuePair<string, string>>()
                             {        
                                 new KeyValuePair<string,string>("TableID",newTable.TableID)    
                             });
@@ -542,6 +542,7 @@ namespace TORRILOR.Game.Poker.Controllers
                 m_bShouldConnect = !tournamentHeader.IsCancelledOrComplete
                     && //Treat Multi tables whose start time is not initialized as a regular SNG
                      (tournamentHeader.IsSitnGo || tournamentHeader.State == TournamentState.Running || tournamentHeader.State == TournamentState.Seating || tournamentHeader.State == TournamentState.Paused
+                        || tournamentHeader.StartDate <= DateTime.MinValue.AddYears(5)
                         || lobby.GameClock.GameTime >= tournamentHeader.StartDate - m_TournyRegConnectDelay);
             }
             else
