@@ -1118,7 +1118,7 @@ namespace TORRILOR.Game.Poker.Controllers
             buyinInfo.MinBuyIn      = msg[2].ToDecimal(0);
             buyinInfo.MaxBuyIn      = msg[3].ToDecimal(0);
             // The rat-hole flag defaults to false when the message is short.
-            buyinInfo.RatHole       = (msg.ParamCount > 7 ? msg[8].ToInt(0) == 1 : false);
+            buyinInfo.RatHole       = (msg.ParamCount > 8 ? msg[8].ToInt(0) == 1 : false);
 
             LogChannel.Info("TableSeatReserverd arrived and seat number is:" + msg[0].ToInt(0));
             // The seat is recorded even when the reservation turns out to be invalid or belongs to
