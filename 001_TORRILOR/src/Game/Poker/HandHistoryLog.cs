@@ -284,7 +284,7 @@ namespace TORRILOR.Game.Poker
                         // The dead part is the posted amount minus the big blind. Example: posted
                         // 150, Low 100, so 50 is dead. A bad amount parses to 0 and gives a
                         // negative value.
-                        var balance = ConvertUtil.ToDecimal(p[2], 0) - stakes.Low;
+                        var balance = ConvertUtil.ToDecimalInvariant(p[2], decimal.Zero) - stakes.Low;
                         Add(Localization.Translator.Translate(Localization.TranslationId.Game_HandHistory_DealerPostDeadBlind,
                             MaskedName(p[1]), FormatPotAmount(balance, false), FormatPotAmount(stakes.Low, false),
                             mcRequired
