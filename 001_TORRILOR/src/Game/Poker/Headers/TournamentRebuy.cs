@@ -26,9 +26,9 @@ namespace TORRILOR.Game.Poker.Headers
         public TournamentRebuy()
         {
             m_RebuyCost = 0M;
-            // Unlike the other fields the fee does not start at zero, so TotalCost is 0.55 before
+            // Like the other fields the fee starts at zero, so TotalCost is 0 before
             // the first update arrives.
-            m_RebuyFee = 0.55M;
+            m_RebuyFee = 0M;
             m_bRebuyUnlimited = false;
             m_RebuyMaxAmount = 0;
             m_RebuyMaxCount = 0;
@@ -161,10 +161,16 @@ namespace TORRILOR.Game.Poker.Headers
             {
                 case EntryType.TICKETCASH:
                 case EntryType.CASH:
-                    // When currencies differ, the instance whose currency is not XXX sorts after
-                    // the other one.
+                    // When currencies differ, an XXX currency sorts first, otherwise the currency
+                    // codes decide the order.
                     if (Currency != other.Currency)
-                        return (Currency != CurrencyCode.XXX) ? 1 : -1;
+                    {
+                        if (Currency == CurrencyCode.XXX)
+                            return -1;
+                        if (other.Currency == CurrencyCode.XXX)
+                            return 1;
+                        return Currency > other.Currency ? 1 : -1;
+                    }
 
                     // Equal total costs still return -1 here, because Equals already found that
                     // some other field differs.
