@@ -281,7 +281,7 @@ namespace TORRILOR.Game.Poker.Zones
         /// </value>
         public bool IsSittingOutNextBBVisible
         {
-            get { return PokerController.CurrentPokerGameType == PokerGameType.Telesina || Game.Header is TournamentHeader; }
+            get { return !(PokerController.CurrentPokerGameType == PokerGameType.Telesina || Game.Header is TournamentHeader); }
         }
         /// <summary>Gets the max of the seats table supports.</summary>
         /// <value>The max seat.</value>
@@ -529,9 +529,9 @@ namespace TORRILOR.Game.Poker.Zones
         /// <value>The amount it takes to call the outstanding bet.</value>
         public decimal CallAmount
         {
-            // This is the previous bet amount minus the current bet amount. For example, 40 − 10 =
+            // This is the current bet amount minus the previous bet amount. For example, 40 − 10 =
             // 30.
-            get { return CurrentTurn != null ? CurrentTurn.PreviousBetAmount - CurrentTurn.CurrentBetAmount : 0; }
+            get { return CurrentTurn != null ? CurrentTurn.CurrentBetAmount - CurrentTurn.PreviousBetAmount : 0; }
         }
 
         /// <summary>Gets the amount it takes to raise the outstanding bet - it is the minimum amount that must be spent to effectively raise or then bet an outstanding bet.</summary>
@@ -1621,7 +1621,7 @@ namespace TORRILOR.Game.Poker.Zones
                     if (Ante > 0 || BB > 0 || SB > 0)
                     {
                         // Both the low and high stake take the big blind value here.
-                        Stake stake = new Stake(BB, BB, SB, Ante, this.DisplayCurrency);
+                        Stake stake = new Stake(BB, BB, Ante, SB, this.DisplayCurrency);
                         this.TableState.CurrentStakes = stake;
                     }
                 }
@@ -2147,7 +2147,7 @@ namespace TORRILOR.Game.Poker.Zones
                     }
                     else if (TableState.AvailablePreActions.Contains(PreActions.CallAllIn))
                     {
-                        states.Enable(PreActionStateIndex.Five, PreActions.CallAllIn, new Money(DisplayCurrency, me.Money.Amount - me.CurrentBet));
+                        states.Enable(PreActionStateIndex.Five, PreActions.CallAllIn, new Money(DisplayCurrency, me.Money.Amount));
                     }
                     else if (TableState.AvailablePreActions.Contains(PreActions.Call))
                     {
