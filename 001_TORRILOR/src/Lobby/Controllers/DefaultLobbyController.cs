@@ -477,6 +477,12 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 			else
 			{
 				IsConnected = DoPostSocketConnect();
+				if (!m_bConnectedAndReady)
+				{
+					if (m_CurConnectRequest != null && !m_CurConnectRequest.IsError)
+						m_CurConnectRequest.HandleError(LobbyErrorCode.Exception, "Lobby startup requests failed");
+					return;
+				}
 			}
 			if (m_CurConnectRequest != null)
 				m_CurConnectRequest.HandleCompletion();
@@ -3190,7 +3196,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
                 BonusType = (BonusType) Enum.Parse(typeof (BonusType), parts[0]),
                 DateCompleted = DateTime.Parse(parts[1], CultureInfo.InvariantCulture),
                 Level = Int32.Parse(parts[2]),
-                Prize = new Money(BaseTORRILORService<CurrencyConversionService>.FromService.BaseCurrency, Decimal.Parse(parts[3])),
+                Prize = new Money(BaseTORRILORService<CurrencyConversionService>.FromService.BaseCurrency, Decimal.Parse(parts[3], CultureInfo.InvariantCulture)),
                 PrizeType = (PrizeType) Enum.Parse(typeof (PrizeType), parts[4]),
                 TiersCompleted = Int32.Parse(parts[5]),
                 TiersRequired = Int32.Parse(parts[6])
@@ -3201,7 +3207,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
                 prize.Prize = BaseTORRILORService<CurrencyConversionService>.FromService.Convert(
                     BaseTORRILORService<CurrencyConversionService>.FromService.BaseCurrency,
                     BaseTORRILORService<CurrencyConversionService>.FromService.DisplayCurrency,
-                    Decimal.Parse(parts[3]));
+                    Decimal.Parse(parts[3], CultureInfo.InvariantCulture));
             }
             result.Add(prize);
         }
@@ -3224,9 +3230,9 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
                                            ExpireDate = DateTime.Parse(parts[1]),
                                            PaidAmount = new Money(
 											   BaseTORRILORService<CurrencyConversionService>.FromService.BaseCurrency, 
-											   Decimal.Parse(parts[2])),
-                                           BonusAmount = new Money(BaseTORRILORService<CurrencyConversionService>.FromService.BaseCurrency, Decimal.Parse(parts[3])),
-                                           FppRemaining = Decimal.Parse(parts[4]),
+											   Decimal.Parse(parts[2], CultureInfo.InvariantCulture)),
+                                           BonusAmount = new Money(BaseTORRILORService<CurrencyConversionService>.FromService.BaseCurrency, Decimal.Parse(parts[3], CultureInfo.InvariantCulture)),
+                                           FppRemaining = Decimal.Parse(parts[4], CultureInfo.InvariantCulture),
                                        };
 		var result = new BindableList<PendingBonusDetails>(true);
 		result.Add(parsedDetails);
