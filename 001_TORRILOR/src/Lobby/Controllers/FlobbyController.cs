@@ -314,6 +314,8 @@ namespace TORRILOR.Lobby.Controllers
                         DebugUtil.AssertNotNull(m_LobbySession);
                         if (m_LobbySession != null)
                             m_LobbySession.CloseConnection("DoCompleteNewConnection: too many attempts");
+                        if (m_CurConnectRequest != null)
+                            m_CurConnectRequest.HandleError(LobbyErrorCode.Exception, "Timeout waiting for response from flobby");
                         return;
                     }
                 } // while (!SyncUtil.WaitAll(syncRequestEvents, LOBBY_CONNECT_TIMEOUT_MS /* msec */, false))
@@ -329,6 +331,8 @@ namespace TORRILOR.Lobby.Controllers
                         DebugUtil.AssertNotNull(m_LobbySession);
                         if (m_LobbySession != null)
                             m_LobbySession.CloseConnection("DoCompleteNewConnection: error response");
+                        if (m_CurConnectRequest != null)
+                            m_CurConnectRequest.HandleError(LobbyErrorCode.Exception, "Flobby handshake request failed");
                         return;
                     }
                 } // for(int i=0; i<idx; i++)
