@@ -21,7 +21,7 @@ namespace TORRILOR.Lobby
         {
             this.m_Filter = filter;
             this.m_List = new BindableDictionary<string, GameHeader> { BindingSyncMode = BindingSyncMode.Sync };
-            this.m_GameList = new GameList(filter.GetType().ToString(), this.m_List);
+            this.m_GameList = new GameList(null == filter ? string.Empty : filter.GetType().ToString(), this.m_List);
             this.m_Lock = new SyncLock("GameListRecord Modification Lock");
         }
 
@@ -130,8 +130,11 @@ namespace TORRILOR.Lobby
         /// </param>
         public void Remove(GameHeader descriptor)
         {
-            // Runs without this record's lock, unlike the other operations.
-            this.m_List.Remove(descriptor.ObjectID);
+            // Runs under this record's lock, like the other operations.
+            using (this.m_Lock.SafeEnter())
+            {
+                this.m_List.Remove(descriptor.ObjectID);
+            }
         }
 
         /// <summary>
