@@ -40,6 +40,10 @@ namespace Tests
             Assert.Equal("fr", manager.Language);
             Assert.Equal("Prix", Translator.Translate(TranslationId.WindowTournamentLobby_PrizeLinkLabel));
 
+            // A language the dictionary does not support keeps the current one.
+            manager.Language = "de-AT";
+            Assert.Equal("fr", manager.Language);
+
             // No French entry: the English original the id carries, formatted; no original: empty.
             Assert.Equal("Imported 3 hands. Skipped hands: 1", Translator.Translate(TranslationId.PlayerStatsWindow_ImportDlgMsg, 3, 1));
             Assert.Equal(string.Empty, Translator.Translate(TranslationId.ControlTournamentHeader_Show));

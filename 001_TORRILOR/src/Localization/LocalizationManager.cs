@@ -98,9 +98,11 @@ namespace TORRILOR.Localization
                             matchedLanguage = StringUtil.LeftOf(value, "-", false);
                             if (ArrayHelper.Contains(supported, matchedLanguage, StringComparer.OrdinalIgnoreCase) == false)
                             {
+                                string neutralLanguage = matchedLanguage;
+                                matchedLanguage = string.Empty;
                                 foreach (var lang in supported)
                                 {
-                                    if (lang.StartsWith(matchedLanguage, StringComparison.OrdinalIgnoreCase))
+                                    if (lang.StartsWith(neutralLanguage, StringComparison.OrdinalIgnoreCase))
                                     {
                                         matchedLanguage = lang;
                                         break;
