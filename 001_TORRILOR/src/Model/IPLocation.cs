@@ -79,7 +79,7 @@ namespace TORRILOR.Model
                             excludedCountriesDictionary.Add(countryCode, new List<string>());
                         }
 
-                        if (!string.IsNullOrEmpty(regionCode) && !excludedCountriesDictionary[countryCode].Contains(regionCode))
+                        if (!excludedCountriesDictionary[countryCode].Contains(regionCode))
                         {
                             excludedCountriesDictionary[countryCode].Add(regionCode);
                         }
@@ -88,7 +88,7 @@ namespace TORRILOR.Model
                     //Check if current country is part of excluded countries, if yes then restrict the lobby
                     foreach (var country in excludedCountriesDictionary)
                     {
-                        if (country.Value.Count == 0 && StringUtil.MatchTextAndCase(country.Key.ToUpper(), currentCountryCode))
+                        if ((country.Value.Count == 0 || country.Value.Any(string.IsNullOrEmpty)) && StringUtil.MatchTextAndCase(country.Key.ToUpper(), currentCountryCode))
                         {
                             //Current country is part of excluded country and it has no excluded region
                             return false;
@@ -135,7 +135,7 @@ namespace TORRILOR.Model
                             allowedCountriesDictionary.Add(countryCode, new List<string>());
                         }
 
-                        if (!string.IsNullOrEmpty(regionCode) && !allowedCountriesDictionary[countryCode].Contains(regionCode))
+                        if (!allowedCountriesDictionary[countryCode].Contains(regionCode))
                         {
                             allowedCountriesDictionary[countryCode].Add(regionCode);
                         }
@@ -143,7 +143,7 @@ namespace TORRILOR.Model
 
                     foreach (var country in allowedCountriesDictionary)
                     {
-                        if (country.Value.Count == 0 && StringUtil.MatchTextAndCase(country.Key.ToUpper(), currentCountryCode))
+                        if ((country.Value.Count == 0 || country.Value.Any(string.IsNullOrEmpty)) && StringUtil.MatchTextAndCase(country.Key.ToUpper(), currentCountryCode))
                         {
                             //Current country is part of allowed country
                             return true;
