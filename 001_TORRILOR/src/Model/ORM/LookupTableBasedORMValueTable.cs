@@ -58,8 +58,10 @@ namespace TORRILOR.Model.ORM
                     ov = sValue;
                 }
 
-                // A null value throws here, including one left null by an out-of-range integer
-                // key. A later parameter with the same slot overwrites the earlier one.
+                // A null value, including one left null by an out-of-range integer key, is
+                // skipped. A later parameter with the same slot overwrites the earlier one.
+                if (ov == null)
+                    continue;
                 this.m_Values[lk] = ov.ToString();
 
                 // Counts parameters, not distinct slots, so duplicates raise Count above the
