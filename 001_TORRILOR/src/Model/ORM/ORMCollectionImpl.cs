@@ -87,10 +87,11 @@ namespace TORRILOR.Model.ORM
             DebugUtil.AssertNotNull(item);
 
             // InitORM may already add the item to an ORMBase owner's Children; Add below adds it
-            // to this list too.
+            // to this list only if it is not already there.
             item.InitORM(id, m_Owner, tx);
 
-            Add(item);
+            if (!Contains(item))
+                Add(item);
 
             return item;
         }
