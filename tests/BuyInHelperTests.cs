@@ -50,5 +50,21 @@ namespace Tests
                 app.Shutdown();
             }
         }
+
+        [Fact]
+        public void HeaderNumbersSentAsAnotherNumericTypeAreConverted()
+        {
+            TestApplication app = TestApplication.Start();
+            try
+            {
+                var header = new RingGameHeader();
+                header.UpdateValues(new DictionaryBasedORMValueTable(new Dictionary<string, object> { { "MaxSeats", 9L } }), null);
+                Assert.Equal(9, header.MaxSeats);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
     }
 }

@@ -120,7 +120,7 @@ namespace TORRILOR.Model.ORM
                             else
                             {
                                 // parse with conversion
-                                if (String.IsNullOrEmpty(tmp as String))
+                                if (tmp is String && String.IsNullOrEmpty((String)tmp))
                                 {
                                     val = default(T);
                                 }
