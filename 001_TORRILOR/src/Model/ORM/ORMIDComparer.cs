@@ -29,10 +29,10 @@ namespace TORRILOR.Model.ORM
                 return 0;
             }
 
-            // Returns 1 here, so Compare(x, null) and Compare(null, x) are both 1; the non-generic
-            // version returns -1.
+            // Returns -1 here, so non-null sorts before null, as in the non-generic
+            // version.
             if (y == null)
-                return 1;
+                return -1;
             
             return string.CompareOrdinal(x.ObjectID, y.ObjectID);
         }
