@@ -696,9 +696,12 @@ namespace TORRILOR.Model.ORM
          
             // Matching is by substring, so any object whose id contains the path anywhere is
             // deleted, not only its descendants.
-            var paths = m_Objects.Where(o => o.Key.Contains(path)).ToList();
-            paths.ForEach(o => Delete(o.Value));
-            return paths.Select(o => o.Value).ToList();
+            using (m_Lock.SafeEnter())
+            {
+                var paths = m_Objects.Where(o => o.Key.Contains(path)).ToList();
+                paths.ForEach(o => Delete(o.Value));
+                return paths.Select(o => o.Value).ToList();
+            }
         }
 
 		/// <summary>
