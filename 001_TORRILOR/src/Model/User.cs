@@ -374,9 +374,9 @@ namespace TORRILOR.Model
 			var service = ServiceLocator.Get<CurrencyConversionService>();
 			if (m_AccountBalances.TryGetValue(service.BaseCurrency, out balance))
 			{
-				return (includeBalanceInPlay
-					? new Money(currency, balance.Balance + balance.BalanceInPlay)
-					: new Money(currency, balance.Balance));
+				return service.Convert(service.BaseCurrency, currency, includeBalanceInPlay
+					? balance.Balance + balance.BalanceInPlay
+					: balance.Balance);
 			}
 
 			// When neither the requested nor the base currency has an entry, the result is zero in
