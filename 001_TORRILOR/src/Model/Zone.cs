@@ -274,6 +274,12 @@ namespace TORRILOR.Model
                         m_UpdateTimer.Dispose();
                     }
 
+                    if( m_ConnectUpdateTimer != null )
+                    {
+                        m_ConnectUpdateTimer.Dispose();
+                        m_ConnectUpdateTimer = null;
+                    }
+
                     if( m_Timers != null )
                     {
                         m_Timers.Dispose();
