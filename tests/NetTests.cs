@@ -3,6 +3,7 @@ namespace Tests
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Net;
@@ -158,6 +159,22 @@ namespace Tests
                 msg[7].ToKeyValue_String(out name, out text);
                 Assert.Equal("name", name);
                 Assert.Equal("1", text);
+            }
+        }
+
+        [Fact]
+        public void TypedParametersCrossUnchangedUnderACommaDecimalCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                TypedParametersCrossTheCipherUnchanged();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = null;
             }
         }
 

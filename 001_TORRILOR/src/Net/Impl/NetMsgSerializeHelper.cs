@@ -288,7 +288,7 @@ namespace TORRILOR.Net.Impl
             else
             {
                 foreach (IMsgParameter param in msg.Parameters)
-                    writer.Write(param.ToString());
+                    writer.Write(param == null ? string.Empty : param.ToString());
             }
 
             long headerSize = writer.BaseStream.Position - lengthPosition;
@@ -386,7 +386,7 @@ namespace TORRILOR.Net.Impl
                 {
                     // sent as string
                     writer.Write((byte)(typeOr | (byte)MsgParamType.String));
-                    writer.Write(decVal.ToString("#0.####"));
+                    writer.Write(decVal.ToString("#0.####", System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             else if (rawValue is DateTime)
@@ -422,7 +422,7 @@ namespace TORRILOR.Net.Impl
             {
                 // all other type get's serialized to string
                 writer.Write((byte)(typeOr | (byte)MsgParamType.String));
-                writer.Write(rawValue.ToString());
+                writer.Write(System.Convert.ToString(rawValue, System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 
