@@ -130,10 +130,10 @@ namespace TORRILOR.Net.Impl
             buffer.Append(MsgID.ToString());
             buffer.Append("(");
             // write all parameters as string
-            if (m_ParamList.Length > 0)
+            if (m_Count > 0)
                 buffer.AppendFormat("\"{0}\"", m_ParamList[0]);
 
-            for (int i = 1; i < m_ParamList.Length; i++)
+            for (int i = 1; i < m_Count; i++)
                 buffer.AppendFormat(",\"{0}\"", m_ParamList[i]);
 
             buffer.Append(")");
