@@ -111,7 +111,7 @@ namespace TORRILOR.Net
 			else
 			{
 				// [80 .. 0]
-				Quality = (int)Math.Floor(Math.Max(0, 80 - ((lastReceiveDelta.TotalSeconds - 18) / 300)));
+				Quality = (int)Math.Floor(Math.Max(0, 80 - ((lastReceiveDelta.TotalSeconds - 18) / 300) * 80));
 			}
 		}
 		public override string ToString()
