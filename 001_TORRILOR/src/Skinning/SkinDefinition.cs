@@ -359,9 +359,9 @@ namespace TORRILOR.Skinning
 					result = tmp.Get(lang, env, platform);
 					if (result is string)
 					{
-						// This overload resolves placeholders with the current language,
-						// environment and platform, not the ones passed in.
-						result = ResolvePropertyValue(result as string, null);
+						// Strings are passed through placeholder substitution with the same language,
+						// environment and platform as the lookup.
+						result = ResolvePropertyValue(result as string, lang, env, platform, null);
 					}
                     else if (result is IResolvableSkinValue)
                     {
