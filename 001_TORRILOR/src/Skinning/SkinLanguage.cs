@@ -48,9 +48,29 @@ namespace TORRILOR.Skinning
         /// <returns></returns>
         public bool Equals(SkinLanguage other)
         {
-            // A null other throws. Equals(object) and GetHashCode are not overridden, so hashed
-            // collections still compare by reference.
+            // A null other throws. Equals(object) and GetHashCode are overridden to match, so hashed
+            // collections compare by code.
             return StringUtil.MatchText(m_Code, other.m_Code);
+        }
+
+        /// <summary>
+        /// Returns if this skin element is equal to another object
+        /// </summary>
+        /// <param name="obj"></param>
+        /// <returns></returns>
+        public override bool Equals(object obj)
+        {
+            SkinLanguage other = obj as SkinLanguage;
+            return other != null && Equals(other);
+        }
+
+        /// <summary>
+        /// Returns a hash code based on the language code
+        /// </summary>
+        /// <returns></returns>
+        public override int GetHashCode()
+        {
+            return m_Code.GetHashCode();
         }
     }
 }
