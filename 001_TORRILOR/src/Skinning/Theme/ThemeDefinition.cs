@@ -324,8 +324,9 @@ namespace TORRILOR.Skinning.Theme
             {
                 clone.m_Properties.Add(name, (ThemeProperty)m_Properties[name].Clone());
             }
-            // The clone starts with no required assemblies.
+            // The clone gets a copy of the required assemblies of the original.
             clone.m_Assemblies = new RequiredAssemblyCollection();
+            clone.m_Assemblies.AddRange(m_Assemblies);
 
             // Lists are copied before their items are deep-cloned so the original's lists keep
             // their own items.
