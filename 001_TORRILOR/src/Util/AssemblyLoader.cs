@@ -20,9 +20,10 @@ namespace TORRILOR.Util
 
             try
             {
-                // A bare name gains ".dll"; a name that already has any extension is used as
+                // A name without a ".dll" or ".exe" extension gains ".dll"; otherwise it is used as
                 // given.
-                if (string.IsNullOrEmpty(Path.GetExtension(path)))
+                string extension = Path.GetExtension(path);
+                if (!string.Equals(extension, ".dll", StringComparison.OrdinalIgnoreCase) && !string.Equals(extension, ".exe", StringComparison.OrdinalIgnoreCase))
                 {
                     path += ".dll";
                 }
