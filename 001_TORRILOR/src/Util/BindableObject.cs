@@ -338,7 +338,7 @@ namespace TORRILOR.Util
                     //Our requirement for synchronization must always be forced to synchronize when we're caching the events on a thread using the thread static
                     //property cache.  This typically happens from within task threads, where we assume we want to cache property states, then we have all of the
                     //animations occur and then they are dispatched on the UI thread.
-                    m_bThreadCacheUIThreadRequired = m_SyncMode == BindingSyncMode.Async || m_PropertyChangedEvent.RequiresUISync;
+                    m_bThreadCacheUIThreadRequired |= m_SyncMode == BindingSyncMode.Async || m_PropertyChangedEvent.RequiresUISync;
 
                     //Add our cache of change lists to the thread static cache list, this is going to cache this list
                     //until we call EndThreadPropertyChangedCache, which is where we can perform all of the change dispatches.
