@@ -153,6 +153,7 @@ namespace TORRILOR.Util
             while (!success && attempts < maxAttempts)
             {
                 attempts += 1;
+                WebResponse res = null;
 
                 try
                 {
@@ -165,7 +166,7 @@ namespace TORRILOR.Util
                         hreq.Proxy = null;
                     }
 
-                    WebResponse res = hreq.GetResponse();
+                    res = hreq.GetResponse();
 
                     HttpWebResponse webResponse = res as HttpWebResponse;
                     
@@ -207,7 +208,9 @@ namespace TORRILOR.Util
 
                     // dest is not rewound here. A returned MemoryStream is positioned after the
                     // copied data.
-                    StreamUtil.BlindCopyTo(s, dest);
+                    MemoryStream body = new MemoryStream();
+                    StreamUtil.BlindCopyTo(s, body);
+                    body.WriteTo(dest);
 
                     // set success
                     success = true;
@@ -229,6 +232,11 @@ namespace TORRILOR.Util
                     }
 
                     throw ex;
+                }
+                finally
+                {
+                    if (res != null)
+                        res.Close();
                 }
             }
             return dest;
@@ -286,6 +294,7 @@ namespace TORRILOR.Util
             while (!success && attempts < maxAttempts)
             {
                 attempts += 1;
+                WebResponse res = null;
 
                 try
                 {
@@ -308,7 +317,7 @@ namespace TORRILOR.Util
                         hreq.Proxy = null;
                     }
 
-                    WebResponse res = hreq.GetResponse();
+                    res = hreq.GetResponse();
 
                     HttpWebResponse webResponse = res as HttpWebResponse;
 
@@ -329,7 +338,8 @@ namespace TORRILOR.Util
 
                     // StreamReader decodes as UTF-8 unless a byte order mark says otherwise. The
                     // Content-Type charset is not consulted.
-                    return new StreamReader(res.GetResponseStream()).ReadToEnd();
+                    using (StreamReader reader = new StreamReader(res.GetResponseStream()))
+                        return reader.ReadToEnd();
                 }
                 catch (Exception ex)
                 {
@@ -346,6 +356,11 @@ namespace TORRILOR.Util
                     }
 
                     throw ex;
+                }
+                finally
+                {
+                    if (res != null)
+                        res.Close();
                 }
             }
 
