@@ -141,10 +141,9 @@ namespace TORRILOR.Util
 
         private const string CONTEXT_NAME = "EventHelper";
         /// <summary>
-        /// Despite the name this holds 30000; callers pass it to TimeSpan.FromSeconds, giving 30000
-        /// seconds.
+        /// Default event timeout in seconds; callers pass it to TimeSpan.FromSeconds.
         /// </summary>
-        public const int DEFAULT_EVENT_TIMEOUT_SECS = 30 * 1000;
+        public const int DEFAULT_EVENT_TIMEOUT_SECS = 30;
 
         /// <summary>
         /// Shared by all async raises and created lazily on first use; creation is not locked.
