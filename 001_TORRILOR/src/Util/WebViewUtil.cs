@@ -352,7 +352,8 @@ namespace TORRILOR.Util
                 case WebLinkValueNames.SIAaccountHash:
                     {
                         GameLobby lobby = ServiceLocator.Get<GameLobby>();
-                        return SecurityUtil.SIAaccountHash(lobby.User.LoginID, lobby.User.LastPassword.ToLower());
+                        return (lobby.IsLoggedIn) ?
+                            SecurityUtil.SIAaccountHash(lobby.User.LoginID, lobby.User.LastPassword.ToLower()) : string.Empty;
                     }
 
                 case WebLinkValueNames.BrileLiaAccountHash:
