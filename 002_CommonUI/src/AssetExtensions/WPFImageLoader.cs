@@ -88,13 +88,13 @@ namespace CommonUI.AssetExtensions
             decoder = new GifBitmapDecoder(source, BitmapCreateOptions.IgnoreColorProfile, BitmapCacheOption.OnLoad);
           }
 
-          for (var i = 0; i < ((GifAsset)asset).FrameCount - 1; i++)
+          for (var i = 0; i < ((GifAsset)asset).FrameCount; i++)
           {
             animatedLdrCtxt.AddFrame(
                 new AnimatedImageFrame
                     {
                       Source = decoder.Frames[i],
-                      Delay = TimeSpan.FromMilliseconds(((GifAsset)asset).FrameTimes[0] * 10),
+                      Delay = TimeSpan.FromMilliseconds(((GifAsset)asset).FrameTimes[i] * 10),
                     });
           }
 
