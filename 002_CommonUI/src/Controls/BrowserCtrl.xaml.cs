@@ -34,6 +34,7 @@ namespace CommonUI.Controls
 		private LogChannel m_LogChannel;
 		private bool eventsInizialized = false;
 		private WebBrowserBase webBrowser;
+		private EventHandler visibilityChanged;
 		private WebBrowserCtrlFactory.WebBrowserType _type;
 		#endregion Fields
 
@@ -48,8 +49,9 @@ namespace CommonUI.Controls
 			this.Unloaded += this.BrowserCtrl_Unloaded;
 			// Visibility set on this control is copied onto the container, so the hosted browser
 			// shows and hides along with it.
+			this.visibilityChanged = (a, b) => this.WebBrowserContainer.Visibility = this.Visibility;
 			DependencyPropertyDescriptor.FromProperty(UIElement.VisibilityProperty, typeof(FrameworkElement)).AddValueChanged(this,
-				(a, b) => this.WebBrowserContainer.Visibility = this.Visibility);
+				this.visibilityChanged);
 		}
 		/// <summary>
 		/// Creates a browser ctrl with the specified type
@@ -145,7 +147,10 @@ namespace CommonUI.Controls
 				this.BrowserClosing.Invoke(this, new EventArgs());
 
 			if (this.eventsInizialized)
+			{
 				this.webBrowser.CloseBrowser();
+				this.eventsInizialized = false;
+			}
 		}
 
 		public void Navigate(Uri uri)
@@ -239,6 +244,10 @@ namespace CommonUI.Controls
 		#region Event Handling
 		private void BrowserCtrl_Loaded(object sender, RoutedEventArgs e)
 		{
+			DependencyPropertyDescriptor visibilityDescriptor = DependencyPropertyDescriptor.FromProperty(UIElement.VisibilityProperty, typeof(FrameworkElement));
+			visibilityDescriptor.RemoveValueChanged(this, this.visibilityChanged);
+			visibilityDescriptor.AddValueChanged(this, this.visibilityChanged);
+			this.WebBrowserContainer.Visibility = this.Visibility;
 			// Default is resolved to WpfNative before the factory is asked for a browser.
 			if (this.Type == WebBrowserCtrlFactory.WebBrowserType.Default)
 				this.Type = WebBrowserCtrlFactory.WebBrowserType.WpfNative;
@@ -280,6 +289,8 @@ namespace CommonUI.Controls
             webBrowser.IsNavigatingChanged -= webBrowser_IsNavigatingChanged;
 			webBrowser.NewWindow -= webBrowser_NewWindow;
 			this.webBrowser.CloseBrowser();
+			this.eventsInizialized = false;
+			DependencyPropertyDescriptor.FromProperty(UIElement.VisibilityProperty, typeof(FrameworkElement)).RemoveValueChanged(this, this.visibilityChanged);
 		}
 		#endregion
 
@@ -316,7 +327,7 @@ namespace CommonUI.Controls
 		[SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", Justification = "It's okay for YouTube to fail")]
 		private void OpenBrowser(bool navigate)
 		{
-			// This flag ensures the inner browser's OpenBrowser runs once. It also decides whether
+			// This flag ensures the inner browser's OpenBrowser runs once until it is closed. It also decides whether
 			// CloseBrowser reaches the inner browser.
 			if (!eventsInizialized)
 			{
