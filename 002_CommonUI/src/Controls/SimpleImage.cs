@@ -130,6 +130,11 @@ namespace CommonUI.Controls
 				}
 
 				this._currentAsset = asset;
+
+				if (null != this._currentAsset)
+				{
+					this._currentAsset.OnUpdated += this.OnAssetUpdated;
+				}
 			}
 		}
 
