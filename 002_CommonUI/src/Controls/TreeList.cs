@@ -198,12 +198,12 @@ public class TreeList : ListView
 
     public bool HasChildren(object parent)
     {
-        // Decided from the path the node was created with, not its Children. For "A/B/C", node "B"
+        // Decided from the node's Children or the path the node was created with. For "A/B/C", node "B"
         // (level 1) has 3 > 2, so true.
         if ( null == parent) 
             return false;
         TreeListNode node = parent as TreeListNode;
-        return node.KeyList.Length > node.Level + 1;
+        return node.Children.Count > 0 || node.KeyList.Length > node.Level + 1;
     }
 
     private void ItemContainerGeneratorStatusChanged(object sender, EventArgs e)
@@ -352,9 +352,17 @@ public class TreeList : ListView
             parent.Children.Add(newNode);
         }
         
-        // Assumes each earlier sibling occupies one row. Parent at row 4, child index 2 gives row
-        // 7. An out-of-range index appends the node as the last child.
-        Rows.Insert(rowIndex + index + 1, newNode);        
+        // The row follows the previous sibling and its visible descendant rows. No row is added
+        // under a collapsed or hidden parent. An out-of-range index appends the node as the last child.
+        if (!parent.IsExpanded || (parent != _root && Rows.IndexOf(parent) < 0))
+            return;
+        int row = rowIndex + 1;
+        if (index > 0)
+        {
+            TreeNode previous = parent.Children[index - 1];
+            row = Rows.IndexOf(previous) + 1 + (previous.IsExpanded ? previous.VisibleChildrenCount : 0);
+        }
+        Rows.Insert(row, newNode);        
     }
 
 }
