@@ -169,7 +169,7 @@ namespace CommonUI.Controls.WebBrowsers
     {
       if (e.ErrorCode.ToString() == "-214")
       {
-        e.Continue();
+        Log.Warning("Certificate error rejected: " + e.ErrorCode);
       }
     }
 
