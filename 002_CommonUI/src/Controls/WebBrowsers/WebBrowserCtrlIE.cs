@@ -108,7 +108,11 @@ namespace CommonUI.Controls.WebBrowsers
     private void WebBrowserOnLoadCompleted(object sender, NavigationEventArgs e)
     {
       mshtml.IHTMLDocument2 doc = this.webBrowser.Document as mshtml.IHTMLDocument2;
-      this.Title = doc.title;
+      if (doc != null)
+      {
+        this.Title = doc.title;
+      }
+
       this.IsNavigating = false;
     }
 
