@@ -46,6 +46,7 @@ namespace CommonUI.Docking
             // Store old window position
             if (LogicalTreeSearch.SearchForParentType(m_BaseFrame, typeof(Window), true) is Window parentWindow)
             {
+                parentWindow.LocationChanged -= new EventHandler(parentWindow_LocationChanged);
                 parentWindow.LocationChanged += new EventHandler(parentWindow_LocationChanged);
                 m_OldWindowPosition = new Point(parentWindow.Left, parentWindow.Top);
             }
@@ -66,6 +67,15 @@ namespace CommonUI.Docking
             // base frame's tabs.
             MoveItems(m_LocalFrame, m_BaseFrame, false);
             base.OnClosing(e);
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            if (LogicalTreeSearch.SearchForParentType(m_BaseFrame, typeof(Window), true) is Window parentWindow)
+            {
+                parentWindow.LocationChanged -= new EventHandler(parentWindow_LocationChanged);
+            }
+            base.OnClosed(e);
         }
 
         private void parentWindow_LocationChanged(object sender, EventArgs e)
