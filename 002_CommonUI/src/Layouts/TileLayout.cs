@@ -41,9 +41,11 @@ namespace CommonUI.Layouts
             double screenTop = workArea.Top;
             double height = workArea.Height;
             double width = workArea.Width;
-            // Every tile takes the first window's aspect ratio. A zero ActualHeight gives an
-            // infinite or NaN ratio.
+            // Every tile takes the first window's aspect ratio. An unrendered window falls back to
+            // its minimum size ratio, or the screen's ratio.
             double ratio = (windows[0].ActualWidth) / (windows[0].ActualHeight);
+            if (double.IsNaN(ratio) || double.IsInfinity(ratio) || ratio <= 0)
+                ratio = (defaultWidth > 0 && defaultHeight > 0) ? defaultWidth / defaultHeight : width / height;
 
             double screenRatio = width / height;
 
