@@ -70,7 +70,7 @@ namespace CommonUI.Markup
 							// This event name matches the event specified in the XAML
 							evt.Name.Equals( routedEventName, StringComparison.InvariantCultureIgnoreCase ) &&
 							// The event is valid for the type we are working with
-							evt.OwnerType.IsAssignableFrom( target.GetType()) &&
+							( evt.OwnerType.IsAssignableFrom( target.GetType()) || IsEventOwnedBy( evt, target.GetType() ) ) &&
 							target is UIElement )
 						{
 
@@ -153,6 +153,19 @@ namespace CommonUI.Markup
 					}
 				}
 			}
+		}
+		/// <summary>
+		/// True when the type or one of its base types was added as an owner of the event.
+		/// </summary>
+		private static bool IsEventOwnedBy( RoutedEvent evt, Type type )
+		{
+			for ( ; type != null; type = type.BaseType )
+			{
+				RoutedEvent[] ownedEvents = EventManager.GetRoutedEventsForOwner( type );
+				if ( ownedEvents != null && Array.IndexOf( ownedEvents, evt ) >= 0 )
+					return true;
+			}
+			return false;
 		}
 		/// <summary>
 		/// All routed events will are given a reference to the element that they were attached to.
