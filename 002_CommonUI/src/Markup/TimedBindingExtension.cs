@@ -135,13 +135,14 @@ namespace CommonUI.Markup
 		}
 
 		/// <summary>
-		/// Registers this extension in the static refresh list and starts the shared timer if it is
-		/// idle.
+		/// Registers an entry for each target in the static refresh list and starts the shared timer
+		/// if it is idle.
 		/// </summary>
 		public override object ProvideValue( IServiceProvider serviceProvider )
 		{
 			DependencyObject targetObject = null;
 			DependencyProperty targetProperty = null;
+			TimedBindingExtension entry = this;
 			IProvideValueTarget valueTarget = serviceProvider.GetService( typeof( IProvideValueTarget ) ) as IProvideValueTarget;
 			if ( valueTarget != null )
 			{
@@ -151,13 +152,21 @@ namespace CommonUI.Markup
 
 				// Target object and property are held weakly so the static list does not keep
 				// elements alive.
-				m_TargetObject = new WeakReference(valueTarget.TargetObject as DependencyObject);
-				m_TargetProperty = new WeakReference(valueTarget.TargetProperty as DependencyProperty);
+				if ( m_TargetObject != null )
+				{
+					// Each further target gets its own entry so earlier targets keep refreshing.
+					entry = new TimedBindingExtension();
+					entry.m_Binding = m_Binding;
+					entry.m_RefreshTime = m_RefreshTime;
+				}
+				entry.m_TargetObject = new WeakReference(valueTarget.TargetObject as DependencyObject);
+				entry.m_TargetProperty = new WeakReference(valueTarget.TargetProperty as DependencyProperty);
 			}
 
 			// A Setter or a missing target still adds an entry; with no target object it is
 			// removed on the next tick.
-			m_BindingsToRefresh.Add( this );
+			if ( !m_BindingsToRefresh.Contains( entry ) )
+				m_BindingsToRefresh.Add( entry );
 			if ( !m_Timer.IsEnabled )
 				m_Timer.Start();
 			// We can't return a different binding
