@@ -74,8 +74,8 @@ namespace CommonUI.Markup
 		{
 			ThemeContext foundContext = null;
 			foundContext = FindContext(m_Element.Target as DependencyObject);
-			// Handlers are detached only when the context changes; the same context is subscribed
-			// again below on every call, so repeated calls add duplicate handlers.
+			// Handlers are detached when the context changes; the same context is detached before
+			// being subscribed again below, so repeated calls do not add duplicate handlers.
 			if ( m_Context != foundContext )
 			{
 				// Detach from the previously attached context.
@@ -94,6 +94,8 @@ namespace CommonUI.Markup
 			}
 			if (m_Context != null)
 			{
+				m_Context.ThemeChanged -= OnContextThemeChanged;
+				m_Context.ThemePropertyChanged -= OnContextThemePropertyChanged;
 				m_Context.ThemeChanged += OnContextThemeChanged;
 				m_Context.ThemePropertyChanged += OnContextThemePropertyChanged;
 			}
