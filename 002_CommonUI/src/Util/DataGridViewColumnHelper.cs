@@ -221,7 +221,10 @@ namespace CommonUI.Util
             {
               // On first load the record list starts empty, so each matched stored record is added
               // back as its column is found.
-              m_ColumnRecords[storageKey].Add(record);
+              if (!m_ColumnRecords[storageKey].Contains(record))
+              {
+                m_ColumnRecords[storageKey].Add(record);
+              }
               m_AllColumnRecords.Add(column, record);
             }
             else
