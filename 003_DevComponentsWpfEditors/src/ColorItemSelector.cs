@@ -50,12 +50,13 @@ namespace DevComponents.WpfEditors
         /// <param name="newValue">New value.</param>
         protected virtual void OnSelectedColorItemChanged(ColorItem oldValue, ColorItem newValue)
         {
-            // Clearing the item resets SelectedColor to Transparent rather than null. The equality
+            // Clearing the item resets SelectedColor to Transparent rather than null, unless the
+            // item was cleared because SelectedColor has no matching swatch. The equality
             // checks stop SelectedColor from being set again when it already matches, which would
             // otherwise re-run UpdateSelectedColor and raise SelectedColorChanged a second time.
             if (newValue == null)
             {
-                if(!SelectedColor.Equals(Colors.Transparent))
+                if(!_KeepSelectedColor && !SelectedColor.Equals(Colors.Transparent))
                     SelectedColor = Colors.Transparent;
             }
             else
@@ -303,7 +304,7 @@ namespace DevComponents.WpfEditors
                 return;
 
             // Theme swatches are searched before standard ones, and the first match wins. If no
-            // swatch matches, the current item stays selected.
+            // swatch matches, the current item is cleared and SelectedColor keeps its value.
             if (_ThemeColorsGrid != null)
             {
                 foreach (var child in _ThemeColorsGrid.Children)
@@ -330,8 +331,19 @@ namespace DevComponents.WpfEditors
                     }
                 }
             }
+            Selection.ClearSelection();
+            _KeepSelectedColor = true;
+            try
+            {
+                SelectedColorItem = null;
+            }
+            finally
+            {
+                _KeepSelectedColor = false;
+            }
         }
         #region Panel Item Selection
+        private bool _KeepSelectedColor = false;
         private SelectionManager _Selection = new SelectionManager();
         private SelectionManager Selection { get { return _Selection; } }
 
@@ -367,13 +379,14 @@ namespace DevComponents.WpfEditors
                 e.Handled = true;
 
             // This runs for every Selected and Unselected event, including ones the manager
-            // caused. An Unselected event for a ColorItem therefore also sets SelectedColorItem to
-            // that item.
+            // caused. Only Selected events change SelectedColorItem.
             OnSelectionChanged(container, isSelected);
         }
 
         protected virtual void OnSelectionChanged(FrameworkElement selectedElement, bool isSelected)
         {
+            if (!isSelected)
+                return;
             if (selectedElement is ColorItem)
                 SelectedColorItem = selectedElement as ColorItem;
             else
