@@ -177,7 +177,7 @@ namespace DevComponents.WpfEditors
             Color c = SelectedColor == null ? Color.FromArgb(255, 255, 255, 255) : SelectedColor.Value;
             // The equality check stops the echo from OnSelectedColorChanged from rebuilding the
             // color. Alpha and the other channels are always kept from the current color.
-            if (input.Value != c.R)
+            if (input.Value != null && input.Value != c.R)
             {
                 // The cast to byte assumes the input value stays within 0 to 255.
                 SelectedColor = Color.FromArgb(c.A, (byte)input.Value.Value, c.G, c.B);
@@ -194,7 +194,7 @@ namespace DevComponents.WpfEditors
             if (SelectedColor == null && input.Value == null)
                 return;
             Color c = SelectedColor == null ? Color.FromArgb(255, 255, 255, 255) : SelectedColor.Value;
-            if (input.Value != c.B)
+            if (input.Value != null && input.Value != c.B)
             {
                 SelectedColor = Color.FromArgb(c.A, c.R, c.G, (byte)input.Value.Value);
             }
@@ -210,7 +210,7 @@ namespace DevComponents.WpfEditors
             if (SelectedColor == null && input.Value == null)
                 return;
             Color c = SelectedColor == null ? Color.FromArgb(255, 255, 255, 255) : SelectedColor.Value;
-            if (input.Value != c.G)
+            if (input.Value != null && input.Value != c.G)
             {
                 SelectedColor = Color.FromArgb(c.A, c.R, (byte)input.Value.Value, c.B);
             }
