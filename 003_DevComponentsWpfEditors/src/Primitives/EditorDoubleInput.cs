@@ -227,7 +227,7 @@ namespace DevComponents.WpfEditors.Primitives
                     return;
                 }
                 else
-                    SetValue(double.Parse(this.InputStack), true);
+                    SetValue(double.Parse(this.InputStack, NumberStyles.Number, EditorsSettings.GetActiveCulture()), true);
             }
             else if (this.AllowEmptyState)
             {
