@@ -449,7 +449,7 @@ namespace DevComponents.WpfSchedule
             // Check busy time
             if (!(BusyTimeStart.IsEmpty && BusyTimeEnd.IsEmpty))
             {
-                if (hour >= BusyTimeStart.Hour && hour < BusyTimeEnd.Hour && minute >= BusyTimeStart.Minute && (minute <= BusyTimeEnd.Minute || hour < BusyTimeEnd.Hour))
+                if (hour * 60 + minute >= BusyTimeStart.Hour * 60 + BusyTimeStart.Minute && hour * 60 + minute < BusyTimeEnd.Hour * 60 + BusyTimeEnd.Minute)
                     return BusyTimeBackground;
             }
 
@@ -604,6 +604,8 @@ namespace DevComponents.WpfSchedule
                 {
                     if (xe > ye)
                         return -1;
+                    if (xe < ye)
+                        return 1;
                     return 0;
                 }
                 if (xs < ys)
