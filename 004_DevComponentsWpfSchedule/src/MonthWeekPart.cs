@@ -351,7 +351,7 @@ namespace DevComponents.WpfSchedule
                 else if (HasDateAssigned(child))
                 {
                     int dayDuration = GetDaySpan(child);
-                    if (dayDuration == 0)
+                    if (dayDuration <= 0)
                         child.Measure(contentSize);
                     else
                     {
@@ -555,6 +555,8 @@ namespace DevComponents.WpfSchedule
                     return contentRect;
             }
             int dayDuration = GetDaySpan(elem);
+            if (dayDuration < 0)
+                return Rect.Empty;
 
             int dayOffset = (int)Math.Ceiling(start.Date.Subtract(this.FirstDayOfWeek.Date).TotalDays);
             Rect resultRect = new Rect(
@@ -679,6 +681,8 @@ namespace DevComponents.WpfSchedule
                     return 1;
                 if (x1 < y1)
                     return -1;
+                if (x1 > y1)
+                    return 1;
                 return 0;
             }
         }
