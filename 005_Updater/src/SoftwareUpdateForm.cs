@@ -145,7 +145,7 @@ namespace Updater
                 }
                 else
                 {
-                    exitCode = Util.ExecuteProcessAndWait(path, string.Format("/S /D='{0}'", installDirectory), false);
+                    exitCode = Util.ExecuteProcessAndWait(path, string.Format("/S /D={0}", installDirectory), false);
                 }
             }
             catch (Exception)
