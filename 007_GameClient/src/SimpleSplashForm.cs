@@ -405,6 +405,13 @@ namespace GameClient
         /// <param name="e">Event event arguments.</param>
         void Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                MessageBox.Show(Error_Resources.Error_Downloading_Message, Error_Resources.Error_Downloading_Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Shutdown the app.
+                Application.Exit();
+                return;
+            }
             RunUpdater();
         }
 
@@ -435,7 +442,7 @@ namespace GameClient
                     File.Copy(strUpdaterPath, strExeTemporaryPath);
                     if (File.Exists(strUpdaterPath + ".config"))
                     {
-                        File.Copy(strUpdaterPath + ".config", strExeTemporaryPath + ".config");
+                        File.Copy(strUpdaterPath + ".config", strExeTemporaryPath + ".config", true);
                     }
 
                     ExecuteProcess(strExeTemporaryPath, strArguments, false);
