@@ -41,10 +41,10 @@ namespace PokerClient.UI.Controls {
                     return new SolidColorBrush(Colors.Transparent);
                 }
                 else if ((string)parameter == "foreground") {
-                    return (Brush)values[1];
+                    return values[1] as Brush;
                 }
 
-                return (Brush)values[1];
+                return values[1] as Brush;
             }
         }
 
