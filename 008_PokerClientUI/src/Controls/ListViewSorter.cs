@@ -178,6 +178,15 @@ namespace PokerClient.UI.Controls
 
             sortDirection = item.Comparer.SortDirection;
             string sortBye = item.Comparer.SortBy;
+            foreach (GridViewColumn column in ((GridView)view.View).Columns)
+            {
+                string columnSortName;
+                if (_sortHeaderNameDefinitions.TryGetValue(column, out columnSortName) && columnSortName == sortBye)
+                {
+                    columnClicked = column;
+                    break;
+                }
+            }
 
             UpdateColumnHeaderTemplates(view, item);
 
@@ -206,7 +215,7 @@ namespace PokerClient.UI.Controls
                 return;
 
             GridViewColumnHeader columnClicked = e.OriginalSource as GridViewColumnHeader;
-            if (columnClicked == null)
+            if (columnClicked == null || columnClicked.Column == null)
                 return;
 
             ListSortDirection sortDirection = GetSortingDirection(columnClicked.Column, item);
