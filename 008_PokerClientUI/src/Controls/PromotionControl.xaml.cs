@@ -382,6 +382,11 @@ namespace PokerClient.UI.Controls
 			
 			if (!string.IsNullOrEmpty(notification.PrimaryLink))
 			{
+			    EventHandler<PromotionClickedEventArgs> handler = PromotionClicked;
+			    if (handler != null)
+			    {
+			        handler(this, new PromotionClickedEventArgs(notification));
+			    }
 			    // A malformed or relative PrimaryLink makes new Uri throw here.
 			    ProcessLinkRequest(new Uri(notification.PrimaryLink));
 			}
