@@ -221,6 +221,8 @@ namespace PokerClient.UI.Controls
         internal void Refresh()
         {
             ChosenGoldCardSeries = ConvertGoldCardCollectionToSeries();
+            ChosenGoldCardQuantity = GetGoldCardQuantity();
+            RedeemGoldCardString = GetRedeemGoldCard();
         }
 
         #endregion
