@@ -67,6 +67,12 @@ namespace PokerClient.UI.Controls
             // Every instance subscribes to the one shared source. A rename therefore reaches all
             // open controls, including the one that raised it.
             UserLabelCtrl.EventSource.UserLabelChanged += new RoutedEventHandler(UserLabelChanged);
+            Loaded += (s, args) =>
+            {
+                UserLabelCtrl.EventSource.UserLabelChanged -= new RoutedEventHandler(UserLabelChanged);
+                UserLabelCtrl.EventSource.UserLabelChanged += new RoutedEventHandler(UserLabelChanged);
+            };
+            Unloaded += (s, args) => UserLabelCtrl.EventSource.UserLabelChanged -= new RoutedEventHandler(UserLabelChanged);
         }
 
         // Handles the user label changed event
