@@ -105,11 +105,11 @@ namespace PokerClient.UI.Controls
         {
             this.Selected = sel;
             this.radioBtn.IsChecked = Selected;
-            // Selecting reveals the hidden radio button. Deselecting leaves its visibility
+            // Selecting keeps the radio button hidden. Deselecting leaves its visibility
             // unchanged.
             if (Selected)
             {
-                radioBtn.Visibility = Visibility.Visible;
+                radioBtn.Visibility = Visibility.Hidden;
             }
         }
 
