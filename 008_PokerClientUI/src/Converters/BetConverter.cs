@@ -56,7 +56,7 @@ namespace PokerClient.UI.Converters
             }
             
             // Notice we can't pass zone along as a reset can destroy zone, so use it first
-            var table = (PokerTableZone)values[ 1 ];
+            var table = values[ 1 ] as PokerTableZone;
             if ( table == null )
             {
                 return targetType.IsValueType ? Activator.CreateInstance( targetType ) : null;
