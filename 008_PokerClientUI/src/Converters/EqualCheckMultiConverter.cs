@@ -50,7 +50,7 @@ namespace PokerClient.UI.Converters
                 if ( compareObj != null && baseObj == null )
                     return _failValue;
 
-                if ( compareObj.GetType().IsClass && compareObj != baseObj )
+                if ( compareObj.GetType().IsClass && !compareObj.Equals(baseObj) )
                     return _failValue;
                 // Value types reach this check with boxed copies, so equality goes through Equals
                 // rather than identity.
