@@ -51,7 +51,6 @@ namespace PokerClient.UI.Converters
                     value=(Visibility) values[i]==Visibility.Visible;
                 else
                 {
-                    isFirst = false;
                     continue;
                 }
                 
