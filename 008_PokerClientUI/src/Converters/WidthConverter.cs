@@ -29,13 +29,15 @@ namespace PokerClient.UI.Converters
             if (parameter != null && !int.TryParse(parameter.ToString(), out minimumWidth))
             {
                 // Dots become commas and the last character is dropped before parsing, so "0.5*"
-                // gives 0,5 and, on a comma-decimal culture, a result of half the listview's
-                // width.
+                // gives 0,5, read with a comma decimal separator whatever the culture, and a result
+                // of half the listview's width.
                 string valString = parameter.ToString().Replace('.', ',');
-                double parameterdouble = double.Parse(valString.Substring(0, valString.Length - 1));
+                double parameterdouble = double.Parse(valString.Substring(0, valString.Length - 1), NumberStyles.Float, new NumberFormatInfo { NumberDecimalSeparator = "," });
 
                 return listView.ActualWidth * parameterdouble;
             }
+            if (gridView == null)
+                return null;
             double totalwidth = 0;
             // Every column but the last is summed; with columns of 100 and 150 in a 400-wide list,
             // 150 is left.
@@ -49,7 +51,7 @@ namespace PokerClient.UI.Converters
             if (width > minimumWidth)
                 return
                     width;
-            return minimumWidth;
+            return (double)minimumWidth;
         }
 
         public object ConvertBack(object o, Type type,
