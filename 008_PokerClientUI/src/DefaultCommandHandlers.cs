@@ -1141,9 +1141,8 @@ namespace PokerClient.UI
             // Sorts by fill ratio so the fullest tournament comes first. For example, 45
             // registered of 50 gives 0.9, ahead of 10 of 100 at 0.1. The filter only yields
             // tournament headers, so the ring game branch is a fallback for the cast. A MaxPlayers
-            // of 0 does not throw with decimal division by int here; it only throws if the divisor
-            // is 0 after conversion.
-            IEnumerable<GameHeader> result = items.OrderByDescending<GameHeader, decimal>(x => (x is RingGameHeader) ? (decimal)((RingGameHeader)x).PlayersPlaying : (decimal)((TournamentHeader)x).RegisteredPlayers / ((TournamentHeader)x).MaxPlayers);
+            // of 0 is given a ratio of 0 instead of being divided by.
+            IEnumerable<GameHeader> result = items.OrderByDescending<GameHeader, decimal>(x => (x is RingGameHeader) ? (decimal)((RingGameHeader)x).PlayersPlaying : (((TournamentHeader)x).MaxPlayers == 0 ? 0m : (decimal)((TournamentHeader)x).RegisteredPlayers / ((TournamentHeader)x).MaxPlayers));
 
             return result;
         }
