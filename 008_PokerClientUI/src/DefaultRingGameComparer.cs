@@ -75,22 +75,14 @@ namespace PokerClient.UI
 
             if (ret == 0)
             {
-                // Only x decides between ante and blinds here, so for a mixed pair y is read the
-                // same way as x.
-                if (x.GameType != PokerGameType.TournamentSNG)
-                {
-                    decimal xAmount = x.Limit == PokerLimitType.FixedLimit ? service.ConvertToCompare(x.Stakes.Currency, x.Stakes.Low) : service.ConvertToCompare(x.Stakes.Currency, x.Stakes.SmallBlind);
-                    decimal yAmount = y.Limit == PokerLimitType.FixedLimit ? service.ConvertToCompare(y.Stakes.Currency, y.Stakes.Low) : service.ConvertToCompare(y.Stakes.Currency, y.Stakes.SmallBlind);
-                    // Unlike the generic comparer, equal converted stakes do not fall back to
-                    // currency rate.
-                    ret = xAmount > yAmount ? 1 : xAmount == yAmount ? 0 : -1;
-                }
-                else
-                {
-                    decimal xAmount = service.ConvertToCompare(x.Stakes.Currency, x.Stakes.Ante);
-                    decimal yAmount = service.ConvertToCompare(y.Stakes.Currency, y.Stakes.Ante);
-                    ret = xAmount > yAmount ? 1 : xAmount == yAmount ? 0 : -1;
-                }
+                // Each table is read by its own kind, a single-table tournament by its ante and any
+                // other by its low limit or small blind, as the generic comparer does for a mixed
+                // pair, so both orders of a pair agree.
+                decimal xAmount = x.GameType == PokerGameType.TournamentSNG ? service.ConvertToCompare(x.Stakes.Currency, x.Stakes.Ante) : x.Limit == PokerLimitType.FixedLimit ? service.ConvertToCompare(x.Stakes.Currency, x.Stakes.Low) : service.ConvertToCompare(x.Stakes.Currency, x.Stakes.SmallBlind);
+                decimal yAmount = y.GameType == PokerGameType.TournamentSNG ? service.ConvertToCompare(y.Stakes.Currency, y.Stakes.Ante) : y.Limit == PokerLimitType.FixedLimit ? service.ConvertToCompare(y.Stakes.Currency, y.Stakes.Low) : service.ConvertToCompare(y.Stakes.Currency, y.Stakes.SmallBlind);
+                // Unlike the generic comparer, equal converted stakes do not fall back to
+                // currency rate.
+                ret = xAmount > yAmount ? 1 : xAmount == yAmount ? 0 : -1;
             }
 
             if (ret == 0)
