@@ -34,11 +34,22 @@ namespace PokerClient.UI.Dialogs.Content
             set { SetValue(FilterProperty, value); }
         }
 
+        private Visibility defaultTrnTableSize4Visibility, defaultTrnTableSize10Visibility, defaultRngTableSize4Visibility, defaultRngTableSize9Visibility;
+        private int defaultTrnTableSize6Row, defaultRngTableSize6Row;
+        private bool defaultBuyInEnabled;
+
         public AdvancedFilterContent()
             : base(new CommonUI.Layouts.WindowLayoutIdentifier("AdvancedFilterContent", true))
         {
             InitializeComponent();
             InitializeBuyInDropDowns();
+            defaultTrnTableSize4Visibility = chkTrnTableSize4.Visibility;
+            defaultTrnTableSize10Visibility = chkTrnTableSize10.Visibility;
+            defaultRngTableSize4Visibility = chkRngTableSize4.Visibility;
+            defaultRngTableSize9Visibility = chkRngTableSize9.Visibility;
+            defaultTrnTableSize6Row = Grid.GetRow(chkTrnTableSize6);
+            defaultRngTableSize6Row = Grid.GetRow(chkRngTableSize6);
+            defaultBuyInEnabled = grdBuyIn.IsEnabled;
         }
 
         /// <summary>
@@ -100,7 +111,7 @@ namespace PokerClient.UI.Dialogs.Content
         {
             TranslatedText tournamentText = new TranslatedText(TranslationId.PageTournamentsName);
             BindableList<StakeRecord> items = AdvancedRingGameFilter.AvailableStakes.Items;
-            if (part.Text.Translation == tournamentText.Translation)
+            if (part != null && part.Text.Translation == tournamentText.Translation)
             {
                 if (lobbyFilter.Advanced.GetType() == typeof(AdvancedTournamentFilter))
                 {
@@ -121,6 +132,13 @@ namespace PokerClient.UI.Dialogs.Content
             }
             else
             {
+                chkTrnTableSize4.Visibility = defaultTrnTableSize4Visibility;
+                chkTrnTableSize6.SetValue(Grid.RowProperty, defaultTrnTableSize6Row);
+                chkTrnTableSize10.Visibility = defaultTrnTableSize10Visibility;
+                chkRngTableSize4.Visibility = defaultRngTableSize4Visibility;
+                chkRngTableSize6.SetValue(Grid.RowProperty, defaultRngTableSize6Row);
+                chkRngTableSize9.Visibility = defaultRngTableSize9Visibility;
+                grdBuyIn.IsEnabled = defaultBuyInEnabled;
                 MinStakesCombo.ItemsSource = items.Where(s => s.High > 0 && s.Low > 0);
                 MaxStakesCombo.ItemsSource = items.Where(s => s.High > 0 && s.Low > 0);
             }
