@@ -321,6 +321,10 @@ namespace PokerClient.UI.Dialogs.Content
          {
             options.User.LastUserPassword = Crypto.EncryptStringAES(txtPassword.Password, SHARED_KEY);
          }
+         else
+         {
+            options.User.LastUserPassword = string.Empty;
+         }
 
          options.Flush();
       }
