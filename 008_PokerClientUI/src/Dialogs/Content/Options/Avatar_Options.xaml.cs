@@ -30,13 +30,21 @@ namespace PokerClient.UI.Dialogs.Content.Options
             ClassicAvatarID = 0;
             DynamicAvatarAssetID = String.Empty;
             Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
+        }
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (DesignMode.IsDesignMode)
+                return;
+            ServiceLocator.Get<GameLobby>().LoggedInChanged -= lobby_LoggedInChanged;
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             if (DesignMode.IsDesignMode)
                 return;
             // The subscription lets a later login fill in the avatars; it is added on every Loaded
-            // and never removed here.
+            // and removed on Unloaded.
+            ServiceLocator.Get<GameLobby>().LoggedInChanged -= lobby_LoggedInChanged;
             ServiceLocator.Get<GameLobby>().LoggedInChanged += lobby_LoggedInChanged;
             GameOptionsManager gameOptions = ServiceLocator.Get<GameOptionsManager>();
             SetValue(GraphicsProperty, gameOptions.Default.Graphics);
