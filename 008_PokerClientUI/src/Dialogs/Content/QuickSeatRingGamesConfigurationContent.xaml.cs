@@ -109,16 +109,15 @@ namespace PokerClient.UI.Dialogs.Content
                 return;
             }
 
-            // A stake with zero blinds but a non-zero ante is matched by ante alone; any other
-            // stake is matched on both blinds, so two listed games with the same blinds but
-            // different antes resolve to the first one found.
+            // A stake with zero blinds but a non-zero ante is matched by ante and currency; any
+            // other stake is matched on both blinds, the ante and the currency.
             if (Table.Stakes.Low == 0m && Table.Stakes.High == 0m && Table.Stakes.Ante != 0m)
             {
-                StakesCombo.SelectedItem = availableStakes.Items.Where(s => s.Ante == Table.Stakes.Ante).FirstOrDefault();
+                StakesCombo.SelectedItem = availableStakes.Items.Where(s => s.Ante == Table.Stakes.Ante && s.Currency == Table.Stakes.Currency).FirstOrDefault();
             }
             else
             {
-                StakesCombo.SelectedItem = availableStakes.Items.Where(s => s.Low == Table.Stakes.Low && s.High == Table.Stakes.High).FirstOrDefault();
+                StakesCombo.SelectedItem = availableStakes.Items.Where(s => s.Low == Table.Stakes.Low && s.High == Table.Stakes.High && s.Ante == Table.Stakes.Ante && s.Currency == Table.Stakes.Currency).FirstOrDefault();
             }
         }
 
