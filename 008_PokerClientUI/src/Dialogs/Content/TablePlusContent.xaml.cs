@@ -222,6 +222,8 @@ namespace PokerClient.UI.Dialogs.Content
                             if (task.IsCanceled) { break; }
                         }
 
+                        if (task.IsCanceled) { break; }
+
                         // A seat already assigned at this table means it is skipped. The finally
                         // block may close the zone.
                         if (((PokerTableZone)zone).IsSeatAssigned) { continue; }
@@ -234,6 +236,8 @@ namespace PokerClient.UI.Dialogs.Content
                             if (_Progress.IsCancelPending) { task.Cancel(); }
                             if (task.IsCanceled) { break; }
                         }
+
+                        if (task.IsCanceled) { break; }
 
                         if (((PokerTableZone)zone).FindEmptySeat() == null) { continue; }
 
