@@ -90,9 +90,9 @@ namespace PokerClient.UI.Dialogs.Content {
 			for(Int32 i = 0; i < max; i++) {
 				MinPlayers.Add(i);
 			}
-			// Index 4 selects the value 4, because the list holds 0..max-1 in order. It needs max
-			// >= 5, and for a 2-seat table the list is only 0 and 1.
-			cmbMinSeatedPlayers.SelectedIndex = 4;
+			// Index 4 selects the value 4, because the list holds 0..max-1 in order. Below 5 seats
+			// the last index, max-1, is selected instead.
+			cmbMinSeatedPlayers.SelectedIndex = Math.Min(4, max - 1);
 		}
 		private void FillStakesCollection() {
 			GameList games = ServiceLocator.Get<GameLobby>().Games() as GameList;
