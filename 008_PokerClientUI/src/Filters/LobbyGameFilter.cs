@@ -215,6 +215,10 @@ namespace PokerClient.UI.Filters
                             {
                                 gamePart = this.FindChildByChildTypeAndName(typeof(WebLobbyView), game.Text) as LobbyGameFilterPart;
                             }
+                            else
+                            {
+                                gamePart = this.FindChild(game.Name) as LobbyGameFilterPart;
+                            }
 
                             if (gamePart == null)
                             {
@@ -375,9 +379,9 @@ namespace PokerClient.UI.Filters
                         }
                     }
 
-                    // With several views only the first starts enabled; the count uses all views,
-                    // so the first child must exist even if features dropped some.
-                    if (game.Views.Count > 1)
+                    // With several views only the first built child starts enabled, if any was
+                    // built.
+                    if (game.Views.Count > 1 && gamePart.ChildrenCount > 0)
                     {
                         gamePart.SetChildrenEnabled(false);
                         gamePart.GetChildAt(0).IsEnabled = true;
