@@ -965,14 +965,15 @@ namespace PokerClient.UI.GameViews
             // sender no longer matches and does nothing.
             if (m_BuyInView != null)
             {
-                if (!m_BuyInView.IsClosed)
-                {
-                    // close the existing buyin view
-                    m_BuyInView.Close(PDialogResult.Cancel);
-                }
-
+                var previousBuyInView = m_BuyInView;
                 // clear out immediately
                 m_BuyInView = null;
+
+                if (!previousBuyInView.IsClosed)
+                {
+                    // close the existing buyin view
+                    previousBuyInView.Close(PDialogResult.Cancel);
+                }
             }
 
             // An invalid buy-in still closes the previous dialog but does not open a new one.
