@@ -126,6 +126,8 @@ namespace PokerClient.UI.LobbyViews
             // The constructor does not run during deserialization, so the right panel flag is
             // restored here.
             ShowRightPanel = true;
+            m_PropertyChangedEvent = new WeakEvent<PropertyChangedEventArgs>();
+            basicTables = new ObservableCollection<BasicTable>();
         }
 
         public void UpdateTables()
