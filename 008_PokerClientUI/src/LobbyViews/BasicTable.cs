@@ -710,7 +710,7 @@ namespace PokerClient.UI.LobbyViews
                              }
                              else
                              {
-                                 return (decimal)((TournamentHeader)x).RegisteredPlayers / (decimal)(((TournamentHeader)x).MaxPlayers);
+                                 return ((TournamentHeader)x).MaxPlayers == 0 ? 0m : (decimal)((TournamentHeader)x).RegisteredPlayers / (decimal)(((TournamentHeader)x).MaxPlayers);
                              }
                          });
             SearchResults = result;
@@ -769,6 +769,9 @@ namespace PokerClient.UI.LobbyViews
                                 break;
                         }
 
+                        if (task.IsCanceled)
+                            break;
+
                         #region lets do the persistent things before we close zone
                         if (hdr is TournamentHeader)
                         {
@@ -819,6 +822,9 @@ namespace PokerClient.UI.LobbyViews
                             if (task.IsCanceled)
                                 break;
                         }
+
+                        if (task.IsCanceled)
+                            break;
 
                         if (table.FindEmptySeat() == null)
                             continue;
