@@ -377,7 +377,7 @@ namespace PokerClient
             m_LaunchPageLoginPassword = string.Empty;
 
             // The credentials are read from the argument entry that comes right after "/login" in
-            // enumeration order. The user name is the text between the first ':' and the first
+            // enumeration order. The user name is the text between the first ':' before the first
             // '/', and the password is everything after that '/'. For example, "abc:user/pass"
             // gives user "user" and password "pass". Without a ':', the user name starts at the
             // beginning.
@@ -396,14 +396,21 @@ namespace PokerClient
                         if (enums.MoveNext() && enums.Current is KeyValuePair<String, object>)
                         {
                             string loginToSplit = ((KeyValuePair<string, object>)enums.Current).Key;
-                            int colon = loginToSplit.IndexOf(":");
                             int slash = loginToSplit.IndexOf("/");
+                            if (slash < 0)
+                            {
+                                slash = loginToSplit.Length;
+                            }
+
+                            int colon = loginToSplit.IndexOf(":", 0, slash);
 
                             m_LaunchPageLoginUser = loginToSplit.Substring(
                                 colon + 1,
                                 slash - 1 - colon);
 
-                            m_LaunchPageLoginPassword = loginToSplit.Substring(slash + 1);
+                            m_LaunchPageLoginPassword = slash < loginToSplit.Length
+                                ? loginToSplit.Substring(slash + 1)
+                                : string.Empty;
                             break;
                         }
                     }
