@@ -268,7 +268,7 @@ namespace PokerClient.Services {
 				if(link.ShowCenteredOnOwner && uiTarget != null && uiTarget is System.Windows.Window) {
 					if(((System.Windows.Window)uiTarget).OwnedWindows.Count > 0) {
 						foreach(System.Windows.Window wnd in ((System.Windows.Window)uiTarget).OwnedWindows) {
-							if(wnd is BrowserWindow) {
+							if(wnd is BrowserWindow && wnd != browser) {
 								wnd.Close();
 							}
 						}
