@@ -136,8 +136,11 @@ namespace PokerClient.Services
 			if (sUri.StartsWith(PARTNERINTEGRATION_PREFIX, true, CultureInfo.InvariantCulture))
 			{
 				int i = strCmd.IndexOf("&url=");
-				strCmd = strCmd.Substring(0, i + 6);
-                urlParamValue = sUri.Substring(PARTNERINTEGRATION_PREFIX.Length).Substring(i + 5);
+				if (i >= 0)
+				{
+					strCmd = strCmd.Substring(0, i + 6);
+					urlParamValue = sUri.Substring(PARTNERINTEGRATION_PREFIX.Length).Substring(i + 5);
+				}
 			}
 
             NamedArgumentList map = new NamedArgumentList();
@@ -443,10 +446,13 @@ namespace PokerClient.Services
             {
                 var token = (string)map.Get("ST", "-1");
                 IProgress progress = new SimpleProgress { CanCancel = false, IsComplete = false };
-                IDialogContent dialog = ((BaseWindow)window).GetService<TORRILOR.View.IDialogServices>().ShowProgress(progress,
-                    PDialogModalMode.Modal, false);
+                IDialogContent dialog = window is BaseWindow ? ((BaseWindow)window).GetService<TORRILOR.View.IDialogServices>().ShowProgress(progress,
+                    PDialogModalMode.Modal, false) : null;
                 bool result = LoginWithToken(window, token);
-                dialog.Close(PDialogResult.OK);
+                if (dialog != null)
+                {
+                    dialog.Close(PDialogResult.OK);
+                }
                 if (result && ServiceLocator.Get<GameLobby>().IsLoggedIn == true)
                 {
                     return UriInterceptorCommand.Close;
@@ -471,7 +477,7 @@ namespace PokerClient.Services
 
         bool LoginWithToken(Window parentWindow, string token)
         {
-            IDialogServices dialogs = ((BaseWindow)parentWindow).GetService<IDialogServices>();
+            IDialogServices dialogs = parentWindow is BaseWindow ? ((BaseWindow)parentWindow).GetService<IDialogServices>() : null;
 			var lobby = ServiceLocator.Get<GameLobby>();
 
             LoginCredential credentials = new LoginCredential("ST:" + token);
@@ -484,7 +490,7 @@ namespace PokerClient.Services
                 return false;
             }
 
-            if (handle.IsError)
+            if (handle.IsError && dialogs != null)
             {
                 dialogs.ShowError(ErrorFormatUtil.FormatMessage(handle), false);
             }
