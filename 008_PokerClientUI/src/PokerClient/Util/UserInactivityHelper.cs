@@ -79,6 +79,7 @@ namespace PokerClient.Util
     {
       try
       {
+        InputManager.Current.PreProcessInput -= OnActivity;
         if (_activityTimer != null) _activityTimer.IsEnabled = false;
       }
       // ReSharper disable once EmptyGeneralCatchClause
