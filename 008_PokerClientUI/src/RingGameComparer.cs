@@ -24,10 +24,9 @@ namespace PokerClient.UI
         {
             complete = false;
 
-            // Without a column there is no key; returning -1 for every pair does not give a
-            // consistent order.
+            // Without a column there is no key, so every pair compares as equal.
             if (this.Column == null)
-                return -1;
+                return 0;
 
             // Invert the sorting if needed.
             int dirFlag = this.ThreadSafeSortDirection == ListSortDirection.Ascending ? 1 : -1;
