@@ -25,7 +25,7 @@ namespace PokerClient.UI
             complete = false;
 
             if (this.Column == null)
-                return -1;
+                return 0;
 
             // Invert the sorting if needed.
             int dirFlag = this.ThreadSafeSortDirection == ListSortDirection.Ascending ? 1 : -1;
