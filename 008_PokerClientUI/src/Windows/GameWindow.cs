@@ -580,6 +580,7 @@ namespace PokerClient.UI.Windows
                 this.m_CurrencyService.OnDisplayCurrencyChanged -= this.m_CurrencyService_OnDisplayCurrencyChanged;
 
             Lobby.User.BalanceChanged -= User_BalanceChanged;
+            ServiceLocator.Get<LocalizationManager>().LanguageChanged -= this.MLocalizationServiceOnLanguageChanged;
             ActiveView = null;
             actionsPanelContainer.Content = null;
         }
@@ -1670,7 +1671,7 @@ namespace PokerClient.UI.Windows
 
             this.BuildMenuItems(menuItem, items, this.viewChangeTheme_Click, true);
 
-            if (items.Count < count)
+            if (themes.Any(t => t.Locked == false))
             {
                 menuItem.Items.Add(new Separator());
 
