@@ -1238,11 +1238,11 @@ namespace PokerClient.UI.Windows
                 {
                     return true;
                 }
-                else if (d < 0.5 && (winFilter25to50.IsChecked == true || winFilterShawAll.IsChecked == true))
+                else if (d >= 0.25 && d < 0.5 && (winFilter25to50.IsChecked == true || winFilterShawAll.IsChecked == true))
                 {
                     return true;
                 }
-                else if (d < 0.75 && (winFilter50to75.IsChecked == true || winFilterShawAll.IsChecked == true))
+                else if (d >= 0.5 && d < 0.75 && (winFilter50to75.IsChecked == true || winFilterShawAll.IsChecked == true))
                 {
                     return true;
                 }
@@ -1322,6 +1322,7 @@ namespace PokerClient.UI.Windows
 
         private void ShowEmptyCardGrid()
         {
+            m_CardGrid.Clear();
             for (int j = CARDS_COUNT - 1; j >= 0; j--)
             {
                 m_CardGrid.Add(new ObservableCollection<CardData>());
@@ -1735,6 +1736,7 @@ namespace PokerClient.UI.Windows
 
         private void ShowEmptyActionGrid()
         {
+            m_ActionGrid.Clear();
             for (int i = 0; i < ACTIONS_ROW; i++)
             {
                 m_ActionGrid.Add(new ObservableCollection<ActionData>());
@@ -1858,24 +1860,18 @@ namespace PokerClient.UI.Windows
                 ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsSmallBlindCheckBox2 = smallBlindCheckBox2.IsChecked.Value;
                 ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsBigBlindCheckBox2 = bigBlindCheckBox2.IsChecked.Value;
 
-                switch (ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw)
-                {
-                    case 0: roundShawAll.IsChecked = true; break;
-                    case 1: roundShowdown.IsChecked = true; break;
-                    case 2: roundRiver.IsChecked = true; break;
-                    case 3: roundTurn.IsChecked = true; break;
-                    case 4: roundFlop.IsChecked = true; break;
-                    case 5: roundPreflop.IsChecked = true; break;
-                }
+                if (roundShawAll.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw = 0;
+                else if (roundShowdown.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw = 1;
+                else if (roundRiver.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw = 2;
+                else if (roundTurn.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw = 3;
+                else if (roundFlop.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw = 4;
+                else if (roundPreflop.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsRoundShaw = 5;
 
-                switch (ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsWinFilterShaw)
-                {
-                    case 0: winFilterShawAll.IsChecked = true; break;
-                    case 1: winFilter75Plus.IsChecked = true; break;
-                    case 2: winFilter50to75.IsChecked = true; break;
-                    case 3: winFilter25to50.IsChecked = true; break;
-                    case 4: winFilter25Less.IsChecked = true; break;
-                }
+                if (winFilterShawAll.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsWinFilterShaw = 0;
+                else if (winFilter75Plus.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsWinFilterShaw = 1;
+                else if (winFilter50to75.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsWinFilterShaw = 2;
+                else if (winFilter25to50.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsWinFilterShaw = 3;
+                else if (winFilter25Less.IsChecked == true) ServiceLocator.Get<GameOptionsManager>().Default.General.PlayerStatsWinFilterShaw = 4;
             }
             else
             {
