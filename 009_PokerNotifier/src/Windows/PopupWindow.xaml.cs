@@ -58,17 +58,24 @@ namespace PokerNotifier.Windows
 
 			// A one-shot timer: it fires once after the visibility duration and never repeats
 			// (period Infinite). It fires on a thread-pool thread.
-			m_Timer = new Timer(AutoCloseCallback, null, (long)m_VisibilityDuration.TotalMilliseconds, Timeout.Infinite);
+			m_Timer = new Timer(AutoCloseCallback);
+			m_Timer.Change((long)m_VisibilityDuration.TotalMilliseconds, Timeout.Infinite);
 		}
 
 		private void AutoCloseCallback(object ignored)
 		{
-			m_Timer.Dispose();
-			m_Timer = null;
-
 			// The timer callback runs off the UI thread, so the fade-out is marshalled to the
 			// dispatcher that owns the popup.
-			Dispatcher.Invoke(DispatcherPriority.Normal, new EventHandler(FadeOut), this, new object[] { EventArgs.Empty });
+			Dispatcher.Invoke(DispatcherPriority.Normal, new System.Action(() =>
+			{
+				if (m_Timer == null || !ReferenceEquals(m_Timer, ignored))
+				{
+					return;
+				}
+				m_Timer.Dispose();
+				m_Timer = null;
+				FadeOut(this, EventArgs.Empty);
+			}));
 		}
 
 		private void FadeOut(object sender, EventArgs e)
