@@ -171,16 +171,21 @@ namespace TORRILOR.Game.Poker.Headers
                 case EntryType.CASH:
                     {
                         // Here XXX sorts before any other currency, and any two currencies that
-                        // both differ from XXX also compare by this rule. Costs are compared
+                        // both differ from XXX compare by their codes. Costs are compared
                         // without conversion.
                         if (Currency != other.Currency)
                         {
-                            if (Currency != CurrencyCode.XXX)
+                            if (Currency == CurrencyCode.XXX)
+                            {
+                                return -1;
+                            }
+
+                            if (other.Currency == CurrencyCode.XXX)
                             {
                                 return 1;
                             }
 
-                            return -1;
+                            return Currency > other.Currency ? 1 : -1;
                         }
 
                         // Equal totals that are not Equals give -1, never 0.
