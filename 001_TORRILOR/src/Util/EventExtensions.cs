@@ -12,9 +12,9 @@ namespace TORRILOR.Util
     {
         /// <summary>
         /// How long <see cref="RaiseAsync(WaitHandle, Delegate, object[])"/> waits for the handle
-        /// before raising anyway: 30000 seconds, the same wait EventHelper uses.
+        /// before raising anyway: 30 seconds, the same wait EventHelper uses.
         /// </summary>
-        private static readonly TimeSpan WAIT_TIMEOUT = TimeSpan.FromSeconds(30 * 1000);
+        private static readonly TimeSpan WAIT_TIMEOUT = TimeSpan.FromSeconds(EventHelper.DEFAULT_EVENT_TIMEOUT_SECS);
 
         /// <summary>
         /// Raises the event later without blocking the caller: posted to the UI thread when the
