@@ -176,7 +176,7 @@ namespace PokerClient.UI.Windows
             
             this.TableGameMode = ServiceLocator.Get<GameModeManager>().LobbyGameMode;
 
-            //Minimum size fo the console game window not set to DMTU-275
+            //Minimum size fo the console game window not set
             UseGameConsoleDesign = Skin.Current.UseGameConsoleDesign ;
             tableGameConsoleSkinMenu = Skin.Current.GetValue(TableGameConsoleListProperty.Name, explicitDefault: null) as SkinMenu;
             if (!UseGameConsoleDesign)
