@@ -641,13 +641,13 @@ namespace TORRILOR.Skinning
 				}
 				
 				SkinLanguage lang = SkinLanguage.Default;
-				bool matchesFR = false;
+				bool matchesDefaultLanguage = false;
                 // A blank language stores under SkinLanguage.Default; a language equal to
                 // DefaultLanguage is stored under both.
                 if (!string.IsNullOrEmpty(currProperty.Language))
                 {
 					lang = new SkinLanguage(currProperty.Language);
-                    matchesFR = currProperty.Language.MatchText(DefaultLanguage);
+                    matchesDefaultLanguage = currProperty.Language.MatchText(DefaultLanguage);
                 }
 				
                 // LINEAR PROGRESSION - this is a loopin of a series
@@ -668,7 +668,7 @@ namespace TORRILOR.Skinning
                                  continue;
                               }
 					            tmp.Set(lang, (TORRILOREnvironment)environment, (TORRILORPlatform)pplatform, currProperty.Value);
-                                if(matchesFR)
+                                if(matchesDefaultLanguage)
                                 {
                                     tmp.Set(SkinLanguage.Default, (TORRILOREnvironment)environment,(TORRILORPlatform)pplatform, currProperty.Value);
                                 }
@@ -679,7 +679,7 @@ namespace TORRILOR.Skinning
                             // Platform is known non-null here, so the Desktop fallback never
                             // applies; likewise for Production below.
                             tmp.Set(lang, (TORRILOREnvironment)environment, currProperty.Platform ?? TORRILORPlatform.Desktop, currProperty.Value);
-                            if (matchesFR)
+                            if (matchesDefaultLanguage)
                             {
                                 tmp.Set(SkinLanguage.Default, (TORRILOREnvironment)environment, currProperty.Platform ?? TORRILORPlatform.Desktop, currProperty.Value);
                             }
@@ -697,7 +697,7 @@ namespace TORRILOR.Skinning
                               continue;
                            }
                            tmp.Set(lang, currProperty.Environment ?? TORRILOREnvironment.Production, (TORRILORPlatform)pplatform, currProperty.Value);
-                           if (matchesFR)
+                           if (matchesDefaultLanguage)
                            {
                               tmp.Set(SkinLanguage.Default, currProperty.Environment ?? TORRILOREnvironment.Production, (TORRILORPlatform)pplatform, currProperty.Value);
                            }
@@ -706,7 +706,7 @@ namespace TORRILOR.Skinning
                     else
                     {
                         tmp.Set(lang, currProperty.Environment ?? TORRILOREnvironment.Production, currProperty.Platform ?? TORRILORPlatform.Desktop, currProperty.Value);
-                        if (matchesFR)
+                        if (matchesDefaultLanguage)
                         {
                             tmp.Set(SkinLanguage.Default, currProperty.Environment ?? TORRILOREnvironment.Production, currProperty.Platform ?? TORRILORPlatform.Desktop, currProperty.Value);
                         }

@@ -262,11 +262,11 @@ namespace TORRILOR.Util
         }
 
         /// <summary>
-        /// Builds appName + fileName2 + a four-digit counter + extension, based on the newest
+        /// Builds appName + nameSuffix + a four-digit counter + extension, based on the newest
         /// existing match by creation time. For example, a newest file "App_Log0007.txt" with
-        /// appName "App", fileName2 "_Log" and extension ".txt" gives "App_Log0008.txt".
+        /// appName "App", nameSuffix "_Log" and extension ".txt" gives "App_Log0008.txt".
         /// </summary>
-        public static string GetNextUniqueFileName(string dir, string appName, string fileName2, string extension)
+        public static string GetNextUniqueFileName(string dir, string appName, string nameSuffix, string extension)
         {
             int iCounter = 1;
 
@@ -289,7 +289,7 @@ namespace TORRILOR.Util
                 {
                     // The extension is stripped twice so that a two-part name such as
                     // "x.part1.log" also loses its middle suffix before the prefixes are removed.
-                    var actualFileName = Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(sortedFiles.First().Path.ToString())).Replace(appName, "").Replace(fileName2, "");
+                    var actualFileName = Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(sortedFiles.First().Path.ToString())).Replace(appName, "").Replace(nameSuffix, "");
                     if (!int.TryParse(actualFileName, out iCounter))
                     {
                         // If the leftover text is not a number, numbering restarts at 2, which may
@@ -304,7 +304,7 @@ namespace TORRILOR.Util
             }
             
           // The counter is padded to four digits; values of 10000 and above simply grow wider.
-          return Path.Combine(dir, String.Format("{0}{1}{2}{3}", appName, fileName2, iCounter.ToString().PadLeft(4, '0'), extension)); 
+          return Path.Combine(dir, String.Format("{0}{1}{2}{3}", appName, nameSuffix, iCounter.ToString().PadLeft(4, '0'), extension)); 
         }
 
         /// <summary>
@@ -505,30 +505,30 @@ namespace TORRILOR.Util
             if (string.IsNullOrEmpty(movieRelativePath))
                 return string.Empty;
 
-            string prTheoViewingMovieXxml = movieRelativePath;
+            string directPath = movieRelativePath;
             if (movieRelativePath.Length < 4)
-                return prTheoViewingMovieXxml;
+                return directPath;
 
             if (movieRelativePath.Substring(0, 3).Contains(@"..\"))
             {
-                int indexOfPlayerNeedingMovie = movieRelativePath.IndexOf('?');
+                int queryStart = movieRelativePath.IndexOf('?');
 
-                if(indexOfPlayerNeedingMovie > 0)
+                if(queryStart > 0)
                 {
                     // Only the text after the first '?' is kept; any later '?' segments are
                     // dropped.
                     string[] splitFile = movieRelativePath.Split('?');
-                    prTheoViewingMovieXxml = Path.GetFullPath(splitFile[0]);
-                    prTheoViewingMovieXxml += "?";
-                    prTheoViewingMovieXxml += splitFile[1];
+                    directPath = Path.GetFullPath(splitFile[0]);
+                    directPath += "?";
+                    directPath += splitFile[1];
                 }
                 else
                 {
-                    prTheoViewingMovieXxml = Path.GetFullPath(movieRelativePath);
+                    directPath = Path.GetFullPath(movieRelativePath);
                 }
             }
 
-            return prTheoViewingMovieXxml;
+            return directPath;
         }
     }
 

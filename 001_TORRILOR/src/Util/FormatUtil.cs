@@ -301,7 +301,7 @@ namespace TORRILOR.Util
             // Zero and negative places give an empty string.
             if (placeNo >= 1)
             {
-                var numberOneString = placeNo.ToString();
+                var placeText = placeNo.ToString();
 
                 var lastDigit = placeNo % 10;
 
@@ -311,19 +311,19 @@ namespace TORRILOR.Util
 
                 if (lastDigit == 1 && nextToLastDigit != 1)
                 {
-                    stringResult = numberOneString + Translator.Translate(TranslationId.Numbers_Trailing_ST);
+                    stringResult = placeText + Translator.Translate(TranslationId.Numbers_Trailing_ST);
                 }
                 else if (lastDigit == 2 && nextToLastDigit != 1)
                 {
-                    stringResult = numberOneString + Translator.Translate(TranslationId.Numbers_Trailing_ND);
+                    stringResult = placeText + Translator.Translate(TranslationId.Numbers_Trailing_ND);
                 }
                 else if (lastDigit == 3 && nextToLastDigit != 1)
                 {
-                    stringResult = numberOneString + Translator.Translate(TranslationId.Numbers_Trailing_RD);
+                    stringResult = placeText + Translator.Translate(TranslationId.Numbers_Trailing_RD);
                 }
                 else
                 {
-                    stringResult = numberOneString + Translator.Translate(TranslationId.Numbers_Trailing_TH);
+                    stringResult = placeText + Translator.Translate(TranslationId.Numbers_Trailing_TH);
                 }
             }
 

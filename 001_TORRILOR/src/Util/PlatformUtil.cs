@@ -25,9 +25,9 @@ namespace TORRILOR.Util
         /// </summary>
         public static OSVersion GetOsVersion()
         {
-            var pstruct = Environment.OSVersion;
-            var version = pstruct.Version;
-            switch (pstruct.Platform)
+            var os = Environment.OSVersion;
+            var version = os.Version;
+            switch (os.Platform)
             {
                 case PlatformID.Win32NT:
                     switch (version.Major)

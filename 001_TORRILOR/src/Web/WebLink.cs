@@ -39,13 +39,13 @@ namespace TORRILOR.Web
         /// internal navigation, status bar and close button, and the window has no name.
         /// AddSiteParameters, AddLanguageParameters and RequiresSiteId start false.
         /// </summary>
-        public WebLink(Uri uri, int width, int height, bool beval)
+        public WebLink(Uri uri, int width, int height, bool requiresEval)
         {
             this.Uri = uri;
             this.Width = width;
             this.Height = height;
             this.Parameters = new List<WebLinkParameter>();
-            this.RequiresEval = beval;
+            this.RequiresEval = requiresEval;
             this.RequiresLogin = false;
             this.AddDefaultParameters = true;
             this.ExternalBrowser = false;
@@ -57,7 +57,7 @@ namespace TORRILOR.Web
             this.WindowName = string.Empty;
             this.ShowCloseButton = true;
         }
-        public WebLink(Uri uri, int width, int height, bool beval, bool showCenteredOnOwner) : this(uri, width, height, beval)
+        public WebLink(Uri uri, int width, int height, bool requiresEval, bool showCenteredOnOwner) : this(uri, width, height, requiresEval)
         {
             // Setting ShowCloseButton again only repeats what the chained constructor already set.
             this.ShowCenteredOnOwner = showCenteredOnOwner;
@@ -414,18 +414,18 @@ namespace TORRILOR.Web
 
             // Keys are joined in map order. For example, {SiteId=5, Lang=EN} gives
             // "SiteId=5&Lang=EN".
-            string query2 = string.Empty;
+            string newQuery = string.Empty;
             foreach (string key in map.Keys)
             {
-                query2 += key + "=" + map[key] + "&";
+                newQuery += key + "=" + map[key] + "&";
             }
-            query2 = query2.TrimEnd(new char[] { '&' });
+            newQuery = newQuery.TrimEnd(new char[] { '&' });
 
             url = url.TrimEnd(new char[] { '?' });
 
-            if (!string.IsNullOrEmpty(query2))
+            if (!string.IsNullOrEmpty(newQuery))
             {
-                url = url + "?" + query2;
+                url = url + "?" + newQuery;
             }
 
             Uri uri = new Uri("about:blank");
