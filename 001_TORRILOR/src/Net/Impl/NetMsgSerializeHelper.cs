@@ -30,14 +30,14 @@ namespace TORRILOR.Net.Impl
 
                 if (bIdent)
                 {
-                    header.Indent.MsgId = reader.ReadUInt16();
-                    header.Indent.MsgIdCheck = reader.ReadUInt16();
+                    header.Ident.MsgId = reader.ReadUInt16();
+                    header.Ident.MsgIdCheck = reader.ReadUInt16();
 
-                    if (header.Indent.MsgIdCheck != (ushort)(header.Indent.MsgId ^ 0xffff))
+                    if (header.Ident.MsgIdCheck != (ushort)(header.Ident.MsgId ^ 0xffff))
                         throw new InvalidDataException("Msg id check value mismatch");
 
-                    if (802 != header.Indent.MsgId && connection.HasFeature(ProtocolFeature.MessageOptions))
-                        header.Indent.Options = reader.ReadByte();
+                    if ((ushort)PokerMsg.ServerSessionKey != header.Ident.MsgId && connection.HasFeature(ProtocolFeature.MessageOptions))
+                        header.Ident.Options = reader.ReadByte();
                 }
             }
             catch (Exception e)
@@ -51,7 +51,7 @@ namespace TORRILOR.Net.Impl
             int param_count = 0;
             long end_pos = 0;
 
-            if (0 < (header.Indent.Options & (byte)ProtocolOption.UseDeflateCompression))
+            if (0 < (header.Ident.Options & (byte)ProtocolOption.UseDeflateCompression))
             {
                 // read inflated buffer length
                 ushort unpack_length = reader.ReadUInt16();
@@ -87,7 +87,7 @@ namespace TORRILOR.Net.Impl
             }
 
             // A session id is present, skip it.
-            if ((header.Indent.Options & (byte)ProtocolOption.UseSessions) > 0)
+            if ((header.Ident.Options & (byte)ProtocolOption.UseSessions) > 0)
                 reader.ReadString();
 
             // after 1 byte is no. of params followed by param data
@@ -102,7 +102,7 @@ namespace TORRILOR.Net.Impl
                     // get type and optional flags of param
                     byte paramFlag = reader.ReadByte();
 
-                    if ((paramFlag & 64) > 0)
+                    if ((paramFlag & (byte)MsgParamType.KeyValue) > 0)
                     {
                         KeyValueMsgParameter p = new KeyValueMsgParameter();
                         p.Value = ReadSingleParam(reader, paramFlag);
@@ -110,7 +110,7 @@ namespace TORRILOR.Net.Impl
 
                         param_list[i] = p;
                     }
-                    else if ((paramFlag & 128) > 0)
+                    else if ((paramFlag & (byte)MsgParamType.StringKeyValue) > 0)
                     {
                         StringKeyValueMsgParameter p = new StringKeyValueMsgParameter();
                         p.Value = ReadSingleParam(reader, paramFlag);
@@ -147,12 +147,12 @@ namespace TORRILOR.Net.Impl
             // create the new msg
             ReadOnlyNetMsg msg = new ReadOnlyNetMsg(
                 connection, // sender
-                (PokerMsg)header.Indent.MsgId,  // id
+                (PokerMsg)header.Ident.MsgId,  // id
                 param_list, // param
                 blob); // binary blob
 
             // use a lookup table to avoid readstring alloc?
-            msg.UsesLookupTable = (header.Indent.Options & (byte)ProtocolOption.UseLookupTable) > 0;
+            msg.UsesLookupTable = (header.Ident.Options & (byte)ProtocolOption.UseLookupTable) > 0;
             
             return msg;
         }
@@ -269,13 +269,13 @@ namespace TORRILOR.Net.Impl
                     else if (param is KeyValueMsgParameter)
                     {
                         KeyValueMsgParameter keyVal = (KeyValueMsgParameter)param;
-                        WriteSingleParam(connection, keyVal.Value, writer, (byte)64);
+                        WriteSingleParam(connection, keyVal.Value, writer, (byte)MsgParamType.KeyValue);
                         writer.Write(keyVal.Key);
                     }
                     else if (param is StringKeyValueMsgParameter)
                     {
                         StringKeyValueMsgParameter strKeyVal = (StringKeyValueMsgParameter)param;
-                        WriteSingleParam(connection, strKeyVal.Value, writer, (byte)128);
+                        WriteSingleParam(connection, strKeyVal.Value, writer, (byte)MsgParamType.StringKeyValue);
                         writer.Write(strKeyVal.Key);
                     }
                     else

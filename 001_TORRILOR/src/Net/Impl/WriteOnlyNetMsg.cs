@@ -244,7 +244,7 @@ namespace TORRILOR.Net.Impl
         /// <summary>
         /// Identifier must always follow Preamle, as its contents depend on the value of the Preamble's HeaderClass property
         /// </summary>
-        public ProtocolIdentifier Indent;
+        public ProtocolIdentifier Ident;
 
         /// <summary>
         /// Is validation of the length ok (must be ok unless a transmission error occured).
@@ -254,7 +254,7 @@ namespace TORRILOR.Net.Impl
         /// <summary>
         /// Is validation of the message id ok (must be ok unless a transmission error occured).
         /// </summary>
-        public bool IsMsgIdValid { get { return Indent.MsgId == (Indent.MsgIdCheck ^ 0xffff); } }
+        public bool IsMsgIdValid { get { return Ident.MsgId == (Ident.MsgIdCheck ^ 0xffff); } }
     }
 
 }
