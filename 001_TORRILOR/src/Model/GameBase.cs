@@ -233,9 +233,7 @@ namespace TORRILOR.Model
 
             DebugUtil.Assert( m_Zones.Contains( zone ), "zone not owned by game" );
 
-            ZoneState objState = zone.ZoneState;
-
-            if( objState == ZoneState.Closed )
+            if( zone.ZoneState == ZoneState.Closed )
             {
                 using( m_Lock.SafeEnter() )
                 {

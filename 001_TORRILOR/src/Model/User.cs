@@ -331,7 +331,7 @@ namespace TORRILOR.Model
 		/// <returns>The money balance.</returns>
 		public Money Balance()
 		{
-			var service = (CurrencyConversionService)CurrencyConversionService.FromService;
+			var service = CurrencyConversionService.FromService;
 			var balance = ServiceLocator.GameLobby.User.Balance(service.BaseCurrency);
 
 			// In native mode the base-currency balance is returned unchanged. Otherwise it is
@@ -341,8 +341,7 @@ namespace TORRILOR.Model
 				return balance;
 			}
 
-			var displayCurrency = service.DisplayCurrency;
-			return service.Convert(balance.Currency, displayCurrency, balance.Amount);
+			return service.Convert(balance.Currency, service.DisplayCurrency, balance.Amount);
 		}
 
 		/// <summary>

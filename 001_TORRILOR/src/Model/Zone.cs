@@ -650,9 +650,7 @@ namespace TORRILOR.Model
         /// </summary>
         private void EvaluateTimeDelta()
         {
-            TimeSpan curDelta = DateTime.Now - m_LastUpdate;
-
-            m_TimeDelta = curDelta;
+            m_TimeDelta = DateTime.Now - m_LastUpdate;
 
             m_LastUpdate = DateTime.Now;
         }

@@ -226,7 +226,7 @@ namespace TORRILOR.Net
 
         public decimal ToDecimal(decimal vdefault)
         {
-            return (decimal)Value;
+            return Value;
         }
 
         public new string ToString(string vdefault)

@@ -24,7 +24,7 @@ namespace TORRILOR.Net
         /// </summary>
         public int ToInt(int vdefault)
         {
-            return MsgParameterConvert.ToInt((ulong)Value, vdefault);
+            return MsgParameterConvert.ToInt(Value, vdefault);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace TORRILOR.Net
         /// </summary>
         public uint ToUInt(uint vdefault)
         {
-            return MsgParameterConvert.ToUInt((ulong)Value, vdefault);
+            return MsgParameterConvert.ToUInt(Value, vdefault);
         }
 
         public decimal ToDecimal(decimal vdefault)

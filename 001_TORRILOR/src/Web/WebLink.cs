@@ -256,14 +256,6 @@ namespace TORRILOR.Web
 
             GameLobby l = ServiceLocator.Get<GameLobby>();
 
-            string nik = string.Empty;
-
-            // nik is set here but is not read again in this method.
-            if (l.IsLoggedIn)
-            {
-                nik = l.SessionID.ToString();
-            }
-
             if (this.RequiresSiteId)
             {
                 this.Parameters.Add(new WebLinkParameter { Name = "SiteID", Value = WebLinkValueNames.SiteID.ToString() });

@@ -184,9 +184,7 @@ namespace TORRILOR.Model.ORM
                     {
                         int before = this.Count;
 
-                        var obj = (IORMEnabled)this[index];
-                        
-                        tx.Delete(obj);
+                        tx.Delete(this[index]);
                         
                         if(before - 1 != this.Count)
                             index++;

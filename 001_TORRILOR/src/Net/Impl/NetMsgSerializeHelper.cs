@@ -135,7 +135,7 @@ namespace TORRILOR.Net.Impl
             // Remainder of blob must be binary
             if (reader.BaseStream.Position < end_pos)
             {
-                int buff_len = (int)((long)end_pos -
+                int buff_len = (int)(end_pos -
                     reader.BaseStream.Position);
 
                 DebugUtil.Assert(buff_len > 0, "unexpected buffer size");
