@@ -54,7 +54,7 @@ namespace TORRILOR.Localization
         /// </summary>
         int ITranslate.Priority
         {
-            get { return 100; }
+            get { return LocalizationManager.DEFAULT_PRIORITY; }
         }
 
         /// <summary>

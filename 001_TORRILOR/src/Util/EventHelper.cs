@@ -312,10 +312,10 @@ namespace TORRILOR.Util
 
                 var context = new Event(handler, args, waitFor, marshalToUIThread);
 
-                // TimeSpan.MaxValue means wait forever; -1 is the infinite wait value.
+                // TimeSpan.MaxValue means wait forever.
                 if (timeout == TimeSpan.MaxValue)
                 {
-                    context.WaitTimeout = -1; //System.Threading.Timeout.Infinite;
+                    context.WaitTimeout = Timeout.Infinite;
                 }
                 else
                 {
