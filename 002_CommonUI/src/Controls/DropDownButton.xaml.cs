@@ -40,7 +40,7 @@ namespace CommonUI.Controls
 
         public DropDownButton()
         {
-            Loaded += new RoutedEventHandler(MyControl_Loaded);
+            Loaded += new RoutedEventHandler(DropDownButton_Loaded);
             // IsChecked follows DropDown.IsOpen, so the button stays checked while the menu is
             // open and unchecks when it closes. IsChecked binds two-way by default, so setting it
             // opens or closes the menu. With no DropDown the path resolves to nothing.
@@ -49,7 +49,7 @@ namespace CommonUI.Controls
             SetBinding(ToggleButton.IsCheckedProperty, binding);
         }
 
-        void MyControl_Loaded(object sender, RoutedEventArgs e)
+        void DropDownButton_Loaded(object sender, RoutedEventArgs e)
         {
             UpdateImage();
         }

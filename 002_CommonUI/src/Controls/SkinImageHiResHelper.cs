@@ -50,9 +50,9 @@ namespace CommonUI.Controls
                 if (source != null)
                 {
                     Matrix devicetoDip = source.CompositionTarget.TransformFromDevice;
-                    Vector dpiWidth = new Vector(hiResImage.PixelWidth, hiResImage.PixelHeight);
+                    Vector pixelSize = new Vector(hiResImage.PixelWidth, hiResImage.PixelHeight);
 
-                    Vector desiredSize = (Vector)devicetoDip.Transform(dpiWidth);
+                    Vector desiredSize = devicetoDip.Transform(pixelSize);
                     return new Size(desiredSize.X, desiredSize.Y);
                 }
             }

@@ -24,7 +24,7 @@ public class TreeList : ListView
         // Rows is the flat list of visible rows. Each expansion splices a node's child rows in
         // directly after the node's own row.
         Rows = new ObservableCollectionAdv<TreeNode>();
-        // The hidden root has a null Tag, so GetChildren(object) maps it to m_Root. It is never
+        // The hidden root has a null Tag, so GetChildren(object) maps it to DataRoot. It is never
         // placed in Rows, so Rows.IndexOf(_root) is -1 and its children insert at row 0.
         _root = new TreeNode(this, null);
         _root.IsExpanded = true;
@@ -34,7 +34,7 @@ public class TreeList : ListView
         // generation finishes.
         ItemContainerGenerator.StatusChanged += ItemContainerGeneratorStatusChanged;
         
-        m_Root = new TreeListNode();
+        DataRoot = new TreeListNode();
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ public class TreeList : ListView
     ///<summary>
     /// This is the root of the tree data structure, the object all user-defined
     /// tree data is stored beneath.</summary>
-    internal TreeListNode m_Root { get; private set; }
+    internal TreeListNode DataRoot { get; private set; }
 
     /// <summary>
     /// This list represent all rows and their current order as they should appear on screen.
@@ -128,7 +128,7 @@ public class TreeList : ListView
     {
         // A path element that already exists under its parent is reused, matched by DisplayName. A
         // repeated path therefore adds nothing, and its userData is not stored.
-        TreeListNode node = m_Root;
+        TreeListNode node = DataRoot;
 
         // create the asset tree
         // try to find an existing tree
@@ -148,14 +148,14 @@ public class TreeList : ListView
     {
         // Until Refresh runs again, expanding nodes yields no children.
         m_Initialized = false;
-        m_Root.Children.Clear();
+        DataRoot.Children.Clear();
         _root.Children.Clear();
         Rows.Clear();
     }
 
     public void Refresh()
     {
-        // Rebuilds only the top-level rows from m_Root. Earlier expansion state is discarded.
+        // Rebuilds only the top-level rows from DataRoot. Earlier expansion state is discarded.
         m_Initialized = true;
         _root.Children.Clear();
         Rows.Clear();
@@ -191,7 +191,7 @@ public class TreeList : ListView
     public System.Collections.IEnumerable GetChildren(object parent)
     {
         if (parent == null)
-            parent = m_Root;
+            parent = DataRoot;
         TreeListNode nodeParent = parent as TreeListNode;
         return nodeParent.Children;
     }

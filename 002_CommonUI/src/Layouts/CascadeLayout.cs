@@ -22,15 +22,14 @@ namespace CommonUI.Layouts
 			// Only the first screen is used, so UseMultipleDisplays has no effect on this layout.
 			Rectangle screen = System.Windows.Forms.Screen.AllScreens[0].WorkingArea;
 
-			// The variable named top holds the x coordinate and left holds y; e.g. position 2 on a
-			// working area at (0,0) gives (74,74).
-			int top = screen.Left + (Offset * position);
-			int left = screen.Top + (Offset * position);
+			// E.g. position 2 on a working area at (0,0) gives (74,74).
+			int left = screen.Left + (Offset * position);
+			int top = screen.Top + (Offset * position);
 			// The window's current size is kept; only its placement changes.
 			int height = (int)window.ActualHeight;
 			int width = (int)window.ActualWidth;
 
-			Rectangle result = new Rectangle(top, left, width, height);
+			Rectangle result = new Rectangle(left, top, width, height);
 
 			return result;
 		}

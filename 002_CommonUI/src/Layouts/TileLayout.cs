@@ -63,12 +63,12 @@ namespace CommonUI.Layouts
 
             // Square root of the per-screen count: 4 windows give 2, which estimates the rows and
             // columns before the aspect correction.
-            double pixelCount = System.Math.Sqrt(windowsCount);// For every pixel on our screen, what is the probability we'll use one windows?
+            double gridSideEstimate = System.Math.Sqrt(windowsCount);
             // Scales the tile height so the grid's shape follows the screen's ratio against the
             // window's ratio.
             double guessGridRatio = System.Math.Sqrt(screenRatio / ratio); // Take the ratio of the grid and compare to the ratio of our window.
 
-            double tileHeight = GetMaxValue(height * guessGridRatio / pixelCount, defaultHeight);
+            double tileHeight = GetMaxValue(height * guessGridRatio / gridSideEstimate, defaultHeight);
             double tileWidth = ratio * tileHeight;
 
             if (CommonUI.Service.WindowLayoutService.FromService.OpenWindowsMinSize == true)

@@ -103,7 +103,7 @@ namespace CommonUI.Util
         /// <param name="durationMs">The length in milliseconds.</param>
         /// <param name="beginTime">The delay before it starts.</param>
         /// <param name="begin">True to start it now.</param>
-        public static Storyboard FadeIn(FrameworkElement element, int durationMs = 300, TimeSpan? beginTime = null, bool begin = true)
+        public static Storyboard FadeIn(FrameworkElement element, int durationMs = FadeMs, TimeSpan? beginTime = null, bool begin = true)
         {
             element.Visibility = Visibility.Visible;
             Storyboard storyboard = DoubleAnimation(element, new PropertyPath(UIElement.OpacityProperty), 0.0, 1.0, durationMs);

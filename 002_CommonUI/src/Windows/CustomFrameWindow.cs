@@ -407,11 +407,11 @@ namespace CommonUI.Windows {
                 uint flag = (uint)Win32.GetWindowLong( hWnd, Win32.GWL_STYLE );
 
                 if (!ShowMaximizeButton || (ResizeMode < ResizeMode.CanResize)) {
-                    flag &= 0xFFFEFFFF;
+                    flag &= ~(uint)WindowStyles.WS_MAXIMIZEBOX;
                 }
 
                 if (ResizeMode < ResizeMode.CanMinimize) {
-                    flag &= 0xFFFDFFFF;
+                    flag &= ~(uint)WindowStyles.WS_MINIMIZEBOX;
                 }
 
                 if (!ShowCloseButton) {
@@ -577,10 +577,10 @@ namespace CommonUI.Windows {
                 return;
             }
 
-            // rs keeps the size before this move so MaintainAspect can tell which axis the user
+            // originalRect keeps the size before this move so MaintainAspect can tell which axis the user
             // changed.
             Rect rect   = new Rect( Left, Top, ActualWidth, ActualHeight );
-            Rect rs     = rect;
+            Rect originalRect     = rect;
 
             // Corner segments appear in both the horizontal and the vertical tests, so they resize
             // on both axes. Left and top edges also shift the origin so the opposite edge stays in
@@ -610,7 +610,7 @@ namespace CommonUI.Windows {
                 return;
             }
 
-            MaintainAspect( ref rect, borderSegment, rs );
+            MaintainAspect( ref rect, borderSegment, originalRect );
             // Coordinates are passed through SCALEX and SCALEY before SetWindowPos, which takes
             // native pixel values.
             Win32.SetWindowPos( new WindowInteropHelper( this ).Handle, IntPtr.Zero, 
@@ -853,12 +853,12 @@ namespace CommonUI.Windows {
                     // For WM_SIZING, wParam carries the edge or corner being dragged. The double
                     // cast takes the value through int before uint so the pointer-sized value
                     // narrows cleanly into the enum.
-                    var arg1 = (Win32.SizingWindowSide)(uint)(int)wParam;
-                    var arg2 = (Win32.RECT)Marshal.PtrToStructure( lParam, typeof(Win32.RECT) );
-                    WmSizing( hwnd, arg1, ref arg2 );
+                    var side = (Win32.SizingWindowSide)(uint)(int)wParam;
+                    var rect = (Win32.RECT)Marshal.PtrToStructure( lParam, typeof(Win32.RECT) );
+                    WmSizing( hwnd, side, ref rect );
                     // The struct was copied out of lParam, so the new bounds only reach the system
                     // if they are copied back into the same buffer.
-                    Marshal.StructureToPtr( arg2, lParam, true );
+                    Marshal.StructureToPtr( rect, lParam, true );
                     handled = true;
                     return new IntPtr( 1 );
 
@@ -904,8 +904,7 @@ namespace CommonUI.Windows {
             var mmi = (Win32.MINMAXINFO)Marshal.PtrToStructure( lParam, typeof(Win32.MINMAXINFO) );
             // This constant asks for the monitor nearest the window when the window is on no
             // monitor.
-            const int monitorDefaulttonearest = 2;
-            IntPtr hMonitor = Win32.MonitorFromWindow( hwnd, monitorDefaulttonearest );
+            IntPtr hMonitor = Win32.MonitorFromWindow( hwnd, Win32.MONITOR_DEFAULTTONEAREST );
             if( hMonitor != IntPtr.Zero ) {
                 var monitorInfo = new Win32.MONITORINFO();
                 Win32.GetMonitorInfo( hMonitor, monitorInfo );

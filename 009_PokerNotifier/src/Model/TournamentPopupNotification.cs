@@ -163,9 +163,9 @@ namespace PokerNotifier.Model
 						client.SetFocusToTournament(this);
 						client.Show();
 					}
-					catch (Exception hmm)
+					catch (Exception ex)
 					{
-						MessageBox.Show(hmm.ToString());
+						MessageBox.Show(ex.ToString());
 					}
 				}
 			}
