@@ -31,7 +31,7 @@ namespace PokerClient.UI.Controls
         #region Properties
 
         public static readonly DependencyProperty MaxSeatsProperty = DependencyProperty.Register("MaxSeats", typeof(int), typeof(PokerTableLayoutPanel),
-            new FrameworkPropertyMetadata(OnMaxSeatsChanged) { DefaultValue = (int)0 }
+            new FrameworkPropertyMetadata(OnMaxSeatsChanged) { DefaultValue = 0 }
         );
 
         public int MaxSeats
@@ -51,7 +51,7 @@ namespace PokerClient.UI.Controls
         
         #endregion
 
-        #region INITializable
+        #region ISupportInitialize
 
         public override void EndInit()
         {

@@ -1167,8 +1167,8 @@ namespace PokerClient.UI.Windows
 
         private CardData SetCardData(PlayerHand hand)
         {
-            int CardValHigh = 0;
-            int CardValLow = 0;
+            int rowRank = 0;
+            int colRank = 0;
     
             int c1= (int)hand.HoleCard[0];
             int c2= (int)hand.HoleCard[1];
@@ -1177,14 +1177,14 @@ namespace PokerClient.UI.Windows
             {
                 if (c1 > c2)
                 {
-                    CardValHigh = (int)c1;
-                    CardValLow = (int)c2;
+                    rowRank = c1;
+                    colRank = c2;
                 }
 
                 else
                 {
-                    CardValHigh = (int)c2;
-                    CardValLow = (int)c1;
+                    rowRank = c2;
+                    colRank = c1;
                 }
             }
 
@@ -1192,23 +1192,23 @@ namespace PokerClient.UI.Windows
             {
                 if (c1 > c2)
                 {
-                    CardValHigh = (int)c2;
-                    CardValLow = (int)c1;
+                    rowRank = c2;
+                    colRank = c1;
                 }
                 else if (c2 > c1)
                 {
-                    CardValHigh = (int)c1;
-                    CardValLow = (int)c2;
+                    rowRank = c1;
+                    colRank = c2;
                 }
                 else
                 {
-                    CardValHigh = (int)c1;
-                    CardValLow = (int)c2;
+                    rowRank = c1;
+                    colRank = c2;
                 }
             }
 
-            int row = Math.Abs(CardValHigh - CARDS_COUNT + 1);
-            int col = Math.Abs(CardValLow - CARDS_COUNT + 1);
+            int row = Math.Abs(rowRank - CARDS_COUNT + 1);
+            int col = Math.Abs(colRank - CARDS_COUNT + 1);
             m_CardGrid[row][col].Count++;
             bool isWin = IsWinningHand(hand);
             if (isWin)
