@@ -92,7 +92,7 @@ namespace PokerClient.UI.Controls
             // The offsets and the overlap mode only move cards, not images, so they invalidate
             // measure and arrange without AffectsRender.
             HorizontalOffsetProperty = DependencyProperty.Register("HorizontalOffset", typeof (double), typeof (CardsCtrl),
-                                                                   new FrameworkPropertyMetadata((double) 16d,
+                                                                   new FrameworkPropertyMetadata(16d,
                                                                                                  FrameworkPropertyMetadataOptions
                                                                                                      .AffectsMeasure |
                                                                                                  FrameworkPropertyMetadataOptions
@@ -115,7 +115,7 @@ namespace PokerClient.UI.Controls
                                                                                                    .
                                                                                                    AffectsParentArrange));
             VerticalOffsetProperty = DependencyProperty.Register("VerticalOffset", typeof (double), typeof (CardsCtrl),
-                                                                 new FrameworkPropertyMetadata((double) 8d,
+                                                                 new FrameworkPropertyMetadata(8d,
                                                                                                FrameworkPropertyMetadataOptions
                                                                                                    .AffectsMeasure |
                                                                                                FrameworkPropertyMetadataOptions

@@ -50,13 +50,13 @@ namespace PokerClient.UI.Controls
                 "IsSeatTaken",
                 typeof(bool),
                 typeof(PokerPlayerCtrl),
-                new FrameworkPropertyMetadata((bool)false));
+                new FrameworkPropertyMetadata(false));
 
             IsSeatAvailableProperty = DependencyProperty.Register(
                 "IsSeatAvailable",
                 typeof(bool),
                 typeof(PokerPlayerCtrl),
-                new FrameworkPropertyMetadata((bool)false));
+                new FrameworkPropertyMetadata(false));
 
             DefaultStyleKeyProperty.OverrideMetadata(
                 typeof(PokerPlayerCtrl),

@@ -79,7 +79,7 @@ namespace PokerClient.UI.Converters
             // Tournament amounts are chips and are never converted.
             if (table.Game.Header is TournamentHeader == false)
             {
-                CurrencyConversionService currency = (CurrencyConversionService)CurrencyConversionService.FromService;
+                CurrencyConversionService currency = CurrencyConversionService.FromService;
                 // if we have players and spectators from 2 different currencies the player currency takes over
                 if( currency.ConversionRequired( table.DisplayCurrency ) )
                     amount = currency.Convert(
@@ -138,11 +138,11 @@ namespace PokerClient.UI.Converters
             // and a single decimal is always returned; unparsable input yields 0.
             var amount = 0.0M;
             bool isTournament = false;
-            var context = (parameter as BetConverterContext)?.Context ?? null;
+            var context = (parameter as BetConverterContext)?.Context;
             // NOTE: we have to first convert the number to a decimal if the value is the string
             if( value != null && decimal.TryParse(RemoveSecondDecimalSubstring( value.ToString() ), NumberStyles.Number, CultureInfo.CurrentCulture, out amount) )            
             {
-                CurrencyConversionService currency = (CurrencyConversionService)CurrencyConversionService.FromService;
+                CurrencyConversionService currency = CurrencyConversionService.FromService;
                 if( currency != null )
                 {
                     // Without a table context the base currency is the conversion target.

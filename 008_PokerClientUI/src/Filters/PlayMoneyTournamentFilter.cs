@@ -27,7 +27,7 @@ namespace PokerClient.UI.Filters
         {
             if (header is TournamentHeader)
             {
-                if (((PokerGameHeader)((TournamentHeader)header)).Currency != CurrencyCode.XXX)
+                if (((TournamentHeader)header).Currency != CurrencyCode.XXX)
                 {
                     return false;
                 }

@@ -130,14 +130,13 @@ namespace PokerClient.UI.LobbyViews
                 args.Set("StartDelay", TimeSpan.FromSeconds(6.0));
             }
             ArrayList ar = new ArrayList();
-            object[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < array.Length; i++)
             {
                 // Null or non-header items are skipped. The assert flags a non-header in debug
                 // builds only.
-                if (array2[i] != null)
+                if (array[i] != null)
                 {
-                    GameHeader gameHeader = array2[i] as GameHeader;
+                    GameHeader gameHeader = array[i] as GameHeader;
                     DebugUtil.AssertNotNull(gameHeader);
                     if (gameHeader != null)
                     {

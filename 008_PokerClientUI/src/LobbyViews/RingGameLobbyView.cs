@@ -61,12 +61,11 @@ namespace PokerClient.UI.LobbyViews
             object[] array = new object[this.DataGridView.SelectedItems.Count];
             this.DataGridView.SelectedItems.CopyTo(array, 0);
             ArrayList arrayList = new ArrayList();
-            object[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < array.Length; i++)
             {
-                if (array2[i] != null)
+                if (array[i] != null)
                 {
-                    GameHeader gameHeader = array2[i] as GameHeader;
+                    GameHeader gameHeader = array[i] as GameHeader;
                     DebugUtil.AssertNotNull(gameHeader);
                     if (gameHeader != null)
                     {

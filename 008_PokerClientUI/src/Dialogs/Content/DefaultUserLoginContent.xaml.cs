@@ -42,7 +42,7 @@ namespace PokerClient.UI.Dialogs.Content
 
       private void CanExecuteCreateAccount(object sender, CanExecuteRoutedEventArgs e)
       {
-          GameLobby lobby = (GameLobby)ServiceLocator.Get<GameLobby>();
+          GameLobby lobby = ServiceLocator.Get<GameLobby>();
           e.CanExecute = lobby != null && !lobby.IsFlobbyLoggedIn;
       }
 
@@ -147,7 +147,7 @@ namespace PokerClient.UI.Dialogs.Content
 
       private void OnConnectionCompleted(object state)
       {
-         GameLobby lobby = (GameLobby)ServiceLocator.Get<GameLobby>();
+         GameLobby lobby = ServiceLocator.Get<GameLobby>();
          LobbyRequestHandle handle = (LobbyRequestHandle)state;
 
          if (handle.IsCanceled)

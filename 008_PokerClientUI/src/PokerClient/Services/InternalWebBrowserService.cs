@@ -239,8 +239,8 @@ namespace PokerClient.Services {
 				// completion handler only receives the request itself.
 				var lbbyrequest = request as TORRILOR.Lobby.Controllers.LobbyRequest;
 				if(null != lbbyrequest) {
-					((TORRILOR.Lobby.Controllers.LobbyRequest)(request as TORRILOR.Lobby.Controllers.LobbyRequest)).Tag2 = link;
-					((TORRILOR.Lobby.Controllers.LobbyRequest)(request as TORRILOR.Lobby.Controllers.LobbyRequest)).Tag3 = uiTarget;
+					lbbyrequest.Tag2 = link;
+					lbbyrequest.Tag3 = uiTarget;
 				}
 				request.Completed.RaiseAsync(new System.Threading.SendOrPostCallback(OnGenerateTokenCompleted), request);
 			} else {
