@@ -29,7 +29,7 @@ namespace DevComponents.WpfSchedule
         /// </summary>
         public static readonly DependencyProperty DisplaySelectionProperty =
             DependencyProperty.Register("DisplaySelection", typeof(bool), typeof(MonthWeekPart),
-                new FrameworkPropertyMetadata((bool)true,
+                new FrameworkPropertyMetadata(true,
                     FrameworkPropertyMetadataOptions.AffectsRender, null));
         /// <summary>
         /// Gets or sets whether the calendar displays visual cue for selected days.
@@ -282,7 +282,7 @@ namespace DevComponents.WpfSchedule
         /// </summary>
         private int ContentPadding
         {
-            get { return (int)7; }
+            get { return 7; }
         }
         #region MeasureOverride
 

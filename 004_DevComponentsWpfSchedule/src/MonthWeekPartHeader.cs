@@ -20,7 +20,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day1Content
         {
-            get { return (object)GetValue(Day1ContentProperty); }
+            get { return GetValue(Day1ContentProperty); }
             set { SetValue(Day1ContentProperty, value); }
         }
         #endregion
@@ -32,7 +32,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day2Content
         {
-            get { return (object)GetValue(Day2ContentProperty); }
+            get { return GetValue(Day2ContentProperty); }
             set { SetValue(Day2ContentProperty, value); }
         }
         #endregion
@@ -44,7 +44,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day3Content
         {
-            get { return (object)GetValue(Day3ContentProperty); }
+            get { return GetValue(Day3ContentProperty); }
             set { SetValue(Day3ContentProperty, value); }
         }
         #endregion
@@ -56,7 +56,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day4Content
         {
-            get { return (object)GetValue(Day4ContentProperty); }
+            get { return GetValue(Day4ContentProperty); }
             set { SetValue(Day4ContentProperty, value); }
         }
         #endregion
@@ -68,7 +68,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day5Content
         {
-            get { return (object)GetValue(Day5ContentProperty); }
+            get { return GetValue(Day5ContentProperty); }
             set { SetValue(Day5ContentProperty, value); }
         }
         #endregion
@@ -80,7 +80,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day6Content
         {
-            get { return (object)GetValue(Day6ContentProperty); }
+            get { return GetValue(Day6ContentProperty); }
             set { SetValue(Day6ContentProperty, value); }
         }
         #endregion
@@ -92,7 +92,7 @@ namespace DevComponents.WpfSchedule
                 new FrameworkPropertyMetadata((PropertyChangedCallback)null));
         public object Day7Content
         {
-            get { return (object)GetValue(Day7ContentProperty); }
+            get { return GetValue(Day7ContentProperty); }
             set { SetValue(Day7ContentProperty, value); }
         }
         #endregion

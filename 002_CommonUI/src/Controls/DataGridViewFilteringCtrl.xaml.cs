@@ -101,7 +101,7 @@ namespace CommonUI.Controls
                     {
                         // Only columns with a non-empty string header are offered. The combo item
                         // and the name are added together to keep both indexes aligned.
-                        if ((column.Header is string) && ((string)column.Header != string.Empty) && ((string)column.Header != String.Empty))
+                        if ((column.Header is string) && ((string)column.Header != string.Empty))
                         {
                             columnCombo.Items.Add((string)column.Header);
                             m_FilterParamNameList.Add(column.FilterPropertyName);

@@ -166,11 +166,8 @@ namespace CommonUI.Util
     #region IComparer<T> implementations
     int IComparer<T>.Compare(T x, T y)
     {
-      T xx = x;
-      T yy = y;
-
       // Unlike the non-generic path, a null here counts as equal and is only traced.
-      if (xx == null || yy == null)
+      if (x == null || y == null)
       {
         Trace.Write("either x or y is null in compare(x,y)");
         return 0;
@@ -183,11 +180,11 @@ namespace CommonUI.Util
       {
         if (comparer is DataGridViewCustomComparer<T>)
         {
-          compareResult = ((DataGridViewCustomComparer<T>)comparer).CompareInternal(xx, yy, out bComplete);
+          compareResult = ((DataGridViewCustomComparer<T>)comparer).CompareInternal(x, y, out bComplete);
         }
         else
         {
-          compareResult = comparer.Compare(xx, yy);
+          compareResult = comparer.Compare(x, y);
         }
         if (bComplete || compareResult != 0)
         {

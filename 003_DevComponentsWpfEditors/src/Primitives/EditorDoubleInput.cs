@@ -486,7 +486,7 @@ namespace DevComponents.WpfEditors.Primitives
             }
             else
             {
-                string rs = this.ConvertToString((double)11.111111111111d, true, true);
+                string rs = this.ConvertToString(11.111111111111d, true, true);
 
                 return rs.Substring(rs.IndexOf(this.NumberDecimalSeparator) + 1).Length;
             }
@@ -511,7 +511,7 @@ namespace DevComponents.WpfEditors.Primitives
         /// </summary>
         public override void IncreaseValue()
         {
-            double pval = (this.Value.HasValue ? (double)this.Value.Value : 0) + this.Increment;
+            double pval = (this.Value.HasValue ? this.Value.Value : 0) + this.Increment;
             if (this.Value < this.MaxValue && pval > this.MaxValue)
                 pval = this.MaxValue;
             if (pval <= this.MaxValue)
@@ -529,7 +529,7 @@ namespace DevComponents.WpfEditors.Primitives
         /// </summary>
         public override void DecreaseValue()
         {
-            double pval = (this.Value.HasValue ? (double)this.Value.Value : 0) - this.Increment;
+            double pval = (this.Value.HasValue ? this.Value.Value : 0) - this.Increment;
             if (this.Value > this.MinValue && pval < this.MinValue)
                 pval = this.MinValue;
             if (pval >= this.MinValue)
