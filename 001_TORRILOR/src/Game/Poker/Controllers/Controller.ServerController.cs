@@ -885,7 +885,7 @@ namespace TORRILOR.Game.Poker.Controllers
                 // handler, is not reported as a fatal error.
                 if ((m_GameSession.IsConnected == false))
                 {
-                    //WI-212505:If we're connected and the exception came from 
+                    //If we're connected and the exception came from 
                     //a disconnect event handler - we can safely ignore all this.
                     Zone.SetFatalError(ex, String.Format("Error connecting to game server: {0}:{1}", Game.Header.Host, Game.Header.Port));
                 }
@@ -895,7 +895,7 @@ namespace TORRILOR.Game.Poker.Controllers
             }
             finally
             {
-                //start WI 172736 2010-11-26 Stop reregistering sitngos
+                //Stop reregistering sitngos
                 if ((m_GameSession == null) || (m_GameSession.IsConnected == false))
                 {
                     m_ConnectionCount++;
@@ -909,7 +909,6 @@ namespace TORRILOR.Game.Poker.Controllers
 
                     }
                 }
-                //end WI 172736
             }
         }
         private void SetToReconnectingPaused()
@@ -1020,7 +1019,7 @@ namespace TORRILOR.Game.Poker.Controllers
 
             TableErrorCode errorCode = msg[0].ToEnum(TableErrorCode.Unknown);
 
-            bool bResetConnection = false;//initialize for orting the issue WI-270849
+            bool bResetConnection = false;
             if (errorCode == TableErrorCode.GenericError)
             {
                 // The server sometimes reports a bad session as a generic error whose text
