@@ -35,16 +35,16 @@ namespace TORRILOR.Game
 			DebugUtil.AssertNotNull(wlParams);
 
 			var					gm					= TORRILORApplication.Current.GetService<GameManager>();
-			var					obj					= gm.OpenGameOnly(gameHdr,NamedArgumentList.Empty);
-			DebugUtil.AssertNotNull(obj);
+			var					game					= gm.OpenGameOnly(gameHdr,NamedArgumentList.Empty);
+			DebugUtil.AssertNotNull(game);
 
 			// A null game ends here with an exception, before the lock is taken.
-			if ( obj == null )
+			if ( game == null )
 				throw new System.InvalidOperationException();
 			using (m_Lock.SafeEnter())
 			{
 				if ( zoneHdr == null )
-					zoneHdr							= obj.CreateWaitListZoneHeader();
+					zoneHdr							= game.CreateWaitListZoneHeader();
 
 				// Duplicates are detected by zone header only. The same game on a different table
 				// gets its own record.

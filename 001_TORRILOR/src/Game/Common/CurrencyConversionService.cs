@@ -249,12 +249,12 @@ namespace TORRILOR.Game.Common
                 return new Money(fromCurrency, amount);
             }
             decimal money = amount * this.GetRate(fromCurrency, toCurrency);
-            var m_Record = this.m_Records[toCurrency];
+            var record = this.m_Records[toCurrency];
 
             // round is one unit of the last kept digit, for example 0.01 for 2 decimal places.
-            decimal round = (decimal)Math.Pow(10d, -m_Record.DecimalPlaces);
+            decimal round = (decimal)Math.Pow(10d, -record.DecimalPlaces);
 
-            switch (m_Record.RoundingMode)
+            switch (record.RoundingMode)
             {
                 case RoundingMode.RoundUp:
                     //Round up
@@ -268,7 +268,7 @@ namespace TORRILOR.Game.Common
 
                 case RoundingMode.Banking:
                     //Banking rounding
-                    money = Math.Round(money, m_Record.DecimalPlaces, MidpointRounding.ToEven);
+                    money = Math.Round(money, record.DecimalPlaces, MidpointRounding.ToEven);
                     break;
 
                 case RoundingMode.RoundUpToNearest:
@@ -309,8 +309,8 @@ namespace TORRILOR.Game.Common
             if (!this.ContainsConversions || !this.m_Records.ContainsKey(this.BaseCurrency)) return;
 
             // If no record has rate 1, this gives the enum's default value.
-            var oneToOneRate = this.m_Records.FirstOrDefault(r => r.Value != null && r.Value.Rate == 1).Key;
-            if (oneToOneRate == this.BaseCurrency) return;
+            var oneToOneCurrency = this.m_Records.FirstOrDefault(r => r.Value != null && r.Value.Rate == 1).Key;
+            if (oneToOneCurrency == this.BaseCurrency) return;
 
             var baseChipRate = this.m_Records[this.BaseCurrency].Rate;
             foreach (var record in this.m_Records)

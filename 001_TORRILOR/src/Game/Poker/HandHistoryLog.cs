@@ -727,10 +727,10 @@ namespace TORRILOR.Game.Poker
                     // Writes U+00EF U+00BB U+00BF as three chars through a UTF-8 writer, so each
                     // becomes two bytes. This is not the same as the preamble the
                     // UTF8Encoding(true, ...) encoding may emit itself.
-                    var absHeader = new char[] { '\u00EF', '\u00BB', '\u00BF' };
+                    var byteOrderMark = new char[] { '\u00EF', '\u00BB', '\u00BF' };
                     //Write an extra Byte order header if it doesn't already exist.
                     if (m_Writer.BaseStream.Length == 0)
-                        m_Writer.Write(absHeader);
+                        m_Writer.Write(byteOrderMark);
                 }
             }
             catch (Exception e)

@@ -1690,20 +1690,20 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 
 		// Forward new / modified / deleted items down to view listeners
 		IEnumerable<GameHeader> addedHdrs = new List<GameHeader>();
-		IEnumerable<GameHeader> modhdrers = new List<GameHeader>();
+		IEnumerable<GameHeader> modifiedHdrs = new List<GameHeader>();
 		IEnumerable<GameHeader> remHdrs   = new List<GameHeader>();
 
 		if (Created != null)
 			addedHdrs = new FilterEnumerator<GameHeader, IORMEnabled>(Created, GameHeader.IsGameHeader).ToList();
 		if (Modified != null)
-			modhdrers = new FilterEnumerator<GameHeader, IORMEnabled>(Modified, GameHeader.IsGameHeader).ToList();
+			modifiedHdrs = new FilterEnumerator<GameHeader, IORMEnabled>(Modified, GameHeader.IsGameHeader).ToList();
 		if (Deleted != null)
 			remHdrs   = new FilterEnumerator<GameHeader, IORMEnabled>(Deleted, GameHeader.IsGameHeader).ToList();
 
 		// Listeners are called only when a game header was added, changed or removed. Each
 		// OnBatchUpdate call is paired with OnEndUpdate, even when it throws.
 		if (addedHdrs.FirstOrDefault() != null ||
-			modhdrers.FirstOrDefault() != null ||
+			modifiedHdrs.FirstOrDefault() != null ||
 			remHdrs.FirstOrDefault() != null)
 		{
 			foreach (var listener in m_UpdateListeners)
@@ -1711,7 +1711,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 				listener.OnBeginUpdate();
 				try
 				{
-					listener.OnBatchUpdate(addedHdrs, modhdrers, remHdrs);
+					listener.OnBatchUpdate(addedHdrs, modifiedHdrs, remHdrs);
 				}
 				finally
 				{
@@ -2606,18 +2606,18 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 						if (response[j].Count() == 5)
 						{
 							var param = response[j];
-							string	   cc	   = param[0].ToString("Invalid");
-							string	   dcc     = param[1].ToString("Invalid");
-							decimal    cr      = param[2].ToDecimal(0.1M);
-							int        chDecs  = param[3].ToInt(2);
-							var        rMode   = param[4].ToEnum<RoundingMode>(RoundingMode.RoundUpToNearest);
+							string	   codeText	   = param[0].ToString("Invalid");
+							string	   symbol     = param[1].ToString("Invalid");
+							decimal    rate      = param[2].ToDecimal(0.1M);
+							int        decimalPlaces  = param[3].ToInt(2);
+							var        roundingMode   = param[4].ToEnum<RoundingMode>(RoundingMode.RoundUpToNearest);
 
-							CurrencyCode convCode   = ConvertUtil.ToEnum<CurrencyCode>(cc, CurrencyCode.Unknown);
-							DebugUtil.Assert(convCode != CurrencyCode.Unknown, "undefined currency not supported! - "+ cc);
+							CurrencyCode convCode   = ConvertUtil.ToEnum<CurrencyCode>(codeText, CurrencyCode.Unknown);
+							DebugUtil.Assert(convCode != CurrencyCode.Unknown, "undefined currency not supported! - "+ codeText);
 							// perform some basic error checking
-							if (convCode != CurrencyCode.Unknown && cr != 0.1M)
+							if (convCode != CurrencyCode.Unknown && rate != 0.1M)
 							{
-								rcsvc.AddCurrency(convCode, convCode.ToString(), dcc, rMode, chDecs, cr);
+								rcsvc.AddCurrency(convCode, convCode.ToString(), symbol, roundingMode, decimalPlaces, rate);
 							}
 						}
 					}
@@ -2926,9 +2926,9 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
 					if (startedTournament)
 					{
 						var sessionManager = ServiceLocator.Get<TORRILOR.Net.SessionManager>();
-						var regsionSession = sessionManager.FindFirst(hdr.RegistrationZone, true, true, LobbyRequestType.RegisterTournamentUser.ToString());
-						DebugUtil.AssertNotNull(regsionSession);
-						sessionManager.UpdateSessionID(regsionSession, record.RegisteredSessionID);
+						var registrationSession = sessionManager.FindFirst(hdr.RegistrationZone, true, true, LobbyRequestType.RegisterTournamentUser.ToString());
+						DebugUtil.AssertNotNull(registrationSession);
+						sessionManager.UpdateSessionID(registrationSession, record.RegisteredSessionID);
 						var gameManager = ServiceLocator.Get<TORRILOR.Game.GameManager>();
 						gameManager.OpenGameOnly(hdr, NamedArgumentList.Empty);
 						gameManager.Open(hdr, hdr.RegistrationZone, TORRILOR.View.GameViewShowMode.None, NamedArgumentList.Empty);

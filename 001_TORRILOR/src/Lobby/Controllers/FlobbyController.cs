@@ -195,9 +195,9 @@ namespace TORRILOR.Lobby.Controllers
                 }
 
                 int nConnectError = 0;
-                // Starting value for the stepped random backoff; the sleep helper grows it between
-                // 300 and 2500 ms on each retry.
-                float maxSleepMs = 0.75f;
+                // Starting position of the stepped random backoff between 300 and 2500 ms; the sleep
+                // helper moves it towards the longest wait on each retry.
+                float sleepScale = 0.75f;
 
                 // Runs under the lock for the whole retry loop, so other locked callers wait while
                 // connecting sleeps between tries.
@@ -242,7 +242,7 @@ namespace TORRILOR.Lobby.Controllers
                         }
                     }
 
-                    ThreadUtil.SteppedRandomSleep(300, 2500, ref maxSleepMs);
+                    ThreadUtil.SteppedRandomSleep(300, 2500, ref sleepScale);
                 } // Loop as long as we are retrying AND have not hit our maximum timeout.
 
                 // This request is hanging waiting for completion. This is failure - lets let it go.

@@ -109,11 +109,11 @@ namespace TORRILOR.Lobby.Filters
 			AddChild(new GameFilterPart(
 				new TranslatedText(TranslationId.Filter_SitnGoCategory_Satellite),
 				SitnGoTournyFilterFlags.Satellite));
-			GameFilterPart gpf3 = AddChild(new GameFilterPart(
+			GameFilterPart goldPart = AddChild(new GameFilterPart(
 				new TranslatedText(TranslationId.Filter_SitnGoCategory_Gold),
 				SitnGoTournyFilterFlags.Gold));
-			gpf3.RelatedFeature = new FeatureState(FeatureCode.NO_GOLDCARDS, false);
-			gpf3.IsLastItem = true;
+			goldPart.RelatedFeature = new FeatureState(FeatureCode.NO_GOLDCARDS, false);
+			goldPart.IsLastItem = true;
 
 			SetChildrenEnabled(false);
 			this.GetChildAt(0).IsEnabled = true;

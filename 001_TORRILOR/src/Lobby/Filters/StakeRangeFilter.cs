@@ -155,10 +155,10 @@ namespace TORRILOR.Lobby.Filters
             return value;
         }
 
-        private static MidRange GetRingMidRange(CurrencyCode tournamentCurrency)
+        private static MidRange GetRingMidRange(CurrencyCode ringCurrency)
         {
             MidRange value;
-            if (!RingRanges.TryGetValue(tournamentCurrency, out value))
+            if (!RingRanges.TryGetValue(ringCurrency, out value))
             {
                 return RingRanges[CurrencyCode.USD];
             }

@@ -487,9 +487,9 @@ namespace TORRILOR.Game.Poker.Controllers
                         //Close the zone and re-open it.
                         Zone.Close("Session change from fixupZone in RingGames");
                     }
-                    Zone gm = gameMgr.OpenZoneOnly(header.DefaultZone, NamedArgumentList.Empty);
-                    DebugUtil.AssertNotNull(gm);
-                    return gm;
+                    Zone reopenedZone = gameMgr.OpenZoneOnly(header.DefaultZone, NamedArgumentList.Empty);
+                    DebugUtil.AssertNotNull(reopenedZone);
+                    return reopenedZone;
                 }
             }
             catch (Exception ex)

@@ -904,10 +904,10 @@ namespace TORRILOR.Game.Poker.Controllers
                     // The first server card is saved before slot 0 is overwritten. It ends up in
                     // slot 2 after two card backs, and whatever was originally in slots 1 and 2 is
                     // discarded.
-                    Card jk = board[0];
+                    Card firstServerCard = board[0];
                     board[0] = new Card(Rank.Unknown, Suit.Unknown);
                     board[1] = new Card(Rank.Unknown, Suit.Unknown);
-                    board[2] = jk;
+                    board[2] = firstServerCard;
                 }
 
                 // A new TableState replaces the old one. Listeners holding the previous instance
@@ -1507,21 +1507,21 @@ namespace TORRILOR.Game.Poker.Controllers
                             if (decomposedMsg.Length >= 2)
                             {
                                 string allcards = ConvertUtil.ToString(decomposedMsg[1], string.Empty);
-                                string ccmCards = string.Empty;
+                                string spacedCards = string.Empty;
                                 DebugUtil.Assert((allcards.Length == 0) || (allcards.Length % 2) == 0, "must be a multiple of two!");
                                 // Cards arrive packed as two-character codes. They are spaced out
                                 // for CardCollection, so "AsKd" becomes "As Kd ". An odd trailing
                                 // character is dropped.
                                 for (int j = 0; j < allcards.Length - 1; j += 2)
                                 {
-                                    ccmCards += allcards[j].ToString();
-                                    ccmCards += allcards[j+1].ToString();
-                                    ccmCards += " ";
+                                    spacedCards += allcards[j].ToString();
+                                    spacedCards += allcards[j+1].ToString();
+                                    spacedCards += " ";
                                 }
 
                                 MuckInfo mi = new MuckInfo();
                                 mi.Name = ConvertUtil.ToString(decomposedMsg[0], string.Empty);
-                                mi.Cards = new CardCollection(ccmCards, 5);
+                                mi.Cards = new CardCollection(spacedCards, 5);
 
                                 // Hand strength is optional and defaults to an empty string.
                                 if (decomposedMsg.Length > 2)

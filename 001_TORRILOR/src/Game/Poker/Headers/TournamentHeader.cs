@@ -537,19 +537,19 @@ namespace TORRILOR.Game.Poker.Headers {
 
 		public int ActivePlayers {
 			get {
-				int back = 0;
+				int activeCount = 0;
 				// Only players without a final place are counted. When the player list is empty or
 				// everyone has placed, the server's PlayerCount is returned instead.
 				foreach (PlayerInformation scan in this.PlayerInfo) {
 					if (!scan.HasPlace) {
-						back++;
+						activeCount++;
 					}
 				}
 				
-				if (back == 0) {
+				if (activeCount == 0) {
 					return m_ActivePlayers;
 				}
-				return back;
+				return activeCount;
 			}
 		}
 
