@@ -149,9 +149,8 @@ namespace TORRILOR.Game
             DebugUtil.AssertNotNull(game);
             Zone zone = game.OpenZone(zoneHdr); DebugUtil.AssertNotNull(zone);
 
-            // StartDelay must hold a TimeSpan when present; any other boxed type makes this cast
-            // throw. It defaults to START_DELAY_MILLISECS, which is 5 ms.
-            TimeSpan startDelay = (TimeSpan)args.Get("StartDelay", TimeSpan.FromMilliseconds(START_DELAY_MILLISECS));
+            // StartDelay defaults to START_DELAY_MILLISECS, which is 5 ms.
+            TimeSpan startDelay = args.Get("StartDelay", TimeSpan.FromMilliseconds(START_DELAY_MILLISECS));
 
             // A zero or negative StartDelay, or a zone that is already running or has no update
             // loop, falls through to an immediate Start instead of a delayed one.
@@ -306,7 +305,7 @@ namespace TORRILOR.Game
 
                     // This is the same StartDelay rule as in OpenZoneOnly, except that a zero
                     // delay still goes through DelayedStart.
-                    TimeSpan startDelay = (TimeSpan)args.Get("StartDelay", TimeSpan.FromMilliseconds(START_DELAY_MILLISECS));
+                    TimeSpan startDelay = args.Get("StartDelay", TimeSpan.FromMilliseconds(START_DELAY_MILLISECS));
 
                     // this delayed start, allows the rest of the app/gameview to get updated
                     if (zone.UseUpdateLoop && !zone.IsRunning)

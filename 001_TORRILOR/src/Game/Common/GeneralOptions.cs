@@ -125,9 +125,7 @@ namespace TORRILOR.Game.Common
 
         public CurrencyCode DisplayCurrency
         {
-            // Default is the CurrencyCode whose underlying byte is zero; the double cast makes
-            // that value explicit whatever its name.
-            get { return m_Mgr.Get<CurrencyCode>( CAT, OPT_DISPLAYCURRENCY, (CurrencyCode)(byte)0 ); }
+            get { return m_Mgr.Get<CurrencyCode>( CAT, OPT_DISPLAYCURRENCY, CurrencyCode.Unknown ); }
             set { m_Mgr.Set<CurrencyCode>( CAT, OPT_DISPLAYCURRENCY, value, m_bApplyToAll ); }
         }
 

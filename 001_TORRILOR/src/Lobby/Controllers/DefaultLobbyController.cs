@@ -3093,7 +3093,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
                 var proposition = request.Tag2 as GoldExchangeProposition;
                 
                 DebugUtil.AssertNotNull(proposition);
-                proposition.ErrorCode = (LobbyGoldExchangeErrorCode)lastResponse[0].ToEnum<LobbyGoldExchangeErrorCode>(LobbyGoldExchangeErrorCode.Unknown);
+                proposition.ErrorCode = lastResponse[0].ToEnum<LobbyGoldExchangeErrorCode>(LobbyGoldExchangeErrorCode.Unknown);
                 if (proposition.ErrorCode == LobbyGoldExchangeErrorCode.None)
                 {
                     CheckResponseLength(request, 3);
@@ -3111,7 +3111,7 @@ internal sealed class DefaultLobbyController : DisposableBase, ILobbyController,
                     var proposition = request.Tag2 as GoldExchangeProposition;
 
                     DebugUtil.AssertNotNull(proposition);
-                    proposition.ErrorCode = (LobbyGoldExchangeErrorCode)lastResponse[0].ToEnum<LobbyGoldExchangeErrorCode>(LobbyGoldExchangeErrorCode.Unknown);
+                    proposition.ErrorCode = lastResponse[0].ToEnum<LobbyGoldExchangeErrorCode>(LobbyGoldExchangeErrorCode.Unknown);
                     m_GoldExchange.AddOrUpdateProposition(proposition);
                    
                 }

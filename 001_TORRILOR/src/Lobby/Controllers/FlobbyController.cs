@@ -429,7 +429,6 @@ namespace TORRILOR.Lobby.Controllers
             DebugUtil.AssertNotNull(request);
             try {
                 var reqType = request.ReqType;
-                var response = request.Response;
 
                 // Copying to local variable because of potential weird issues with class passed around like this.
                 IMsgParameter[] origresp = null;

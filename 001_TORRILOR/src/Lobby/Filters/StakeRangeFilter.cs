@@ -149,7 +149,7 @@ namespace TORRILOR.Lobby.Filters
             MidRange value;
             if (!TournamentRanges.TryGetValue(tournamentCurrency, out value))
             {
-                return TournamentRanges[CurrencyCode.USD];
+                return TournamentRanges[FallbackCurrency];
             }
 
             return value;
@@ -160,7 +160,7 @@ namespace TORRILOR.Lobby.Filters
             MidRange value;
             if (!RingRanges.TryGetValue(ringCurrency, out value))
             {
-                return RingRanges[CurrencyCode.USD];
+                return RingRanges[FallbackCurrency];
             }
 
             return value;

@@ -850,15 +850,12 @@ namespace TORRILOR.Game.Poker.Headers {
 						decimal firstCashPrize = 0;
 						if ((Payouts[0].Prizes != null) &&
 							(Payouts[0].Prizes.Count > 0)) {
-							Money cashPrize = Payouts[0].Prizes[0].Amount;
-
 							firstCashPrize = Payouts[0].Prizes[0].Amount.Amount;
 						}
 
 						foreach (TournamentPayout scanPayout in Payouts) {
 							if ((scanPayout.Prizes != null) &&
 								(scanPayout.Prizes.Count > 0)) {
-								Money cashPrize = scanPayout.Prizes[0].Amount;
 								if ((firstCashPrize != scanPayout.Prizes[0].Amount.Amount) ||
 									(firstCashPrize == 0)) {
 									return false;

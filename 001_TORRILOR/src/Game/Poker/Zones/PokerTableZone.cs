@@ -346,7 +346,7 @@ namespace TORRILOR.Game.Poker.Zones
 
         public PokerGame PokerGame
         {
-            get { return (PokerGame)(object)Game; }
+            get { return (PokerGame)Game; }
         }
 
         /// <summary>Is it my turn to act.</summary>
@@ -3024,7 +3024,7 @@ namespace TORRILOR.Game.Poker.Zones
 
         public void DoAction(PokerPlayerActions action, decimal amount)
         {
-            this.DoAction(action, amount, new MousePosition(0, 0));
+            this.DoAction(action, amount, MousePosition.Empty);
         }
 
         public void DoAction(PokerPlayerActions action, decimal amount, MousePosition mousePosition)
