@@ -175,17 +175,7 @@ namespace TORRILOR.Game.Poker.Headers
                         // without conversion.
                         if (Currency != other.Currency)
                         {
-                            if (Currency == CurrencyCode.XXX)
-                            {
-                                return -1;
-                            }
-
-                            if (other.Currency == CurrencyCode.XXX)
-                            {
-                                return 1;
-                            }
-
-                            return Currency > other.Currency ? 1 : -1;
+                            return CompareCurrency(other);
                         }
 
                         // Equal totals that are not Equals give -1, never 0.
@@ -742,6 +732,24 @@ namespace TORRILOR.Game.Poker.Headers
             get { return 0; }
         }
 
+        /// <summary>
+        /// Orders this entry against one in another currency: XXX sorts before any other
+        /// currency, and two other currencies compare by their codes.
+        /// </summary>
+        protected int CompareCurrency(TournamentEntryBase other)
+        {
+            if (Currency == CurrencyCode.XXX)
+            {
+                return -1;
+            }
+
+            if (other.Currency == CurrencyCode.XXX)
+            {
+                return 1;
+            }
+
+            return Currency > other.Currency ? 1 : -1;
+        }
 
         /// <summary>
         /// updates state with the supplied values

@@ -164,13 +164,7 @@ namespace TORRILOR.Game.Poker.Headers
                     // When currencies differ, an XXX currency sorts first, otherwise the currency
                     // codes decide the order.
                     if (Currency != other.Currency)
-                    {
-                        if (Currency == CurrencyCode.XXX)
-                            return -1;
-                        if (other.Currency == CurrencyCode.XXX)
-                            return 1;
-                        return Currency > other.Currency ? 1 : -1;
-                    }
+                        return CompareCurrency(other);
 
                     // Equal total costs still return -1 here, because Equals already found that
                     // some other field differs.
