@@ -1657,7 +1657,6 @@ namespace PokerClient.UI.Windows
             List<KeyValuePair<object, object>> items = new List<KeyValuePair<object, object>>();
 
             List<ThemeHeader> themes = ThemeManager.AllThemes;
-            int count = 0;
             foreach (ThemeHeader theme in themes)
             {
                 // Locked themes are listed first, excluding those shown only for debugging.
@@ -1665,7 +1664,6 @@ namespace PokerClient.UI.Windows
                 if (theme.Locked == true && !theme.ShowDebugOnly)
                 {
                     items.Add(new KeyValuePair<object, object>(theme.Name, theme));
-                    count++;
                 }
             }
 
