@@ -589,6 +589,7 @@ namespace PokerClient.UI.Windows
             {
                 formatter = new BinaryFormatter();
                 formatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                formatter.Binder = new StoredTypesBinder();
 
                 fh = (FileHeader)formatter.Deserialize(fs);
 
