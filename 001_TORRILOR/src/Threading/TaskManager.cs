@@ -381,9 +381,6 @@ namespace TORRILOR.Threading
                     m_exException = ex;
                     m_bHasException = true;
                     Log.Error(ex, "Task Exception - " + Name, null);
-                    // The exception is rethrown after it is recorded, so it escapes the pool
-                    // thread, which by default ends the process.
-                    throw;
                 }
                 finally
                 {
