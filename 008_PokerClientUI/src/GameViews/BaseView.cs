@@ -1120,8 +1120,8 @@ namespace PokerClient.UI.GameViews
         /// <returns>service instance</returns>
         public T GetService<T>() where T : class
         {
-            // A container is required. With none set, this call throws NullReferenceException.
-            return ((IView)m_ViewContainer).GetService<T>();
+            // With no container set there is no service, and callers fall back to the defaults.
+            return m_ViewContainer == null ? null : ((IView)m_ViewContainer).GetService<T>();
         }
 
         public virtual object Control
@@ -1178,7 +1178,7 @@ namespace PokerClient.UI.GameViews
                 m_View = view;
                 m_View.GameViewStateChanged += OnView_GameViewStateChanged;
 
-                if (view != null && view.Zone != null && view.Zone.GameController != null)
+                if (view != null && view.Zone != null && view.Zone.GameController != null && view.Zone.GameController.SessionState != null)
                 {
                     // Removing before adding leaves at most one subscription of this handler. It
                     // follows the session object that is current at construction.

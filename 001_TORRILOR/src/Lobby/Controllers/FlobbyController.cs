@@ -545,7 +545,7 @@ namespace TORRILOR.Lobby.Controllers
                 }
 
                 // After this m_LobbySession is null, so a later Connect builds a new session and
-                // RestartConnection would throw.
+                // RestartConnection does nothing until then.
                 m_LobbySession.Dispose();
                 m_LobbySession = null;
             }
@@ -556,8 +556,8 @@ namespace TORRILOR.Lobby.Controllers
         /// </summary>        
         public void RestartConnection()
         {
-            // "Restarting a connection that is already up does nothing.
-            if (!m_LobbySession.IsConnected) {
+            // Restarting a connection that is already up, or with no session, does nothing.
+            if (m_LobbySession != null && !m_LobbySession.IsConnected) {
                 m_LobbySession.RestartConnection();
             }
         }
