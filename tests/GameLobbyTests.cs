@@ -182,10 +182,11 @@ namespace Tests
             Assert.Equal("Kill", (string)xml.Element("UNS").Attribute("val"));
         }
 
-        private static RingGameHeader Ring(string gameType, string limit, decimal low, decimal high, int seats, int playing)
+        private static RingGameHeader Ring(string gameType, string limit, decimal low, decimal high, int seats, int playing, decimal maxBuyIn = 0m)
         {
             var values = new Dictionary<string, object>
             {
+                { "SmallBlind", low.ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "MaxBuyIn", maxBuyIn.ToString(System.Globalization.CultureInfo.InvariantCulture) },
                 { "GameTypeID", gameType }, { "LimitType", limit }, { "Currency", "USD" }, { "LoStake", low.ToString(System.Globalization.CultureInfo.InvariantCulture) },
                 { "HiStake", high.ToString(System.Globalization.CultureInfo.InvariantCulture) }, { "MaxSeats", seats.ToString() }, { "PlayersPlaying", playing.ToString() },
             };
@@ -229,6 +230,17 @@ namespace Tests
             seats.FindChild("Empty").IsEnabled = true;
             Assert.False(seats.Include(fixedHigh));
             Assert.True(seats.Include(cheap));
+
+            // Buy-in depth: a largest buy-in under 100 low stakes is shallow; turning a kind off drops that kind.
+            RingGameHeader shallow = Ring("TexasHoldem", "NoLimit", 1m, 2m, 9, 4, 40m);
+            RingGameHeader standard = Ring("TexasHoldem", "NoLimit", 1m, 2m, 9, 4, 200m);
+            var depth = new AdvancedRingGameFilter { EnableStandardBuyin = false };
+            Assert.True(depth.Include(shallow));
+            Assert.False(depth.Include(standard));
+            depth.EnableStandardBuyin = true;
+            depth.EnableShallowBuyin = false;
+            Assert.False(depth.Include(shallow));
+            Assert.True(depth.Include(standard));
         }
     }
 }

@@ -88,6 +88,7 @@ namespace CommonUI.AssetExtensions
             decoder = new GifBitmapDecoder(source, BitmapCreateOptions.IgnoreColorProfile, BitmapCacheOption.OnLoad);
           }
 
+          animatedLdrCtxt.Frames.Clear();
           for (var i = 0; i < ((GifAsset)asset).FrameCount; i++)
           {
             animatedLdrCtxt.AddFrame(

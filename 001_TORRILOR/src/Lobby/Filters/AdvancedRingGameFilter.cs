@@ -213,12 +213,12 @@ namespace TORRILOR.Lobby.Filters
                 // rather than Low.
                 if ((ringGameHeader.Stakes.Low <= 0m) && (ringGameHeader.Stakes.High <= 0m) && (ringGameHeader.Stakes.Ante > 0m))
                 {
-                    if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Ante < AdvancedRingGameFilter.ShallowBuyinThreshold)
+                    if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Ante >= AdvancedRingGameFilter.ShallowBuyinThreshold)
                     {
                         return false;
                     }
                 }
-                else if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Low < AdvancedRingGameFilter.ShallowBuyinThreshold)
+                else if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Low >= AdvancedRingGameFilter.ShallowBuyinThreshold)
                 {
                     return false;
                 }
@@ -233,12 +233,12 @@ namespace TORRILOR.Lobby.Filters
 
                 if ((ringGameHeader.Stakes.Low <= 0m) && (ringGameHeader.Stakes.High <= 0m) && (ringGameHeader.Stakes.Ante > 0m))
                 {
-                    if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Ante >= AdvancedRingGameFilter.ShallowBuyinThreshold)
+                    if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Ante < AdvancedRingGameFilter.ShallowBuyinThreshold)
                     {
                         return false;
                     }
                 }
-                else if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Low >= AdvancedRingGameFilter.ShallowBuyinThreshold)
+                else if (ringGameHeader.MaxBuyIn / ringGameHeader.Stakes.Low < AdvancedRingGameFilter.ShallowBuyinThreshold)
                 {
                     return false;
                 }

@@ -387,8 +387,8 @@ namespace PokerClient.UI.Dialogs.Content
             // are disabled.
             if (this.Balance < this.MinimumBuyIn)
             {
-                // The cashier button only appears when the site does not support CASHIER_DEPOSIT
-                // as a feature.
+                // The cashier button only appears when the site does not have REMOVEDEPOSIT as a
+                // feature.
                 this.ShowCashierButton = !gameLobby.IsFeatureSupportedForSite(FeatureCode.REMOVEDEPOSIT);
                 this.ShowOkCancelButton = false;
 
@@ -491,12 +491,12 @@ namespace PokerClient.UI.Dialogs.Content
             if(this.InitialDisplayCurrency != this.TableCurrency)
             {
                 // The smaller of the table maximum and the balance is taken after both are
-                // converted with ConvertToCompare. The result is then converted from table
+                // converted with ConvertToCompare. The result is then converted from that common
                 // currency into the display currency to fill the text box.
-                this.BuyInAmount = this.m_currencyService.Convert(this.TableCurrency, this.InitialDisplayCurrency, 
+                this.BuyInAmount = this.m_currencyService.Convert(this.m_currencyService.FallbackCurrency, this.InitialDisplayCurrency, 
                     Math.Min(
                         this.m_currencyService.ConvertToCompare(this.TableCurrency, this.MaximumBuyIn.Amount), 
-                        this.m_currencyService.ConvertToCompare(this.m_currencyService.BaseCurrency, this.Balance.Amount))).Amount;
+                        this.m_currencyService.ConvertToCompare(this.Balance.Currency, this.Balance.Amount))).Amount;
             }
             else
             {

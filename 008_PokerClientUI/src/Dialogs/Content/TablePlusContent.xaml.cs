@@ -130,7 +130,7 @@ namespace PokerClient.UI.Dialogs.Content
                                                 }
                                             }
 
-                                            if (x.Stakes.Low == Stake.High && x.Stakes.High == Stake.High)
+                                            if (x.Stakes.Low == Stake.Low && x.Stakes.High == Stake.High)
                                             {
                                                 return true;
                                             }
