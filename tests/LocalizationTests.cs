@@ -1,5 +1,8 @@
 namespace Tests
 {
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
     using TORRILOR.Game.Assets;
     using TORRILOR.Localization;
     using TORRILOR.Service;
@@ -29,15 +32,29 @@ namespace Tests
             return manager;
         }
 
+        /// <summary>
+        /// Subscribes a lambda whose closure only the subscription holds.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void FollowLanguage(LocalizationManager manager, List<string> seen)
+        {
+            manager.LanguageChanged += (sender, e) => seen.Add(manager.Language);
+        }
+
         [Fact]
         public void SwitchingLanguageChangesTextAndMissingEntriesFallBackToOriginal()
         {
             LocalizationManager manager = Start();
             Assert.Contains("fr", manager.SupportedLanguages);
             Assert.Equal("Prizes", Translator.Translate(TranslationId.WindowTournamentLobby_PrizeLinkLabel));
+            var seen = new List<string>();
+            FollowLanguage(manager, seen);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
 
             manager.Language = "fr-CA";
             Assert.Equal("fr", manager.Language);
+            Assert.Equal(new[] { "fr" }, seen);
             Assert.Equal("Prix", Translator.Translate(TranslationId.WindowTournamentLobby_PrizeLinkLabel));
 
             // A language the dictionary does not support keeps the current one.

@@ -1,11 +1,14 @@
 namespace Tests
 {
     using TORRILOR.Game.Common;
+    using TORRILOR.Model;
+    using TORRILOR.Service;
     using Xunit;
 
     /// <summary>
     /// Money as the table code uses it: added and compared like a decimal, ordered by amount.
     /// </summary>
+    [Collection("Application")]
     public class MoneyTests
     {
         [Fact]
@@ -37,6 +40,29 @@ namespace Tests
         {
             Assert.Equal("\u20A9", CurrencySymbol.Symbols[CurrencyCode.KRW]);
             Assert.Equal("\u0E3F", CurrencySymbol.Symbols[CurrencyCode.THB]);
+        }
+
+        [Fact]
+        public void ABonusPrizeIsConvertedWhenTheBaseCurrencyChanges()
+        {
+            TestApplication app = TestApplication.Start();
+            try
+            {
+                var currencies = ServiceLocator.Get<CurrencyConversionService>();
+                currencies.AddCurrency(CurrencyCode.USD, "Dollar", "$", RoundingMode.RoundUpToNearest, 2, 1m);
+                currencies.AddCurrency(CurrencyCode.EUR, "Euro", "\u20AC", RoundingMode.RoundUpToNearest, 2, 0.5m);
+                currencies.BaseCurrency = CurrencyCode.USD;
+                var bonus = new PendingBonus { Prize = new Money(CurrencyCode.USD, 10m) };
+
+                currencies.BaseCurrency = CurrencyCode.EUR;
+
+                Assert.Equal(CurrencyCode.EUR, bonus.Prize.Currency);
+                Assert.Equal(5m, bonus.Prize.Amount);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
         }
     }
 }

@@ -23,8 +23,8 @@ namespace TORRILOR.Model
         /// <summary>Creates a new <see cref="PendingBonus"/> instance.</summary>
         public PendingBonus()
         {
-            // This subscribes to a long-lived service and never unsubscribes, so the service keeps
-            // this object alive.
+            // The service holds its base-currency handlers weakly, so this subscription does not
+            // keep this object alive.
             this.curSer = BaseTORRILORService<CurrencyConversionService>.FromService;
             this.curSer.OnBaseCurrencyChanged += new EventHandler<EventArgs>(this.FromService_OnBaseCurrencyChanged);
 
@@ -38,10 +38,9 @@ namespace TORRILOR.Model
 
         private void FromService_OnBaseCurrencyChanged(object sender, EventArgs e)
         {
-            // On a base currency change, the amounts are kept and only the currency is relabelled;
-            // no conversion is applied.
-            this.Prize = new Money(this.curSer.BaseCurrency, this.Prize.Amount);
-            this.TotalAvailable = new Money(this.curSer.BaseCurrency, this.TotalAvailable.Amount);
+            // On a base currency change, the amounts are converted into the new base currency.
+            this.Prize = this.curSer.Convert(this.Prize.Currency, this.curSer.BaseCurrency, this.Prize.Amount, false);
+            this.TotalAvailable = this.curSer.Convert(this.TotalAvailable.Currency, this.curSer.BaseCurrency, this.TotalAvailable.Amount, false);
         }
 
         /// <summary>

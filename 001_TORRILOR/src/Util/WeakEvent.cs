@@ -1,6 +1,7 @@
 using System;
 using System.Timers;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 
 using TORRILOR.Threading;
@@ -80,6 +81,8 @@ namespace TORRILOR.Util
     {
         private readonly WeakReference m_TargetRef;
         private readonly OpenForwardingEventHandler m_OpenHandler;
+        // A lambda's closure is referenced only by its delegate, so it is held strongly.
+        private readonly object m_ClosureTarget;
 
         private readonly MethodInfo m_Method;
 
@@ -89,6 +92,10 @@ namespace TORRILOR.Util
         {
             this.m_OpenHandler = (OpenForwardingEventHandler)Delegate.CreateDelegate(typeof(OpenForwardingEventHandler), null, handler.Method);
             this.m_TargetRef = new WeakReference(handler.Target);
+            if (handler.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
+            {
+                this.m_ClosureTarget = handler.Target;
+            }
             this.m_Method = handler.Method;
             this.RequiresUISync = EventHelper.RequiresUISync(handler);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TORRILOR.Service;
+using TORRILOR.Util;
 
 namespace TORRILOR.Game.Common
 {
@@ -17,10 +18,25 @@ namespace TORRILOR.Game.Common
         private bool m_DisplayConversion;
         private bool m_IsNativeMode;
         private bool m_EnableConversionToCompare = true;
+        private readonly WeakEvent m_BaseCurrencyChanged = new WeakEvent();
 
         public event EventHandler<EventArgs> OnDisplayCurrencyChanged;
 
-        public event EventHandler<EventArgs> OnBaseCurrencyChanged;
+        /// <summary>
+        /// Handlers are held by a weak event, so a subscriber that never removes itself does not
+        /// stay alive through this service.
+        /// </summary>
+        public event EventHandler<EventArgs> OnBaseCurrencyChanged
+        {
+            add
+            {
+                this.m_BaseCurrencyChanged.Add(value);
+            }
+            remove
+            {
+                this.m_BaseCurrencyChanged.Remove(value);
+            }
+        }
 
         public CurrencyConversionService()
             : base(false)
@@ -292,7 +308,7 @@ namespace TORRILOR.Game.Common
 
         private void BaseCurrencyChanged()
         {
-            this.OnBaseCurrencyChanged?.Invoke(this, EventArgs.Empty);
+            this.m_BaseCurrencyChanged.Raise(this, EventArgs.Empty);
         }
 
         public decimal ConvertToCompare(CurrencyCode currencyCode, decimal amount)
