@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using TORRILOR.Lobby;
+using TORRILOR.Model;
 using TORRILOR.Util.Collections;
 using Xunit;
 
@@ -39,6 +41,18 @@ namespace Tests
             Assert.Equal(-1, table.LookupAndReturn("Seats", 0));
             table.Clear();
             Assert.Equal(-1, table.LookupAndReturn("Name", 0));
+        }
+
+        [Fact]
+        public void NotificationsSortAMissingOneFirstThenNewsThenNotices()
+        {
+            var notice = new NotificationItem();
+            var news = new NewsItem();
+            var items = new List<BaseNotificationItem> { notice, null, news, notice };
+
+            items.Sort(new NotificationComparer());
+
+            Assert.Equal(new BaseNotificationItem[] { null, news, notice, notice }, items);
         }
     }
 }

@@ -23,6 +23,12 @@ namespace TORRILOR.Model
                 return 0;
             }
 
+            // A null item sorts first.
+            if (x == null || y == null)
+            {
+                return x == null ? -1 : 1;
+            }
+
             if (x is SecondGenerationNotificationItem && y is SecondGenerationNotificationItem)
             {
                 // A lower Priority value sorts first.
@@ -34,8 +40,8 @@ namespace TORRILOR.Model
                 return ((NotificationItem)x).EffectiveDate.CompareTo(((NotificationItem)y).EffectiveDate);
             }
 
-            // Fallback - both x and y are different notification types.
-            return x.GetHashCode().CompareTo(y.GetHashCode());
+            // Fallback - x and y are of the two different kinds; second-generation items sort first.
+            return x is SecondGenerationNotificationItem ? -1 : 1;
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -22,14 +23,15 @@ namespace PokerClient.UI.Controls
     {
         /// <summary>
         /// A map that stores ListViewDefinitions for each ListView declared to be sortable by a list header name.
+        /// Its keys are held weakly, so a closed view and its entry are released.
         /// </summary>
-        private static Dictionary<ListView, ListViewSortItem> _listViewDefinitions = new Dictionary<ListView, ListViewSortItem>();
+        private static ConditionalWeakTable<ListView, ListViewSortItem> _listViewDefinitions = new ConditionalWeakTable<ListView, ListViewSortItem>();
 
         /// <summary>
         /// Maps each column to the key given by CustomSortHeaderName; a clicked column with no
-        /// entry here, or with an empty key, does not sort.
+        /// entry here, or with an empty key, does not sort. Its keys are held weakly.
         /// </summary>
-        private static Dictionary<GridViewColumn, string> _sortHeaderNameDefinitions = new Dictionary<GridViewColumn, string>();
+        private static ConditionalWeakTable<GridViewColumn, string> _sortHeaderNameDefinitions = new ConditionalWeakTable<GridViewColumn, string>();
         /// <summary>
         /// Registers a type as the sorter of a ListView; the type must implement IListViewCustomComparer.
         /// </summary>
@@ -94,10 +96,9 @@ namespace PokerClient.UI.Controls
         public static ListViewSortItem FindListViewSortItem(ListView view)
         {
             // Null means the ListView was never registered through CustomListViewSorter.
-            if (!_listViewDefinitions.ContainsKey(view))
-                return null;
-
-            return _listViewDefinitions[view];
+            ListViewSortItem item;
+            _listViewDefinitions.TryGetValue(view, out item);
+            return item;
 
         }
         /// <summary>
@@ -106,10 +107,8 @@ namespace PokerClient.UI.Controls
         /// </summary>
         public static void SetListViewSortItem(ListView view, ListViewSortItem item)
         {
-            if (_listViewDefinitions.ContainsKey(view))
-                _listViewDefinitions[view] = item;
-            else
-                _listViewDefinitions.Add(view, item);
+            _listViewDefinitions.Remove(view);
+            _listViewDefinitions.Add(view, item);
         }
 
         /// <summary>
@@ -118,7 +117,7 @@ namespace PokerClient.UI.Controls
         /// </summary>
         public static void Sort(ListView view, string sortheaderName, ListSortDirection sortDirection)
         {
-            ListViewSortItem item = _listViewDefinitions.ContainsKey(view) ? _listViewDefinitions[view] : null;
+            ListViewSortItem item = FindListViewSortItem(view);
             if (item == null)
                 return;
 
@@ -145,7 +144,7 @@ namespace PokerClient.UI.Controls
         /// <param name="view">The view.</param>
         public static void Sort(ListView view)
         {
-            ListViewSortItem item = _listViewDefinitions.ContainsKey(view) ? _listViewDefinitions[view] : null;
+            ListViewSortItem item = FindListViewSortItem(view);
             if (item == null)
                 return;
 
@@ -210,7 +209,7 @@ namespace PokerClient.UI.Controls
             // clicks.
             ListView view = sender as ListView;
             if (view == null) return;
-            ListViewSortItem item = _listViewDefinitions.ContainsKey(view) ? _listViewDefinitions[view] : null;
+            ListViewSortItem item = FindListViewSortItem(view);
             if (item == null)
                 return;
 
@@ -260,7 +259,8 @@ namespace PokerClient.UI.Controls
 
                 // Registration happens once per ListView: later values of the property are ignored
                 // and the click handler is added only once.
-                if (_listViewDefinitions.ContainsKey(listView))
+                ListViewSortItem registered;
+                if (_listViewDefinitions.TryGetValue(listView, out registered))
                     return;
 
                 _listViewDefinitions.Add(listView, new ListViewSortItem(Activator.CreateInstance(sorterClrType) as IListViewCustomComparer, null, ListSortDirection.Ascending));
