@@ -228,7 +228,7 @@ namespace PokerClient.UI.LobbyViews
             }
         }
 
-        private sealed class QuickSeatBinder : SerializationBinder
+        internal sealed class QuickSeatBinder : SerializationBinder
         {
             private static readonly string[] allowedAssemblies = new string[]
             {

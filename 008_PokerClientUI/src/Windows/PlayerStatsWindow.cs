@@ -589,7 +589,7 @@ namespace PokerClient.UI.Windows
             {
                 formatter = new BinaryFormatter();
                 formatter.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
-                formatter.Binder = new StoredTypesBinder();
+                formatter.Binder = new PokerClient.UI.LobbyViews.BasicLobbyView.QuickSeatBinder();
 
                 fh = (FileHeader)formatter.Deserialize(fs);
 

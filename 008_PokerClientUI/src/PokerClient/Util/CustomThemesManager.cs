@@ -29,7 +29,7 @@ namespace PokerClient.Util
               {
                 if (str.Length > 0)
                 {
-                  var form = new BinaryFormatter() { AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple, Binder = new StoredTypesBinder() };
+                  var form = new BinaryFormatter() { AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple, Binder = new PokerClient.UI.LobbyViews.BasicLobbyView.QuickSeatBinder() };
                   var obj = form.Deserialize(str);
                   if (obj is ThemeHeader)
                     result.Add((ThemeHeader)obj);
